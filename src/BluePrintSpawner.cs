@@ -1,0 +1,65 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows one blueprint pickup at a level spot; the spot's id selects which saved blueprint entry
+/// drives it.
+/// </summary>
+public class BluePrintSpawner : MonoBehaviour 
+{
+	// Config
+	public int id;
+	public GameObject blueprintObject;
+	public BluePrintInfoTrigger bit;
+
+	// Info
+	BluePrintInfo info;
+	
+
+	void OnEnable() 
+	{
+		LoadBulleye ();
+	}
+
+
+	
+	//
+	// Blueprints
+	//
+	void LoadBulleye ()
+	{
+		//
+		// Get the data and please notice that every spawner has
+		// a unique ID on the level.
+		// 
+		info = ManagerBluePrint.instance.GetBlueprintBySpawnerId (id);
+		
+		if (ManagerBluePrint.instance.isDebug)
+			info = ManagerBluePrint.instance.GetBluePrintsActive ();
+		
+		// Hidden first so a spot with no entry, an inactive entry or a collected one stays hidden.
+		blueprintObject.SetActive (false);
+
+		if (info == null)
+			return;
+
+		// Load the trigger with the corresponding data
+		if (info.isActive && (!info.collected) && bit != null) 
+		{
+			blueprintObject.SetActive(true);
+			bit.Load (info);
+		}
+	}
+
+	
+	// 
+	// Editor
+	//
+	void Reset ()
+	{
+		// Editor reset takes the id from the object name after the first underscore, so a name
+		// without one throws.
+		id = int.Parse (this.gameObject.name.Split ('_')[1]);
+	}
+
+
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Informacion de los tonos de una paleta de color.
+/// </summary>
+public class ColorToneInfo : MonoBehaviour {
+
+    public string nameTone;
+    public ColorInfo[] background;
+
+    void OnEnable()
+    {
+        // Reloads whenever AutoLoad signals, as well as on enable.
+        AutoLoad.OnAutoLoadSignal += this.Load;
+        this.Load();
+    }
+    void OnDisable()
+    {
+        AutoLoad.OnAutoLoadSignal -= this.Load;
+    }
+
+    private void Load()
+    {
+        // The tone's colours are whatever ColorInfo children exist, in hierarchy order; set in the
+        // editor array is overwritten.
+        this.background = base.GetComponentsInChildren<ColorInfo>();
+        ColorInfo[] array = this.background;
+        for (int i = 0; i < array.Length; i++)
+        {
+            ColorInfo colorInfo = array[i];
+            colorInfo.Load();
+        }
+    }
+    /// <summary>
+    /// Not called in this class.
+    /// </summary>
+    private void Save()
+    {
+        ColorInfo[] array = this.background;
+        for (int i = 0; i < array.Length; i++)
+        {
+            ColorInfo colorInfo = array[i];
+            colorInfo.Save();
+        }
+    }
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ExtractGeomtry : MonoBehaviour {
+
+	public UIWidget widget;
+
+
+
+	public void ExtactGeomtry()
+	{
+
+
+
+
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty class.
+/// </summary>
+public class Filters {
+}

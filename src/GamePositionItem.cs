@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks an object with a location identifier.
+/// </summary>
+public class GamePositionItem : MonoBehaviour 
+{
+	public string locationID;
+}

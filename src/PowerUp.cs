@@ -1,0 +1,11 @@
+/*
+ * Power Up Base	
+ * 
+ */
+[System.Serializable]
+public class PowerUp  {
+	
+	public string name;
+	public string sprite;		// es un nombre de textura
+	
+}
