@@ -363,6 +363,7 @@ public class ManagerScenes : Singleton<ManagerScenes>
     }
 		
     public void OnMainSceneLoaded(MainScene mainScene) {
+        LaunchOnFinishedLoading();
     }
     /**
 	 * Pantalla de Loading en escenas aditivas del mapa

@@ -61,7 +61,7 @@ public class TrafficLauncher : MonoBehaviour
 
         trafficSpawnerLow.amount = Singleton<ManagerPlayerSettigns>.instance.numeroCochesTrafico;
 
-        if (Singleton<ManagerPlayerSettigns>.instance.quality == ManagerPlayerSettigns.Quality_Settings.LowEnd)
+        if (Singleton<ManagerPlayerSettigns>.instance.quality == Quality.LOW)
         {
             trafficSpawnerLow.amount = TRAFFIC_AMOUNT_HIGH;
             trafficSpawnerLow.totalAmountOfCars = TRAFFIC_AMOUNT_HIGH; 

@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The host's part of the scenes: Unity's scene files are not part of this code, so what each scene
+/// held is built here in code and registered by name. The managers that live through the whole game
+/// sit on one object of the first scene, kept with DontDestroyOnLoad.
+/// </summary>
+public static class GameScenes
+{
+    public const string FirstScene = "0Start";
+
+    /// <summary>The build settings: index 1 is the empty scene SceneLoader passes through.</summary>
+    static readonly string[] BuildScenes = { FirstScene, "Empty", "00Reset", "1MainMenu", "2Game", "3CarStore", "4Workshop", "MapAditive" };
+
+    public static void Register()
+    {
+        Engine.SetBuildScenes(BuildScenes);
+        Engine.RegisterScene(FirstScene, BuildFirstScene);
+        Engine.RegisterScene("LoadingScene", BuildLoadingScreen);
+        Engine.RegisterScene("LoadingScene0Start", BuildLoadingScreen);
+        Engine.RegisterScene("LoadingSceneReset", BuildLoadingScreen);
+        Engine.RegisterScene("00Reset", () => new GameObject("Reset").AddComponent<AutoDestroySingleton>());
+    }
+
+    /// <summary>Registers the scenes and loads the first one, as the player does when the game starts.</summary>
+    public static void Start()
+    {
+        Register();
+        Engine.LoadFirstScene(FirstScene);
+    }
+
+    static void BuildFirstScene()
+    {
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<ManagerScenes>();
+        managers.AddComponent<SceneLoader>();
+        managers.AddComponent<BackButton>();
+        UnityEngine.Object.DontDestroyOnLoad(managers);
+        BuildLoadingScreen();
+        new GameObject("StartMainScene").AddComponent<StartMainScene>();
+    }
+
+    /// <summary>
+    /// The loading screen: it outlives the scene loads it covers and goes away by itself once
+    /// ManagerScenes says that loading has finished.
+    /// </summary>
+    static void BuildLoadingScreen()
+    {
+        GameObject loading = new GameObject("LoadingScene");
+        GameObject canvas = new GameObject("LoadingCanvas");
+        canvas.transform.SetParent(loading.transform);
+        GameObject text = new GameObject("Loadingtext");
+        text.transform.SetParent(canvas.transform);
+        text.AddComponent<Text>();
+        loading.AddComponent<LoadingScene>();
+        UnityEngine.Object.DontDestroyOnLoad(loading);
+    }
+}

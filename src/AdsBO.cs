@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// One entry of the remote configuration's ads_values.ads list. No field is read in src/ yet.
+/// </summary>
+[Serializable]
+public class AdsBO
+{
+}

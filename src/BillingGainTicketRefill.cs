@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// The gain of the ticket refill: every ticket back.
+/// </summary>
+[Serializable]
+public class BillingGainTicketRefill : BillingGain
+{
+}

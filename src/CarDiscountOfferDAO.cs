@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+
+namespace EconomyModel
+{
+    /// <summary>
+    /// Car discount offers of the economy that may be put on show.
+    /// </summary>
+    [Serializable]
+    public class CarDiscountOfferDAO
+    {
+        public List<CarDiscountOffer> GetCarOffers()
+        {
+            throw new NotImplementedException("economy, issue 4");
+        }
+    }
+}

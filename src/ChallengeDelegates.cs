@@ -1,0 +1,3 @@
+public delegate void ChallengeCompletedCallBack();
+
+public delegate void CountDownEnd(CountDownTimer timer);

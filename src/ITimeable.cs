@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that counts time: ManagerTime hands it the seconds that have passed.
+/// </summary>
+public interface ITimeable
+{
+    void AddTime(double timeAmount);
+}

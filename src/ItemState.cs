@@ -1,0 +1,7 @@
+/// <summary>
+/// State of a gacha card.
+/// </summary>
+public enum ItemState
+{
+    INIT
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Colour given to one particle effect of a BreakablePropExplode.
+/// </summary>
+[Serializable]
+public class ParticleVisualsSetting
+{
+	public Color particleColor;
+}

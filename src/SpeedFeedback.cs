@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Speed effect of the exterior camera.
+/// </summary>
+public class SpeedFeedback : MonoBehaviour
+{
+}

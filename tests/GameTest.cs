@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a new world, as a new play of the game: the engine's objects, scenes and time,
+/// and the game's static state, with its own folder for saved data. What the game logs is kept.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly List<string> Log = new List<string>();
+    readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Engine.Reset(typeof(ManagerScenes).Assembly, typeof(GameScenes).Assembly);
+        Application.persistentDataPath = dataPath;
+        Application.logMessageReceived += Record;
+    }
+
+    void Record(string condition, string stackTrace, LogType type) => Log.Add(type + ": " + condition);
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= Record;
+        if (Directory.Exists(dataPath))
+        {
+            Directory.Delete(dataPath, true);
+        }
+    }
+}
