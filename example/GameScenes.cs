@@ -7,8 +7,19 @@ using UnityEngine.UI;
 /// held is built here in code and registered by name. The managers that live through the whole game
 /// sit on one object of the first scene, kept with DontDestroyOnLoad.
 /// </summary>
-public static class GameScenes
+public static partial class GameScenes
 {
+    // Each part of the game adds its managers to the first scene, and registers the scenes it has,
+    // in a file of its own (GameScenes.<Part>.cs) through these.
+    static partial void AddSavedProgress(GameObject managers);
+    static partial void AddEconomy(GameObject managers);
+    static partial void AddCars(GameObject managers);
+    static partial void AddFreeDrive(GameObject managers);
+    static partial void AddChallenges(GameObject managers);
+    static partial void AddMissions(GameObject managers);
+    static partial void AddRewards(GameObject managers);
+    static partial void AddSettings(GameObject managers);
+
     public const string FirstScene = "0Start";
 
     /// <summary>The build settings: index 1 is the empty scene SceneLoader passes through.</summary>
@@ -37,6 +48,14 @@ public static class GameScenes
         managers.AddComponent<ManagerScenes>();
         managers.AddComponent<SceneLoader>();
         managers.AddComponent<BackButton>();
+        AddSavedProgress(managers);
+        AddEconomy(managers);
+        AddCars(managers);
+        AddFreeDrive(managers);
+        AddChallenges(managers);
+        AddMissions(managers);
+        AddRewards(managers);
+        AddSettings(managers);
         UnityEngine.Object.DontDestroyOnLoad(managers);
         BuildLoadingScreen();
         new GameObject("StartMainScene").AddComponent<StartMainScene>();
