@@ -14,14 +14,19 @@ public class AdsDAO
     /// </summary>
     public static event ReloadAdsParamsCallBack OnReloadAdsParams;
 
+    public int maxVideoRewardsAvailable;
+    public int videoRewardCoolDown;
+    public int hcToWatchVideo;
+    public int timeFirstIntersticial;
+
     public int MaxVideoRewardsAvailable()
     {
-        throw new NotImplementedException("economy, issue 4");
+        return maxVideoRewardsAvailable;
     }
 
     public int VideoRewardCoolDown()
     {
-        throw new NotImplementedException("economy, issue 4");
+        return videoRewardCoolDown;
     }
 
     /// <summary>
@@ -29,11 +34,31 @@ public class AdsDAO
     /// </summary>
     public int GetHCToWatchVideo()
     {
-        throw new NotImplementedException("economy, issue 4");
+        return hcToWatchVideo;
     }
 
     public int GetTimeFirstIntersticial()
     {
-        throw new NotImplementedException("economy, issue 4");
+        return timeFirstIntersticial;
+    }
+
+    /// <summary>
+    /// Takes the ads values of the remote configuration, when it has some, and tells the listeners
+    /// that the ads parameters (these and AdsPlayerManager's) may have changed.
+    /// </summary>
+    public void Reload(RemoteAdsBO adsValues)
+    {
+        if (adsValues != null && adsValues.ads != null && adsValues.ads.Length > 0)
+        {
+            AdsBO ads = adsValues.ads[0];
+            maxVideoRewardsAvailable = ads.max_video_rewards;
+            videoRewardCoolDown = ads.video_reward_cooldown;
+            hcToWatchVideo = ads.hc_to_watch_video;
+            timeFirstIntersticial = ads.time_first_interstitial;
+        }
+        if (OnReloadAdsParams != null)
+        {
+            OnReloadAdsParams();
+        }
     }
 }

@@ -6,4 +6,5 @@ using System;
 [Serializable]
 public abstract class BillingGain
 {
+    public abstract void Give();
 }

@@ -7,4 +7,14 @@ using System;
 public class BillingGainPack : BillingGain
 {
     public Price gain;
+
+    public BillingGainPack(Price gain)
+    {
+        this.gain = gain;
+    }
+
+    public override void Give()
+    {
+        Singleton<ManagerBilling>.instance.Give(gain);
+    }
 }

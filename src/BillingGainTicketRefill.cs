@@ -6,4 +6,8 @@ using System;
 [Serializable]
 public class BillingGainTicketRefill : BillingGain
 {
+    public override void Give()
+    {
+        Singleton<ManagerTickets>.instance.GiveAll();
+    }
 }

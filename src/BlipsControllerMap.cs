@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the map's point-of-interest blips.
+/// Holds the map's point-of-interest blips (its children).
 /// </summary>
 public class BlipsControllerMap : MonoBehaviour
 {
@@ -10,6 +10,7 @@ public class BlipsControllerMap : MonoBehaviour
 	/// </summary>
 	public BlipInfo GetCurrenBlipInfoPosition()
 	{
-		throw new System.NotImplementedException("free drive, issue 6");
+		string id = Singleton<ManagerCarLoader>.instance.currentPOIInfo.id;
+		return System.Array.Find(GetComponentsInChildren<BlipInfo>(), x => x.id == id);
 	}
 }

@@ -4,29 +4,37 @@ using System.Collections.Generic;
 namespace EconomyModel
 {
     /// <summary>
-    /// Blueprint data of the economy: respawn timer in seconds, spawners and their currencies.
+    /// Blueprint data of the economy: respawn timer in seconds, spawners and their currencies, how
+    /// many are out at once.
     /// </summary>
     [Serializable]
     public class BlueprintDAO
     {
+        public int timeBetweenItems;
+        public int maxItemsAvailable;
+        public BluePrintInfo[] spawners;
+
         public int GetTimeBetweentItems()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return timeBetweenItems;
         }
 
         public CurrencyType GetBluePrintBySpawner(int id)
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return Array.Find(spawners, x => x.id == id).currencyType;
         }
 
+        /// <summary>
+        /// One entry per spawner, read from its saved state.
+        /// </summary>
         public List<BluePrintInfo> GetBluePrints()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return new List<BluePrintInfo>(Array.ConvertAll(spawners, x => new BluePrintInfo(x.id)));
         }
 
         public int GetMaxItemsAvailable()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return maxItemsAvailable;
         }
     }
 }

@@ -25,7 +25,6 @@ public class BreakableProp : MonoBehaviour {
 	public Collider myCollider;
 
 	public SoundBreakableProp soundBreakableProp;
-	public ScoreBreakableProp scoreBreakabeProp;
 
 	/// <summary>
 	/// If false, the pieces stop colliding with the player car after the crash.
@@ -78,8 +77,8 @@ public class BreakableProp : MonoBehaviour {
 			soundBreakableProp.Reset ();
 		}
 
-		if ( (bool)scoreBreakabeProp ) {
-			scoreBreakabeProp.ResetBreakablePropScore ();
+		if ( (bool)scoreBreakableProp ) {
+			scoreBreakableProp.ResetBreakablePropScore ();
 		}
 	}
 

@@ -7,8 +7,16 @@ public class BreakablePropExplode : MonoBehaviour
 {
 	public ParticleVisualsSetting[] particles;
 
+	/// <summary>
+	/// Plays every effect in the colour its setting holds now.
+	/// </summary>
 	public void PlayExplosionEffect()
 	{
-		throw new System.NotImplementedException("free drive, issue 6");
+		foreach (ParticleVisualsSetting setting in particles)
+		{
+			ParticleSystem.MainModule main = setting.particleSystem.main;
+			main.startColor = setting.particleColor;
+			setting.particleSystem.Play();
+		}
 	}
 }

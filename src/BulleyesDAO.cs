@@ -10,29 +10,59 @@ namespace EconomyModel
     [Serializable]
     public class BulleyesDAO
     {
+        /// <summary>
+        /// Numbers by tier (1, 2, 3) or by reward type (BRONZE, SILVER, GOLD).
+        /// </summary>
+        [Serializable]
+        public class Values
+        {
+            public int[] values;
+        }
+
+        [Serializable]
+        public class Cluster
+        {
+            public int cluster;
+            public int[] itemsByTier;
+        }
+
+        public int timeBetweenItems;
+        public BulleyeInfo[] bullEyes;
+
+        /// <summary>
+        /// For each tier, the weights of BRONZE, SILVER and GOLD.
+        /// </summary>
+        public Values[] percentageByTier;
+
+        /// <summary>
+        /// Amounts of BRONZE, SILVER and GOLD.
+        /// </summary>
+        public int[] rewardByType;
+        public Cluster[] clusters;
+
         public int GetTimeBetweentItems()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return timeBetweenItems;
         }
 
         public List<BulleyeInfo> GetBullEyes()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return new List<BulleyeInfo>(Array.ConvertAll(bullEyes, x => new BulleyeInfo(x.id, x.tier, x.cluster)));
         }
 
         public int[] GetPercentageByTier(int tier)
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return percentageByTier[tier - 1].values;
         }
 
         public int GetRewardByType(BulleyesRewardType type)
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return rewardByType[(int)type - 1];
         }
 
         public int[] GetNumberOfItemAvailableByCluster(int cluster)
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return Array.Find(clusters, x => x.cluster == cluster).itemsByTier;
         }
     }
 }

@@ -8,9 +8,11 @@ namespace EconomyModel
     [Serializable]
     public class BundleDAO
     {
+        public int starterBundleTimer;
+
         public int GetStarterBundleTimer()
         {
-            throw new NotImplementedException("economy, issue 4");
+            return starterBundleTimer;
         }
     }
 }

@@ -8,9 +8,12 @@ namespace EconomyModel
     [Serializable]
     public class BundleOfferParamsDAO
     {
+        public int minTimeBetweenOffers;
+        public int maxTimeBetweenOffers;
+
         public int GetRandomTime()
         {
-            throw new NotImplementedException("economy, issue 4");
+            return UnityEngine.Random.Range(minTimeBetweenOffers, maxTimeBetweenOffers + 1);
         }
     }
 }

@@ -9,9 +9,11 @@ namespace EconomyModel
     [Serializable]
     public class CarDiscountOfferDAO
     {
+        public List<CarDiscountOffer> carOffers = new List<CarDiscountOffer>();
+
         public List<CarDiscountOffer> GetCarOffers()
         {
-            throw new NotImplementedException("economy, issue 4");
+            return carOffers;
         }
     }
 }

@@ -14,6 +14,9 @@ public class ChronometerItemsController
     /// </summary>
     public double TIME_BETWEEN_ITEMS;
 
+    /// <summary>
+    /// When set, no time is counted while the game's time is frozen (Time.timeScale at zero).
+    /// </summary>
     public bool checkTimeFrozen;
 
     private readonly string key;
@@ -54,7 +57,7 @@ public class ChronometerItemsController
     public bool AddTime(double timeAmount)
     {
         bool becameAvailable = false;
-        if (!data.isAvailable)
+        if (!data.isAvailable && !(checkTimeFrozen && Time.timeScale == 0f))
         {
             data.timeLeft -= (float)timeAmount;
             if (data.timeLeft <= 0f)

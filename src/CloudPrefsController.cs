@@ -407,7 +407,7 @@ public abstract class CloudPrefsController : MonoBehaviour
 		}
 		PlayerPrefStore preferences = this.GetPreferences();
 		string data = JsonUtility.ToJson(preferences);
-		TimeSpan time = new TimeSpan(Singleton<ManagerTime>.instance.currentDateTime.ToBinary());
+		TimeSpan time = TimeSpan.FromSeconds(this.prefsData.playerGlobalPlayTime);
 		Logger.Log(this.TAG, string.Concat(new object[]
 		{
 			"Writting cloud login id: ",

@@ -1,22 +1,36 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows the game's own ads (GUIWdCustomAds) in place of the ad network's.
+/// Shows the game's own ads (GUIWdCustomAds, an ad of the bundle on show) in place of the ad
+/// network's; the action waiting on the ad goes on when it is closed.
 /// </summary>
 public class CustomAdsController : MonoBehaviour
 {
+    public GameObject pnCustomAds;
+
     public void Init()
     {
-        throw new System.NotImplementedException("economy, issue 4");
+        Logger.Log("CustomAdsController", "Init");
     }
 
     public void LoadAdVideo(DoSomethingOnCloseAds doSomethingOnCloseAds)
     {
-        throw new System.NotImplementedException("economy, issue 4");
+        Show(doSomethingOnCloseAds);
     }
 
     public void LoadAdVideoWithPostProcess(DoSomethingOnCloseAds doSomethingOnCloseAds)
     {
-        throw new System.NotImplementedException("economy, issue 4");
+        Show(doSomethingOnCloseAds);
+    }
+
+    private void Show(DoSomethingOnCloseAds doSomethingOnCloseAds)
+    {
+        NGUITools.AddChild(UIRootController.currentUIRoot, pnCustomAds).GetComponent<GUIWdCustomAds>().Init(() =>
+        {
+            if (doSomethingOnCloseAds != null)
+            {
+                doSomethingOnCloseAds();
+            }
+        });
     }
 }

@@ -9,29 +9,39 @@ namespace EconomyModel
     [Serializable]
     public class DailyRewardDAO
     {
+        public int timeBetweenItems;
+        public int timeBetweenResetItems;
+        public int positionCarUnlock;
+
+        /// <summary>
+        /// The first ladder, which ends with a car; the ladders after it.
+        /// </summary>
+        public Prize[] firstTimeRewards;
+        public Prize[] rewards;
+
         public int GetTimeBetweenItems()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return timeBetweenItems;
         }
 
         public int GetTimeBetweenResetItems()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return timeBetweenResetItems;
         }
 
         public Prize[] GetRewards(bool isFirstTime)
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return isFirstTime ? firstTimeRewards : rewards;
         }
 
         public int GetNumOfDays()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return firstTimeRewards.Length;
         }
 
         public int GetPositionCarUnlock()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return positionCarUnlock;
         }
     }
 }

@@ -22,6 +22,7 @@ public class EconomyManager : Singleton<EconomyManager>
     public RouletteDAO rouletteDAO = new RouletteDAO();
     public BlueprintDAO blueprintDAO = new BlueprintDAO();
     public BulleyesDAO bulleyesDAO = new BulleyesDAO();
+    public MissionDAO missionDAO = new MissionDAO();
 
     void Awake()
     {

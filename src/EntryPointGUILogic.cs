@@ -115,11 +115,11 @@ public class EntryPointGUILogic : MonoBehaviour
 
     public void ShowStartChallengePanel()
     {
-        if (challengeInfo != null)
+        if (chInfo != null)
         {
             // Sprint and Radar are timed, so their label shows the best time; all other types show
             // the best score.
-            switch (challengeInfo.challengeType)
+            switch (chInfo.challengeType)
             {
                 case ChallengeType.Sprint:
                 case ChallengeType.Radar:

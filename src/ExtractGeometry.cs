@@ -50,21 +50,20 @@ public class ExtractGeometry : MonoBehaviour
 
         meshRenderer.materials = materials.ToArray();
 
+        int firstVertex = 0;
         for (int i = 0; i < validWidgets.Count; i++)
         {
             Vector3[] favj = validWidgets[i].geometry.verts.ToArray();
-            // Indices restart at zero per widget, so every submesh after the first points into the
-            // first widget's vertices.
-            mesh.SetTriangles(GetTriangles(favj), i);
+            mesh.SetTriangles(GetTriangles(favj, firstVertex), i);
+            firstVertex += favj.Length;
         }
         mesh.RecalculateBounds();
     }
 
-    private int[] GetTriangles(Vector3[] vertices)
+    private int[] GetTriangles(Vector3[] vertices, int ini)
     {
         var triangles = new List<int>();
 
-        int ini = 0;
         for (int i = 0; i < vertices.Length / 4; i++)
         {
 

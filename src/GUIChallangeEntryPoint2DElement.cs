@@ -1,12 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Map icon of a challenge entry point.
+/// Map icon of a challenge entry point: the challenge's icon, and a mark once it is completed.
 /// </summary>
 public class GUIChallangeEntryPoint2DElement : MonoBehaviour
 {
+    public UILabel icChallenge;
+    public UIWidget wdCompleted;
+
     public void SetElementUI(ChallengeInfo challengeInfo)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        icChallenge.text = Singleton<GUIUtils>.instance.GetChallengeIconFromChallengeType(challengeInfo.challengeType);
+        NGUITools.SetActive(wdCompleted.gameObject, challengeInfo.completed);
     }
 }

@@ -50,9 +50,7 @@ public class GUICollectedReward : MonoBehaviour
 	public void InitCollectable(BulleyeInfo colletable)
 	{
 		spIconShadow.spriteName = "SPTierShadow";
-		// The reward table is indexed by the enum's integer value, so its order must match
-		// BulleyesRewardType.
-		lblCurrencyAmount.text = Singleton<ManagerBulleye>.instance.rewards[(int)colletable.type].amount + string.Empty;
+		lblCurrencyAmount.text = Singleton<ManagerBulleye>.instance.GetRewardByType(colletable.type).amount + string.Empty;
 
 		wdCollectable.SetActive(true);
 		wdToolkit.SetActive(false);

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The garage view: walks the cars and tells which one is selected.
+/// The garage view: walks the cars, locked ones too, and tells which one is selected. The car
+/// shown is also the car to drive (ManagerCarLoader.selectedCarInfo).
 /// </summary>
 public class GUIControllerGarage : MonoBehaviour
 {
@@ -22,18 +24,64 @@ public class GUIControllerGarage : MonoBehaviour
         }
     }
 
+    public GarageCarsManager garageCarsManager;
+    public GUISpCarIcon spCarIcon;
+    public UIWidget wdLocked;
+    public UIWidget wdDriveButton;
+    public GUIPnCarProgress pnCarProgress;
+
+    private CarInfo selectedCarInfo;
+
+    void Awake()
+    {
+        spCarIcon.Initialize();
+    }
+
     public void NextCar()
     {
-        throw new System.NotImplementedException("cars, issue 5");
+        ShowCar(1);
     }
 
     public void PreviousCar()
     {
-        throw new System.NotImplementedException("cars, issue 5");
+        ShowCar(-1);
+    }
+
+    private void ShowCar(int step)
+    {
+        List<CarInfo> cars = Singleton<ManagerCarInfo>.instance.cars;
+        ShowCar(cars[(cars.IndexOf(selectedCarInfo) + step + cars.Count) % cars.Count]);
     }
 
     public CarInfo GetSelectedCarInfo()
     {
-        throw new System.NotImplementedException("cars, issue 5");
+        return selectedCarInfo;
+    }
+
+    /// <summary>
+    /// Selects the car and shows it.
+    /// </summary>
+    public void ShowCar(CarInfo carInfo)
+    {
+        selectedCarInfo = carInfo;
+        Singleton<ManagerCarLoader>.instance.selectedCarInfo = carInfo;
+        garageCarsManager.UpdagetGUI();
+    }
+
+    /// <summary>
+    /// Shows the selected car's icon, whether it is locked, and, when it is not, the drive button
+    /// and its upgrade panel.
+    /// </summary>
+    public void UpdateGUI()
+    {
+        bool unlocked = selectedCarInfo.IsUnlock();
+        spCarIcon.UpdateGUI(selectedCarInfo);
+        NGUITools.SetActive(wdLocked.gameObject, !unlocked);
+        NGUITools.SetActive(wdDriveButton.gameObject, unlocked);
+        NGUITools.SetActive(pnCarProgress.gameObject, unlocked);
+        if (unlocked)
+        {
+            pnCarProgress.UpdateInfo(selectedCarInfo);
+        }
     }
 }

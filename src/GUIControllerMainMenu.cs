@@ -170,6 +170,7 @@ public class GUIControllerMainMenu : MonoBehaviour
 
     public void GoToGarageShortcut(CarInfo carInfo)
     {
+        garageCarsManager.ShowCarWithID(carInfo.ID);
         GoToGarage();
     }
 

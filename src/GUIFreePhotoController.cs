@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Free photo mode in the game scene.
+/// Free photo mode in the game scene: sits on the free-view panel that the HUD's photo button
+/// opens, and is in photo mode while that panel is shown.
 /// </summary>
 public class GUIFreePhotoController : MonoBehaviour
 {
@@ -22,10 +23,25 @@ public class GUIFreePhotoController : MonoBehaviour
         }
     }
 
+    public GUIWdHUD hud;
+
     public bool inPhotoMode { get; private set; }
 
+    void OnEnable()
+    {
+        inPhotoMode = true;
+    }
+
+    void OnDisable()
+    {
+        inPhotoMode = false;
+    }
+
+    /// <summary>
+    /// Leaves photo mode as the HUD's back action does.
+    /// </summary>
     public void EndPhotoMode()
     {
-        throw new System.NotImplementedException("settings, audio and photo, issue 10");
+        hud.HidePhotoPanel();
     }
 }

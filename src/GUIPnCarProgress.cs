@@ -32,7 +32,7 @@ public class GUIPnCarProgress : MonoBehaviour {
         lbAmount.text = carProgress.level + "/" + currentCarInfo.carProgress.GetHighLevel();
         // Level over high level, e.g. 3/10 gives a fill of 0.3.
         fillBar.fillAmount = (float)carProgress.level / (float)currentCarInfo.carProgress.GetHighLevel();
-        lbPriceSC.text = carProgress.prices[0].amount.ToString();
+        lbPriceSC.text = currentCarInfo.carProgress.GetNextLevel().prices[0].amount.ToString();
         // At max level only the max label shows; otherwise the pay button, plus blueprint price
         // when a second price exists.
         if (currentCarInfo.carProgress.isHighLevel()) {

@@ -1,7 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Panels shown over the full map.
+/// Panels shown over the full map, and the start and end of the map scene: once the map is ready
+/// it marks the player's place and ends the loading, and when it goes away the map may be opened
+/// again.
 /// </summary>
 public class GUIPnMapController : MonoBehaviour
 {
@@ -10,13 +12,28 @@ public class GUIPnMapController : MonoBehaviour
 	/// </summary>
 	public static bool guiOpened;
 
+	public MyPosition myPosition;
+
+	public GameObject[] panels;
+
+	void OnDisable()
+	{
+		Singleton<ManagerScenes>.instance.mapOpen = false;
+	}
+
 	public void Init()
 	{
-		throw new System.NotImplementedException("free drive, issue 6");
+		HideAll();
+		myPosition.Init();
+		Singleton<ManagerScenes>.instance.LaunchOnFinishedLoading();
 	}
 
 	public void HideAll()
 	{
-		throw new System.NotImplementedException("free drive, issue 6");
+		foreach (GameObject panel in panels)
+		{
+			NGUITools.SetActive(panel, false);
+		}
+		guiOpened = false;
 	}
 }

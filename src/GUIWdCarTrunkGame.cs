@@ -32,8 +32,9 @@ public class GUIWdCarTrunkGame : MonoBehaviour
 			NGUITools.SetActive(trungGamePopUp.gameObject, false);
 		}
 		
-		// With no internet and an expired timer the amount cannot be trusted, so dashes are shown;
-		// ShowProgress below still writes the amount over them.
+		ShowProgress(Singleton<ManagerCarLoader>.instance.selectedCarInfo);
+		
+		// With no internet and an expired timer the amount cannot be trusted, so dashes are shown.
 		if(!Singleton<ManagerTime>.instance.isInternetAvailable && Singleton<ManagerCarLoader>.instance.selectedCarInfo.carTrunkChronometer.timeLeft == 0)
 		{
 			lbInfo.text = "--:--:--";
@@ -42,8 +43,6 @@ public class GUIWdCarTrunkGame : MonoBehaviour
 		{
 			lbInfo.text = Singleton<ManagerCarLoader>.instance.selectedCarInfo.carTrunkChronometer.amount.ToString("N0", Singleton<GUIUtils>.instance.ci) + "/" + Singleton<ManagerCarLoader>.instance.selectedCarInfo.carTrunkChronometer.trunk.size.ToString("N0", Singleton<GUIUtils>.instance.ci);
 		}
-
-		ShowProgress(Singleton<ManagerCarLoader>.instance.selectedCarInfo);
 		
 		// The fill ratio uses float division, so for example 30/40 gives 0.75. A trunk size of
 		// zero gives Infinity or NaN instead of an exception.

@@ -7,10 +7,6 @@ using System.Collections.Generic;
 /// </summary>
 public class GUIWdChallengePanelInfo : MonoBehaviour {
 
-    /// <summary>
-    /// UpdateInfo never assigns this field, so Play reads its current value, which stays 0 unless
-    /// set elsewhere.
-    /// </summary>
     private int carId;
     ChallengeInfo chInfo;
     public UILabel icChallenge;
@@ -24,6 +20,7 @@ public class GUIWdChallengePanelInfo : MonoBehaviour {
     public void UpdateInfo(int carId, ChallengeInfo chInfo, List<Prize> prizes)
     {
         this.chInfo = chInfo;
+        this.carId = carId;
         icChallenge.text = GUIUtils.instance.GetChallengeIconFromChallengeType(chInfo.challengeType);
         lbChallengeName.text = Localization.Get(chInfo.challengeAuxName);
 
@@ -94,6 +91,7 @@ public class GUIWdChallengePanelInfo : MonoBehaviour {
         ManagerScenes.instance.challengeInfo = chInfo;
 
         // The car's return point is set to the challenge blip before the scene loads.
+        ManagerCarLoader.instance.lastPointInteractionable = new PointInteractionable();
         ManagerCarLoader.instance.lastPointInteractionable.position = ManagerPOIInfo.instance.GetBlipChallenge(chInfo).position;
         ManagerCarLoader.instance.lastPointInteractionable.rotation = Quaternion.identity;
 

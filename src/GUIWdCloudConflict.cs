@@ -113,9 +113,7 @@ public class GUIWdCloudConflict : MonoBehaviour {
 		try {
 			System.DateTime dateTime = System.DateTime.FromBinary (dataPrefs.lastTimeSaved);
 			cloudBoard.lblDate.text = dateTime.Day + "/" + dateTime.Month + "/" + dateTime.Year;
-			// The TimeSpan is built from all the ticks since year 1, not just the time of day, so
-			// the hour text depends on how SecondsToHhMm handles long spans.
-			System.TimeSpan time = new System.TimeSpan (dateTime.Ticks);
+			System.TimeSpan time = dateTime.TimeOfDay;
 			cloudBoard.lblHour.text = Converter.SecondsToHhMm(time.TotalSeconds, false) + "H";
 		} catch (System.Exception) {
 			cloudBoard.lblDate.text = "unknow_";

@@ -5,8 +5,10 @@ using UnityEngine;
 /// </summary>
 public class GUIWdFillSection : MonoBehaviour
 {
+    public UISprite spFill;
+
     public void UpdateGUI(float fillAmount)
     {
-        throw new System.NotImplementedException("rewards, issue 9");
+        spFill.fillAmount = fillAmount;
     }
 }

@@ -28,6 +28,7 @@ public class GUIWdGachaItem : MonoBehaviour
 
     public UISprite spShadowFaceDown;
     public UISprite spFade;
+    public GUIWdInfoReward infoReward;
 
     /// <summary>
     /// Set on the cards of prizes won, as opposed to the cards of the preview strip.
@@ -36,19 +37,69 @@ public class GUIWdGachaItem : MonoBehaviour
 
     public ItemState currentState;
 
+    private Prize prize;
+
     /// <summary>
-    /// Shows the prize; isPreview is set for the cards of the moving strip of possible prizes.
+    /// Shows the prize; isPreview is set for the cards of the moving strip of possible prizes, which
+    /// are face up. A prize card starts face down.
     /// </summary>
     public void UpdateInfo(Prize prize, bool isPreview)
     {
-        throw new System.NotImplementedException("rewards, issue 9");
+        this.prize = prize;
+        infoReward.UpdateItem(prize);
+        currentState = isPreview ? ItemState.SHOWN : ItemState.INIT;
+        tweenRotationDown.ResetToBeginning();
     }
 
     /// <summary>
-    /// Turns the card over to reveal its prize.
+    /// Turns the card over, gives its prize, and moves the reveal on to the next card.
     /// </summary>
     public void ShowAnimated()
     {
-        throw new System.NotImplementedException("rewards, issue 9");
+        if (currentState != ItemState.INIT)
+        {
+            return;
+        }
+        currentState = ItemState.SHOWN;
+        tweenRotationDown.PlayForward();
+        boxCollider.enabled = false;
+        NGUITools.SetActive(spShadowFaceDown.gameObject, false);
+        prize.Give();
+        if (OnGachaOpen != null)
+        {
+            OnGachaOpen();
+        }
+        GachaController.instance.CenterCard(this);
+    }
+
+    /// <summary>
+    /// A tap on the centred card turns it over.
+    /// </summary>
+    void OnClick()
+    {
+        ShowAnimated();
+    }
+
+    /// <summary>
+    /// A preview card leaves the strip once half a card past the edge of the panel's clip region.
+    /// </summary>
+    void Update()
+    {
+        if (isReward)
+        {
+            return;
+        }
+        UIPanel panel = NGUITools.FindInParents<UIPanel>(gameObject);
+        float x = transform.position.x;
+        float limit = (panel.baseClipRegion.z + separationMarginRight.transform.position.x - x) / 2f;
+        float offset = x - (panel.transform.position.x + panel.baseClipRegion.x + panel.clipOffset.x);
+        if (offset < -limit && OnGachaLimitedReachedLeft != null)
+        {
+            OnGachaLimitedReachedLeft(this);
+        }
+        else if (offset > limit && OnGachaLimitedReachedRight != null)
+        {
+            OnGachaLimitedReachedRight(this);
+        }
     }
 }

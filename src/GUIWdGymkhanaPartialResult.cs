@@ -5,8 +5,10 @@ using UnityEngine;
 /// </summary>
 public class GUIWdGymkhanaPartialResult : MonoBehaviour
 {
+    public UILabel lbValue;
+
     public void SetSkillValue(float points)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        lbValue.text = points.ToString("N0", Singleton<GUIUtils>.instance.ci);
     }
 }

@@ -40,6 +40,7 @@ public class GUIWdMissionSlotController : MonoBehaviour
 	[SerializeField] MissionSlot slot;
 	
 	bool mustClaim = false;
+	bool claimTwice;
 	
     MissionState currentState = MissionState.UNASSIGNED;
 	
@@ -64,11 +65,12 @@ public class GUIWdMissionSlotController : MonoBehaviour
     void OnDisable()
     {
         // mustClaim is set only while GetReward is between its short wait and its payout. If the
-        // object is disabled in that window, the coroutine stops, so the mission is closed here
-        // instead. The currency in that case has not been given.
+        // object is disabled in that window, the coroutine stops, so the reward is paid and the
+        // mission closed here instead.
         if (mustClaim)
         {
-			slot.MissionTimeOut (Analitycs_MISSION_TYPE.CLAIMED, true);
+            ManagerBilling.instance.Give(CurrencyType.HARD_CURRENCY, slot.mission.missionDataPrefs.rewardData.amount * (claimTwice ? 2 : 1));
+			slot.MissionTimeOut (Analitycs_MISSION_TYPE.CLAIMED, claimTwice);
         }
 		
 		// The top-bar notification is recomputed when the panel closes, because claims made here
@@ -133,6 +135,7 @@ public class GUIWdMissionSlotController : MonoBehaviour
     public IEnumerator GetReward(bool doubleReward)
     {
         mustClaim = true;
+        claimTwice = doubleReward;
         // Unscaled wait, so the payout still happens while the game is paused with timeScale at 0.
         yield return StartCoroutine(CoroutineUtil.WaitForUnscaledSeconds(0.1f));
 

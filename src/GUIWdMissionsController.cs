@@ -93,8 +93,7 @@ public class GUIWdMissionsController : MonoBehaviour {
             Debug.LogError("[GUIWdMissionsController] - Init: Unable to grab the MissionsManager!");
         }
 
-        // Looked up on every Init; OpenMissionsPanel dereferences it in its log line, so a scene
-        // without GUIControllerGame fails there.
+        // Looked up on every Init; a scene without GUIControllerGame, as the main menu, leaves it null.
         guiControllerGame = FindObjectOfType<GUIControllerGame>();
     }
 
@@ -134,7 +133,7 @@ public class GUIWdMissionsController : MonoBehaviour {
 
     public void OpenMissionsPanel()
     {
-        Debug.Log("GUIWdMissionsController.OpenMissionsPanel::::" + gameObject.name + "     " + isInGAME.ToString() + "    " + guiControllerGame.guiWdHUD.gameObject.name + "    " + guiControllerGame.persistenElements.gameObject.name + "     ");
+        Debug.Log("GUIWdMissionsController.OpenMissionsPanel::::" + gameObject.name + "     " + isInGAME.ToString());
         // Ad calls run before any branch, so they fire on every open, including the one
         // DriveButton makes in the game scene.
         YAdsController.ShowInsert(2, "任务界面、地图界面 10%弹出");

@@ -5,8 +5,12 @@ using UnityEngine;
 /// </summary>
 public class GUIWdToogleState : MonoBehaviour
 {
+    public GameObject wdOn;
+    public GameObject wdOff;
+
     public void Activate(bool enabled)
     {
-        throw new System.NotImplementedException("settings, audio and photo, issue 10");
+        NGUITools.SetActive(wdOn, enabled);
+        NGUITools.SetActive(wdOff, !enabled);
     }
 }

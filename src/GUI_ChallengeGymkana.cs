@@ -1,29 +1,44 @@
 using UnityEngine;
 
 /// <summary>
-/// Gymkhana HUD: chronometer, total and combo points with the multiplier, and the drift and jump
-/// scores as they happen.
+/// Gymkhana HUD: chronometer, total and combo points with the multiplier, the drift and jump
+/// scores as they happen, and the result. The welcome screen hides this object; the start of the
+/// run shows it again.
 /// </summary>
 public class GUI_ChallengeGymkana : MonoBehaviour
 {
+    public GUI_ChallengeController guiChallengeController;
     public UIPanel pnGymkana;
     public GUIPnGhymkhana gUIPnGhymkhana;
+    public UILabel lbChrono;
+    public UILabel lbTotalPoints;
+    public UILabel lbPartialPoints;
+    public UILabel lbMultiplier;
+    public UILabel lbDrift;
+    public UILabel lbJump;
     [HideInInspector]
     public GymkhanaChallenge managerGymkhana;
 
+    /// <summary>
+    /// Called when the countdown ends.
+    /// </summary>
     public void StartChallenge()
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        gameObject.SetActive(true);
+        UtilChallenge.ShowModePanel(guiChallengeController, pnGymkana);
+        managerGymkhana.StartChallenge();
     }
 
     public void UpdateChronometer(float timeLeft)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        lbChrono.text = Converter.SecondsToRaceTime(timeLeft, true);
     }
 
     public void UpdateScores(float totalPoints, float partialPoints, float multiplier)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        lbTotalPoints.text = totalPoints.ToString("N0", Singleton<GUIUtils>.instance.ci);
+        lbPartialPoints.text = partialPoints.ToString("N0", Singleton<GUIUtils>.instance.ci);
+        lbMultiplier.text = "x" + multiplier;
     }
 
     /// <summary>
@@ -31,7 +46,7 @@ public class GUI_ChallengeGymkana : MonoBehaviour
     /// </summary>
     public void RegisterDriftScore(float points)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        lbDrift.text = points.ToString("N0", Singleton<GUIUtils>.instance.ci);
     }
 
     /// <summary>
@@ -39,16 +54,30 @@ public class GUI_ChallengeGymkana : MonoBehaviour
     /// </summary>
     public void UpdateDriftScore(float points)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        lbDrift.text = "+" + points.ToString("N0", Singleton<GUIUtils>.instance.ci);
     }
 
     public void RegisterJumpScore(float points)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        lbJump.text = points.ToString("N0", Singleton<GUIUtils>.instance.ci);
     }
 
     public void UpdateJumpScore(float points)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        lbJump.text = "+" + points.ToString("N0", Singleton<GUIUtils>.instance.ci);
+    }
+
+    public void ShowResultPanel(ScoreGymkhanaChallengeInfo score, bool completed)
+    {
+        gUIPnGhymkhana.TimeUP();
+        GUIPnChallengeFinish finish = UtilChallenge.ShowFinishPanel(guiChallengeController, pnGymkana, completed);
+        if (completed)
+        {
+            finish.SetValuesForChallengeCompleted(score, managerGymkhana.challengeInfo.scoreInfo);
+        }
+        else
+        {
+            finish.SetValuesForChallengeFailed(score, managerGymkhana.challengeInfo.scoreInfo);
+        }
     }
 }

@@ -5,32 +5,52 @@ using UnityEngine;
 /// </summary>
 public class GUI_ChallengeRadar : MonoBehaviour
 {
+    public GUI_ChallengeController guiChallengeController;
     public UIPanel pnRadar;
+    public UILabel lbChrono;
+    public UILabel lbLastSpeed;
     [HideInInspector]
     public RadarChallenge managerRadar;
+    /// <summary>
+    /// The speed trap the arrow points at.
+    /// </summary>
+    [HideInInspector]
+    public Transform arrowTarget;
 
+    /// <summary>
+    /// Called when the countdown ends.
+    /// </summary>
     public void StartChallenge()
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        UtilChallenge.ShowModePanel(guiChallengeController, pnRadar);
+        managerRadar.StartChallenge();
     }
 
     public void UpdateChronometer(float timeLeft)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        lbChrono.text = Converter.SecondsToRaceTime(timeLeft, true);
     }
 
     public void SetNextWayPointForArrow(Transform radarPoint)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        arrowTarget = radarPoint;
     }
 
     public void InsertEntryTime(int checkpoint, float speed)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        lbLastSpeed.text = string.Format(Localization.Get("events_speed_camera_checkpoint"), checkpoint) + " " + Converter.MSToCurrentUnits(speed, true);
     }
 
     public void ShowResultPanel(ScoreRadarChallengeInfo score, bool completed)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        GUIPnChallengeFinish finish = UtilChallenge.ShowFinishPanel(guiChallengeController, pnRadar, completed);
+        if (completed)
+        {
+            finish.SetValuesForChallengeCompleted(score, managerRadar.challengeInfo.scoreInfo);
+        }
+        else
+        {
+            finish.SetValuesForChallengeFailed(score, managerRadar.challengeInfo.scoreInfo);
+        }
     }
 }

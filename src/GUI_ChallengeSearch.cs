@@ -5,28 +5,42 @@ using UnityEngine;
 /// </summary>
 public class GUI_ChallengeSearch : MonoBehaviour
 {
+    public GUI_ChallengeController guiChallengeController;
     public UIPanel pnSearch;
     public GUIPnSearch gUIPnSearch;
     [HideInInspector]
     public SearchChallenge managerSearch;
 
+    /// <summary>
+    /// Called when the countdown ends.
+    /// </summary>
     public void StartChallenge()
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        UtilChallenge.ShowModePanel(guiChallengeController, pnSearch);
+        gUIPnSearch.SetMinimunScore(managerSearch.challengeInfo.configurationInfo.minimunPoints);
+        managerSearch.StartChallenge();
     }
 
     public void UpdateChronometer(float timeLeft)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        gUIPnSearch.UpdateChronometer(timeLeft);
     }
 
     public void UpdateDestructionScore(float points)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        gUIPnSearch.RecordDestructionStunt(points);
     }
 
     public void ShowResultPanel(ScoreSearchChallengeInfo score, bool completed)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        GUIPnChallengeFinish finish = UtilChallenge.ShowFinishPanel(guiChallengeController, pnSearch, completed);
+        if (completed)
+        {
+            finish.SetValuesForChallengeCompleted(score, managerSearch.challengeInfo.scoreInfo);
+        }
+        else
+        {
+            finish.SetValuesForChallengeFailed(score, managerSearch.challengeInfo.scoreInfo);
+        }
     }
 }

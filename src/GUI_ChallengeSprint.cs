@@ -5,37 +5,60 @@ using UnityEngine;
 /// </summary>
 public class GUI_ChallengeSprint : MonoBehaviour
 {
+    public GUI_ChallengeController guiChallengeController;
     public UIPanel pnSprint;
+    public UILabel lbChrono;
+    public UILabel lbTotalTime;
+    public UIGrid wdPartialTimes;
+    public Gui_SprintPartialTimeEntry partialTimeEntry;
     [HideInInspector]
     public SprintChallenge managerSprint;
+    /// <summary>
+    /// The checkpoint the arrow points at.
+    /// </summary>
+    [HideInInspector]
+    public Transform arrowTarget;
 
+    /// <summary>
+    /// Called when the countdown ends.
+    /// </summary>
     public void StartChallenge()
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        UtilChallenge.ShowModePanel(guiChallengeController, pnSprint);
+        managerSprint.StartChallenge();
     }
 
     public void UpdateChronometer(float timeLeft)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        lbChrono.text = Converter.SecondsToRaceTime(timeLeft, true);
     }
 
     public void UpdateChronometerTotalTime(float timePassed)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        lbTotalTime.text = Converter.SecondsToRaceTime(timePassed, true);
     }
 
     public void SetNextWayPointForArrow(Transform wayPoint)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        arrowTarget = wayPoint;
     }
 
     public void InsertEntryTime(int checkpoint, float partialTime)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        NGUITools.AddChild(wdPartialTimes.gameObject, partialTimeEntry.gameObject).GetComponent<Gui_SprintPartialTimeEntry>().UpdateTimeLabel(partialTime);
+        wdPartialTimes.Reposition();
     }
 
     public void ShowResultPanel(ScoreSprintChallengeInfo score, bool completed)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        GUIPnChallengeFinish finish = UtilChallenge.ShowFinishPanel(guiChallengeController, pnSprint, completed);
+        if (completed)
+        {
+            finish.SetValuesForChallengeCompleted(score, managerSprint.challengeInfo.scoreInfo);
+        }
+        else
+        {
+            finish.SetValuesForChallengeFailed(score, managerSprint.challengeInfo.scoreInfo);
+        }
     }
 }

@@ -4,29 +4,43 @@ using System.Collections.Generic;
 namespace EconomyModel
 {
     /// <summary>
-    /// Gacha data of the economy: timer in seconds, price, prizes.
+    /// Gacha data of the economy: timer in seconds, price, prizes and how many one box gives.
     /// </summary>
     [Serializable]
     public class GachaDAO
     {
+        public int timeBetweenItems;
+        public Price price;
+        public int prizesByGacha;
+        public Prize[] prizes;
+
         public int GetTimeBetweenItems()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return timeBetweenItems;
         }
 
         public Price GetPrice()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return price;
         }
 
         public List<Prize> GetGachaPosiblePrizes()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return new List<Prize>(prizes);
         }
 
+        /// <summary>
+        /// Draws the prizes of one box, each by the weights of all prizes.
+        /// </summary>
         public List<Prize> GetGachaPrizes()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            float[] weights = Array.ConvertAll(prizes, x => x.weight);
+            List<Prize> drawn = new List<Prize>();
+            for (int i = 0; i < prizesByGacha; i++)
+            {
+                drawn.Add(prizes[AxesRandom.RandomByFrecuency(weights)]);
+            }
+            return drawn;
         }
     }
 }

@@ -1,8 +1,9 @@
 /// <summary>
-/// Rules of a gymkhana: the points to reach.
+/// Rules of a gymkhana: the time limit in seconds and the points to reach.
 /// </summary>
 [System.Serializable]
 public class GymkanaChallengeConfiguration
 {
+    public float timeLimit;
     public float minimunPoints;
 }

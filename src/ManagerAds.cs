@@ -231,6 +231,9 @@ public class ManagerAds : Singleton<ManagerAds>
     public void LoadVideoReward_GiveCurrency(Price price, DoSomethingOnCloseAds doSomethingOnCloseAds)
     {
         this.doSomethingOnCloseAds = doSomethingOnCloseAds;
+        // Saved for GiveCurrencyAds, which runs later from the reward callback and has no
+        // parameters.
+        lastPrice = price;
 
         if (!mustShow)
         {
@@ -241,9 +244,6 @@ public class ManagerAds : Singleton<ManagerAds>
         // Only the SDK check is used here, so the per-cooldown limit is not applied on this path.
         if (CanWathcVideoReward())
         {
-            // Saved for GiveCurrencyAds, which runs later from the reward callback and has no
-            // parameters.
-            lastPrice = price;
             ShowRewardVideo(ADS_TYPE_CONTROLLER.HEYZAP, new DoSomethingOnCloseAds(GiveCurrencyAds));
         }
         // Logged whether or not a video was actually shown.

@@ -116,10 +116,9 @@ public class ManagerAdsChronometer : Singleton<ManagerAdsChronometer>, ITimeable
 
     public void AddTime(double timeAmount)
     {
-        // Adds 1 second per tick whatever timeAmount holds.
-        chrono.AddTime(1);
+        chrono.AddTime(timeAmount);
         // True when the reward cooldown ends, which sets the watched count back to zero.
-        if(chronoTimeBetweenRewardVideo.AddTime(1))
+        if(chronoTimeBetweenRewardVideo.AddTime(timeAmount))
         {
             ManagerAds.instance.ResetVideoRewards();
         }

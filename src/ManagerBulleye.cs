@@ -110,7 +110,7 @@ public class ManagerBulleye : Singleton<ManagerBulleye>
 		info.Save ();
 
 		// For data updates
-		getCollectionableById (info.id).Load ();
+		Array.Find (bulleyesClusters.ToArray (), x => x.id == info.id && x.cluster == info.cluster).Load ();
 		
 		if (_OnCollectionableInfoPicked != null)
 			_OnCollectionableInfoPicked (info);

@@ -9,6 +9,11 @@ public class ManagerCarLoader : Singleton<ManagerCarLoader>
 
 	public static event CarInstantiatedCallBack OnCarInstantiated;
 
+	/// <summary>
+	/// One prefab per car, found by its CarStatus.carID.
+	/// </summary>
+	public CarStatus[] carPrefabs;
+
 	public CarInfo selectedCarInfo { get; set; }
 
 	public CarStatus selectedCarStatus { get; set; }
@@ -31,11 +36,25 @@ public class ManagerCarLoader : Singleton<ManagerCarLoader>
 	/// </summary>
 	public void InstantiateCar()
 	{
-		throw new System.NotImplementedException("free drive, issue 6");
+		CarStatus prefab = System.Array.Find(carPrefabs, x => x.carID == selectedCarInfo.ID);
+		selectedCarStatus = Instantiate(prefab, lastPointInteractionable.position, lastPointInteractionable.rotation);
+		selectedCarTransform = selectedCarStatus.transform;
+		currentPOIInfo = null;
+
+		if (OnCarInstantiated != null)
+		{
+			OnCarInstantiated(selectedCarTransform);
+		}
 	}
 
+	/// <summary>
+	/// Where the car appears when the game scene loads again, and the point of interest entered.
+	/// </summary>
 	public void SetSpawnPoint(Vector3 position, POIInfo poiInfo, Quaternion rotation)
 	{
-		throw new System.NotImplementedException("free drive, issue 6");
+		lastPointInteractionable = new PointInteractionable();
+		lastPointInteractionable.position = position;
+		lastPointInteractionable.rotation = rotation;
+		currentPOIInfo = poiInfo;
 	}
 }

@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public class ManagerCreditStore : Singleton<ManagerCreditStore>
 {
+    public GameObject pnCreditStore;
+
     /// <summary>
     /// The store panel once it has been instantiated.
     /// </summary>
@@ -12,8 +14,18 @@ public class ManagerCreditStore : Singleton<ManagerCreditStore>
 
     public bool isRewindOpened;
 
+    /// <summary>
+    /// Shows the store panel on the current UI root, instantiating it the first time in a scene.
+    /// </summary>
     public void LoadCreditStore()
     {
-        throw new System.NotImplementedException("economy, issue 4");
+        if (pnInstantiate == null)
+        {
+            pnInstantiate = NGUITools.AddChild(UIRootController.currentUIRoot, pnCreditStore);
+        }
+        else
+        {
+            NGUITools.SetActive(pnInstantiate, true);
+        }
     }
 }

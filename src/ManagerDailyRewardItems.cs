@@ -11,11 +11,14 @@ public class ManagerDailyRewardItems
     public bool isFirstTime = true;
 
     /// <summary>
-    /// Starts a new ladder with these prizes.
+    /// Starts a new ladder with these prizes, its first day current.
     /// </summary>
     public void ReloadReward(Prize[] rewards)
     {
-        throw new System.NotImplementedException("rewards, issue 9");
+        this.rewards = rewards;
+        actives = new DailyRewardStates[rewards.Length];
+        current = 0;
+        actives[current] = DailyRewardStates.CURRENT;
     }
 
     /// <summary>
@@ -23,7 +26,8 @@ public class ManagerDailyRewardItems
     /// </summary>
     public void ActiveNext()
     {
-        throw new System.NotImplementedException("rewards, issue 9");
+        current++;
+        actives[current] = DailyRewardStates.CURRENT;
     }
 
     /// <summary>
@@ -31,6 +35,11 @@ public class ManagerDailyRewardItems
     /// </summary>
     public void Claim(bool isX2)
     {
-        throw new System.NotImplementedException("rewards, issue 9");
+        actives[current] = DailyRewardStates.CLAIMED;
+        rewards[current].Give();
+        if (isX2)
+        {
+            rewards[current].Give();
+        }
     }
 }

@@ -154,7 +154,7 @@ public class ManagerOffer : Singleton<ManagerOffer>, ITimeable {
 			try
 			{
 				JsonUtility.FromJsonOverwrite (dataTemp, dataConvert);
-				// lastPackBuy is not restored, so it resets to empty after each load.
+				datas.lastPackBuy = dataConvert.lastPackBuy;
 				datas.timeToNext = dataConvert.timeToNext;
 				datas.currentOffert = dataConvert.currentOffert;
 				datas.currentPos = dataConvert.currentPos;

@@ -13,10 +13,10 @@ public class ManagerPOIInfo : Singleton<ManagerPOIInfo>
 	public POIsMap poisMap;
 
 	/// <summary>
-	/// The map point of the given challenge.
+	/// The map point of the given challenge: the one of the same type and id, or null.
 	/// </summary>
 	public POIChallengeInfo GetBlipChallenge(ChallengeInfo challengeInfo)
 	{
-		throw new System.NotImplementedException("free drive, issue 6");
+		return poisMap.poisChallengeInfo.Find(x => x.challengeType == challengeInfo.challengeType && x.challengeID == challengeInfo.challengeID);
 	}
 }

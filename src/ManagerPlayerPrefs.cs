@@ -21,6 +21,12 @@ public class ManagerPlayerPrefs : Singleton<ManagerPlayerPrefs>
 
     public CloudPrefsController cloudController;
 
+    [Header("Cloud popups")]
+    public GameObject wdCloudConflict;
+    public GameObject wdOverriteData;
+    public GameObject wdLoginCanceled;
+    public GameObject wdCloudConflictBetweenAccounts;
+
     public bool isInChallengeMode;
 
     private ManagerPlayerPrefsData data;
@@ -58,6 +64,41 @@ public class ManagerPlayerPrefs : Singleton<ManagerPlayerPrefs>
     public bool isLocalUserLoged
     {
         get { return prefsData.idGooglePlay.Length > 0; }
+    }
+
+    /// <summary>
+    /// Gives this install its id the first time, and records the device's name.
+    /// </summary>
+    void Awake()
+    {
+        if (prefsData.id.Length == 0)
+        {
+            prefsData.id = Guid.NewGuid().ToString("N");
+        }
+        prefsData.deviceName = SystemInfo.deviceName;
+        WritePrefsData();
+    }
+
+    void Start()
+    {
+        cloudController.Init(wdCloudConflict, wdOverriteData, wdLoginCanceled, wdCloudConflictBetweenAccounts);
+        Logger.Log("ManagerPlayerPrefs", "Saved progress of " + prefsData.id + ": " + prefsData.keys.Count + " keys, " + (long)prefsData.playerGlobalPlayTime + " s played");
+    }
+
+    /// <summary>
+    /// Counts the time played.
+    /// </summary>
+    void Update()
+    {
+        prefsData.playerGlobalPlayTime += Time.unscaledDeltaTime;
+    }
+
+    void OnApplicationPause(bool pause)
+    {
+        if (pause)
+        {
+            Save();
+        }
     }
 
     #region Get / Set
@@ -143,9 +184,15 @@ public class ManagerPlayerPrefs : Singleton<ManagerPlayerPrefs>
         cloudController.ClearCloudPrefs();
     }
 
+    /// <summary>
+    /// The first read of the cloud is over: what prefsData now holds (the account signed in) is
+    /// saved, and the local progress goes to the cloud when nothing there is left to decide on.
+    /// </summary>
     public void LaunchEventCloudInitialized()
     {
-        throw new NotImplementedException("saved progress, issue 3");
+        Logger.Log("ManagerPlayerPrefs", "Cloud initialized");
+        Save();
+        cloudController.SaveCloud();
     }
 
     #endregion
@@ -184,9 +231,15 @@ public class ManagerPlayerPrefs : Singleton<ManagerPlayerPrefs>
 
     #endregion
 
+    /// <summary>
+    /// A value already kept as it is is not written again.
+    /// </summary>
     private void Write(string key, string value)
     {
-        PlayerPrefs.SetString(key, value);
+        if (!PlayerPrefs.HasKey(key) || PlayerPrefs.GetString(key) != value)
+        {
+            PlayerPrefs.SetString(key, value);
+        }
         if (!prefsData.keys.Contains(key))
         {
             prefsData.keys.Add(key);

@@ -115,9 +115,7 @@ public class ManagerRoulette : Singleton<ManagerRoulette>, ITimeable
         {
             try
             {
-                // FromJsonOverwrite fills the existing instance, so prizeNotClaimed must not be
-                // null when a saved prize is found.
-                JsonUtility.FromJsonOverwrite(prizeJson, this.prizeNotClaimed);
+                this.prizeNotClaimed = JsonUtility.FromJson<Prize>(prizeJson);
             }
             catch (System.InvalidCastException e) {
                 Logger.LogWarning("PrizeNotClaimed Roulette", "Elemento mal parseado en Load: " + e.Message);
@@ -171,9 +169,7 @@ public class ManagerRoulette : Singleton<ManagerRoulette>, ITimeable
         {
             if (this.mainScene != MainScene.MAIN_MENU)
             {
-                // StopCoroutine is given a new enumerator here, not the running one, so it does
-                // not stop a coroutine that is already waiting.
-                this.StopCoroutine(this.ShowRouletteCoroutine());
+                this.StopAllCoroutines();
 
                 return;
             }

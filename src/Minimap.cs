@@ -214,9 +214,8 @@ public class Minimap : MonoBehaviour
 			EasyTouch.On_PinchEnd -= new EasyTouch.PinchEndHandler(this.On_PinchEnd);
 			EasyTouch.On_TouchStart -= new EasyTouch.TouchStartHandler(this.On_TouchStart);
 		}
-		// Only the radar close action is removed here; the CloseMap action added in OnEnable stays
-		// registered.
 		Singleton<BackButton>.instance.RemoveAction(new BackButton.BackButtonAction(this.CloseMapFromRadar));
+		Singleton<BackButton>.instance.RemoveAction(new BackButton.BackButtonAction(this.CloseMap));
 	}
 
 	private void Awake()

@@ -61,6 +61,11 @@ public class MissionRecorder : MonoBehaviour
         GasStationTrigger.OnGasStationCollected -= UpdateRepair;
     }
 
+    private void Start()
+    {
+        Init(Singleton<MissionsManager>.instance);
+    }
+
     /// <summary>
     /// A null manager is ignored. The back reference is set before AddMissionsToMissionRecorder is
     /// called, so that call can already reach this recorder.

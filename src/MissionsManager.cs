@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Owns the three mission slots and hands their missions to the MissionRecorder of the scene.
 /// </summary>
@@ -10,11 +12,45 @@ public class MissionsManager : Singleton<MissionsManager>
     public MissionRecorder missionRecorder;
 
     public bool isMissionCompletedFirstTime;
-    public bool mustShowTutorial;
+    public bool mustShowTutorial = true;
 
+    private string KEY_FIRST_TIME_COMPLETE
+    {
+        get { return Application.bundleIdentifier + "_MissionsManager_FIRST_TIME_COMPLETE"; }
+    }
+
+    void OnEnable()
+    {
+        AutoLoad.OnAutoLoadSignal += Load;
+    }
+
+    void OnDisable()
+    {
+        AutoLoad.OnAutoLoadSignal -= Load;
+    }
+
+    void Start()
+    {
+        Load();
+    }
+
+    void Load()
+    {
+        isMissionCompletedFirstTime = Singleton<ManagerPlayerPrefs>.instance.GetBool(KEY_FIRST_TIME_COMPLETE, false);
+    }
+
+    /// <summary>
+    /// Hands every mission in progress to missionRecorder, so the scene's events advance it.
+    /// </summary>
     public void AddMissionsToMissionRecorder()
     {
-        throw new System.NotImplementedException("missions, issue 8");
+        foreach (MissionSlot slot in new[] { slot1, slot2, slot3 })
+        {
+            if (slot.data.missionDataPrefs.state == MissionState.IN_PROGRESS)
+            {
+                missionRecorder.AddActiveMission(slot.mission);
+            }
+        }
     }
 
     /// <summary>
@@ -27,8 +63,15 @@ public class MissionsManager : Singleton<MissionsManager>
             || slot3.data.missionDataPrefs.state == MissionState.COMPLETED;
     }
 
+    /// <summary>
+    /// Keeps that a completed mission was seen, so the first-time marks stop showing.
+    /// </summary>
     public void SaveFirstTimeComplete()
     {
-        throw new System.NotImplementedException("missions, issue 8");
+        if (MissionReadyToClaim())
+        {
+            isMissionCompletedFirstTime = true;
+            Singleton<ManagerPlayerPrefs>.instance.SetBool(KEY_FIRST_TIME_COMPLETE, true);
+        }
     }
 }

@@ -148,9 +148,7 @@ public class MusicAudioController : MonoBehaviour
         }
         else
         {
-            // This branch tests the free-roam volume, not the main-menu one, so the main-menu
-            // fade-out depends on the free-roam state.
-            if (freeRoamSource.volume > 0)
+            if (mainMenuSource.volume > 0)
             {
                 mainMenuSource.volume -= Time.deltaTime * fadeStep;
             }

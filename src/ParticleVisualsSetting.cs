@@ -7,5 +7,7 @@ using UnityEngine;
 [Serializable]
 public class ParticleVisualsSetting
 {
+	public ParticleSystem particleSystem;
+
 	public Color particleColor;
 }

@@ -1,7 +1,10 @@
 using System;
+using UnityEngine;
 
 /// <summary>
-/// One photo spot: whether it was photographed, visited today, and if it is the daily photo.
+/// One photo spot: whether it was photographed, visited today, and if it is the daily photo. Kept
+/// as JSON in the saved values with the day it was saved; a new day clears the visit and the
+/// daily mark.
 /// </summary>
 [Serializable]
 public class PhotoInfo
@@ -17,18 +20,42 @@ public class PhotoInfo
     public bool visitToday;
     public bool isDailyMission;
 
+    [SerializeField]
+    private string day;
+
+    private string KEY
+    {
+        get { return Application.bundleIdentifier + "_PhotoInfo_" + id; }
+    }
+
+    private static string today
+    {
+        get { return DateTime.Now.ToString("yyyy-MM-dd"); }
+    }
+
     public void Load()
     {
-        throw new NotImplementedException("settings, audio and photo, issue 10");
+        string json = Singleton<ManagerPlayerPrefs>.instance.GetString(KEY);
+        if (json.Length > 0)
+        {
+            JsonUtility.FromJsonOverwrite(json, this);
+        }
+        if (day != today)
+        {
+            isDailyMission = false;
+            CleanVisitToday();
+        }
     }
 
     public void Save()
     {
-        throw new NotImplementedException("settings, audio and photo, issue 10");
+        day = today;
+        Singleton<ManagerPlayerPrefs>.instance.SetString(KEY, JsonUtility.ToJson(this));
     }
 
     public void CleanVisitToday()
     {
-        throw new NotImplementedException("settings, audio and photo, issue 10");
+        visitToday = false;
+        Save();
     }
 }

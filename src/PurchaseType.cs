@@ -8,4 +8,10 @@ public class PurchaseType
 {
     public double amount;
     public string currencyCode;
+
+    public PurchaseType(double amount, string currencyCode)
+    {
+        this.amount = amount;
+        this.currencyCode = currencyCode;
+    }
 }

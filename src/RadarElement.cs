@@ -17,6 +17,7 @@ public class RadarElement : MonoBehaviour {
 
 	void OnEnable ()
 	{
+		StartCoroutine(CheckDistanceIE());
 	}
 
 	/// <summary>

@@ -77,9 +77,7 @@ public class RotateAround : MonoBehaviour {
         EasyTouch.On_PinchEnd += On_PinchEnd;
 
         var screenResolution = Screen.currentResolution;
-        // In C#, ^ is XOR, not a power. For a 1920x1080 screen this computes sqrt((1080 XOR 2) +
-        // (1920 XOR 2)), about 55.7, before the slow factor is applied.
-        screenDPI = Mathf.Sqrt((screenResolution.height ^ 2) + (screenResolution.width ^ 2));
+        screenDPI = Mathf.Sqrt((screenResolution.height * screenResolution.height) + (screenResolution.width * screenResolution.width));
 
         // A larger divisor makes swipe and pinch response slower.
         screenDPI *= factorSlow;
@@ -121,7 +119,7 @@ public class RotateAround : MonoBehaviour {
             // Keeps the camera on a sphere of the given radius around the target, moving toward it
             // gradually.
             desiredPosition = (transform.position - target.position).normalized * radius + target.position;
-            transform.position = Vector3.MoveTowards(transform.position, desiredPosition, realDeltaTime * Time.unscaledDeltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, desiredPosition, raidusSpeed * Time.unscaledDeltaTime);
         }
     }
 

@@ -4,19 +4,22 @@ using System.Collections.Generic;
 namespace EconomyModel
 {
     /// <summary>
-    /// Roulette data of the economy: timer in seconds, prizes.
+    /// Roulette data of the economy: timer in seconds, prizes with their weights (ids from 1).
     /// </summary>
     [Serializable]
     public class RouletteDAO
     {
+        public int timeBetweenItems;
+        public Prize[] prizes;
+
         public int GetTimeBetweenItems()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return timeBetweenItems;
         }
 
         public List<Prize> GetPrizes()
         {
-            throw new NotImplementedException("rewards, issue 9");
+            return new List<Prize>(prizes);
         }
     }
 }

@@ -5,8 +5,14 @@ using UnityEngine;
 /// </summary>
 public class RubbishParticles : MonoBehaviour
 {
+	public ParticleSystem[] particles;
+
 	public void ChangeColor(Color color)
 	{
-		throw new System.NotImplementedException("free drive, issue 6");
+		foreach (ParticleSystem particle in particles)
+		{
+			ParticleSystem.MainModule main = particle.main;
+			main.startColor = color;
+		}
 	}
 }

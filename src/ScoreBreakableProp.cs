@@ -1,12 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// Score a breakable prop gives once when broken.
+/// Score a breakable prop gives once when broken: positive for a target, negative for a trap.
 /// </summary>
 public class ScoreBreakableProp : MonoBehaviour
 {
+	public float score = 10f;
+
+	/// <summary>
+	/// Set when the car breaks the prop; while set, breaking it again scores nothing.
+	/// </summary>
+	public bool broken { get; set; }
+
 	public void ResetBreakablePropScore()
 	{
-		throw new System.NotImplementedException("free drive, issue 6");
+		broken = false;
 	}
 }

@@ -1,23 +1,34 @@
 /// <summary>
 /// A search challenge: score at least the minimum points before the time runs out; the best score
-/// is kept.
+/// is kept, a completed run before any that is not.
 /// </summary>
 public class SearchChallengeInfo : ChallengeInfo
 {
     public SearchChallengeConfiguration configurationInfo;
     public ScoreSearchChallengeInfo scoreInfo;
 
-    public bool completed
+    public override bool completed
     {
         get { return scoreInfo.completed; }
     }
 
+    public override string GetChallengeScore()
+    {
+        return scoreInfo.points.ToString("N0", Singleton<GUIUtils>.instance.ci);
+    }
+
+    public override void Load()
+    {
+        scoreInfo = LoadScore<ScoreSearchChallengeInfo>();
+    }
+
     /// <summary>
-    /// Whether the run reaches the minimum points.
+    /// Whether the run reaches the minimum points; marks the score so.
     /// </summary>
     public bool CheckComplete(ScoreSearchChallengeInfo score)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        score.completed = score.points >= configurationInfo.minimunPoints;
+        return score.completed;
     }
 
     /// <summary>
@@ -25,6 +36,9 @@ public class SearchChallengeInfo : ChallengeInfo
     /// </summary>
     public void UpdateScore(ScoreSearchChallengeInfo score)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        if (score.completed != scoreInfo.completed ? score.completed : score.points > scoreInfo.points)
+        {
+            scoreInfo = SaveScore(score);
+        }
     }
 }

@@ -6,16 +6,29 @@ public class SprintChallengeInfo : ChallengeInfo
     public SprintChallengeConfiguration configurationInfo;
     public ScoreSprintChallengeInfo scoreInfo;
 
-    public bool completed
+    public override bool completed
     {
         get { return scoreInfo.completed; }
     }
 
+    public override string GetChallengeScore()
+    {
+        return completed ? Converter.SecondsToRaceTime(scoreInfo.time, true) : "-";
+    }
+
+    public override void Load()
+    {
+        scoreInfo = LoadScore<ScoreSprintChallengeInfo>();
+    }
+
     /// <summary>
-    /// Keeps the run's score when it beats the best one.
+    /// Keeps the run's score when it finished faster than the best one.
     /// </summary>
     public void UpdateScore(ScoreSprintChallengeInfo score)
     {
-        throw new System.NotImplementedException("challenges, issue 7");
+        if (score.completed && (!scoreInfo.completed || score.time < scoreInfo.time))
+        {
+            scoreInfo = SaveScore(score);
+        }
     }
 }

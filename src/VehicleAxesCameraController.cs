@@ -14,7 +14,14 @@ public class VehicleAxesCameraController : MonoBehaviour
 	[Serializable]
 	public class SmoothFollowSettings
 	{
-		public float height;
+		public float height = 2f;
+
+		public float distance = 6f;
+
+		/// <summary>
+		/// How fast the camera closes on its place behind the target, per second.
+		/// </summary>
+		public float damping = 5f;
 	}
 
 	public CamModes mode;
@@ -23,18 +30,35 @@ public class VehicleAxesCameraController : MonoBehaviour
 
 	public SmoothFollowSettings smoothFollowSettings;
 
+	private bool fixedMode;
+
+	/// <summary>
+	/// In fixed mode the camera keeps its own place, riding on whatever it is parented to.
+	/// </summary>
+	void LateUpdate()
+	{
+		if (fixedMode || target == null)
+		{
+			return;
+		}
+
+		Vector3 wantedPosition = target.position - target.forward * smoothFollowSettings.distance + Vector3.up * smoothFollowSettings.height;
+		transform.position = Vector3.Lerp(transform.position, wantedPosition, Mathf.Clamp01(Time.deltaTime * smoothFollowSettings.damping));
+		transform.LookAt(target);
+	}
+
 	public void EnterFixedMode()
 	{
-		throw new NotImplementedException("free drive, issue 6");
+		fixedMode = true;
 	}
 
 	public void ExitFixedMode()
 	{
-		throw new NotImplementedException("free drive, issue 6");
+		fixedMode = false;
 	}
 
 	public void ActiveCamera(bool active)
 	{
-		throw new NotImplementedException("free drive, issue 6");
+		GetComponent<Camera>().enabled = active;
 	}
 }

@@ -1,5 +1,3 @@
-using System;
-
 /// <summary>
 /// An item of the store: what it gives (gain) and its real-money price (purchaseType).
 /// </summary>
@@ -12,11 +10,32 @@ public class VirtualMarket
     public bool isAvaliable;
     public bool wasGiven;
 
+    public VirtualMarket(string id, CreditStore creditStore, BillingGain gain, double price)
+    {
+        this.id = id;
+        this.creditStore = creditStore;
+        this.gain = gain;
+        purchaseType = new PurchaseType(price, "EUR");
+    }
+
+    /// <summary>
+    /// False for items that are given once and then kept (offers and bundles).
+    /// </summary>
+    public virtual bool isConsumable
+    {
+        get { return true; }
+    }
+
     /// <summary>
     /// Starts the purchase at the app store; doPurchase is called once it is paid.
     /// </summary>
     public void Buy(DoPurchase doPurchase)
     {
-        throw new NotImplementedException("economy, issue 4");
+        Singleton<ManagerBilling>.instance.billingStoreListener.Purchase(this, doPurchase);
+    }
+
+    public virtual void Give()
+    {
+        gain.Give();
     }
 }

@@ -1,9 +1,10 @@
-// Stand-in for the vehicle-physics package's Wheel: its radius, and its local velocity from the vehicle's rigidbody.
+// Stand-in for the vehicle-physics package's Wheel: its radius, whether it touches the ground (the host sets it), and its local velocity from the vehicle's rigidbody.
 using UnityEngine;
 
 public class Wheel : MonoBehaviour
 {
     public float tireRadius = 0.3f;
+    public bool grounded = true;
 
     VehicleParent vp;
 

@@ -38,7 +38,7 @@ namespace UnityEngine
     [Serializable]
     public class AnimationCurve
     {
-        readonly List<Keyframe> keyList = new List<Keyframe>();
+        List<Keyframe> keyList = new List<Keyframe>();
 
         public WrapMode preWrapMode = WrapMode.ClampForever;
         public WrapMode postWrapMode = WrapMode.ClampForever;

@@ -110,6 +110,7 @@ namespace UnityEngine
     internal sealed class CoroutineRunner
     {
         readonly List<Coroutine> running = new List<Coroutine>();
+        readonly List<Coroutine> resuming = new List<Coroutine>();
 
         internal Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
@@ -148,7 +149,9 @@ namespace UnityEngine
         /// <summary>Resumes every coroutine whose wait of this kind is over.</summary>
         internal void Resume(Coroutine.Wait phase)
         {
-            foreach (Coroutine co in running.ToArray())
+            resuming.Clear();
+            resuming.AddRange(running);
+            foreach (Coroutine co in resuming)
             {
                 if (!co.stopped && !co.finished && IsReady(co, phase))
                 {

@@ -62,6 +62,7 @@ namespace UnityEngine
                 root = build();
                 root.transform.SetParent(null);
                 root.isPrefabAsset = true;
+                world.version++;
             }
             finally
             {
@@ -155,10 +156,15 @@ namespace UnityEngine
         int suspended;
         float fixedAccumulator;
 
+        /// <summary>Counts the changes to what lookups can find, so their answers are kept until the next one.</summary>
+        internal int version;
+        readonly Dictionary<(Type, bool), (int version, Object[] found)> lookups = new Dictionary<(Type, bool), (int, Object[])>();
+
         // ---- objects and components ----
 
         internal void Register(GameObject go)
         {
+            version++;
             gameObjects.Add(go);
             go.sceneHandle = loadingScene != 0 ? loadingScene : ActiveSceneHandle();
         }
@@ -206,6 +212,7 @@ namespace UnityEngine
 
         void Track(Component component)
         {
+            version++;
             if (component is Behaviour behaviour)
             {
                 behaviours.Add(behaviour);
@@ -243,6 +250,7 @@ namespace UnityEngine
 
         internal void ActivationChanged(GameObject go, bool nowActive)
         {
+            version++;
             if (suspended > 0 || go.IsAsset)
             {
                 return;
@@ -324,6 +332,7 @@ namespace UnityEngine
 
         internal void DestroyNow(Object target)
         {
+            version++;
             switch (target)
             {
                 case GameObject go:
@@ -390,6 +399,7 @@ namespace UnityEngine
                 gameObjects.Remove(t.m_GameObject);
             }
             go.m_Transform.m_Parent?.children.Remove(go.m_Transform);
+            version++;
         }
 
         void DestroyComponent(Component component)
@@ -410,6 +420,7 @@ namespace UnityEngine
             }
             component.destroyed = true;
             go.components.Remove(component);
+            version++;
         }
 
         internal void DropAll()
@@ -527,6 +538,17 @@ namespace UnityEngine
 
         internal Object[] FindLive(Type type, bool firstOnly)
         {
+            if (lookups.TryGetValue((type, firstOnly), out (int version, Object[] found) kept) && kept.version == version)
+            {
+                return (Object[])kept.found.Clone();
+            }
+            Object[] result = Search(type, firstOnly);
+            lookups[(type, firstOnly)] = (version, result);
+            return (Object[])result.Clone();
+        }
+
+        Object[] Search(Type type, bool firstOnly)
+        {
             List<Object> found = new List<Object>();
             foreach (GameObject go in gameObjects.ToArray())
             {
@@ -610,8 +632,29 @@ namespace UnityEngine
             }
         }
 
+        static readonly Dictionary<MethodInfo, Action<object>> Compiled = new Dictionary<MethodInfo, Action<object>>();
+
         static object Call(MethodInfo method, object target, object[] args)
         {
+            if (args == null && method.ReturnType == typeof(void))
+            {
+                if (!Compiled.TryGetValue(method, out Action<object> action))
+                {
+                    var instance = System.Linq.Expressions.Expression.Parameter(typeof(object));
+                    action = System.Linq.Expressions.Expression.Lambda<Action<object>>(
+                        System.Linq.Expressions.Expression.Call(System.Linq.Expressions.Expression.Convert(instance, method.DeclaringType), method), instance).Compile();
+                    Compiled[method] = action;
+                }
+                try
+                {
+                    action(target);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+                return null;
+            }
             try
             {
                 return method.Invoke(target, args);
@@ -899,19 +942,19 @@ namespace UnityEngine
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.fixedTime += Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                CallAll("FixedUpdate");
+                CallAll(0);
                 coroutines.Resume(Coroutine.Wait.FixedUpdate);
                 ProcessDestroys();
             }
             Time.deltaTime = scaled;
 
             RunStarts();
-            CallAll("Update");
+            CallAll(1);
             ProcessDestroys();
             coroutines.Resume(Coroutine.Wait.Frame);
             RunInvokes();
             ProcessDestroys();
-            CallAll("LateUpdate");
+            CallAll(2);
             ProcessDestroys();
             coroutines.Resume(Coroutine.Wait.EndOfFrame);
             ProcessDestroys();
@@ -920,10 +963,12 @@ namespace UnityEngine
 
         bool Runs(Behaviour b) => !b.destroyed && b.awoken && b.m_Enabled && b.m_GameObject.activeInHierarchy && !b.m_GameObject.IsAsset;
 
+        /// <summary>Starts what is due, also what those Starts create, before the first Update.</summary>
         void RunStarts()
         {
-            foreach (Behaviour behaviour in behaviours.ToArray())
+            for (int i = 0; i < behaviours.Count; i++)
             {
+                Behaviour behaviour = behaviours[i];
                 if (!behaviour.started && Runs(behaviour))
                 {
                     behaviour.started = true;
@@ -932,17 +977,25 @@ namespace UnityEngine
             }
         }
 
-        void CallAll(string message)
+        static readonly string[] FrameMessages = { "FixedUpdate", "Update", "LateUpdate" };
+        static readonly Dictionary<Type, MethodInfo[]> FrameMethods = new Dictionary<Type, MethodInfo[]>();
+
+        /// <summary>Calls FixedUpdate (0), Update (1) or LateUpdate (2) on every running behaviour that has it.</summary>
+        void CallAll(int message)
         {
-            foreach (Behaviour behaviour in behaviours.ToArray())
+            for (int i = 0, count = behaviours.Count; i < count; i++)
             {
-                if (behaviour.started && Runs(behaviour))
+                Behaviour behaviour = behaviours[i];
+                Type type = behaviour.GetType();
+                if (!FrameMethods.TryGetValue(type, out MethodInfo[] methods))
                 {
-                    MethodInfo method = FindMethod(behaviour.GetType(), message, 0);
-                    if (method != null)
-                    {
-                        Call(method, behaviour, null);
-                    }
+                    methods = Array.ConvertAll(FrameMessages, name => FindMethod(type, name, 0));
+                    FrameMethods[type] = methods;
+                }
+                MethodInfo method = methods[message];
+                if (method != null && behaviour.started && Runs(behaviour))
+                {
+                    Call(method, behaviour, null);
                 }
             }
         }

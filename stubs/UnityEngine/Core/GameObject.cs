@@ -43,7 +43,7 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public Transform transform => m_Transform;
         public bool activeSelf => m_ActiveSelf;
-        public bool activeInHierarchy => !destroyed && m_ActiveSelf && (m_Transform.m_Parent == null || m_Transform.m_Parent.m_GameObject.activeInHierarchy);
+        public bool activeInHierarchy => !destroyed && m_ActiveSelf && (ReferenceEquals(m_Transform.m_Parent, null) || m_Transform.m_Parent.m_GameObject.activeInHierarchy);
         public SceneManagement.Scene scene => Engine.world.SceneOf(this);
 
         /// <summary>A prefab asset, or a part of one: never awake, never found by lookups.</summary>

@@ -132,6 +132,15 @@ namespace UnityEngine
                 }
                 return copy;
             }
+            if (value is IDictionary dictionary && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                IDictionary copy = (IDictionary)Activator.CreateInstance(type);
+                foreach (DictionaryEntry entry in dictionary)
+                {
+                    copy.Add(entry.Key, Copy(entry.Value, map, depth + 1));
+                }
+                return copy;
+            }
             if (type.IsValueType && type.Assembly == EngineAssembly)
             {
                 return value;
@@ -165,11 +174,11 @@ namespace UnityEngine
                 {
                     foreach (FieldInfo field in t.GetFields(Declared))
                     {
-                        if (field.IsInitOnly || field.IsLiteral || (field.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(field.FieldType))
+                        bool engineOwn = t.Assembly == EngineAssembly;
+                        if ((field.IsInitOnly && !engineOwn) || field.IsLiteral || (field.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(field.FieldType))
                         {
                             continue;
                         }
-                        bool engineOwn = t.Assembly == EngineAssembly;
                         if (engineOwn || ((field.IsPublic || field.IsDefined(typeof(SerializeField), true)) && IsSerializableType(field.FieldType)))
                         {
                             fields.Add(field);

@@ -83,6 +83,7 @@ namespace UnityEngine
             Vector3 worldScale = lossyScale;
             GameObject oldRoot = root.m_GameObject;
             bool wasActive = m_GameObject.activeInHierarchy;
+            Engine.world.version++;
             m_Parent?.children.Remove(this);
             m_Parent = parent;
             parent?.children.Add(this);

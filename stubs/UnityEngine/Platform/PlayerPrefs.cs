@@ -1,4 +1,5 @@
-// Stand-in for Unity's PlayerPrefs (UnityEngine): values kept in PlayerPrefs.json under Application.persistentDataPath, written on every change.
+// Stand-in for Unity's PlayerPrefs (UnityEngine): values kept in PlayerPrefs.json under Application.persistentDataPath,
+// written on Save, at the end of a frame that changed them, and when the world is reset (as on quitting).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,10 +13,12 @@ namespace UnityEngine
         const string FileName = "PlayerPrefs.json";
 
         static Dictionary<string, object> values;
+        static bool dirty;
 
         static PlayerPrefs()
         {
             Engine.OnReset += ResetState;
+            Engine.OnFrame += (deltaTime, unscaledDeltaTime) => Flush();
         }
 
         /// <summary>The file the values are kept in, under the current persistentDataPath.</summary>
@@ -34,14 +37,14 @@ namespace UnityEngine
         {
             if (Values.Remove(key))
             {
-                Write();
+                dirty = true;
             }
         }
 
         public static void DeleteAll()
         {
             Values.Clear();
-            Write();
+            dirty = true;
         }
 
         public static void Save() => Write();
@@ -51,7 +54,7 @@ namespace UnityEngine
         static void Set(string key, object value)
         {
             Values[key] = value;
-            Write();
+            dirty = true;
         }
 
         static Dictionary<string, object> Read()
@@ -77,8 +80,17 @@ namespace UnityEngine
             return result;
         }
 
+        static void Flush()
+        {
+            if (dirty)
+            {
+                Write();
+            }
+        }
+
         static void Write()
         {
+            dirty = false;
             Directory.CreateDirectory(Application.persistentDataPath);
             using var stream = new MemoryStream();
             using (var writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = true }))
@@ -102,6 +114,7 @@ namespace UnityEngine
 
         static void ResetState()
         {
+            Flush();
             values = null;
         }
     }

@@ -1,0 +1,196 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class GameScenes
+{
+    /// <summary>
+    /// The cars: the workshop's palettes, the cars themselves (made from the economy data by
+    /// ManagerCarInfo), the tutorial steps; and the scenes of the main menu with its garage, the car
+    /// store and the workshop. Car models are blank: a car is its components and named renderers.
+    /// </summary>
+    static partial void AddCars(GameObject managers)
+    {
+        ManagerWorkshop workshop = managers.AddComponent<ManagerWorkshop>();
+        workshop.bodyRange.tone = new[]
+        {
+            CarsParts.Tone(managers, "workshop_tone_light", "White", Color.white, "Red", Color.red),
+            CarsParts.Tone(managers, "workshop_tone_dark", "Blue", Color.blue, "Black", Color.black)
+        };
+        workshop.WheelCoverRange.tone = new[] { CarsParts.Tone(managers, "workshop_tone_metal", "Silver", Color.grey, "Gold", Color.yellow, "Black", Color.black) };
+        workshop.WindScreenRange.tone = new[] { CarsParts.Tone(managers, "workshop_tone_glass", "Clear", Color.clear, "Smoked", Color.gray, "Dark", Color.black) };
+        managers.AddComponent<ManagerCarInfo>();
+        ManagerTutorial tutorial = managers.AddComponent<ManagerTutorial>();
+        tutorial.trunkFullMessage = CarsParts.Message("wdTutorialTrunkFull");
+        tutorial.upgradeableMessage = CarsParts.Message("wdTutorialUpgradeable");
+
+        Engine.RegisterScene("1MainMenu", CarsParts.BuildMainMenu);
+        Engine.RegisterScene("3CarStore", CarsParts.BuildCarStore);
+        Engine.RegisterScene("4Workshop", CarsParts.BuildWorkshop);
+    }
+
+    /// <summary>What the scenes and prefabs of the cars held.</summary>
+    public static class CarsParts
+    {
+        public static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        public static T Child<T>(GameObject parent, string name) where T : Component
+        {
+            return Child(parent, name).AddComponent<T>();
+        }
+
+        /// <summary>A palette tone whose colours are named ColorInfo children.</summary>
+        public static ColorToneInfo Tone(GameObject managers, string nameTone, params object[] colors)
+        {
+            ColorToneInfo tone = Child<ColorToneInfo>(managers, nameTone);
+            tone.nameTone = nameTone;
+            for (int i = 0; i < colors.Length; i += 2)
+            {
+                ColorInfo colorInfo = Child<ColorInfo>(tone.gameObject, (string)colors[i]);
+                colorInfo.material.materialHigh = new Material((Shader)null);
+                colorInfo.material.materialHigh.color = (Color)colors[i + 1];
+            }
+            return tone;
+        }
+
+        public static GUIWdTutorialInfoMessage Message(string name)
+        {
+            return Engine.BuildPrefab(() => new GameObject(name).AddComponent<GUIWdTutorialInfoMessage>().gameObject).GetComponent<GUIWdTutorialInfoMessage>();
+        }
+
+        static GameObject UIRootObject(string name)
+        {
+            GameObject root = new GameObject(name);
+            root.AddComponent<UIRoot>();
+            root.AddComponent<UIRootController>();
+            return root;
+        }
+
+        /// <summary>
+        /// The main menu: on its UI root the menu and garage controllers, the menu with its offer
+        /// widget, the garage view with the selected car's icon, lock, drive button and upgrade
+        /// panel, the top bar, the settings and exit popups; and the garage's parking, one slot per car.
+        /// </summary>
+        public static void BuildMainMenu()
+        {
+            GameObject root = UIRootObject("UIRootMainMenu");
+            GUIControllerMainMenu mainMenu = root.AddComponent<GUIControllerMainMenu>();
+            GUIControllerGarage garage = root.AddComponent<GUIControllerGarage>();
+            GameObject camera = Child(root, "Camera");
+            mainMenu.Menu = Child(camera, "Menu");
+            Child(Child(mainMenu.Menu, "pnMainMenu_5"), "wdOffer");
+            mainMenu.Garage = Child(camera, "Garage");
+            mainMenu.Garage.SetActive(false);
+            mainMenu.Garage.AddComponent<GUICarView>();
+            garage.spCarIcon = Child<UISprite>(mainMenu.Garage, "spCarIcon").gameObject.AddComponent<GUISpCarIcon>();
+            garage.wdLocked = Child<UIWidget>(mainMenu.Garage, "wdLocked");
+            garage.wdDriveButton = Child<UIWidget>(mainMenu.Garage, "wdDriveButton");
+            garage.pnCarProgress = CarProgressPanel(mainMenu.Garage);
+            mainMenu.pnPlayerSettings = Child<UIPanel>(camera, "pnPlayerSettings");
+            mainMenu.pnPopUpCloseApplication = Child<UIPanel>(camera, "pnPopUpCloseApplication");
+            mainMenu.pnPopUpCloseApplication.gameObject.SetActive(false);
+            mainMenu.pnPopUpCloseApplication.gameObject.AddComponent<PopUpExitApplication>();
+            mainMenu.PersistentElements = Child(root, "PersistentElements");
+            TopBar(mainMenu.PersistentElements);
+
+            GarageCarsManager parking = new GameObject("GarageCars").AddComponent<GarageCarsManager>();
+            List<GarageCar> slots = new List<GarageCar>();
+            FieldInfo prefab = typeof(GarageCar).GetField("_carInfoPrefab", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (CarInfo carInfo in Singleton<ManagerCarInfo>.instance.cars)
+            {
+                GarageCar slot = Child<GarageCar>(parking.gameObject, "GarageCar" + carInfo.ID);
+                prefab.SetValue(slot, carInfo);
+                slot.carButton = slot.gameObject.AddComponent<CarButton>();
+                slot.carSelector = Child(slot.gameObject, "carSelector");
+                slots.Add(slot);
+            }
+            parking.garageCars = slots.ToArray();
+            mainMenu.garageCarsManager = parking;
+            garage.garageCarsManager = parking;
+        }
+
+        static GUIPnCarProgress CarProgressPanel(GameObject parent)
+        {
+            GUIPnCarProgress panel = Child<GUIPnCarProgress>(parent, "pnCarProgress");
+            GameObject go = panel.gameObject;
+            panel.wdMaxLevel = Child<UIWidget>(go, "wdMaxLevel");
+            panel.wdButtonPay = Child<UIWidget>(go, "wdButtonPay");
+            panel.wdBluePrint = Child<UIWidget>(go, "wdBluePrint");
+            panel.lbAmount = Child<UILabel>(go, "lbAmount");
+            panel.lbPriceSC = Child<UILabel>(panel.wdButtonPay.gameObject, "lbPriceSC");
+            panel.lbPriceSCBluePrint = Child<UILabel>(panel.wdBluePrint.gameObject, "lbPriceSCBluePrint");
+            panel.fillBar = Child<UISprite>(go, "fillBar");
+            return panel;
+        }
+
+        /// <summary>The top bar with its badges and the panels it opens, closed.</summary>
+        static void TopBar(GameObject parent)
+        {
+            GUIWdTopBar topBar = Child<GUIWdTopBar>(parent, "wdTopBar");
+            GameObject go = topBar.gameObject;
+            topBar.wdSettings = Child<UIWidget>(go, "wdSettings");
+            topBar.wdSettings.gameObject.AddComponent<GUITopBarButtonColors>();
+            topBar.wdTempFade = Child<UIWidget>(go, "wdTempFade");
+            topBar.wdGachaNotification = Child<UIWidget>(go, "wdGachaNotification");
+            topBar.wdMissionsNotification = Child<UIWidget>(go, "wdMissionsNotification");
+            topBar.wdChallengeNotification = Child<UIWidget>(go, "wdChallengeNotification");
+            topBar.pnSettings = Child<UIPanel>(go, "pnSettings");
+            topBar.pnMissions = Child<UIPanel>(go, "pnMissions");
+            topBar.pnChallengeMain = Child(go, "pnChallengeMain").AddComponent<GUIPnChallengeMain>();
+            foreach (Component panel in new Component[] { topBar.pnSettings, topBar.pnMissions, topBar.pnChallengeMain })
+            {
+                panel.gameObject.SetActive(false);
+            }
+        }
+
+        /// <summary>A car as a showroom holds it: no physics, its paint on named renderers.</summary>
+        public static CarStatus ShowroomCar(GameObject parent, int carID)
+        {
+            CarStatus car = Child<CarStatus>(parent, "Car" + carID);
+            GameObject go = car.gameObject;
+            car.carID = carID;
+            car.upgradeManager = go.AddComponent<UpgradeManagerSimple>();
+            car.carColorApplyConfiguration = go.AddComponent<CarColorApplyConfiguration>();
+            car.carColorApplyConfiguration.bodyRenderers = new Renderer[] { Child<MeshRenderer>(go, "Body") };
+            car.carColorApplyConfiguration.rimsRenderers = new Renderer[] { Child<MeshRenderer>(go, "Rims") };
+            car.carColorApplyConfiguration.windowsRenderers = new Renderer[] { Child<MeshRenderer>(go, "Windows") };
+            return car;
+        }
+
+        /// <summary>
+        /// The workshop: the car being driven, on show, and the workshop screen with its part tabs
+        /// and apply button.
+        /// </summary>
+        public static void BuildWorkshop()
+        {
+            GameObject root = UIRootObject("UIRootWorkshop");
+            GUIControllerWorkshop workshop = root.AddComponent<GUIControllerWorkshop>();
+            workshop.wdApplyButton = Child<UIWidget>(root, "wdApplyButton");
+            workshop.lbParts = Child<GUILabelSelectedColorMultiple>(root, "lbParts");
+            workshop.lbParts.lbOptions = new[]
+            {
+                Child<UILabel>(workshop.lbParts.gameObject, "lbBody"),
+                Child<UILabel>(workshop.lbParts.gameObject, "lbRims"),
+                Child<UILabel>(workshop.lbParts.gameObject, "lbWindows")
+            };
+            workshop.carStatus = ShowroomCar(new GameObject("Showroom"), Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID);
+        }
+
+        /// <summary>The car store: its UI root and each car on show with its camera point.</summary>
+        public static void BuildCarStore()
+        {
+            GameObject store = UIRootObject("UIRootCarStore");
+            foreach (CarInfo carInfo in Singleton<ManagerCarInfo>.instance.cars)
+            {
+                StoreCar storeCar = Child<StoreCar>(store, "StoreCar" + carInfo.ID);
+                storeCar.carInfo = carInfo;
+                storeCar.cameraTransform = Child(storeCar.gameObject, "cameraTransform").transform;
+            }
+        }
+    }
+}

@@ -1,0 +1,411 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// Free drive and the world: the managers of the car to drive, the points of interest and the
+/// exploration progress; the game scene ("2Game": the game logic, its HUD and pause panel, the
+/// touch controls, the spawn point), the city it loads on top ("2GameCity": traffic, gas stations,
+/// garage, workshop and store zones, a breakable prop, a hidden radar item, streetlights, the
+/// out-of-bounds guard) and the map ("MapAditive"). Art is blank.
+/// </summary>
+public static partial class GameScenes
+{
+    public const string CityScene = "2GameCity";
+
+    /// <summary>The ids of the cars of the economy data, one car prefab each.</summary>
+    public static readonly int[] CarIds = { 1, 2, 3, 14 };
+
+    static partial void AddFreeDrive(GameObject managers)
+    {
+        POIsMap poisMap = FreeDrive.PoisMap();
+        managers.GetComponent<ManagerScenes>().poisMap = poisMap;
+
+        ManagerCarLoader carLoader = managers.AddComponent<ManagerCarLoader>();
+        carLoader.carPrefabs = System.Array.ConvertAll(CarIds, FreeDrive.CarPrefab);
+
+        ManagerPOIInfo poiInfo = managers.AddComponent<ManagerPOIInfo>();
+        poiInfo.poisMap = poisMap;
+        poiInfo.poisGarage = poisMap.poisGarageInfo[0];
+        poiInfo.poisWorkshop = poisMap.poisWorkshopInfo[0];
+
+        ManagerPlayerProgress progress = managers.AddComponent<ManagerPlayerProgress>();
+        progress.gasStations = managers.AddComponent<GasStations>();
+        foreach (POIGasStationInfo station in poisMap.poisGasStationInfo)
+        {
+            progress.gasStations.gasStationInfos.Add(new GasStationInfo { id = station.id });
+        }
+
+        Engine.RegisterScene("2Game", FreeDrive.BuildGame);
+        Engine.RegisterScene(CityScene, () => FreeDrive.BuildCity(poisMap));
+        Engine.RegisterScene("MapAditive", () => FreeDrive.BuildMap(poisMap));
+    }
+
+    /// <summary>What the free-drive scenes and the car prefab held.</summary>
+    public static class FreeDrive
+    {
+        public const int StreetlightCount = 2;
+
+        /// <summary>A day and a night last 2π / DayNightSpeed seconds.</summary>
+        public const float DayNightSpeed = 2f;
+
+        public static T Child<T>(GameObject parent, string name) where T : Component
+        {
+            return Child(parent, name).AddComponent<T>();
+        }
+
+        public static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        /// <summary>Sets a private field as the inspector does.</summary>
+        static void SetField(object target, string name, object value)
+        {
+            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
+        static T Poi<T>(string id, Vector3 position, Vector3 spawnPoint) where T : POIInfo, new()
+        {
+            return new T { id = id, position = position, spawnPoint = spawnPoint, rotation = Quaternion.identity };
+        }
+
+        public static POIsMap PoisMap()
+        {
+            POIsMap map = ScriptableObject.CreateInstance<POIsMap>();
+            map.name = "POIsMap";
+            map.poisGarageInfo.Add(Poi<POIGarageInfo>("POI_GARAGE_1", new Vector3(0f, 0f, -40f), new Vector3(0f, 0f, -30f)));
+            map.poisWorkshopInfo.Add(Poi<POIWorkshopInfo>("POI_WORKSHOP_1", new Vector3(120f, 0f, 0f), new Vector3(110f, 0f, 0f)));
+            map.poisWorkshopInfo.Add(Poi<POIWorkshopInfo>("POI_WORKSHOP_2", new Vector3(-120f, 0f, 0f), new Vector3(-110f, 0f, 0f)));
+            for (int i = 1; i <= 2; i++)
+            {
+                POIGasStationInfo station = Poi<POIGasStationInfo>("POI_GASSTATION_" + i, new Vector3(0f, 0f, 100f * i), new Vector3(0f, 0f, 100f * i - 10f));
+                station.number = i;
+                map.poisGasStationInfo.Add(station);
+            }
+            return map;
+        }
+
+        /// <summary>
+        /// A car: rigidbody, vehicle with engine, gearbox and a wheel, the car's hub (CarStatus), its
+        /// exterior camera (the main camera) and interior camera, stunt detector, respawn, the bits it
+        /// sheds in a crash, the crash detector that breaks props, and the trigger that finds the
+        /// streetlights near it.
+        /// </summary>
+        public static CarStatus CarPrefab(int id)
+        {
+            return Engine.BuildPrefab(() =>
+            {
+                GameObject car = new GameObject("Car" + id);
+                Rigidbody body = car.AddComponent<Rigidbody>();
+                VehicleParent vehicle = car.AddComponent<VehicleParent>();
+                car.AddComponent<AudioSource>();
+
+                GasMotor engine = Child<GasMotor>(car, "Engine");
+                engine.torqueCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(7f, 1f));
+                GearboxTransmission gearbox = Child<GearboxTransmission>(car, "Transmission");
+                gearbox.gears = new[] { new Gear { ratio = -3f }, new Gear { ratio = 0f }, new Gear { ratio = 4f }, new Gear { ratio = 3f }, new Gear { ratio = 2f }, new Gear { ratio = 1.4f }, new Gear { ratio = 1f } };
+                engine.transmission = gearbox;
+                engine.outputDrives = new[] { gearbox.gameObject.AddComponent<DriveForce>() };
+                Suspension suspension = Child<Suspension>(car, "Wheel");
+                suspension.wheel = suspension.gameObject.AddComponent<Wheel>();
+                gearbox.outputDrives = new[] { suspension.gameObject.AddComponent<DriveForce>() };
+
+                CarStatus status = car.AddComponent<CarStatus>();
+                status.carID = id;
+                status.dummy = false;
+                status.carRigidbody = body;
+                status.vehicleParentReference = vehicle;
+                status.breakableObjectsAudioSource = car.GetComponent<AudioSource>();
+                status.mobileImputGet = car.AddComponent<VehicleAxesMobileInput>();
+                status.aimStuntDetectReference = car.AddComponent<AIMStuntDetect>();
+                status.reSpawnBehaviour = car.AddComponent<AxesRepositionCarBehaviour>();
+
+                status.carExterior = Child(car, "Exterior").transform;
+                status.carInterior = Child(car, "Interior").transform;
+                status.cameraTransformFollow = Child(car, "CameraFollow").transform;
+                status.cameraTransformFollow.localPosition = new Vector3(0f, 1f, 0f);
+                status.cameraResetTransform = Child(car, "CameraReset").transform;
+                status.cameraResetTransform.localPosition = new Vector3(0f, 2f, -6f);
+
+                status.exteriorCameraSystem = Child(car, "ExteriorCameraSystem");
+                status.cameraPivot = Child(status.exteriorCameraSystem, "CameraPivot").transform;
+                status.cameraPivot.localPosition = new Vector3(0f, 2f, -6f);
+                Camera exterior = Child<Camera>(status.cameraPivot.gameObject, "ExteriorCamera");
+                exterior.tag = "MainCamera";
+                exterior.gameObject.AddComponent<VehicleAxesCameraController>().mode = VehicleAxesCameraController.CamModes.third;
+                exterior.gameObject.AddComponent<CameraTransition>();
+                status.cameraReference = exterior;
+                SetField(status, "exteriorCamera", exterior);
+
+                status.interiorCameraSystem = Child(car, "InteriorCameraSystem");
+                status.interiorCameraPivot = status.interiorCameraSystem.transform;
+                status.interiorCameraSystem.transform.localPosition = new Vector3(-0.4f, 1.1f, 0f);
+                SetField(status, "interiorCamera", Child<Camera>(status.interiorCameraSystem, "InteriorCamera"));
+
+                ParticleSystem crash = Child<ParticleSystem>(car, "CrashParticles");
+                ParticleSystem.MainModule crashMain = crash.main;
+                crashMain.playOnAwake = false;
+                status.crashParticles = crash.gameObject.AddComponent<RubbishParticles>();
+                status.crashParticles.particles = new[] { crash };
+
+                BoxCollider detector = Child<BoxCollider>(car, "CrashDetector");
+                detector.isTrigger = true;
+                detector.size = new Vector3(2f, 1.5f, 4.5f);
+                detector.gameObject.layer = BreakableProp.CRASHABLE_DETECTOR_LAYER;
+
+                GameObject streetlights = Child(car, "Streetlights");
+                SphereCollider reach = streetlights.AddComponent<SphereCollider>();
+                reach.isTrigger = true;
+                reach.radius = 40f;
+                StreetlightController streetlightController = streetlights.AddComponent<StreetlightController>();
+                SetField(streetlightController, "checkTime", 0.5f);
+                SetField(streetlightController, "light", Child<Light>(streetlights, "StreetLight").transform);
+                return car;
+            }).GetComponent<CarStatus>();
+        }
+
+        /// <summary>
+        /// The game scene. Scene2GameLogic comes first, so that it hides the UI before the UI wakes.
+        /// </summary>
+        public static void BuildGame()
+        {
+            Scene2GameLogic logic = new GameObject("Scene2GameLogic").AddComponent<Scene2GameLogic>();
+            logic.spawnPoint = new GameObject("SpawnPoint").transform;
+            logic.targetMap = new GameObject("TargetMap").AddComponent<TargetMap>();
+            logic.AditiveScenes = new[] { CityScene };
+
+            GameObject input = new GameObject("VehicleInput");
+            input.AddComponent<MobileInput>();
+            input.AddComponent<DriveInput>();
+            logic.vehicleAxesInput = input.AddComponent<VehicleAxesInput>();
+
+            GameObject missions = new GameObject("MissionRecorder");
+            missions.AddComponent<MissionRecorder>();
+            missions.AddComponent<StuntReaderFreeMode>();
+            new GameObject("DayNight").AddComponent<DayNightManager>().speed = DayNightSpeed;
+
+            GUIControllerGame gui = new GameObject("UIRoot2Game").AddComponent<GUIControllerGame>();
+            logic.uiRoot2Game = gui.gameObject.AddComponent<UIRoot>();
+            Camera uiCamera = Child<Camera>(gui.gameObject, "Camera");
+            uiCamera.orthographic = true;
+            uiCamera.transform.localPosition = Vector3.back;
+            uiCamera.gameObject.AddComponent<UICamera>();
+            logic.pnEntryPoints = Child(gui.gameObject, "pnEntryPoints").transform;
+            logic.pnLoadingCanvas = Child(gui.gameObject, "pnLoadingCanvas");
+            logic.pnLoadingCanvas.SetActive(false);
+
+            logic.pnHud = Child<UIPanel>(gui.gameObject, "pnHUD_2");
+            gui.guiWdHUD = BuildHud(logic.pnHud.gameObject, gui);
+            logic.vehicleAxesInput.steeringWheel = gui.guiWdHUD.GetComponentInChildren<CarSteeringWheel>(true);
+
+            gui.guiPnPause = Child<GUIPnPause>(gui.gameObject, "pnPause_10");
+            gui.guiPnPause.guiControllerGame = gui;
+            GameObject wdPause = Child(gui.guiPnPause.gameObject, "wdPause");
+            Child(wdPause, "wdOffer");
+            gui.guiPnPause.wdGachaNotification = Child<UIWidget>(wdPause, "wdGachaNotification");
+            gui.guiPnPause.guiWdTopBar = BuildTopBar(gui.guiPnPause.gameObject);
+            gui.guiPnPause.gameObject.SetActive(false);
+
+            gui.persistenElements = Child(gui.gameObject, "PersistentElements");
+            gui.persistenElements.SetActive(false);
+            gui.pnSettings = Child<UIPanel>(gui.gameObject, "pnSettings");
+            gui.pnSettings.gameObject.SetActive(false);
+        }
+
+        static GUIWdHUD BuildHud(GameObject pnHud, GUIControllerGame gui)
+        {
+            GUIWdHUD hud = pnHud.AddComponent<GUIWdHUD>();
+            hud.guiControllerGame = gui;
+            hud.wdPhotoButton = Child<UIWidget>(pnHud, "wdPhotoButton");
+            hud.spGearFill = Child<UISprite>(pnHud, "spGearFill");
+            hud.lbSpeed = Child<UILabel>(pnHud, "lbSpeed");
+            hud.lbGear = Child<UILabel>(pnHud, "lbGear");
+            hud.lbUnit = Child<UILabel>(pnHud, "lbUnit");
+            hud.wdTopNotification = Child<UIWidget>(pnHud, "wdTopNotification");
+            hud.lbTopNotification = Child<UILabel>(hud.wdTopNotification.gameObject, "lbTopNotification");
+            hud.wdBotNotification = Child<UIWidget>(pnHud, "wdBotNotification");
+            hud.wdPauseNotification = Child<UIWidget>(pnHud, "wdPauseNotification");
+            hud.lbPausenotificacion = Child<UILabel>(hud.wdPauseNotification.gameObject, "lbPausenotificacion");
+
+            GUICarDriveController controls = Child<GUICarDriveController>(pnHud, "wdControls");
+            controls.wdArrows = Child<UIWidget>(controls.gameObject, "wdArrows");
+            controls.wdSteeringWheel = Child<UIWidget>(controls.gameObject, "wdSteeringWheel");
+            controls.wdSteeringWheel.gameObject.AddComponent<CarSteeringWheel>();
+
+            GUIRespawnCar respawn = Child<GUIRespawnCar>(pnHud, "wdRespawn");
+            respawn.reSpawnButton = Child<UIWidget>(respawn.gameObject, "btnRespawn");
+            respawn.reSpawnButton.gameObject.SetActive(false);
+            respawn.tweenAlpha = Tween<TweenAlpha>(respawn.gameObject);
+            respawn.tweenAlphaIcon = Tween<TweenAlpha>(respawn.reSpawnButton.gameObject);
+            respawn.tweenScale = Tween<TweenScale>(respawn.reSpawnButton.gameObject);
+
+            RadarController radar = Child<RadarController>(pnHud, "wdRadar");
+            radar.isAvailableInGame = true;
+            radar.frequencyCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(4f, 1f));
+            radar.gameObject.AddComponent<AudioSource>().clip = AudioClip.Create("radar_beep", 0.05f);
+            radar.radarOutiline = Child<Text>(radar.gameObject, "radarOutline");
+            radar.radarShine = Child<UISprite>(radar.gameObject, "radarShine");
+            hud.radarController = radar;
+            return hud;
+        }
+
+        /// <summary>A tween as the prefab holds it: stopped until the code plays it.</summary>
+        static T Tween<T>(GameObject go) where T : UITweener
+        {
+            T tween = go.AddComponent<T>();
+            tween.enabled = false;
+            return tween;
+        }
+
+        static GUIWdTopBar BuildTopBar(GameObject parent)
+        {
+            GUIWdTopBar bar = Child<GUIWdTopBar>(parent, "wdTopBar");
+            bar.wdSettings = Child<UIWidget>(bar.gameObject, "wdSettings");
+            bar.wdGachaNotification = Child<UIWidget>(bar.gameObject, "wdGachaNotification");
+            bar.wdMissionsNotification = Child<UIWidget>(bar.gameObject, "wdMissionsNotification");
+            bar.wdChallengeNotification = Child<UIWidget>(bar.gameObject, "wdChallengeNotification");
+            bar.gameObject.SetActive(false);
+            return bar;
+        }
+
+        static BoxCollider Zone(GameObject go, Vector3 position, float size)
+        {
+            go.transform.position = position;
+            BoxCollider box = go.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = Vector3.one * size;
+            return box;
+        }
+
+        static GoToSceneInGame SceneZone(string name, MainScene scene, POIInfo poi)
+        {
+            GameObject go = new GameObject(name);
+            Zone(go, poi.position, 10f);
+            GoToSceneInGame zone = go.AddComponent<GoToSceneInGame>();
+            zone.mainScene = scene;
+            zone.spawnPointReference = Child(go, "SpawnPoint").transform;
+            zone.spawnPointReference.position = poi.spawnPoint;
+            return zone;
+        }
+
+        /// <summary>
+        /// The city loaded on top of the game scene, once the car is there.
+        /// </summary>
+        public static void BuildCity(POIsMap poisMap)
+        {
+            GameObject traffic = new GameObject("Traffic");
+            TSTrafficSpawner spawner = Child<TSTrafficSpawner>(traffic, "TrafficSpawner");
+            TrafficLauncher launcher = traffic.AddComponent<TrafficLauncher>();
+            launcher.trafficSpawnerLow = spawner;
+            TrafficSpawnerSpeedBehaviour speed = traffic.AddComponent<TrafficSpawnerSpeedBehaviour>();
+            speed.trafficSpawner = spawner;
+            speed.trafficSpawnerPivot = spawner.transform;
+            speed.velocityCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+
+            foreach (POIGasStationInfo station in poisMap.poisGasStationInfo)
+            {
+                GameObject go = new GameObject("GasStation" + station.number);
+                Zone(go, station.position, 10f);
+                go.AddComponent<POIGasStation>().poiInfo = station;
+                go.AddComponent<GasStationTrigger>();
+            }
+            SceneZone("GarageZone", MainScene.MAIN_MENU, poisMap.poisGarageInfo[0]).gameObject.AddComponent<POIGarage>().poiInfo = poisMap.poisGarageInfo[0];
+            SceneZone("WorkshopZone", MainScene.WORKSHOP, poisMap.poisWorkshopInfo[0]).gameObject.AddComponent<POIWorkshop>().poiInfo = poisMap.poisWorkshopInfo[0];
+            POICarStoreInfo store = Poi<POICarStoreInfo>("POI_CARSTORE_1", new Vector3(0f, 0f, -120f), new Vector3(0f, 0f, -110f));
+            SceneZone("CarStoreZone", MainScene.CAR_STORE, store).gameObject.AddComponent<POICarStore>().poiInfo = store;
+
+            BuildBreakableProp(new Vector3(0f, 0f, 20f));
+            new GameObject("HiddenItem").AddComponent<RadarElement>().transform.position = new Vector3(150f, 0f, 0f);
+
+            LightDayNightController lamps = new GameObject("Lamps").AddComponent<LightDayNightController>();
+            lamps.lights = new GameObject[StreetlightCount];
+            for (int i = 0; i < StreetlightCount; i++)
+            {
+                GameObject post = new GameObject("Streetlight" + i);
+                post.tag = "Streetlight";
+                post.transform.position = new Vector3(10f, 0f, 30f * i);
+                post.AddComponent<BoxCollider>();
+                StreetlightProp prop = post.AddComponent<StreetlightProp>();
+                prop.lightTransform = Child(post, "LightPoint").transform;
+                prop.lightTransform.localPosition = Vector3.up * 6f;
+                lamps.lights[i] = Child(post, "Glow");
+            }
+
+            Zone(new GameObject("CarLifeGuard"), new Vector3(1000f, 0f, 1000f), 50f).gameObject.AddComponent<CarLifeGuard>();
+        }
+
+        static void BuildBreakableProp(Vector3 position)
+        {
+            GameObject go = new GameObject("BreakableProp");
+            go.layer = BreakableProp.CRASHABLE_OFF_LAYER;
+            go.transform.position = position;
+            BoxCollider collider = go.AddComponent<BoxCollider>();
+            collider.isTrigger = true;
+            BreakableProp prop = go.AddComponent<BreakableProp>();
+            prop.myCollider = collider;
+            prop.scoreBreakableProp = go.AddComponent<ScoreBreakableProp>();
+            prop.soundBreakableProp = go.AddComponent<SoundBreakableProp>();
+            prop.soundBreakableProp.clip = AudioClip.Create("prop_break", 0.5f);
+            go.AddComponent<BreakablePropValue>();
+            prop.pieces = new BreakablePropChild[2];
+            for (int i = 0; i < prop.pieces.Length; i++)
+            {
+                prop.pieces[i] = Child<BreakablePropChild>(go, "Piece" + i);
+                prop.pieces[i].transform.localPosition = Vector3.up * i;
+                prop.pieces[i].gameObject.layer = BreakableProp.CRASHABLE_ON_LAYER;
+                prop.pieces[i].parentBreakableProp = prop;
+            }
+        }
+
+        /// <summary>
+        /// The full map: the map texture the player pans and zooms, its centre (target), the
+        /// player's blinking marker, the blips of the garages and the panel controller.
+        /// </summary>
+        public static void BuildMap(POIsMap poisMap)
+        {
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            Transform target = new GameObject("MapTarget").transform;
+
+            GameObject canvas = new GameObject("MapCanvas", typeof(RectTransform));
+            GUIPnMapController controller = canvas.AddComponent<GUIPnMapController>();
+
+            GameObject mapObject = new GameObject("Map", typeof(RectTransform));
+            mapObject.transform.SetParent(canvas.transform, false);
+            Minimap map = mapObject.AddComponent<Minimap>();
+            map.target = target;
+            map.zoomLevel = 1f;
+            map.guiPnMapController = controller;
+            map.mapTexture = RectChild(mapObject, "MapTexture", 2048f);
+            map.mapTextureRectTransform = map.mapTexture;
+            map.focusedPoint = RectChild(mapObject, "FocusedPoint", 1f).gameObject.AddComponent<Blip1>();
+
+            GameObject me = RectChild(mapObject, "MyPosition", 32f).gameObject;
+            me.AddComponent<Blip1>();
+            controller.myPosition = me.AddComponent<MyPosition>();
+            controller.myPosition.icon = Child<Text>(me, "icon");
+            controller.myPosition.background = Child<Text>(me, "background");
+
+            BlipsControllerMap blips = RectChild(mapObject, "Blips", 2048f).gameObject.AddComponent<BlipsControllerMap>();
+            controller.myPosition.blipsMapController = blips;
+            foreach (POIInfo poi in poisMap.poisGarageInfo)
+            {
+                GameObject blip = RectChild(blips.gameObject, poi.id, 32f).gameObject;
+                blip.AddComponent<BlipInfo>().id = poi.id;
+                blip.AddComponent<Blip1>().position = poi.position;
+            }
+        }
+
+        static RectTransform RectChild(GameObject parent, string name, float size)
+        {
+            GameObject go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent.transform, false);
+            RectTransform rect = (RectTransform)go.transform;
+            rect.sizeDelta = new Vector2(size, size);
+            return rect;
+        }
+    }
+}

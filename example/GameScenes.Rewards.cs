@@ -1,0 +1,248 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static partial class GameScenes
+{
+    /// <summary>
+    /// The rewards: daily rewards, gacha and roulette with the panels they open, the blueprint and
+    /// bullseye managers with their respawn timers; and, on every top bar a scene holds, the
+    /// roulette button and the fade the gacha plays on the bar.
+    /// </summary>
+    static partial void AddRewards(GameObject managers)
+    {
+        managers.AddComponent<ManagerDailyReward>().pnReward = Engine.BuildPrefab(RewardsParts.BuildDailyRewardPanel);
+        managers.AddComponent<ManagerGacha>().pnGacha = Engine.BuildPrefab(RewardsParts.BuildGachaPanel);
+        managers.AddComponent<ManagerRoulette>().pnRoulette = Engine.BuildPrefab(RewardsParts.BuildRoulettePanel);
+        managers.AddComponent<ManagerBluePrint>();
+        managers.AddComponent<BluePrintChronometer>();
+        managers.AddComponent<ManagerBulleye>();
+        managers.AddComponent<BulleyeChronometer>();
+        SceneManager.sceneLoaded += (scene, mode) => RewardsParts.AddToTopBars(scene);
+    }
+
+    /// <summary>What the scenes and prefabs of the rewards held.</summary>
+    public static class RewardsParts
+    {
+        const float TileWidth = 200f;
+
+        public static void AddToTopBars(Scene scene)
+        {
+            foreach (GameObject root in scene.GetRootGameObjects())
+            {
+                foreach (GUIWdTopBar bar in root.GetComponentsInChildren<GUIWdTopBar>(true))
+                {
+                    if (bar.dailyRewardsButton == null)
+                    {
+                        Tween<TweenAlpha>(bar.gameObject);
+                        GameObject go = UIChild(bar.gameObject, "wdDailyRewardsButton");
+                        go.SetActive(false);
+                        bar.dailyRewardsButton = go.AddComponent<DailyRewardsButton>();
+                        bar.dailyRewardsButton.wdDailyAvailable = UIChild<UIWidget>(go, "wdDailyAvailable");
+                        bar.dailyRewardsButton.wdDailyWaiting = UIChild<UIWidget>(go, "wdDailyWaiting");
+                        bar.dailyRewardsButton.wdFade = UIChild<UIWidget>(go, "wdFade");
+                        go.SetActive(true);
+                    }
+                }
+            }
+        }
+
+        public static GameObject UIChild(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        public static T UIChild<T>(GameObject parent, string name) where T : Component
+        {
+            return UIChild(parent, name).AddComponent<T>();
+        }
+
+        /// <summary>A tween as the prefab holds it: stopped until the code plays it.</summary>
+        public static T Tween<T>(GameObject go) where T : UITweener
+        {
+            T tween = go.AddComponent<T>();
+            tween.enabled = false;
+            return tween;
+        }
+
+        public static GUIWdInfoReward BuildInfoReward(GameObject parent)
+        {
+            GUIWdInfoReward info = UIChild<GUIWdInfoReward>(parent, "wdInfoReward");
+            info.spCard = UIChild<UISprite>(info.gameObject, "spCard");
+            info.spCar = UIChild<UISprite>(info.gameObject, "spCar");
+            info.spGold = UIChild<UISprite>(info.gameObject, "spGold");
+            info.lbAmount = UIChild<UILabel>(info.gameObject, "lbAmount");
+            return info;
+        }
+
+        /// <summary>A clipped strip as wide as five tiles, centred on its object.</summary>
+        static UIPanel BuildStrip(GameObject parent, string name)
+        {
+            UIPanel panel = UIChild<UIPanel>(parent, name);
+            panel.clipping = UIDrawCall.Clipping.SoftClip;
+            panel.baseClipRegion = new Vector4(0f, 0f, 5f * TileWidth, TileWidth);
+            panel.gameObject.AddComponent<UIScrollView>();
+            return panel;
+        }
+
+        static void AddMargins(GameObject tile, out UIWidget left, out UIWidget right)
+        {
+            left = UIChild<UIWidget>(tile, "separationMarginLeft");
+            left.transform.localPosition = Vector3.left * TileWidth;
+            right = UIChild<UIWidget>(tile, "separationMarginRight");
+            right.transform.localPosition = Vector3.right * TileWidth;
+        }
+
+        static GameObject BuildDailyRewardItem()
+        {
+            GUIDailyRewardItem item = new GameObject("wdDailyRewardItem").AddComponent<GUIDailyRewardItem>();
+            GameObject go = item.gameObject;
+            item.day = UIChild<GUIDayInfo>(go, "wdDay");
+            item.day.lbDay = UIChild<UILabel>(item.day.gameObject, "lbDay");
+            item.day.claimDay = UIChild<UIWidget>(item.day.gameObject, "claimDay");
+            item.day.claimed = UIChild<UIWidget>(item.day.gameObject, "claimed");
+            item.day.next = UIChild<UIWidget>(item.day.gameObject, "next");
+            item.day.fade = UIChild<UIWidget>(item.day.gameObject, "fade");
+            item.blueprint = UIChild<GUIPrizeBlueprint>(go, "wdBlueprint");
+            item.blueprint.amount = UIChild<UILabel>(item.blueprint.gameObject, "lbAmount");
+            item.blueprint.spIcon = UIChild<UISprite>(item.blueprint.gameObject, "spIcon");
+            item.blueprint.lbhide = UIChild<UILabel>(item.blueprint.gameObject, "lbHide");
+            item.blueprint.spShadowBottom = UIChild<UISprite>(item.blueprint.gameObject, "spShadowBottom");
+            item.blueprint.hideRotation = Tween<TweenRotation>(item.blueprint.lbhide.gameObject);
+            item.blueprint.iconRotation = Tween<TweenRotation>(item.blueprint.spIcon.gameObject);
+            item.hardcurrency = UIChild<GUIPrizeHardCurrency>(go, "wdHardCurrency");
+            item.hardcurrency.amount = UIChild<UILabel>(item.hardcurrency.gameObject, "lbAmount");
+            item.hardcurrency.spIcon = UIChild<UISprite>(item.hardcurrency.gameObject, "spIcon");
+            item.hardcurrency.spShadowBottom = UIChild<UISprite>(item.hardcurrency.gameObject, "spShadowBottom");
+            item.prizeUnlock = UIChild<GUIPrizeCarUnlock>(go, "wdCarUnlock");
+            item.prizeUnlock.spIcon = UIChild<UISprite>(item.prizeUnlock.gameObject, "spIcon");
+            item.prizeUnlock.spShadowBottom = UIChild<UISprite>(item.prizeUnlock.gameObject, "spShadowBottom");
+            item.spGold = UIChild<UISprite>(go, "spGold");
+            item.tweenScale = Tween<TweenScale>(go);
+            return go;
+        }
+
+        internal static GameObject BuildDailyRewardPanel()
+        {
+            GUIPnDailyRewardController panel = new GameObject("pnDailyReward").AddComponent<GUIPnDailyRewardController>();
+            GameObject go = panel.gameObject;
+            panel.wdRewardReadyElements = UIChild<UIWidget>(go, "wdRewardReadyElements");
+            GameObject bot = UIChild(panel.wdRewardReadyElements.gameObject, "wdBotElements");
+            panel.wdClaimElements = UIChild<UIWidget>(bot, "wdClaimElements");
+            UIChild<UIWidget>(panel.wdClaimElements.gameObject, "wdVideoReward");
+            panel.wdRewardWaitingElements = UIChild<UIWidget>(go, "wdRewardWaitingElements");
+            panel.wdFinalReward = UIChild<UIWidget>(go, "wdFinalReward");
+            panel.wdCalendary1 = UIChild<UIWidget>(go, "wdCalendary1");
+            panel.wdCalendary2 = UIChild<UIWidget>(go, "wdCalendary2");
+            panel.wdCarUnlock = UIChild<UIWidget>(go, "wdCarUnlock");
+            panel.lbCrono = UIChild<UILabel>(go, "lbCrono");
+            panel.lbDay = new[] { UIChild<UILabel>(go, "lbDay") };
+            panel.lbRewardedDayCount = UIChild<UILabel>(go, "lbRewardedDayCount");
+            panel.scrollView = UIChild<UIScrollView>(go, "scrollView");
+            panel.uiGrid = UIChild<UIGrid>(panel.scrollView.gameObject, "grid");
+            panel.prefab = Engine.BuildPrefab(BuildDailyRewardItem);
+            return go;
+        }
+
+        static GameObject BuildRouletteTile(GameObject parent)
+        {
+            GUIWdRouletteInfo tile = parent == null ? new GameObject("wdRouletteInfo").AddComponent<GUIWdRouletteInfo>() : UIChild<GUIWdRouletteInfo>(parent, "wdRouletteInfo");
+            AddMargins(tile.gameObject, out tile.separationMarginLeft, out tile.separationMarginRight);
+            tile.spPieceBorderWin = UIChild<UISprite>(tile.gameObject, "spPieceBorderWin");
+            tile.infoReward = BuildInfoReward(tile.gameObject);
+            return tile.gameObject;
+        }
+
+        /// <summary>
+        /// The roulette: five tiles on a clipped strip; the panel's opening tween loads the prizes when
+        /// it ends.
+        /// </summary>
+        internal static GameObject BuildRoulettePanel()
+        {
+            RouletteController roulette = new GameObject("pnRoulette").AddComponent<RouletteController>();
+            GameObject go = roulette.gameObject;
+            TweenScale open = go.AddComponent<TweenScale>();
+            open.onFinished.Add(new EventDelegate(roulette, "LoadBasica"));
+            UIChild<UIWidget>(UIChild<UIWidget>(UIChild(go, "wdBotElements"), "wdClaimElements").gameObject, "wdVideoReward");
+            GameObject strip = BuildStrip(go, "wdStrip").gameObject;
+            roulette.center = UIChild<UIWidget>(strip, "center");
+            roulette.parentPrizes = UIChild(strip, "parentPrizes");
+            roulette.uiGrid = roulette.parentPrizes.AddComponent<UIGrid>();
+            roulette.positions = new GameObject[5];
+            roulette.itemPrizes = new GUIWdRouletteInfo[5];
+            for (int i = 0; i < 5; i++)
+            {
+                roulette.positions[i] = UIChild(strip, "position" + i);
+                roulette.positions[i].transform.localPosition = Vector3.right * (i - 2) * TileWidth;
+                roulette.itemPrizes[i] = BuildRouletteTile(roulette.parentPrizes).GetComponent<GUIWdRouletteInfo>();
+                roulette.itemPrizes[i].transform.localPosition = roulette.positions[i].transform.localPosition;
+            }
+            roulette.prefab = Engine.BuildPrefab(() => BuildRouletteTile(null));
+            return go;
+        }
+
+        static GameObject BuildGachaCard()
+        {
+            GUIWdGachaItem card = new GameObject("wdGachaItem").AddComponent<GUIWdGachaItem>();
+            GameObject go = card.gameObject;
+            card.boxCollider = go.AddComponent<BoxCollider2D>();
+            card.dragScrollView = go.AddComponent<UIDragScrollView>();
+            card.tweenRotationDown = Tween<TweenRotation>(go);
+            card.tweenPosition = Tween<TweenPosition>(go);
+            card.tweenScale = Tween<TweenScale>(go);
+            AddMargins(go, out card.separationMarginLeft, out card.separationMarginRight);
+            card.spShadowFaceDown = UIChild<UISprite>(go, "spShadowFaceDown");
+            card.spFade = UIChild<UISprite>(go, "spFade");
+            card.infoReward = BuildInfoReward(go);
+            return go;
+        }
+
+        /// <summary>
+        /// The gacha: the main view with the free and pay buttons over a strip of the possible prizes,
+        /// the box, and the cards of the prizes won.
+        /// </summary>
+        internal static GameObject BuildGachaPanel()
+        {
+            GachaController gacha = new GameObject("pnGacha").AddComponent<GachaController>();
+            GameObject go = gacha.gameObject;
+            gacha.timeRewardShow = 0.5f;
+            gacha.prefabGachaReward = Engine.BuildPrefab(BuildGachaCard);
+
+            gacha.wdGachaMain = UIChild<UIWidget>(go, "wdGachaMain");
+            gacha.wdGachaMain.gameObject.AddComponent<TweenAlpha>().enabled = false;
+            gacha.wdPayButton = UIChild<UIWidget>(gacha.wdGachaMain.gameObject, "wdPayButton_50");
+            gacha.wdPayButton.gameObject.AddComponent<UIButton>();
+            gacha.wdFreeButton = UIChild<UIWidget>(gacha.wdGachaMain.gameObject, "wdFreeButton");
+            gacha.lbAmount = UIChild<UILabel>(gacha.wdPayButton.gameObject, "lbAmount");
+            gacha.lbCrono = UIChild<UILabel>(gacha.wdGachaMain.gameObject, "lbCrono");
+            UIPanel preview = BuildStrip(gacha.wdGachaMain.gameObject, "wdPreview");
+            gacha.autoScroll = preview.gameObject.AddComponent<AutoScroll>();
+            gacha.autoScroll.enabled = false;
+            gacha.firstPosition = UIChild(preview.gameObject, "firstPosition");
+            gacha.firstPosition.transform.localPosition = Vector3.left * 2f * TileWidth;
+            gacha.parentPrizes = UIChild<UIGrid>(preview.gameObject, "parentPrizes");
+
+            gacha.wdGachaRewards = UIChild<UIWidget>(go, "wdGachaRewards");
+            gacha.wdGachaRewards.gameObject.AddComponent<TweenAlpha>().enabled = false;
+            gacha.gridGachaRewards = UIChild<UIGrid>(gacha.wdGachaRewards.gameObject, "gridGachaRewards");
+            gacha.wdFinishElements = UIChild<UIWidget>(gacha.wdGachaRewards.gameObject, "wdFinishElements");
+            UIChild<UIButton>(gacha.wdFinishElements.gameObject, "wdPayButton_50");
+            gacha.lbAmountAgain = UIChild<UILabel>(gacha.wdFinishElements.gameObject, "lbAmountAgain");
+
+            gacha.wdBoxAnimation = UIChild<UIWidget>(go, "wdBoxAnimation");
+            gacha.wdBoxAnimation.gameObject.AddComponent<TweenAlpha>().enabled = false;
+            gacha.wdBoxAnimation.gameObject.SetActive(false);
+            gacha.boxAnimation = UIChild<UISprite>(gacha.wdBoxAnimation.gameObject, "spBox").gameObject.AddComponent<BoxAnimation>();
+            gacha.boxAnimation.gachaController = gacha;
+            gacha.boxAnimation.spBody = UIChild<UISprite>(gacha.boxAnimation.gameObject, "spBody");
+            gacha.boxAnimation.spFlare = UIChild<UISprite>(gacha.boxAnimation.gameObject, "spFlare");
+            Tween<TweenAlpha>(gacha.boxAnimation.spFlare.gameObject);
+            gacha.boxAnimation.delayStart = 0.5f;
+            gacha.boxAnimation.delayFinish = 0.5f;
+            gacha.boxAnimation.duration = 1f;
+            gacha.boxAnimation.tapaSprites = 8;
+            return go;
+        }
+    }
+}

@@ -1,0 +1,451 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class RewardsTests : GameTest
+{
+    static ManagerDailyReward Daily => Singleton<ManagerDailyReward>.instance;
+    static ManagerGacha Gacha => Singleton<ManagerGacha>.instance;
+    static ManagerRoulette Roulette => Singleton<ManagerRoulette>.instance;
+    static EconomyModel.GachaDAO GachaData => Singleton<EconomyManager>.instance.gachaDAO;
+    static EconomyModel.RouletteDAO RouletteData => Singleton<EconomyManager>.instance.rouletteDAO;
+    static ManagerBluePrint BluePrints => Singleton<ManagerBluePrint>.instance;
+    static ManagerBulleye Bulleyes => Singleton<ManagerBulleye>.instance;
+    static CarTrunkChronometer Trunk => Singleton<ManagerCarLoader>.instance.selectedCarInfo.carTrunkChronometer;
+
+    static int Balance(CurrencyType currency) => Singleton<ManagerBilling>.instance.GetBalance(currency);
+
+    static void StartGame()
+    {
+        GameScenes.Start();
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "1MainMenu" && Object.FindObjectOfType<LoadingScene>() == null, 10f));
+    }
+
+    static void Restart()
+    {
+        Engine.Reset(typeof(ManagerScenes).Assembly, typeof(GameScenes).Assembly);
+        StartGame();
+    }
+
+    /// <summary>The game goes to the background and comes back after the given time.</summary>
+    static void PassOffline(TimeSpan time)
+    {
+        Engine.ApplicationPause(true);
+        Singleton<ManagerPlayerPrefs>.instance.SetString(Application.bundleIdentifier + "_ManagerTime_LAST_TIME",
+            DateTime.Now.Subtract(time).ToBinary().ToString(CultureInfo.InvariantCulture));
+        Engine.ApplicationPause(false);
+    }
+
+    static GUIPnDailyRewardController OpenDailyReward()
+    {
+        Assert.True(Engine.RunUntil(() => Daily.rewardIsOpen, 2f));
+        return Object.FindObjectOfType<GUIPnDailyRewardController>();
+    }
+
+    [Fact]
+    public void DailyRewardOpensOnTheMainMenuAndClaimGivesTheDaysPrizeOnceADay()
+    {
+        StartGame();
+        GUIPnDailyRewardController panel = OpenDailyReward();
+        Assert.False(panel.transform.Find("wdRewardReadyElements/wdBotElements/wdClaimElements/wdVideoReward").gameObject.activeSelf);
+        int gold = Balance(CurrencyType.HARD_CURRENCY);
+
+        panel.Claim();
+        panel.Claim();
+        Assert.Equal(gold + 50, Balance(CurrencyType.HARD_CURRENCY));
+        Assert.Equal(DailyRewardStates.CLAIMED, Daily.data.actives[0]);
+        Assert.False(panel.wdRewardReadyElements.gameObject.activeSelf);
+
+        PassOffline(TimeSpan.FromDays(1));
+        Assert.Equal(1, Daily.data.current);
+        Assert.True(panel.wdRewardReadyElements.gameObject.activeSelf);
+        int blueprints = Balance(CurrencyType.BLUE_PRINT_1);
+        panel.ClaimX2();
+        Assert.True(Engine.RunUntil(() => Daily.data.actives[1] == DailyRewardStates.CLAIMED, 2f));
+        Assert.Equal(blueprints + 4, Balance(CurrencyType.BLUE_PRINT_1));
+
+        Restart();
+        Assert.Equal(1, Daily.data.current);
+        Assert.Equal(DailyRewardStates.CLAIMED, Daily.data.actives[1]);
+        Assert.False(Daily.isDailyRewardAvailable);
+        Assert.Equal(blueprints + 4, Balance(CurrencyType.BLUE_PRINT_1));
+    }
+
+    [Fact]
+    public void TheLastDayOfTheFirstLadderGivesItsCarThenANewLadderStarts()
+    {
+        StartGame();
+        GUIPnDailyRewardController panel = OpenDailyReward();
+        for (int day = 0; day < 6; day++)
+        {
+            panel.Claim();
+            PassOffline(TimeSpan.FromDays(1));
+        }
+        Assert.True(panel.wdCarUnlock.gameObject.activeSelf);
+        Assert.False(panel.wdClaimElements.gameObject.activeSelf);
+        CarInfo car = Singleton<ManagerCarInfo>.instance.GetCarInfoById(14);
+        Assert.False(car.IsUnlock());
+
+        panel.uiGrid.transform.GetChild(6).GetComponent<GUIDailyRewardItem>().ClaimIfCarUnlock();
+        Assert.True(Engine.RunUntil(() => car.IsUnlock(), 6f));
+        Assert.False(Daily.rewardIsOpen);
+        Assert.False(Daily.data.isFirstTime);
+
+        PassOffline(TimeSpan.FromDays(1));
+        Assert.Equal(0, Daily.data.current);
+        Assert.Equal(DailyRewardStates.CURRENT, Daily.data.actives[0]);
+        Assert.Same(Singleton<EconomyManager>.instance.dailyRewardDAO.rewards, Daily.data.rewards);
+    }
+
+    [Fact]
+    public void MissingADayStartsTheLadderAgain()
+    {
+        StartGame();
+        OpenDailyReward().Claim();
+        PassOffline(TimeSpan.FromDays(1));
+        Assert.Equal(1, Daily.data.current);
+
+        PassOffline(TimeSpan.FromDays(1.5));
+        Assert.Equal(0, Daily.data.current);
+        Assert.Equal(DailyRewardStates.CURRENT, Daily.data.actives[0]);
+        Assert.Equal(DailyRewardStates.NOT_REACHED, Daily.data.actives[1]);
+        Assert.True(Daily.isDailyRewardAvailable);
+    }
+
+    static GachaController OpenGacha()
+    {
+        RewardsScenes.AddUICamera();
+        GUIControllerMainMenu.instance.AuxGacha();
+        return GachaController.instance;
+    }
+
+    [Fact]
+    public void TheFreeGachaBoxOpensWhenItsTimerAllowsAndEachRevealedCardGivesItsPrize()
+    {
+        StartGame();
+        Assert.True(Engine.RunUntil(() => Gacha.isItemAvailable, 2f));
+        GachaController gacha = OpenGacha();
+        Assert.True(gacha.wdFreeButton.gameObject.activeSelf);
+        Prize prize = RewardsScenes.OnlyPrize(GachaData.prizes, 0);
+        int gold = Balance(CurrencyType.HARD_CURRENCY);
+
+        gacha.GachaFromMainButton();
+        Assert.False(Gacha.isItemAvailable);
+        Assert.True(Engine.RunUntil(() => gacha.wdFinishElements.gameObject.activeInHierarchy, 10f));
+        Assert.Equal(gold + 5 * prize.amount, Balance(CurrencyType.HARD_CURRENCY));
+        Assert.All(gacha.gridGachaRewards.GetChildList(), card => Assert.Equal(ItemState.SHOWN, card.GetComponent<GUIWdGachaItem>().currentState));
+
+        Engine.Run(5f);
+        Assert.Equal(gold + 5 * prize.amount, Balance(CurrencyType.HARD_CURRENCY));
+        Assert.Equal(5, gacha.gridGachaRewards.GetChildList().Count);
+    }
+
+    [Fact]
+    public void APaidGachaBoxCostsItsPriceAndIsRefusedWithoutIt()
+    {
+        StartGame();
+        Assert.True(Engine.RunUntil(() => Gacha.isItemAvailable, 2f));
+        Gacha.TakeItem();
+        GachaController gacha = OpenGacha();
+        Assert.True(gacha.wdPayButton.gameObject.activeSelf);
+        Prize prize = RewardsScenes.OnlyPrize(GachaData.prizes, 1);
+        int blueprints = Balance(prize.currencyType);
+
+        gacha.GachaFromMainButton();
+        Engine.Run(3f);
+        Assert.False(gacha.wdGachaRewards.gameObject.activeSelf);
+        Assert.NotNull(Object.FindObjectOfType<GUIWdNotifyHC>());
+
+        Singleton<ManagerBilling>.instance.Give(CurrencyType.HARD_CURRENCY, GachaData.price.amount + 10);
+        gacha.GachaFromMainButton();
+        Assert.Equal(10, Balance(CurrencyType.HARD_CURRENCY));
+        Assert.True(Engine.RunUntil(() => gacha.wdFinishElements.gameObject.activeInHierarchy, 10f));
+        Assert.Equal(blueprints + 5 * prize.amount, Balance(prize.currencyType));
+        Assert.False(Gacha.isItemAvailable);
+    }
+
+    static RouletteController OpenRoulette()
+    {
+        Assert.True(Engine.RunUntil(() => Roulette.rouletteIsOpen, 3f));
+        Engine.Frame();
+        return Object.FindObjectOfType<RouletteController>();
+    }
+
+    static Prize SpinAndStop(RouletteController roulette)
+    {
+        Prize taken = null;
+        RouletteController.OnPrizeTaked += prize => taken = prize;
+        roulette.TirarRuletaGratis();
+        Engine.Run(2.5f);
+        roulette.ParaRuleta();
+        Assert.True(Engine.RunUntil(() => taken != null, 20f));
+        return taken;
+    }
+
+    [Fact]
+    public void TheFreeSpinStopsOnThePrizeDrawnAndClaimGivesIt()
+    {
+        StartGame();
+        RouletteController roulette = OpenRoulette();
+        Assert.False(roulette.transform.Find("wdBotElements/wdClaimElements/wdVideoReward").gameObject.activeSelf);
+        Prize prize = RewardsScenes.OnlyPrize(RouletteData.prizes, 1);
+        int blueprints = Balance(prize.currencyType);
+
+        Assert.Same(prize, SpinAndStop(roulette));
+        GUIWdRouletteInfo winner = Array.Find(roulette.itemPrizes, tile => tile.spPieceBorderWin.gameObject.activeSelf);
+        Assert.Equal(roulette.center.transform.position.x, winner.transform.position.x, 3);
+        Assert.Equal("x" + prize.amount, winner.infoReward.lbAmount.text);
+        Assert.Same(prize, Roulette.prizeNotClaimed);
+
+        roulette.Claim();
+        Assert.False(Roulette.isRouletteAvailable);
+        Assert.True(GUIWdTopBar.instance.dailyRewardsButton.wdDailyWaiting.gameObject.activeSelf);
+        Assert.True(Engine.RunUntil(() => Balance(prize.currencyType) == blueprints + prize.amount, 1f));
+        Assert.Null(Roulette.prizeNotClaimed);
+    }
+
+    [Fact]
+    public void AnUnclaimedSpinIsKeptOverARestartAndDoubledByAVideo()
+    {
+        StartGame();
+        RouletteController roulette = OpenRoulette();
+        Prize prize = RewardsScenes.OnlyPrize(RouletteData.prizes, 0);
+        SpinAndStop(roulette);
+        int gold = Balance(CurrencyType.HARD_CURRENCY);
+
+        Restart();
+        roulette = OpenRoulette();
+        Assert.Equal(prize.id, roulette.premioGanador.id);
+        roulette.DoubleClaim();
+        Assert.True(Engine.RunUntil(() => Roulette.prizeNotClaimed == null, 2f));
+        Assert.Equal(gold + 2 * prize.amount, Balance(CurrencyType.HARD_CURRENCY));
+    }
+
+    [Fact]
+    public void ASpinSavedFromTheCloudIsReadOnTheAutoLoadSignal()
+    {
+        StartGame();
+        Assert.Null(Roulette.prizeNotClaimed);
+        Prize prize = RouletteData.prizes[2];
+        Singleton<ManagerPlayerPrefs>.instance.SetString(Application.bundleIdentifier + "_ManagerRoulette_PRIZE_NOT_CLAIMED", JsonUtility.ToJson(prize));
+
+        AutoLoad.LaunchAutoLoad();
+        Assert.Equal(prize.id, Roulette.prizeNotClaimed.id);
+        Assert.Equal(prize.amount, Roulette.prizeNotClaimed.amount);
+    }
+
+    static void EnableUIRoot(MainScene scene)
+    {
+        Object.FindObjectOfType<SceneLoader>().currentMainScene = scene;
+        new GameObject("UIRoot" + scene).AddComponent<UIRootController>();
+    }
+
+    [Fact]
+    public void TheRouletteStillOpensOnceIfTheSceneChangedBeforeItsFirstShow()
+    {
+        GameScenes.Start();
+        Assert.True(Engine.RunUntil(() => UIRootController.currentUIRoot != null, 10f));
+        EnableUIRoot(MainScene.GAME);
+        Assert.True(Engine.RunUntil(() => Roulette.isRouletteAvailable, 3f));
+        Engine.Run(0.5f);
+        Assert.False(Roulette.rouletteIsOpen);
+
+        EnableUIRoot(MainScene.MAIN_MENU);
+        Assert.True(Engine.RunUntil(() => Roulette.rouletteIsOpen, 1f));
+        Roulette.CloseRoulette();
+        EnableUIRoot(MainScene.MAIN_MENU);
+        Engine.Run(1f);
+        Assert.False(Roulette.rouletteIsOpen);
+    }
+
+    /// <summary>Drives off from the main menu in the selected car.</summary>
+    static Collider GoToGame()
+    {
+        GUIControllerMainMenu.instance.GoToGame();
+        Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "2Game" && SceneManager.GetSceneByName(GameScenes.CityScene).isLoaded
+            && Object.FindObjectOfType<LoadingScene>() == null, 10f));
+        return Singleton<ManagerCarLoader>.instance.selectedCarTransform.GetComponentInChildren<Collider>();
+    }
+
+    [Fact]
+    public void ABlueprintPickupGivesItsBlueprintAndComesBackAfterItsTimer()
+    {
+        StartGame();
+        Collider car = GoToGame();
+        GUIBluePrintController panel = RewardsScenes.BluePrintPanel();
+        BluePrintInfo info = BluePrints.bluePrintsAvailables.Find(x => x.isActive);
+        BluePrintSpawner spawner = RewardsScenes.BluePrintSpawner(info.id);
+        Assert.True(spawner.blueprintObject.activeSelf);
+        int blueprints = Balance(info.currencyType);
+
+        spawner.bit.SendMessage("OnTriggerEnter", car);
+        Assert.True(info.collected);
+        Assert.False(spawner.bit.body.activeSelf);
+        Engine.Run(1f);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Engine.RunUntil(() => panel.wdContinue.gameObject.activeSelf, 7f));
+        Assert.Equal(blueprints + 1, Balance(info.currencyType));
+        panel.Continue();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(RewardsScenes.BluePrintSpawner(info.id).blueprintObject.activeSelf);
+
+        PassOffline(TimeSpan.FromHours(1.1));
+        Assert.Equal(2, BluePrints.bluePrintsAvailables.FindAll(x => x.isActive && !x.collected).Count);
+    }
+
+    [Fact]
+    public void TheBlueprintsOutAreDrawnOnceWithTheirSpawnersCurrencyAndKeptOverARestart()
+    {
+        StartGame();
+        List<BluePrintInfo> drawn = BluePrints.bluePrintsAvailables.FindAll(x => x.isActive);
+        Assert.Equal(2, drawn.Count);
+        Assert.All(drawn, x => Assert.Equal((CurrencyType)x.id, x.currencyType));
+
+        Restart();
+        Assert.Equal(drawn.ConvertAll(x => x.id), BluePrints.bluePrintsAvailables.FindAll(x => x.isActive).ConvertAll(x => x.id));
+    }
+
+    [Fact]
+    public void ABullseyeHitPutsItsTiersRewardInTheCarsTrunk()
+    {
+        StartGame();
+        Collider car = GoToGame();
+        GUIWdBulleyePickedEffect effect = RewardsScenes.PickedEffect();
+        BulleyeInfo info = Bulleyes.bulleyesClusters.Find(x => x.isBulleyeActive && x.cluster == 1);
+        BulleEyeSpawner spawner = RewardsScenes.BulleyeSpawner(info.id);
+        GameObject model = spawner.bit.body.transform.GetChild((int)info.type - 1).gameObject;
+        Assert.True(model.activeSelf);
+        Assert.True(spawner.bit.myCollider.enabled);
+        int reward = Singleton<EconomyManager>.instance.bulleyesDAO.rewardByType[(int)info.type - 1];
+
+        spawner.bit.SendMessage("OnTriggerEnter", car);
+        Assert.Equal(reward, Trunk.amount);
+        Assert.True(info.collected);
+        Engine.Run(1f);
+        Assert.Equal("+" + reward, effect.lbAmount.text);
+
+        Restart();
+        Assert.Equal(reward, Singleton<ManagerCarInfo>.instance.GetCarInfoById(Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID).carTrunkChronometer.amount);
+        Assert.True(Bulleyes.bulleyesClusters.Find(x => x.id == info.id && x.cluster == 1).collected);
+        PassOffline(TimeSpan.FromHours(1.1));
+        Assert.False(Bulleyes.bulleyesClusters.Exists(x => x.collected));
+    }
+
+    [Fact]
+    public void AFullTrunkTakesOnlyWhatFitsAndNoMoreHits()
+    {
+        StartGame();
+        Collider car = GoToGame();
+        foreach (BulleyeInfo target in Bulleyes.getCollectionablesByCluster(1))
+        {
+            target.ReloadReward();
+        }
+        Trunk.PickItem(Trunk.trunk.size - 1);
+        BulleEyeSpawner first = RewardsScenes.BulleyeSpawner(1);
+        BulleEyeSpawner second = RewardsScenes.BulleyeSpawner(2);
+
+        first.bit.SendMessage("OnTriggerEnter", car);
+        Assert.Equal(Trunk.trunk.size, Trunk.amount);
+        Assert.False(second.bit.myCollider.enabled);
+        second.bit.SendMessage("OnTriggerEnter", car);
+        Assert.False(Bulleyes.getCollectionableById(2).collected);
+    }
+
+    [Fact]
+    public void EachUnlockedCarsTrunkCountsDownItsLevelsTimeAndItsRewardIsClaimed()
+    {
+        StartGame();
+        CarInfo car = Singleton<ManagerCarInfo>.instance.GetCarInfoById(1);
+        CarInfo locked = Singleton<ManagerCarInfo>.instance.GetCarInfoById(2);
+        Assert.True(car.IsUnlock() && !locked.IsUnlock());
+        CarTrunkChronometer trunk = car.carTrunkChronometer;
+        trunk.PickItem(30);
+        int gold = Balance(CurrencyType.HARD_CURRENCY);
+        int reward = (int)(Singleton<EconomyManager>.instance.carDAO.GetConversionFactorBadgesSC() * trunk.amount);
+
+        trunk.Claim(new Price(reward, CurrencyType.HARD_CURRENCY));
+        locked.carTrunkChronometer.Claim(new Price(0, CurrencyType.HARD_CURRENCY));
+        Assert.Equal(gold + reward, Balance(CurrencyType.HARD_CURRENCY));
+        Assert.Equal(0, trunk.amount);
+        Assert.Equal(trunk.trunk.time, trunk.timeLeft);
+        PassOffline(TimeSpan.FromMinutes(30));
+        Assert.InRange(trunk.timeLeft, trunk.trunk.time - 1802f, trunk.trunk.time - 1798f);
+        Assert.Equal(locked.carTrunkChronometer.trunk.time, locked.carTrunkChronometer.timeLeft);
+
+        CarInfo available = null;
+        CarTrunkChronometer.OnCarTrunkAvailable += c => available = c;
+        PassOffline(TimeSpan.FromHours(1));
+        Assert.Same(car, available);
+        int size = trunk.trunk.size;
+        car.carProgress.IncreaseLevel();
+        Assert.True(trunk.trunk.size > size);
+    }
+
+    [Fact]
+    public void ATargetsTierIsDrawnByItsWeightsAndEachClusterGetsItsCountPerTier()
+    {
+        StartGame();
+        EconomyModel.BulleyesDAO data = Singleton<EconomyManager>.instance.bulleyesDAO;
+        data.percentageByTier[0].values = new[] { 0, 0, 1 };
+        foreach (int cluster in new[] { 1, 2 })
+        {
+            Bulleyes.Reload(cluster);
+            BulleyeInfo[] targets = Bulleyes.getCollectionablesByCluster(cluster);
+            for (int tier = 1; tier <= 3; tier++)
+            {
+                BulleyeInfo[] active = Array.FindAll(targets, x => x.tier == tier && x.isBulleyeActive);
+                Assert.Equal(data.GetNumberOfItemAvailableByCluster(cluster)[tier - 1], active.Length);
+                Assert.All(active, x => Assert.True(tier > 1 || x.type == BulleyesRewardType.GOLD));
+            }
+        }
+    }
+
+    [Fact]
+    public void AHitTargetOfTheSecondClusterStaysCollectedAfterTheManagersReload()
+    {
+        StartGame();
+        Collider car = GoToGame();
+        BulleyeInfo info = Bulleyes.bulleyesClusters.Find(x => x.id == 1 && x.cluster == 2);
+        info.ReloadReward();
+        BulleEyeSpawner spawner = RewardsScenes.BulleyeSpawner(1);
+        spawner.bulleyeObject.SetActive(true);
+        spawner.bit.Load(info);
+
+        AutoLoad.LaunchAutoLoad();
+        spawner.bit.SendMessage("OnTriggerEnter", car);
+        Assert.True(Bulleyes.bulleyesClusters.Find(x => x.id == 1 && x.cluster == 2).collected);
+        Assert.False(Bulleyes.bulleyesClusters.Find(x => x.id == 1 && x.cluster == 1).collected);
+    }
+
+    [Fact]
+    public void TheCollectedRewardShowsTheAmountOfTheTargetsTier()
+    {
+        StartGame();
+        GUICollectedReward reward = new GameObject("wdCollectedReward").AddComponent<GUICollectedReward>();
+        reward.spIconShadow = reward.gameObject.AddComponent<UISprite>();
+        reward.lblCurrencyAmount = reward.gameObject.AddComponent<UILabel>();
+        reward.wdCollectable = new GameObject("wdCollectable");
+        reward.wdToolkit = new GameObject("wdToolkit");
+        int[] amounts = Singleton<EconomyManager>.instance.bulleyesDAO.rewardByType;
+        foreach (BulleyesRewardType type in new[] { BulleyesRewardType.BRONZE, BulleyesRewardType.GOLD })
+        {
+            reward.InitCollectable(new BulleyeInfo(1, 1, 1) { type = type });
+            Assert.Equal(amounts[(int)type - 1].ToString(), reward.lblCurrencyAmount.text);
+        }
+    }
+
+    [Fact]
+    public void OfflineTheTrunkWidgetShowsDashesForAnEmptiedTimer()
+    {
+        StartGame();
+        GoToGame();
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Assert.Equal("--:--:--", RewardsScenes.TrunkWidget().lbInfo.text);
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Assert.Equal("0/" + Trunk.trunk.size, RewardsScenes.TrunkWidget().lbInfo.text);
+    }
+}

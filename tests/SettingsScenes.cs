@@ -1,0 +1,64 @@
+using System;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// What the settings, audio and photo tests need beyond GameScenes: the start and a restart of the
+/// game on the same saved data, and widgets wired as the inspector would before they wake.
+/// </summary>
+public static class SettingsScenes
+{
+    public static void StartGame()
+    {
+        GameScenes.Start();
+        Engine.RunUntil(() => SceneManager.GetActiveScene().name == "1MainMenu" && UnityEngine.Object.FindObjectOfType<LoadingScene>() == null, 10f);
+    }
+
+    /// <summary>Quits and starts the game again on a device set by device; the saved data stays.</summary>
+    public static void Restart(Action device = null)
+    {
+        Engine.Reset(typeof(ManagerScenes).Assembly, typeof(GameScenes).Assembly);
+        device?.Invoke();
+        StartGame();
+    }
+
+    public static ManagerPlayerSettigns Settings => Singleton<ManagerPlayerSettigns>.instance;
+
+    public static float MixerDb(string parameter)
+    {
+        AudioMixer mixer = Singleton<ManagerAudio>.instance.masterMixer;
+        mixer.GetFloat(parameter, out float value);
+        return value;
+    }
+
+    /// <summary>A component on a new object, wired before its object wakes.</summary>
+    public static T Build<T>(Action<T> wire = null, Transform parent = null) where T : Component
+    {
+        GameObject go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        go.transform.SetParent(parent);
+        T component = go.AddComponent<T>();
+        wire?.Invoke(component);
+        go.SetActive(true);
+        return component;
+    }
+
+    /// <summary>A child object holding T.</summary>
+    public static T Child<T>(Component parent, string name = null) where T : Component
+    {
+        GameObject go = new GameObject(name ?? typeof(T).Name);
+        go.transform.SetParent(parent.transform);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>The game up to the main menu, then its drive button, until the car is in the city.</summary>
+    public static void Drive()
+    {
+        StartGame();
+        GUIControllerMainMenu.instance.GoToGame();
+        Engine.RunUntil(() => SceneManager.GetActiveScene().name == "2Game" && UnityEngine.Object.FindObjectOfType<LoadingScene>() == null
+            && Singleton<ManagerCarLoader>.instance.selectedCarStatus != null, 10f);
+        Engine.Frames(3);
+    }
+}

@@ -1,0 +1,565 @@
+using System.Linq;
+using HedgehogTeam.EasyTouch;
+using UnityEngine;
+using Xunit;
+using static SettingsScenes;
+
+/// <summary>Job 29: each setting changes what the game uses and is kept after a restart.</summary>
+public class SettingsTests : GameTest
+{
+    public SettingsTests() => StartGame();
+
+    [Fact]
+    public void QualityButtonTurnsTireMarksOffAndIsKept()
+    {
+        var widget = Build<GUIWdPlayerSettingsQuality>(w => w.lbText = Child<UILabel>(w));
+        Assert.Equal("settings_graphics_high", widget.lbText.text);
+
+        widget.OnValueChange();
+
+        Assert.Equal(Quality.LOW, Settings.quality);
+        Assert.Equal("settings_graphics_low", widget.lbText.text);
+        Assert.True(TireMarkCreate.disableOnStart);
+        Restart();
+        Assert.Equal(Quality.LOW, Settings.quality);
+        Assert.True(TireMarkCreate.disableOnStart);
+        var lowQualityProp = Build<DestroyOnLowQuality>();
+        Engine.Frame();
+        Assert.True(lowQualityProp == null);
+    }
+
+    [Fact]
+    public void ASmallMemoryDeviceIsForcedToLowAndReportedOnce()
+    {
+        Assert.Contains(Log, l => l.Contains("ForcedToLow: forced=False"));
+        PlayerPrefs.DeleteAll();
+        Restart(() => SystemInfo.systemMemorySize = 512);
+        Assert.Equal(Quality.LOW, Settings.quality);
+        Assert.Contains(Log, l => l.Contains("ForcedToLow: forced=True"));
+        Assert.Contains(Log, l => l.Contains("DetectedRam: detected=True"));
+
+        Settings.quality = Quality.HIGH;
+        Log.Clear();
+        Restart(() => SystemInfo.systemMemorySize = 512);
+
+        Assert.Equal(Quality.LOW, Settings.quality);
+        Assert.True(TireMarkCreate.disableOnStart);
+        Assert.DoesNotContain(Log, l => l.Contains("ForcedToLow") || l.Contains("DetectedRam"));
+    }
+
+    [Fact]
+    public void UnitsButtonSwitchesSpeedsToMphAndIsKept()
+    {
+        var widget = Build<GUIWdPlayerSettingsUnits>(w => w.lbText = Child<UILabel>(w));
+        Assert.Equal("36", Converter.MSToCurrentUnits(10f, false));
+
+        widget.OnValueChange();
+
+        Assert.Equal("settings_mph", widget.lbText.text);
+        Assert.Equal("22 mph", Converter.MSToCurrentUnits(10f, true));
+        Restart();
+        Assert.Equal(Units.MPH, Settings.units);
+    }
+
+    [Fact]
+    public void CarCameraButtonSwapsRearAndInteriorAndIsKept()
+    {
+        var widget = Build<GUIWdPlayerSettingsCarCamera>(w => w.lbText = Child<UILabel>(w));
+        Assert.Equal("settings_camera_rear", widget.lbText.text);
+
+        widget.OnValueChange();
+
+        Assert.Equal("settings_camera_interior", widget.lbText.text);
+        Restart();
+        Assert.Equal(CarCamera.INNER_CAMERA, Settings.carCamera);
+    }
+
+    [Fact]
+    public void DriveControlToggleChoosesTheSteeringWheelAndIsKept()
+    {
+        var panel = Build<GUIWdPlayerSettingsDriveControl>(p => p.toggleDriveControl = new[] { DriveControl.ARROWS, DriveControl.STEERING_WHEEL, DriveControl.ACCELEROMETER }
+            .Select(mode => DriveToggle(p, mode)).ToArray());
+        Engine.Frame();
+        Assert.True(panel.toggleDriveControl[0].value);
+
+        panel.toggleDriveControl[1].SendMessage("OnClick");
+        panel.OnValueChange();
+
+        Assert.Equal(DriveControl.STEERING_WHEEL, Settings.driveControl);
+        Assert.False(panel.toggleDriveControl[0].value);
+        Assert.Equal(new[] { false, true, false }, panel.toggleDriveControl.Select(t => t.GetComponent<GUIWdToogleState>().wdOn.activeSelf));
+        Restart();
+        Assert.Equal(DriveControl.STEERING_WHEEL, Settings.driveControl);
+    }
+
+    static GUIWdToggleDriveControl DriveToggle(Component panel, DriveControl mode)
+    {
+        GUIWdToggleDriveControl toggle = Child<GUIWdToggleDriveControl>(panel, mode.ToString());
+        toggle.group = 4;
+        toggle.driveControl = mode;
+        GUIWdToogleState state = toggle.gameObject.AddComponent<GUIWdToogleState>();
+        state.wdOn = new GameObject("on");
+        state.wdOff = new GameObject("off");
+        return toggle;
+    }
+
+    [Fact]
+    public void CalibrationSamplesTheTiltHalfASecondLaterEvenPausedAndIsKept()
+    {
+        var popup = Build<GUIWdPlayerSettingsCalibrate>(p =>
+        {
+            p.wdCalibrate = Child<UIWidget>(p);
+            p.wdCalibrating = Child<UIWidget>(p);
+            p.wdButtons = Child<UIWidget>(p);
+            p.tweenFill = Child<TweenFill>(p);
+            p.wdClosePopUp = p.gameObject.AddComponent<ClosePopUp>();
+        });
+        popup.OpenCalibrate();
+        Time.timeScale = 0f;
+        Input.acceleration = new Vector3(0.1f, 0f, -1f);
+
+        popup.Calibrate();
+        Input.acceleration = new Vector3(0.3f, 0f, -1f);
+        Engine.Run(0.6f);
+        popup.CalibrateEnd();
+
+        Assert.True(popup.wdCalibrating.gameObject.activeSelf);
+        Assert.False(popup.gameObject.activeSelf);
+        Assert.Equal(0.3f, Settings.calibrate);
+        Restart();
+        Assert.Equal(0.3f, Settings.calibrate);
+    }
+
+    [Fact]
+    public void LanguageButtonCyclesTheLanguagesAndFlagAndIsKept()
+    {
+        Assert.Equal("EN", Localization.language);
+        var button = Build<GUIWdLanguageButton>(b => b.spFlagIcon = Child<UISprite>(b));
+
+        button.OnClick();
+
+        Assert.Equal("ES", Localization.language);
+        Assert.Equal("ES", button.spFlagIcon.spriteName);
+        Restart();
+        Assert.Equal("ES", Localization.language);
+        Build<GUIWdLanguageButton>(b => b.spFlagIcon = Child<UISprite>(b)).OnClick();
+        Assert.Equal("EN", Localization.language);
+    }
+
+    [Fact]
+    public void WithNothingSavedTheLanguageFollowsTheDevice()
+    {
+        PlayerPrefs.DeleteAll();
+        Restart(() => Application.systemLanguage = SystemLanguage.Spanish);
+        Assert.Equal("ES", Localization.language);
+    }
+
+    [Fact]
+    public void NotificationsTurnOffAfterConfirmingAndStayOff()
+    {
+        bool? told = null;
+        ManagerPlayerSettigns.OnChangeNotifications += on => told = on;
+        var button = Build<GUIWdEnableNotificationButton>(b =>
+        {
+            b.wdToggleOn = Child<UIWidget>(b);
+            b.wdToogleOff = Child<UIWidget>(b);
+            b.pnDisableNotifications = Child<UIPanel>(b);
+            b.pnDisableNotifications.gameObject.SetActive(false);
+            b.lbText = Child<UILabel>(b);
+            GUIWdToogleState state = b.gameObject.AddComponent<GUIWdToogleState>();
+            state.wdOn = b.wdToggleOn.gameObject;
+        });
+
+        Engine.ApplicationPause(true);
+        Assert.NotEmpty(NativeToolkit.ScheduledNotifications);
+
+        button.NotificationClick();
+        Assert.True(button.pnDisableNotifications.gameObject.activeSelf);
+        button.DisableNotifications();
+
+        Assert.Equal(false, told);
+        Assert.Equal("OFF", button.lbText.text);
+        Assert.False(button.wdToggleOn.gameObject.activeSelf);
+        Assert.Empty(NativeToolkit.ScheduledNotifications);
+        Restart();
+        Engine.ApplicationPause(true);
+        Assert.Empty(NativeToolkit.ScheduledNotifications);
+    }
+}
+
+/// <summary>Jobs 29 and 30: volumes and mutes, music per main scene, sound effects.</summary>
+public class AudioTests : GameTest
+{
+    public AudioTests() => StartGame();
+
+    static VolumeSlider Slider(AudioGroup group, MuteGroupButton mute = null) => Build<VolumeSlider>(s =>
+    {
+        s.gameObject.AddComponent<UISlider>();
+        s.audioGroup = group;
+        s.muteGroupButton = mute;
+    });
+
+    static MuteGroupButton MuteButton(AudioGroup group) => Build<MuteGroupButton>(b =>
+    {
+        b.audioGroup = group;
+        b.mutedSprite = Child<UISprite>(b);
+        b.unmutedSprite = Child<UISprite>(b);
+    });
+
+    [Fact]
+    public void VolumeSliderSetsItsGroupInTheMixerAndIsKept()
+    {
+        Assert.Equal(0f, MixerDb(ManagerAudio.MUSIC_VOLUME));
+        VolumeSlider slider = Slider(AudioGroup.MUSIC);
+        Assert.Equal(1f, slider.GetComponent<UISlider>().value);
+
+        slider.OnValueChange(0.5f);
+
+        Assert.Equal(-40f, MixerDb(ManagerAudio.MUSIC_VOLUME));
+        Assert.Equal(0f, MixerDb(ManagerAudio.MASTER_VOLUME));
+        Restart();
+        Assert.Equal(-40f, MixerDb(ManagerAudio.MUSIC_VOLUME));
+        Assert.Equal(0.5f, Slider(AudioGroup.MUSIC).GetComponent<UISlider>().value);
+    }
+
+    [Fact]
+    public void MuteButtonTogglesItsGroupAndMovingTheSliderUnmutes()
+    {
+        MuteGroupButton mute = MuteButton(AudioGroup.FX);
+        VolumeSlider slider = Slider(AudioGroup.FX, mute);
+
+        mute.SetMute();
+        Assert.Equal(ManagerAudio.MINIMUN_VOL, MixerDb(ManagerAudio.FX_VOLUME));
+        Assert.True(mute.mutedSprite.gameObject.activeSelf);
+        mute.SetMute();
+        Assert.Equal(0f, MixerDb(ManagerAudio.FX_VOLUME));
+
+        mute.SetMute();
+        slider.OnValueChange(0.75f);
+
+        Assert.Equal(-20f, MixerDb(ManagerAudio.FX_VOLUME));
+        Assert.False(mute.mutedSprite.gameObject.activeSelf);
+        Assert.True(mute.unmutedSprite.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void MusicFollowsTheMainSceneAndFades()
+    {
+        MusicAudioController music = Object.FindObjectOfType<MusicAudioController>();
+        Assert.True(music.mainMenuSource.isPlaying);
+        Engine.Run(11f);
+        Assert.Equal(1f, music.mainMenuSource.volume, 1);
+        Assert.True(music.mainMenuSource.loop);
+
+        Singleton<ManagerScenes>.instance.LoadMainScene(MainScene.GAME, false);
+        Assert.True(Engine.RunUntil(() => music.freeRoamSource.volume > 0.2f, 10f));
+
+        Assert.Contains(music.freeRoamSource.clip, music.freeRoamClips);
+        Assert.Equal(0f, music.mainMenuSource.volume);
+        Assert.False(music.mainMenuSource.loop);
+
+        Singleton<ManagerScenes>.instance.LoadMainScene(MainScene.WORKSHOP, false);
+        Assert.True(Engine.RunUntil(() => music.interiorSource.volume > 0.1f, 10f));
+        Assert.Equal(0f, music.freeRoamSource.volume);
+    }
+
+    [Fact]
+    public void RouletteClipsFollowEachOtherOnFreeSourcesAndTheWinStopsThem()
+    {
+        EffectsAudioController effects = Singleton<GUIAudioController>.instance.effectsAudioController;
+        AudioSource first = effects.audioSources[0];
+
+        effects.PlayRouletteIn();
+        Engine.Frame();
+        Assert.Equal("roulette_in_1", first.clip.name);
+        Engine.Run(1.6f);
+        Assert.Equal("roulette_in_2", effects.audioSources[1].clip.name);
+        Assert.True(first.isPlaying && first.volume < 1f);
+        Engine.Run(1f);
+        Assert.False(first.isPlaying);
+
+        effects.PlayRouletteWin();
+
+        Assert.DoesNotContain(effects.audioSources, s => s.isPlaying);
+        Assert.Equal("roulette_win", effects.audioSourceOneShoot.clip.name);
+        Assert.True(effects.audioSourceOneShoot.isPlaying);
+    }
+}
+
+/// <summary>Job 33: the editor tools' context-menu items on objects and meshes made here.</summary>
+public class EditorToolsTests : GameTest
+{
+    static void ContextMenu(Component tool, string item) => tool.GetType()
+        .GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
+        .Single(m => m.GetCustomAttributes(typeof(UnityEngine.ContextMenu), false).Cast<UnityEngine.ContextMenu>().Any(a => a.menuItem == item))
+        .Invoke(tool, null);
+
+    /// <summary>A widget holding quads of filled geometry, as NGUI fills it when drawing.</summary>
+    static UIWidget Widget(Transform parent, string name, int quads, float x)
+    {
+        UIWidget widget = new GameObject(name).AddComponent<UISprite>();
+        widget.transform.SetParent(parent);
+        widget.material = new Material((Shader)null) { name = name + "_mat" };
+        AddQuads(widget, quads, x);
+        return widget;
+    }
+
+    static void AddQuads(UIWidget widget, int quads, float x)
+    {
+        for (int i = 0; i < quads * 4; i++)
+        {
+            widget.geometry.verts.Add(new Vector3(x + i % 2, i / 2 % 2, 0f));
+            widget.geometry.uvs.Add(new Vector2(i % 2, i / 2 % 2));
+            widget.geometry.cols.Add(Color.white);
+        }
+    }
+
+    [Fact]
+    public void ExtractGeometryBakesEachChildWidgetIntoItsOwnSubmesh()
+    {
+        UIWidget parent = new GameObject("Panel").AddComponent<UIWidget>();
+        Widget(parent.transform, "A", 1, 0f);
+        Widget(parent.transform, "B", 2, 5f);
+        Widget(parent.transform, "Empty", 0, 0f);
+        ExtractGeometry tool = new GameObject("Tool").AddComponent<ExtractGeometry>();
+        tool.transform.position = new Vector3(0f, 10f, 0f);
+        tool.widgetParent = parent;
+
+        ContextMenu(tool, "Extract geometry");
+
+        Mesh mesh = GameObject.Find("Mesh1").GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal(12, mesh.vertexCount);
+        Assert.Equal(new Vector3(5f, 10f, 0f), mesh.vertices[4]);
+        Assert.Equal(new[] { 0, 1, 3, 2, 1, 3 }, mesh.GetTriangles(0));
+        Assert.Equal(new[] { 4, 5, 7, 6, 5, 7, 8, 9, 11, 10, 9, 11 }, mesh.GetTriangles(1));
+        Assert.Equal(new[] { "A_mat", "B_mat" }, GameObject.Find("Mesh1").GetComponent<MeshRenderer>().materials.Select(m => m.name));
+    }
+
+    [Fact]
+    public void ExtractGeometryAuxAndGeneratedMeshBuildAndRebuildAWidgetsMesh()
+    {
+        UIWidget widget = Widget(null, "Logo", 1, 0f);
+        ExtractGeometryAux tool = new GameObject("Tool").AddComponent<ExtractGeometryAux>();
+        tool.widget = widget;
+
+        ContextMenu(tool, "Extract geometry");
+        GameObject baked = GameObject.Find("Logo_3D");
+        Assert.Equal(new[] { 0, 1, 3, 2, 1, 3 }, baked.GetComponent<MeshFilter>().sharedMesh.triangles);
+        Assert.Same(widget, baked.GetComponent<GeneratedMesh>().widget);
+
+        Mesh mesh = baked.GetComponent<MeshFilter>().sharedMesh;
+        AddQuads(widget, 1, 2f);
+        ContextMenu(baked.GetComponent<GeneratedMesh>(), "Recalculate");
+        Assert.Same(mesh, baked.GetComponent<MeshFilter>().sharedMesh);
+        Assert.Equal(8, mesh.vertexCount);
+        Assert.Equal(12, mesh.triangles.Length);
+    }
+
+    [Fact]
+    public void ExtractGeometry2MakesAGeneratedMeshPerWidgetWithGeometry()
+    {
+        Transform parent = new GameObject("Panel").transform;
+        Widget(parent, "A", 1, 0f);
+        Widget(parent, "B", 2, 0f);
+        Widget(parent, "Empty", 0, 0f);
+        ExtractGeometry2 tool = new GameObject("Tool").AddComponent<ExtractGeometry2>();
+        tool.parent = parent;
+
+        ContextMenu(tool, "Extract geometry");
+
+        GeneratedMesh[] meshes = Object.FindObjectsOfType<GeneratedMesh>();
+        Assert.Equal(new[] { "A", "B" }, meshes.Select(m => m.widget.name).OrderBy(n => n));
+        Assert.Equal(12, meshes.Single(m => m.widget.name == "B").GetComponent<MeshFilter>().sharedMesh.triangles.Length);
+    }
+
+    [Fact]
+    public void RenameChildrenPrefixesDirectChildrenOnceAndDisablesBreakables()
+    {
+        RenameChildren tool = new GameObject("Zone").AddComponent<RenameChildren>();
+        tool.wsCategory = RenameChildren.WS_CATEGORY.ROAD;
+        GameObject child = new GameObject("Tree");
+        child.transform.SetParent(tool.transform);
+        new GameObject("Leaf").transform.SetParent(child.transform);
+        BreakableProp prop = new GameObject("Bin").AddComponent<BreakableProp>();
+
+        ContextMenu(tool, "Rename Prefix");
+        ContextMenu(tool, "Rename Prefix");
+        ContextMenu(tool, "Disable crashable component");
+
+        Assert.Equal("ROAD_Tree", child.name);
+        Assert.Equal("Leaf", child.transform.GetChild(0).name);
+        Assert.False(prop.enabled);
+    }
+}
+
+/// <summary>Job 32: photo mode's free-view camera, photo spots, the saved photo, the daily photo.</summary>
+public class PhotoTests : GameTest
+{
+    static CarStatus Car => Singleton<ManagerCarLoader>.instance.selectedCarStatus;
+    static Photos Photos => Singleton<ManagerPlayerProgress>.instance.photos;
+
+    public PhotoTests() => Drive();
+
+    static PhotoEntryPointBehaviour Spot(string id) => Object.FindObjectsOfType<PhotoEntryPointBehaviour>().Single(s => s.photoInfo.id == id);
+
+    static T Ui<T>(string path) where T : Component => Scene2GameLogic.instance.uiRoot2Game.transform.Find(path).GetComponent<T>();
+
+    static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0f, v.z);
+
+    [Fact]
+    public void PhotoModeOpensTheFreeViewWhichASwipeTurnsAtTheScreensSpeed()
+    {
+        GUIWdHUD hud = GUIControllerGame.instance.guiWdHUD;
+        Camera carCamera = Camera.main;
+        hud.ShowPhotoPanel();
+        RotateAround orbit = hud.pnFreeView.freeViewCamera;
+        Engine.Frame();
+        Assert.True(orbit.gameObject.activeInHierarchy && GUIFreePhotoController.instance.inPhotoMode);
+        Assert.False(carCamera.gameObject.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+
+        Vector3 before = orbit.transform.position - Car.transform.position;
+        EasyTouch.RaiseSwipe(new Gesture { deltaPosition = new Vector2(100f, 0f), swipeVector = new Vector2(100f, 0f) });
+        Engine.Frame();
+        EasyTouch.RaiseSwipeEnd(new Gesture());
+        Vector3 after = orbit.transform.position - Car.transform.position;
+
+        float degrees = 100f / (Mathf.Sqrt(1280f * 1280f + 720f * 720f) * 1.8f) * GameScenes.Settings.FreeViewTurnVelocity * Engine.DefaultDeltaTime;
+        Assert.InRange(Vector3.Angle(Flat(before), Flat(after)), degrees * 0.98f, degrees * 1.02f);
+        GUIFreePhotoController.instance.EndPhotoMode();
+        Assert.False(orbit.gameObject.activeInHierarchy || GUIFreePhotoController.instance.inPhotoMode);
+    }
+
+    [Fact]
+    public void TheFreeViewCameraBacksAwayToItsRadiusFromTheCar()
+    {
+        GUIControllerGame.instance.guiWdHUD.ShowPhotoPanel();
+        Transform orbit = GUIControllerGame.instance.guiWdHUD.pnFreeView.freeViewCamera.transform;
+        Engine.Frame();
+        float start = Vector3.Distance(orbit.position, Car.transform.position);
+
+        Engine.Run(0.2f);
+
+        Assert.Equal(start + 1f, Vector3.Distance(orbit.position, Car.transform.position), 1);
+        Engine.Run(2f);
+        Assert.Equal(8f, Vector3.Distance(orbit.position, Car.transform.position), 2);
+    }
+
+    [Fact]
+    public void APhotoAtASpotCountsOnceAndIsSavedAsAPng()
+    {
+        int taken = 0;
+        PhotoInfo.OnPhotoTaken += p => taken++;
+        PhotoEntryPointBehaviour spot = Spot("photo_tower");
+        spot.SendMessage("OnTriggerEnter", Car.GetComponentInChildren<Collider>());
+        Assert.True(Ui<GUIWdPhotoEntryInfo>("wdPhotoEntryInfo").icNotCompleted.gameObject.activeSelf);
+        GUIPhotoTrialController panel = Ui<GUIPhotoTrialController>("pnPhotoTrial");
+        panel.gameObject.SetActive(true);
+
+        panel.TakeScreensShoot();
+        Engine.Frames(4);
+        Assert.True(Ui<GUIWdPhotoWindow>("pnPhotoTrial/wdPhotoWindow").wdNewPhoto.activeSelf);
+        panel.TakeScreensShoot();
+        Engine.Frames(4);
+
+        Assert.True(Ui<GUIWdPhotoWindow>("pnPhotoTrial/wdPhotoWindow").wdAlreadyTaken.activeSelf);
+        Assert.Equal(1, taken);
+        Assert.Equal(1, Photos.PhotosCompleted());
+        Assert.True(Photos.GetPhotoById("photo_tower").completed);
+        Assert.Equal(new Vector2(1280f, 720f), new Vector2(panel.screenshotLogic.screenShootDummy.mainTexture.width, panel.screenshotLogic.screenShootDummy.mainTexture.height));
+
+        string folder = panel.screenshotLogic.pathFolderName();
+        string[] before = System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder) : new string[0];
+        panel.SaveScreensShoot();
+        Engine.Frames(2);
+        string[] saved = System.IO.Directory.GetFiles(folder, "screen_1280x720_*.png").Except(before).ToArray();
+        try
+        {
+            Assert.Single(saved);
+            Assert.Equal(new byte[] { 137, 80, 78, 71 }, System.IO.File.ReadAllBytes(saved[0]).Take(4));
+            Assert.NotNull(GameObject.Find("popPhotoSaved(Clone)"));
+        }
+        finally
+        {
+            System.Array.ForEach(saved, System.IO.File.Delete);
+            if (before.Length == 0)
+            {
+                System.IO.Directory.Delete(folder);
+            }
+        }
+        Assert.True(Engine.RunUntil(() => Car != null && Object.FindObjectOfType<LoadingScene>() == null, 10f));
+        Assert.True(Spot("photo_tower").photoInfo.completed);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void ExactlyOnePhotoIsTheDailyOneAndANewDayClearsItsMarkAndTheVisits()
+    {
+        Assert.Single(Photos.photoInfos, p => p.isDailyMission);
+        PhotoEntryPointBehaviour daily = Spot(Photos.photoInfos.Single(p => p.isDailyMission).id);
+        Assert.True(daily.photoInfo.isDailyMission);
+        daily.SendMessage("OnTriggerEnter", Car.GetComponentInChildren<Collider>());
+        Assert.Equal("general_special_photo", Ui<GUIWdPhotoEntryInfo>("wdPhotoEntryInfo").lbTitle.text);
+        daily.OnTakePhoto();
+
+        foreach (string id in GameScenes.Settings.PhotoIds)
+        {
+            string key = Application.bundleIdentifier + "_PhotoInfo_" + id;
+            PlayerPrefs.SetString(key, PlayerPrefs.GetString(key).Replace(System.DateTime.Now.ToString("yyyy-MM-dd"), "2000-01-01"));
+        }
+        Restart();
+
+        Assert.True(Photos.GetPhotoById(daily.photoInfo.id).completed);
+        Assert.DoesNotContain(Photos.photoInfos, p => p.visitToday || p.isDailyMission);
+        GUIControllerMainMenu.instance.GoToGame();
+        Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<PhotoEntryPointBehaviour>().Length > 0, 10f));
+        Assert.Single(Photos.photoInfos, p => p.isDailyMission);
+    }
+}
+
+/// <summary>Job 30 while driving: the car's and the gameplay's sounds, and the engine sound.</summary>
+public class DrivingAudioTests : GameTest
+{
+    static CarStatus Car => Singleton<ManagerCarLoader>.instance.selectedCarStatus;
+
+    public DrivingAudioTests() => Drive();
+
+    [Fact]
+    public void PausingMutesTheCarAndGameplaySoundsUntilTheGameContinues()
+    {
+        GUIControllerGame.instance.OnPause();
+
+        Assert.Equal(ManagerAudio.MINIMUN_VOL, MixerDb(ManagerAudio.CAR_FX_VOLUME));
+        Assert.Equal(ManagerAudio.MINIMUN_VOL, MixerDb(ManagerAudio.GAMEPLAY_FX_VOLUME));
+        Assert.Equal(0f, MixerDb(ManagerAudio.MUSIC_VOLUME));
+        GUIControllerGame.instance.guiPnPause.Continue();
+        Assert.True(Engine.RunUntil(() => MixerDb(ManagerAudio.CAR_FX_VOLUME) == 0f && MixerDb(ManagerAudio.GAMEPLAY_FX_VOLUME) == 0f, 5f));
+    }
+
+    [Fact]
+    public void TheEngineSoundFollowsThePedalAndTheRevs()
+    {
+        SoundController sound = Car.gameObject.AddComponent<SoundController>();
+        sound.vehicleParent = Car.vehicleParentReference;
+        sound.engine = Car.GetComponentInChildren<GasMotor>();
+        foreach (string field in new[] { "engineThrottleSource", "engineNoThrottleSource", "startEngineSource", "brakeNoiseSource", "shiftTriggerSource", "windSource" })
+        {
+            typeof(SoundController).GetField(field).SetValue(sound, Child<AudioSource>(Car, field));
+        }
+        DriveInput pedals = Object.FindObjectOfType<DriveInput>();
+
+        pedals.GasButtonPress();
+        Car.carRigidbody.velocity = Car.transform.forward * 6f;
+        Engine.Run(0.3f);
+        Assert.Equal(1f, sound.engineThrottleSource.volume);
+        Assert.Equal(0f, sound.engineNoThrottleSource.volume);
+        Assert.Equal(sound.engine.engineCurrentPitch, sound.engineThrottleSource.pitch);
+        Assert.True(sound.engineThrottleSource.pitch > 0.5f);
+
+        pedals.GasButtonRelease();
+        Engine.Run(0.5f);
+        Assert.InRange(sound.engineThrottleSource.volume, 0.1f, 0.3f);
+        Assert.InRange(sound.engineNoThrottleSource.volume, 0.1f, 0.3f);
+    }
+}
+
