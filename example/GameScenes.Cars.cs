@@ -82,6 +82,7 @@ public static partial class GameScenes
             GUIControllerMainMenu mainMenu = root.AddComponent<GUIControllerMainMenu>();
             GUIControllerGarage garage = root.AddComponent<GUIControllerGarage>();
             GameObject camera = Child(root, "Camera");
+            camera.AddComponent<UICamera>();
             mainMenu.Menu = Child(camera, "Menu");
             Child(Child(mainMenu.Menu, "pnMainMenu_5"), "wdOffer");
             mainMenu.Garage = Child(camera, "Garage");
@@ -141,7 +142,7 @@ public static partial class GameScenes
             topBar.wdChallengeNotification = Child<UIWidget>(go, "wdChallengeNotification");
             topBar.pnSettings = Child<UIPanel>(go, "pnSettings");
             topBar.pnMissions = Child<UIPanel>(go, "pnMissions");
-            topBar.pnChallengeMain = Child(go, "pnChallengeMain").AddComponent<GUIPnChallengeMain>();
+            topBar.pnChallengeMain = Challenges.ChallengePanel(go);
             foreach (Component panel in new Component[] { topBar.pnSettings, topBar.pnMissions, topBar.pnChallengeMain })
             {
                 panel.gameObject.SetActive(false);

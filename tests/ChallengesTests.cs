@@ -86,11 +86,10 @@ public class ChallengesTests : GameTest
         Until(() => !Gui.pnCountDown.gameObject.activeSelf, 5f);
     }
 
-    /// <summary>The top bar's challenges button, with the challenge panel the menus hold.</summary>
+    /// <summary>The top bar's challenges button.</summary>
     static GUIPnChallengeMain OpenPanel()
     {
         GUIWdTopBar bar = Object.FindObjectOfType<GUIWdTopBar>();
-        bar.pnChallengeMain = GameScenes.Challenges.ChallengePanel(bar.gameObject);
         bar.ShowChallenges();
         return bar.pnChallengeMain;
     }

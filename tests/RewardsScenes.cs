@@ -2,18 +2,12 @@ using UnityEngine;
 using static GameScenes.RewardsParts;
 
 /// <summary>
-/// What the scenes held for the rewards beyond GameScenes: the main menu's NGUI camera, and the
-/// game scene's blueprint and bullseye pickups with the widgets they drive. Each object is filled
-/// while inactive and then shown, as a scene load would wake it.
+/// What the scenes held for the rewards beyond GameScenes: the game scene's blueprint and bullseye
+/// pickups with the widgets they drive. Each object is filled while inactive and then shown, as a
+/// scene load would wake it.
 /// </summary>
 public static class RewardsScenes
 {
-    /// <summary>The UICamera on the main menu's camera, under which the gacha opens.</summary>
-    public static void AddUICamera()
-    {
-        UIRoot.list[0].transform.Find("Camera").gameObject.AddComponent<UICamera>();
-    }
-
     /// <summary>Makes one prize of the list the only one drawn.</summary>
     public static Prize OnlyPrize(Prize[] prizes, int index)
     {

@@ -118,7 +118,6 @@ public class RewardsTests : GameTest
 
     static GachaController OpenGacha()
     {
-        RewardsScenes.AddUICamera();
         GUIControllerMainMenu.instance.AuxGacha();
         return GachaController.instance;
     }
