@@ -42,6 +42,14 @@ public static partial class GameScenes
         Engine.LoadFirstScene(FirstScene);
     }
 
+    /// <summary>A button on that object whose onClick calls the target's method, as the inspector set it.</summary>
+    public static UIButton Button(GameObject go, MonoBehaviour target, string method)
+    {
+        UIButton button = go.AddComponent<UIButton>();
+        button.onClick.Add(new EventDelegate(target, method));
+        return button;
+    }
+
     static void BuildFirstScene()
     {
         GameObject managers = new GameObject("Managers");

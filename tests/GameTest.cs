@@ -22,6 +22,13 @@ public abstract class GameTest : IDisposable
         Application.logMessageReceived += Record;
     }
 
+    /// <summary>Taps the active object of that name (or path), as NGUI's camera sends a click, and runs a frame.</summary>
+    protected static void Tap(string name)
+    {
+        GameObject.Find(name).SendMessage("OnClick");
+        Engine.Frame();
+    }
+
     void Record(string condition, string stackTrace, LogType type) => Log.Add(type + ": " + condition);
 
     public void Dispose()
