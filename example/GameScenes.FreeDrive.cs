@@ -201,6 +201,7 @@ public static partial class GameScenes
             logic.pnHud = Child<UIPanel>(gui.gameObject, "pnHUD_2");
             gui.guiWdHUD = BuildHud(logic.pnHud.gameObject, gui);
             logic.vehicleAxesInput.steeringWheel = gui.guiWdHUD.GetComponentInChildren<CarSteeringWheel>(true);
+            RewardsParts.BuildGame(gui.gameObject, logic.pnHud.gameObject);
 
             gui.guiPnPause = Child<GUIPnPause>(gui.gameObject, "pnPause_10");
             gui.guiPnPause.guiControllerGame = gui;

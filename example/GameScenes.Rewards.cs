@@ -46,6 +46,104 @@ public static partial class GameScenes
             }
         }
 
+        /// <summary>
+        /// What the game scene held for the rewards: a blueprint and a bullseye spawner per entry of
+        /// the economy data; under the UI root the blueprint card popup and the trunk popup; on the
+        /// HUD the trunk widget that opens that popup, the "+N" of a target hit and the collected
+        /// reward.
+        /// </summary>
+        public static void BuildGame(GameObject uiRoot, GameObject hud)
+        {
+            foreach (BluePrintInfo info in Singleton<EconomyManager>.instance.blueprintDAO.spawners)
+            {
+                BluePrintSpawner spawner = new GameObject("BluePrintSpawner_" + info.id).AddComponent<BluePrintSpawner>();
+                spawner.id = info.id;
+                spawner.blueprintObject = UIChild(spawner.gameObject, "blueprint");
+                spawner.bit = spawner.blueprintObject.AddComponent<BluePrintInfoTrigger>();
+                spawner.bit.body = UIChild(spawner.blueprintObject, "body");
+                spawner.bit.myCollider = spawner.blueprintObject.AddComponent<BoxCollider>();
+                spawner.bit.myCollider.isTrigger = true;
+            }
+            foreach (BulleyeInfo info in Singleton<EconomyManager>.instance.bulleyesDAO.bullEyes)
+            {
+                BulleEyeSpawner spawner = new GameObject("BulleyeSpawner_" + info.id).AddComponent<BulleEyeSpawner>();
+                spawner.id = info.id;
+                spawner.bulleyeObject = UIChild(spawner.gameObject, "bulleye");
+                BulleyeInfoTrigger target = spawner.bit = spawner.bulleyeObject.AddComponent<BulleyeInfoTrigger>();
+                target.body = UIChild(spawner.bulleyeObject, "body");
+                target.myCollider = spawner.bulleyeObject.AddComponent<BoxCollider>();
+                target.myCollider.isTrigger = true;
+                target.BronzeBulleye = UIChild(target.body, "Bronze");
+                target.SilverBulleye = UIChild(target.body, "Silver");
+                target.GoldBulleye = UIChild(target.body, "Gold");
+            }
+
+            GUIBluePrintController panel = UIChild<GUIBluePrintController>(uiRoot, "pnBluePrint");
+            panel.wdBluePrint = UIChild<UIWidget>(panel.gameObject, "wdBluePrint");
+            Tween<TweenAlpha>(panel.wdBluePrint.gameObject);
+            panel.wdContinue = UIChild<UIWidget>(panel.wdBluePrint.gameObject, "wdContinue");
+            Button(panel.wdContinue.gameObject, panel, "Continue");
+            GUIWdBluePrintItem card = panel.guiWdBluePrintItem = UIChild<GUIWdBluePrintItem>(panel.wdBluePrint.gameObject, "wdBluePrintItem");
+            Button(card.gameObject, card, "Open");
+            card.boxCollider = card.gameObject.AddComponent<BoxCollider2D>();
+            card.tweenRotationDown = Tween<TweenRotation>(card.gameObject);
+            card.wdFaceUp = UIChild<UIWidget>(card.gameObject, "wdFaceUp");
+            Tween<TweenScale>(card.wdFaceUp.gameObject);
+            card.spIcon = UIChild<UISprite>(card.wdFaceUp.gameObject, "spIcon");
+            card.lbName = UIChild<UILabel>(card.wdFaceUp.gameObject, "lbName");
+            card.spShadowWin = UIChild<UISprite>(card.gameObject, "spShadowWin");
+            Tween<TweenScale>(card.spShadowWin.gameObject);
+
+            GUIWdCarTrunkGame trunk = UIChild<GUIWdCarTrunkGame>(hud, "wdCarTrunk");
+            Button(trunk.gameObject, trunk, "OpenPopUP");
+            trunk.tweenScale = Tween<TweenScale>(trunk.gameObject);
+            trunk.lbInfo = UIChild<UILabel>(trunk.gameObject, "lbInfo");
+            Tween<TweenScale>(trunk.lbInfo.gameObject);
+            trunk.lbCrono = UIChild<UILabel>(trunk.gameObject, "lbCrono");
+            trunk.wdTrunk = UIChild<UIWidget>(trunk.gameObject, "wdTrunk");
+            trunk.wdWaitingTrunk = UIChild<UIWidget>(trunk.gameObject, "wdWaitingTrunk");
+            trunk.fullTrunkAlfa = Tween<TweenAlpha>(UIChild(trunk.gameObject, "wdFullCarTrunk"));
+            trunk.fullTrunkPosition = Tween<TweenPosition>(trunk.fullTrunkAlfa.gameObject);
+            trunk.fullTrunkScale = Tween<TweenScale>(trunk.fullTrunkAlfa.gameObject);
+            trunk.fillBar = UIChild<UISprite>(trunk.gameObject, "fillBar");
+            trunk.spFillCompleted = UIChild<UISprite>(trunk.gameObject, "spFillCompleted");
+
+            trunk.trungGamePopUp = UIChild<UIPanel>(uiRoot, "pnCarTrunkPopUp");
+            GameObject go = trunk.trungGamePopUp.gameObject;
+            go.SetActive(false);
+            GUIWdCarTrunkPopUp popup = go.AddComponent<GUIWdCarTrunkPopUp>();
+            popup.wdTimer = UIChild(go, "wdTimer");
+            popup.lbTimeLeft = UIChild<UILabel>(popup.wdTimer, "lbTimeLeft");
+            popup.icWifi = UIChild<UILabel>(popup.wdTimer, "icWifi");
+            popup.wdProgress = UIChild(go, "wdProgress");
+            popup.lbAmount = UIChild<UILabel>(popup.wdProgress, "lbAmount");
+            popup.fillBar = UIChild<UISprite>(popup.wdProgress, "fillBar");
+            popup.lbReward = UIChild<UILabel>(popup.wdProgress, "lbReward");
+            Button(UIChild(popup.wdProgress, "btClaim"), popup, "Claim").onClick.Add(new EventDelegate(trunk, "ClosePopPup"));
+            Button(UIChild(go, "btShop"), popup, "GoToGaraje");
+            popup.wdBtClose = UIChild<UIWidget>(go, "wdBtClose");
+            Button(popup.wdBtClose.gameObject, trunk, "ClosePopPup");
+
+            GUIWdBulleyePickedEffect effect = UIChild<GUIWdBulleyePickedEffect>(hud, "wdBulleyePickedEffect");
+            effect.lbAmount = UIChild<UILabel>(effect.gameObject, "lbAmount");
+            Tween<TweenAlpha>(effect.lbAmount.gameObject);
+            Tween<TweenScale>(effect.lbAmount.gameObject);
+            Tween<TweenPosition>(effect.lbAmount.gameObject);
+            effect.spFade = UIChild<UISprite>(effect.gameObject, "spFade");
+
+            GUICollectedReward reward = UIChild<GUICollectedReward>(hud, "wdCollectedReward");
+            reward.wdCollectable = UIChild(reward.gameObject, "wdCollectable");
+            reward.spIcon = UIChild<UISprite>(reward.wdCollectable, "spIcon");
+            reward.spIconShadow = UIChild<UISprite>(reward.wdCollectable, "spIconShadow");
+            reward.lblCountReward = UIChild<UILabel>(reward.wdCollectable, "lblCountReward");
+            reward.lblCurrencyAmount = UIChild<UILabel>(reward.wdCollectable, "lblCurrencyAmount");
+            reward.lblExperienceAmount = UIChild<UILabel>(reward.wdCollectable, "lblExperienceAmount");
+            reward.wdToolkit = UIChild(reward.gameObject, "wdToolkit");
+            reward.spToolkitIcon = UIChild<UISprite>(reward.wdToolkit, "spToolkitIcon");
+            reward.spToolkitIconShadow = UIChild<UISprite>(reward.wdToolkit, "spToolkitIconShadow");
+            reward.lblToolkitCountReward = UIChild<UILabel>(reward.wdToolkit, "lblToolkitCountReward");
+        }
+
         public static GameObject UIChild(GameObject parent, string name)
         {
             GameObject go = new GameObject(name);

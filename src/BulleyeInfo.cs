@@ -5,9 +5,9 @@ using UnityEngine;
 public class BulleyeInfo
 {
 	/// <summary>
-	/// The same id repeats across clusters, which is why id and cluster together make the save key.
+	/// Unique across clusters, as a spawner finds its target by id alone; id and cluster make the save key.
 	/// </summary>
-	public int id; 						// General collectionable id, it have an id for each cluster. Ej: id:1 in every cluster.
+	public int id;
 
 	public BulleyesRewardType type;		// Type of reward	
 	

@@ -110,5 +110,12 @@ public class GUIWdCarTrunkPopUp : MonoBehaviour {
 		Time.timeScale = 1f;
 		Singleton<ManagerScenes>.instance.LoadMainScene(MainScene.MAIN_MENU, true);
 	}
+
+	/// <summary>
+	/// Método que se llama al pulsar el botón de reclamar: paga la recompensa que muestra lbReward.
+	/// </summary>
+	public void Claim() {
+		Singleton<ManagerCarLoader>.instance.selectedCarInfo.carTrunkChronometer.Claim (new Price ((int)(conversionFactor * Singleton<ManagerCarLoader>.instance.selectedCarInfo.carTrunkChronometer.amount), CurrencyType.HARD_CURRENCY));
+	}
 	#endregion
 }

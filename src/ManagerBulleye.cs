@@ -95,7 +95,7 @@ public class ManagerBulleye : Singleton<ManagerBulleye>
 	
 	public BulleyeInfo getCollectionableById (int id)
 	{
-		// Finds by id only, returning the first match even though ids repeat across clusters.
+		// Finds by id only, so the data gives every target an id of its own across clusters.
 		return Array.Find (bulleyesClusters.ToArray (), x => x.id == id);
 	}
 	

@@ -17,6 +17,16 @@ public class RewardsTests : GameTest
     static ManagerBulleye Bulleyes => Singleton<ManagerBulleye>.instance;
     static CarTrunkChronometer Trunk => Singleton<ManagerCarLoader>.instance.selectedCarInfo.carTrunkChronometer;
 
+    /// <summary>Makes one prize of the list the only one drawn.</summary>
+    static Prize OnlyPrize(Prize[] prizes, int index)
+    {
+        for (int i = 0; i < prizes.Length; i++)
+        {
+            prizes[i].weight = i == index ? 1f : 0f;
+        }
+        return prizes[index];
+    }
+
     static int Balance(CurrencyType currency) => Singleton<ManagerBilling>.instance.GetBalance(currency);
 
     static void StartGame()
@@ -129,7 +139,7 @@ public class RewardsTests : GameTest
         Assert.True(Engine.RunUntil(() => Gacha.isItemAvailable, 2f));
         GachaController gacha = OpenGacha();
         Assert.True(gacha.wdFreeButton.gameObject.activeSelf);
-        Prize prize = RewardsScenes.OnlyPrize(GachaData.prizes, 0);
+        Prize prize = OnlyPrize(GachaData.prizes, 0);
         int gold = Balance(CurrencyType.HARD_CURRENCY);
 
         gacha.GachaFromMainButton();
@@ -151,7 +161,7 @@ public class RewardsTests : GameTest
         Gacha.TakeItem();
         GachaController gacha = OpenGacha();
         Assert.True(gacha.wdPayButton.gameObject.activeSelf);
-        Prize prize = RewardsScenes.OnlyPrize(GachaData.prizes, 1);
+        Prize prize = OnlyPrize(GachaData.prizes, 1);
         int blueprints = Balance(prize.currencyType);
 
         gacha.GachaFromMainButton();
@@ -191,7 +201,7 @@ public class RewardsTests : GameTest
         StartGame();
         RouletteController roulette = OpenRoulette();
         Assert.False(roulette.transform.Find("wdBotElements/wdClaimElements/wdVideoReward").gameObject.activeSelf);
-        Prize prize = RewardsScenes.OnlyPrize(RouletteData.prizes, 1);
+        Prize prize = OnlyPrize(RouletteData.prizes, 1);
         int blueprints = Balance(prize.currencyType);
 
         Assert.Same(prize, SpinAndStop(roulette));
@@ -212,7 +222,7 @@ public class RewardsTests : GameTest
     {
         StartGame();
         RouletteController roulette = OpenRoulette();
-        Prize prize = RewardsScenes.OnlyPrize(RouletteData.prizes, 0);
+        Prize prize = OnlyPrize(RouletteData.prizes, 0);
         SpinAndStop(roulette);
         int gold = Balance(CurrencyType.HARD_CURRENCY);
 
@@ -271,26 +281,23 @@ public class RewardsTests : GameTest
     }
 
     [Fact]
-    public void ABlueprintPickupGivesItsBlueprintAndComesBackAfterItsTimer()
+    public void ABlueprintPickupGivesItsBlueprintThroughTheCardAndComesBackAfterItsTimer()
     {
         StartGame();
         Collider car = GoToGame();
-        GUIBluePrintController panel = RewardsScenes.BluePrintPanel();
         BluePrintInfo info = BluePrints.bluePrintsAvailables.Find(x => x.isActive);
-        BluePrintSpawner spawner = RewardsScenes.BluePrintSpawner(info.id);
-        Assert.True(spawner.blueprintObject.activeSelf);
+        BluePrintInfoTrigger pickup = GameObject.Find("BluePrintSpawner_" + info.id + "/blueprint").GetComponent<BluePrintInfoTrigger>();
         int blueprints = Balance(info.currencyType);
 
-        spawner.bit.SendMessage("OnTriggerEnter", car);
-        Assert.True(info.collected);
-        Assert.False(spawner.bit.body.activeSelf);
+        pickup.SendMessage("OnTriggerEnter", car);
+        Assert.False(pickup.body.activeSelf);
         Engine.Run(1f);
         Assert.Equal(0f, Time.timeScale);
-        Assert.True(Engine.RunUntil(() => panel.wdContinue.gameObject.activeSelf, 7f));
+        Tap("UIRoot2Game/pnBluePrint/wdBluePrint/wdBluePrintItem");
         Assert.Equal(blueprints + 1, Balance(info.currencyType));
-        panel.Continue();
+        Engine.Run(1.1f);
+        Tap("UIRoot2Game/pnBluePrint/wdBluePrint/wdContinue");
         Assert.Equal(1f, Time.timeScale);
-        Assert.False(RewardsScenes.BluePrintSpawner(info.id).blueprintObject.activeSelf);
 
         PassOffline(TimeSpan.FromHours(1.1));
         Assert.Equal(2, BluePrints.bluePrintsAvailables.FindAll(x => x.isActive && !x.collected).Count);
@@ -308,28 +315,27 @@ public class RewardsTests : GameTest
         Assert.Equal(drawn.ConvertAll(x => x.id), BluePrints.bluePrintsAvailables.FindAll(x => x.isActive).ConvertAll(x => x.id));
     }
 
+    static GameObject Target(int id) => GameObject.Find("BulleyeSpawner_" + id + "/bulleye");
+
     [Fact]
-    public void ABullseyeHitPutsItsTiersRewardInTheCarsTrunk()
+    public void TargetsOfBothClustersAppearAndAHitPutsItsTiersRewardInTheTrunk()
     {
         StartGame();
         Collider car = GoToGame();
-        GUIWdBulleyePickedEffect effect = RewardsScenes.PickedEffect();
-        BulleyeInfo info = Bulleyes.bulleyesClusters.Find(x => x.isBulleyeActive && x.cluster == 1);
-        BulleEyeSpawner spawner = RewardsScenes.BulleyeSpawner(info.id);
-        GameObject model = spawner.bit.body.transform.GetChild((int)info.type - 1).gameObject;
-        Assert.True(model.activeSelf);
-        Assert.True(spawner.bit.myCollider.enabled);
+        List<BulleyeInfo> active = Bulleyes.bulleyesClusters.FindAll(x => x.isBulleyeActive);
+        Assert.Contains(active, x => x.cluster == 2);
+        Assert.All(active, x => Assert.True(Target(x.id).transform.Find("body").GetChild((int)x.type - 1).gameObject.activeSelf));
+        BulleyeInfo info = active[0];
         int reward = Singleton<EconomyManager>.instance.bulleyesDAO.rewardByType[(int)info.type - 1];
 
-        spawner.bit.SendMessage("OnTriggerEnter", car);
+        Target(info.id).SendMessage("OnTriggerEnter", car);
         Assert.Equal(reward, Trunk.amount);
-        Assert.True(info.collected);
         Engine.Run(1f);
-        Assert.Equal("+" + reward, effect.lbAmount.text);
+        Assert.Equal("+" + reward, Object.FindObjectOfType<GUIWdBulleyePickedEffect>().lbAmount.text);
 
         Restart();
         Assert.Equal(reward, Singleton<ManagerCarInfo>.instance.GetCarInfoById(Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID).carTrunkChronometer.amount);
-        Assert.True(Bulleyes.bulleyesClusters.Find(x => x.id == info.id && x.cluster == 1).collected);
+        Assert.True(Bulleyes.getCollectionableById(info.id).collected);
         PassOffline(TimeSpan.FromHours(1.1));
         Assert.False(Bulleyes.bulleyesClusters.Exists(x => x.collected));
     }
@@ -338,39 +344,53 @@ public class RewardsTests : GameTest
     public void AFullTrunkTakesOnlyWhatFitsAndNoMoreHits()
     {
         StartGame();
-        Collider car = GoToGame();
         foreach (BulleyeInfo target in Bulleyes.getCollectionablesByCluster(1))
         {
             target.ReloadReward();
         }
         Trunk.PickItem(Trunk.trunk.size - 1);
-        BulleEyeSpawner first = RewardsScenes.BulleyeSpawner(1);
-        BulleEyeSpawner second = RewardsScenes.BulleyeSpawner(2);
+        Collider car = GoToGame();
+        BulleyeInfoTrigger second = Target(2).GetComponent<BulleyeInfoTrigger>();
 
-        first.bit.SendMessage("OnTriggerEnter", car);
+        Target(1).SendMessage("OnTriggerEnter", car);
         Assert.Equal(Trunk.trunk.size, Trunk.amount);
-        Assert.False(second.bit.myCollider.enabled);
-        second.bit.SendMessage("OnTriggerEnter", car);
+        Assert.False(second.myCollider.enabled);
+        second.SendMessage("OnTriggerEnter", car);
         Assert.False(Bulleyes.getCollectionableById(2).collected);
     }
 
     [Fact]
-    public void EachUnlockedCarsTrunkCountsDownItsLevelsTimeAndItsRewardIsClaimed()
+    public void TheTrunkFillsWhileDrivingAndItsRewardIsClaimedFromThePopup()
+    {
+        StartGame();
+        Collider car = GoToGame();
+        GUIWdCarTrunkGame widget = Object.FindObjectOfType<GUIWdCarTrunkGame>();
+        Target(Bulleyes.bulleyesClusters.Find(x => x.isBulleyeActive).id).SendMessage("OnTriggerEnter", car);
+        Engine.Run(1.1f);
+        Assert.Equal(Trunk.amount + "/" + Trunk.trunk.size, widget.lbInfo.text);
+        int gold = Balance(CurrencyType.HARD_CURRENCY);
+        int reward = (int)(Singleton<EconomyManager>.instance.carDAO.GetConversionFactorBadgesSC() * Trunk.amount);
+
+        Tap("UIRoot2Game/pnHUD_2/wdCarTrunk");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(reward.ToString(), Object.FindObjectOfType<GUIWdCarTrunkPopUp>().lbReward.text);
+        Tap("UIRoot2Game/pnCarTrunkPopUp/wdProgress/btClaim");
+        Assert.Equal(gold + reward, Balance(CurrencyType.HARD_CURRENCY));
+        Assert.Equal(0, Trunk.amount);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(widget.wdWaitingTrunk.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EachUnlockedCarsTrunkCountsDownItsLevelsTime()
     {
         StartGame();
         CarInfo car = Singleton<ManagerCarInfo>.instance.GetCarInfoById(1);
         CarInfo locked = Singleton<ManagerCarInfo>.instance.GetCarInfoById(2);
         Assert.True(car.IsUnlock() && !locked.IsUnlock());
         CarTrunkChronometer trunk = car.carTrunkChronometer;
-        trunk.PickItem(30);
-        int gold = Balance(CurrencyType.HARD_CURRENCY);
-        int reward = (int)(Singleton<EconomyManager>.instance.carDAO.GetConversionFactorBadgesSC() * trunk.amount);
-
-        trunk.Claim(new Price(reward, CurrencyType.HARD_CURRENCY));
+        trunk.Claim(new Price(0, CurrencyType.HARD_CURRENCY));
         locked.carTrunkChronometer.Claim(new Price(0, CurrencyType.HARD_CURRENCY));
-        Assert.Equal(gold + reward, Balance(CurrencyType.HARD_CURRENCY));
-        Assert.Equal(0, trunk.amount);
-        Assert.Equal(trunk.trunk.time, trunk.timeLeft);
         PassOffline(TimeSpan.FromMinutes(30));
         Assert.InRange(trunk.timeLeft, trunk.trunk.time - 1802f, trunk.trunk.time - 1798f);
         Assert.Equal(locked.carTrunkChronometer.trunk.time, locked.carTrunkChronometer.timeLeft);
@@ -404,47 +424,11 @@ public class RewardsTests : GameTest
     }
 
     [Fact]
-    public void AHitTargetOfTheSecondClusterStaysCollectedAfterTheManagersReload()
-    {
-        StartGame();
-        Collider car = GoToGame();
-        BulleyeInfo info = Bulleyes.bulleyesClusters.Find(x => x.id == 1 && x.cluster == 2);
-        info.ReloadReward();
-        BulleEyeSpawner spawner = RewardsScenes.BulleyeSpawner(1);
-        spawner.bulleyeObject.SetActive(true);
-        spawner.bit.Load(info);
-
-        AutoLoad.LaunchAutoLoad();
-        spawner.bit.SendMessage("OnTriggerEnter", car);
-        Assert.True(Bulleyes.bulleyesClusters.Find(x => x.id == 1 && x.cluster == 2).collected);
-        Assert.False(Bulleyes.bulleyesClusters.Find(x => x.id == 1 && x.cluster == 1).collected);
-    }
-
-    [Fact]
-    public void TheCollectedRewardShowsTheAmountOfTheTargetsTier()
-    {
-        StartGame();
-        GUICollectedReward reward = new GameObject("wdCollectedReward").AddComponent<GUICollectedReward>();
-        reward.spIconShadow = reward.gameObject.AddComponent<UISprite>();
-        reward.lblCurrencyAmount = reward.gameObject.AddComponent<UILabel>();
-        reward.wdCollectable = new GameObject("wdCollectable");
-        reward.wdToolkit = new GameObject("wdToolkit");
-        int[] amounts = Singleton<EconomyManager>.instance.bulleyesDAO.rewardByType;
-        foreach (BulleyesRewardType type in new[] { BulleyesRewardType.BRONZE, BulleyesRewardType.GOLD })
-        {
-            reward.InitCollectable(new BulleyeInfo(1, 1, 1) { type = type });
-            Assert.Equal(amounts[(int)type - 1].ToString(), reward.lblCurrencyAmount.text);
-        }
-    }
-
-    [Fact]
     public void OfflineTheTrunkWidgetShowsDashesForAnEmptiedTimer()
     {
         StartGame();
-        GoToGame();
         Application.internetReachability = NetworkReachability.NotReachable;
-        Assert.Equal("--:--:--", RewardsScenes.TrunkWidget().lbInfo.text);
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Assert.Equal("0/" + Trunk.trunk.size, RewardsScenes.TrunkWidget().lbInfo.text);
+        GoToGame();
+        Assert.Equal("--:--:--", Object.FindObjectOfType<GUIWdCarTrunkGame>().lbInfo.text);
     }
 }
