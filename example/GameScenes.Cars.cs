@@ -129,24 +129,38 @@ public static partial class GameScenes
             return panel;
         }
 
-        /// <summary>The top bar with its badges and the panels it opens, closed.</summary>
-        static void TopBar(GameObject parent)
+        /// <summary>
+        /// The top bar, as the main menu, the workshop, the car store and the game's pause hold it:
+        /// its buttons, each with the widget shown while its panel is open, the badges, and the
+        /// panels it opens, closed.
+        /// </summary>
+        public static GUIWdTopBar TopBar(GameObject parent)
         {
             GUIWdTopBar topBar = Child<GUIWdTopBar>(parent, "wdTopBar");
             GameObject go = topBar.gameObject;
-            topBar.wdSettings = Child<UIWidget>(go, "wdSettings");
+            topBar.wdSettings = TopBarButton(topBar, "wdSettings", "ShowSettings", out topBar.wdSettingsInactive);
             topBar.wdSettings.gameObject.AddComponent<GUITopBarButtonColors>();
+            TopBarButton(topBar, "wdMissions", "ShowMissions", out topBar.wdMissionsInactive);
+            TopBarButton(topBar, "wdChallenges", "ShowChallenges", out topBar.wdChallengesInactive);
+            TopBarButton(topBar, "wdCredit", "OpenCreditStore", out topBar.wdCreditInactive);
+            TopBarButton(topBar, "wdGacha", "ShowGacha", out topBar.wdGachaInactive);
             topBar.wdTempFade = Child<UIWidget>(go, "wdTempFade");
             topBar.wdGachaNotification = Child<UIWidget>(go, "wdGachaNotification");
             topBar.wdMissionsNotification = Child<UIWidget>(go, "wdMissionsNotification");
             topBar.wdChallengeNotification = Child<UIWidget>(go, "wdChallengeNotification");
             topBar.pnSettings = Child<UIPanel>(go, "pnSettings");
-            topBar.pnMissions = Child<UIPanel>(go, "pnMissions");
+            topBar.pnSettings.gameObject.SetActive(false);
             topBar.pnChallengeMain = Challenges.ChallengePanel(go);
-            foreach (Component panel in new Component[] { topBar.pnSettings, topBar.pnMissions, topBar.pnChallengeMain })
-            {
-                panel.gameObject.SetActive(false);
-            }
+            MissionsParts.Panel(topBar);
+            return topBar;
+        }
+
+        static UIWidget TopBarButton(GUIWdTopBar topBar, string name, string method, out UIWidget inactive)
+        {
+            UIWidget button = Child<UIWidget>(topBar.gameObject, name);
+            Button(button.gameObject, topBar, method);
+            inactive = Child<UIWidget>(button.gameObject, name + "Inactive");
+            return button;
         }
 
         /// <summary>A car as a showroom holds it: no physics, its paint on named renderers.</summary>
@@ -165,7 +179,7 @@ public static partial class GameScenes
 
         /// <summary>
         /// The workshop: the car being driven, on show, and the workshop screen with its part tabs
-        /// and apply button.
+        /// and apply button, and the top bar whose missions panel drives back to the city.
         /// </summary>
         public static void BuildWorkshop()
         {
@@ -180,12 +194,21 @@ public static partial class GameScenes
                 Child<UILabel>(workshop.lbParts.gameObject, "lbWindows")
             };
             workshop.carStatus = ShowroomCar(new GameObject("Showroom"), Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID);
+            GameObject camera = Child(root, "Camera");
+            camera.AddComponent<UICamera>();
+            TopBar(camera);
         }
 
-        /// <summary>The car store: its UI root and each car on show with its camera point.</summary>
+        /// <summary>
+        /// The car store: its UI root with the top bar whose missions panel drives back to the city,
+        /// and each car on show with its camera point.
+        /// </summary>
         public static void BuildCarStore()
         {
             GameObject store = UIRootObject("UIRootCarStore");
+            GameObject camera = Child(store, "Camera");
+            camera.AddComponent<UICamera>();
+            TopBar(camera);
             foreach (CarInfo carInfo in Singleton<ManagerCarInfo>.instance.cars)
             {
                 StoreCar storeCar = Child<StoreCar>(store, "StoreCar" + carInfo.ID);

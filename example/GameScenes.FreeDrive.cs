@@ -202,16 +202,16 @@ public static partial class GameScenes
             gui.guiWdHUD = BuildHud(logic.pnHud.gameObject, gui);
             logic.vehicleAxesInput.steeringWheel = gui.guiWdHUD.GetComponentInChildren<CarSteeringWheel>(true);
 
+            gui.persistenElements = Child(gui.gameObject, "PersistentElements");
+            gui.persistenElements.SetActive(false);
             gui.guiPnPause = Child<GUIPnPause>(gui.gameObject, "pnPause_10");
             gui.guiPnPause.guiControllerGame = gui;
             GameObject wdPause = Child(gui.guiPnPause.gameObject, "wdPause");
             Child(wdPause, "wdOffer");
             gui.guiPnPause.wdGachaNotification = Child<UIWidget>(wdPause, "wdGachaNotification");
-            gui.guiPnPause.guiWdTopBar = BuildTopBar(gui.guiPnPause.gameObject);
+            gui.guiPnPause.guiWdTopBar = BuildTopBar(gui);
             gui.guiPnPause.gameObject.SetActive(false);
 
-            gui.persistenElements = Child(gui.gameObject, "PersistentElements");
-            gui.persistenElements.SetActive(false);
             gui.pnSettings = Child<UIPanel>(gui.gameObject, "pnSettings");
             gui.pnSettings.gameObject.SetActive(false);
         }
@@ -261,14 +261,15 @@ public static partial class GameScenes
             return tween;
         }
 
-        static GUIWdTopBar BuildTopBar(GameObject parent)
+        /// <summary>
+        /// The pause's top bar, the main menu's one on the persistent elements (so it stays while
+        /// the pause panel hides), hidden; and the HUD's missions panel that opens its missions.
+        /// </summary>
+        static GUIWdTopBar BuildTopBar(GUIControllerGame gui)
         {
-            GUIWdTopBar bar = Child<GUIWdTopBar>(parent, "wdTopBar");
-            bar.wdSettings = Child<UIWidget>(bar.gameObject, "wdSettings");
-            bar.wdGachaNotification = Child<UIWidget>(bar.gameObject, "wdGachaNotification");
-            bar.wdMissionsNotification = Child<UIWidget>(bar.gameObject, "wdMissionsNotification");
-            bar.wdChallengeNotification = Child<UIWidget>(bar.gameObject, "wdChallengeNotification");
+            GUIWdTopBar bar = CarsParts.TopBar(gui.persistenElements);
             bar.gameObject.SetActive(false);
+            MissionsParts.GamePanel(gui.guiWdHUD.gameObject, bar);
             return bar;
         }
 

@@ -262,6 +262,32 @@ public class CarsTests : GameTest
         Assert.Equal(new[] { "White", "Silver", "Clear" }, new[] { worn.bodyColor.name, worn.rimColor.name, worn.windowColor.name });
     }
 
+    [Fact]
+    public void TheWorkshopIsLeftByTheMissionsPanelsDriveButton()
+    {
+        StartGame();
+        OpenWorkshop(1);
+        Tap("wdMissions");
+        Tap("wdDriveButton");
+
+        Assert.True(Engine.RunUntil(() => SceneShown("2Game") && Singleton<ManagerCarLoader>.instance.selectedCarStatus != null, 10f));
+        Assert.Equal(Singleton<ManagerPOIInfo>.instance.poisWorkshop.spawnPoint, Singleton<ManagerCarLoader>.instance.selectedCarStatus.transform.position);
+    }
+
+    [Fact]
+    public void TheTopBarOpensAndClosesTheGacha()
+    {
+        StartGame();
+        Tap("wdGacha");
+        Assert.True(GachaController.instance.gameObject.activeInHierarchy);
+        Assert.True(GUIWdTopBar.instance.wdGachaInactive.gameObject.activeSelf);
+
+        GachaController.instance.CloseGachaButton();
+        Assert.False(GachaController.instance.gameObject.activeInHierarchy);
+        Assert.False(GUIWdTopBar.instance.wdGachaInactive.gameObject.activeSelf);
+        Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
+    }
+
     // ---- the tutorial hint and the trunk notifications ----
 
     [Fact]

@@ -34,9 +34,22 @@ public class MissionsTests : GameTest
         StartGame();
     }
 
+    /// <summary>The top bar's missions button; the panel it opens.</summary>
+    static GUIWdMissionsController OpenMissions()
+    {
+        Tap("wdMissions");
+        return GUIWdTopBar.instance.pnMissions.GetComponent<GUIWdMissionsController>();
+    }
+
+    /// <summary>Taps a button of the top bar's missions panel, by its path in the panel.</summary>
+    static void TapPanel(string path) =>
+        Tap(GUIWdTopBar.instance.transform.root.name + "/PersistentElements/wdTopBar/pnMissions/" + path);
+
+    /// <summary>The missions panel's drive button.</summary>
     static void GoToDrive()
     {
-        Singleton<ManagerScenes>.instance.LoadMainScene(MainScene.GAME, true);
+        OpenMissions();
+        TapPanel("wdDriveButton");
         Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<CarStatus>() != null && Object.FindObjectOfType<LoadingScene>() == null, 20f));
     }
 
@@ -100,11 +113,11 @@ public class MissionsTests : GameTest
         StartGame(1, 5, 10);
         int gold = Gold;
         Complete(Missions.slot1);
-        GUIWdMissionSlotController slot = MissionsScenes.BuildPanel(false).missionSlots[0];
+        GUIWdMissionSlotController slot = OpenMissions().missionSlots[0];
         Engine.Run(0.5f);
         Assert.True(slot.wdClaimButtons.gameObject.activeSelf);
 
-        slot.Claim();
+        TapPanel("wdMissionSlot1/wdClaimButtons/btClaim");
         Assert.False(slot.wdClaimButtons.gameObject.activeSelf);
         Engine.Run(0.5f);
 
@@ -122,10 +135,10 @@ public class MissionsTests : GameTest
         StartGame(1, 5, 10);
         int gold = Gold;
         Complete(Missions.slot2);
-        GUIWdMissionSlotController slot = MissionsScenes.BuildPanel(false).missionSlots[1];
+        OpenMissions();
         Engine.Run(0.5f);
 
-        slot.ClaimByVideoReward();
+        TapPanel("wdMissionSlot2/wdClaimButtons/btClaimX2");
         Engine.Run(1f);
 
         Assert.Equal(gold + 100, Gold);
@@ -138,11 +151,11 @@ public class MissionsTests : GameTest
     {
         StartGame(1, 5, 10);
         int gold = Gold;
-        GUIWdMissionSlotController slot = MissionsScenes.BuildPanel(false).missionSlots[2];
+        GUIWdMissionSlotController slot = OpenMissions().missionSlots[2];
         Engine.Run(0.5f);
         Assert.True(slot.wdSkipButton.gameObject.activeSelf);
 
-        slot.SkipByVideoReward();
+        TapPanel("wdMissionSlot3/wdSkipButton");
         Engine.Run(0.5f);
 
         Assert.Equal(gold, Gold);
@@ -175,7 +188,7 @@ public class MissionsTests : GameTest
     {
         StartGame(1, 5, 10);
         Missions.slot1.mission.RecordProgress(1500f);
-        GUIWdMissionsController panel = MissionsScenes.BuildPanel(false);
+        GUIWdMissionsController panel = OpenMissions();
         Engine.Run(0.5f);
 
         GUIWdMissionSlotController first = panel.missionSlots[0];
@@ -186,23 +199,34 @@ public class MissionsTests : GameTest
         Assert.Equal("50", first.lbRewardAmount.text);
         Assert.Equal("0 / 5", panel.missionSlots[1].lbProgress.text);
 
-        panel.GoToGaraje();
-        Engine.Frame();
+        TapPanel("wdViewCarButton");
+        Assert.False(panel.gameObject.activeSelf);
         AssertNoMissionErrors(Log);
     }
 
     [Fact]
-    public void ThePanelShowsTheSlotsInTheGame()
+    public void InTheGameTheHudShowsTheSlotsAndThePauseTopBarOpensMissionsAndChallenges()
     {
         StartGame(1, 5, 10);
         GoToDrive();
+        int gold = Gold;
         Complete(Missions.slot2);
-        GUIWdMissionsController panel = MissionsScenes.BuildPanel(true);
         Engine.Run(1f);
+        GUIWdMissionsController hud = Object.FindObjectsOfType<GUIWdMissionsController>().Single(p => p.isInGAME);
+        Assert.Equal("%", hud.missionSlotsGame[1].lbIcon.text);
+        Assert.Equal(GUIUtils.instance.GetIconKeyFromMission(MissionType.DRIVEN_DISTANCE), hud.missionSlotsGame[0].lbIcon.text);
 
-        Assert.Equal(1f, panel.missionSlotsGame[1].spFill.fillAmount);
-        Assert.Equal("%", panel.missionSlotsGame[1].lbIcon.text);
-        Assert.Equal(GUIUtils.instance.GetIconKeyFromMission(MissionType.DRIVEN_DISTANCE), panel.missionSlotsGame[0].lbIcon.text);
+        Tap("wdMissionsGame");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(GUIWdTopBar.instance.pnMissions.gameObject.activeInHierarchy);
+        Tap("wdChallenges");
+        Assert.True(GUIWdTopBar.instance.pnChallengeMain.gameObject.activeInHierarchy);
+        Tap("wdMissions");
+        TapPanel("wdMissionSlot2/wdClaimButtons/btClaim");
+        Engine.Run(0.5f);
+
+        Assert.Equal(gold + 50, Gold);
+        Assert.Equal(MissionState.WAITING, Missions.slot2.data.missionDataPrefs.state);
         AssertNoMissionErrors(Log);
     }
 
@@ -336,12 +360,11 @@ public class MissionsTests : GameTest
         StartGame(1, 5, 10);
         int gold = Gold;
         Complete(Missions.slot1);
-        GUIWdMissionsController panel = MissionsScenes.BuildPanel(false);
+        OpenMissions();
         Engine.Run(0.5f);
 
-        panel.missionSlots[0].Claim();
-        Engine.Frame();
-        panel.gameObject.SetActive(false);
+        TapPanel("wdMissionSlot1/wdClaimButtons/btClaim");
+        Tap("wdMissions");
         Engine.Run(0.5f);
 
         Assert.Equal(gold + 50, Gold);
@@ -352,11 +375,7 @@ public class MissionsTests : GameTest
     public void TheFirstTimeMarksShowCompletedSlotsUntilTheMissionsAreSeen()
     {
         StartGame(1, 5, 10);
-        GameObject marks = new GameObject("wdFirstTime");
-        marks.SetActive(false);
-        GUIWdMissionsControllerFirstTime firstTime = marks.AddComponent<GUIWdMissionsControllerFirstTime>();
-        firstTime.missionSlots = new[] { new GameObject("Mark0"), new GameObject("Mark1"), new GameObject("Mark2") };
-        marks.SetActive(true);
+        GUIWdMissionsControllerFirstTime firstTime = OpenMissions().GetComponent<GUIWdMissionsControllerFirstTime>();
 
         Complete(Missions.slot2);
         Assert.Equal(new[] { false, true, false }, firstTime.missionSlots.Select(m => m.activeSelf));
