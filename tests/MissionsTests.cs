@@ -53,6 +53,13 @@ public class MissionsTests : GameTest
         Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<CarStatus>() != null && Object.FindObjectOfType<LoadingScene>() == null, 20f));
     }
 
+    /// <summary>Drives; the game scene's reader of the car's stunts.</summary>
+    static StuntReaderFreeMode DriveAndRecord()
+    {
+        GoToDrive();
+        return Object.FindObjectOfType<StuntReaderFreeMode>();
+    }
+
     /// <summary>The game is put away and comes back after the given time, as ManagerTime sees it.</summary>
     static void CloseFor(TimeSpan time)
     {
@@ -268,7 +275,7 @@ public class MissionsTests : GameTest
     public void EachStuntAdvancesOnlyTheMissionsOfItsKind(int missionId, float expected)
     {
         StartGame(missionId <= 4 ? missionId : 1, missionId <= 4 ? 5 : missionId, 10);
-        StuntReaderFreeMode reader = (StuntReaderFreeMode)MissionsScenes.BuildRecorder().stuntReader;
+        StuntReaderFreeMode reader = DriveAndRecord();
         MissionSlot slot = missionId <= 4 ? Missions.slot1 : Missions.slot2;
 
         reader.RecordStun(StunType.Drift, 10f);
@@ -297,7 +304,7 @@ public class MissionsTests : GameTest
     public void StuntsAreDroppedOfflineAndDuringAChallenge()
     {
         StartGame(1, 5, 10);
-        StuntReaderFreeMode reader = (StuntReaderFreeMode)MissionsScenes.BuildRecorder().stuntReader;
+        StuntReaderFreeMode reader = DriveAndRecord();
 
         Application.internetReachability = NetworkReachability.NotReachable;
         reader.RecordStun(StunType.Drive, 20f);
@@ -341,7 +348,7 @@ public class MissionsTests : GameTest
         StartGame(1, 5, 10);
         MissionSlot completed = null;
         MissionSlot.OnMissionSlotComplete += s => completed = s;
-        MissionsScenes.BuildRecorder().stuntReader.RecordStun(StunType.Drive, 5000f);
+        DriveAndRecord().RecordStun(StunType.Drive, 5000f);
 
         Assert.Same(Missions.slot1, completed);
         Assert.Equal(MissionState.COMPLETED, Missions.slot1.data.missionDataPrefs.state);
