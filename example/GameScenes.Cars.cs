@@ -93,6 +93,7 @@ public static partial class GameScenes
             garage.wdDriveButton = Child<UIWidget>(mainMenu.Garage, "wdDriveButton");
             garage.pnCarProgress = CarProgressPanel(mainMenu.Garage);
             mainMenu.pnPlayerSettings = Child<UIPanel>(camera, "pnPlayerSettings");
+            Settings.Widgets(mainMenu.pnPlayerSettings.gameObject);
             mainMenu.pnPopUpCloseApplication = Child<UIPanel>(camera, "pnPopUpCloseApplication");
             mainMenu.pnPopUpCloseApplication.gameObject.SetActive(false);
             mainMenu.pnPopUpCloseApplication.gameObject.AddComponent<PopUpExitApplication>();
@@ -147,6 +148,10 @@ public static partial class GameScenes
             {
                 panel.gameObject.SetActive(false);
             }
+            Settings.Widgets(topBar.pnSettings.gameObject);
+            Button(topBar.wdSettings.gameObject, topBar, "ShowSettings");
+            Button(Child(go, "wdProgress"), Settings.PlayerProgress(parent), "OpenExplorationProgress");
+            SavedProgressPrefabs.CloudState(parent);
         }
 
         /// <summary>A car as a showroom holds it: no physics, its paint on named renderers.</summary>

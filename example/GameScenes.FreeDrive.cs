@@ -213,6 +213,7 @@ public static partial class GameScenes
             gui.persistenElements = Child(gui.gameObject, "PersistentElements");
             gui.persistenElements.SetActive(false);
             gui.pnSettings = Child<UIPanel>(gui.gameObject, "pnSettings");
+            Settings.Widgets(gui.pnSettings.gameObject);
             gui.pnSettings.gameObject.SetActive(false);
         }
 

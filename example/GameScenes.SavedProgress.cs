@@ -27,9 +27,18 @@ public static partial class GameScenes
         managers.AddComponent<AutoSave>();
     }
 
-    /// <summary>The popups of the saved progress, as prefabs.</summary>
+    /// <summary>The popups of the saved progress, as prefabs, and the cloud-state marker.</summary>
     static class SavedProgressPrefabs
     {
+        /// <summary>The saving and pending-save markers, hidden until a cloud save tells.</summary>
+        public static GUICloudState CloudState(GameObject parent)
+        {
+            GUICloudState state = Child<GUICloudState>(parent, "wdCloudState");
+            state.wdCloud = Child<UIWidget>(state.gameObject, "wdCloud");
+            state.spMustSave = Child<UISprite>(state.gameObject, "spMustSave");
+            return state;
+        }
+
         public static T Child<T>(GameObject parent, string name) where T : Component
         {
             GameObject go = new GameObject(name);

@@ -7,7 +7,8 @@ using UnityEngine.SceneManagement;
 /// The settings, audio and photo part: in the first scene the player settings, the quality, the
 /// device permissions, the photo spots' list and the audio object (the mixer's groups, the music,
 /// the sound effects and the GUI sounds); in the game scene the photo mode (the free-view camera
-/// panel of the HUD), the photo spots and their panels. Art is blank: a clip is a named silence.
+/// panel of the HUD), the photo spots and their panels; the settings widgets that the settings
+/// panels hold and the player progress panel. Art is blank: a clip is a named silence.
 /// </summary>
 public static partial class GameScenes
 {
@@ -104,6 +105,128 @@ public static partial class GameScenes
             music.mainMenuSource = Source(audio);
             music.freeRoamSource = Source(audio);
             music.interiorSource = Source(audio);
+        }
+
+        /// <summary>
+        /// The settings widgets, added into a settings panel with their buttons wired: the quality,
+        /// units, car camera and drive control rows, the tilt calibration row with its popup, the
+        /// cloud, leaderboards and restore purchases rows, the language and notifications buttons
+        /// (with the confirmation to turn them off) and a volume slider and mute button per group.
+        /// </summary>
+        public static void Widgets(GameObject panel)
+        {
+            GUIWdPlayerSettingsQuality quality = Child<GUIWdPlayerSettingsQuality>(panel, "wdQuality");
+            quality.lbText = Child<UILabel>(quality.gameObject, "lbText");
+            Button(quality.gameObject, quality, "OnValueChange");
+            GUIWdPlayerSettingsUnits units = Child<GUIWdPlayerSettingsUnits>(panel, "wdUnits");
+            units.lbText = Child<UILabel>(units.gameObject, "lbText");
+            Button(units.gameObject, units, "OnValueChange");
+            GUIWdPlayerSettingsCarCamera carCamera = Child<GUIWdPlayerSettingsCarCamera>(panel, "wdCarCamera");
+            carCamera.lbText = Child<UILabel>(carCamera.gameObject, "lbText");
+            Button(carCamera.gameObject, carCamera, "OnValueChange");
+
+            GUIWdPlayerSettingsDriveControl driveControl = Child<GUIWdPlayerSettingsDriveControl>(panel, "wdDriveControl");
+            driveControl.toggleDriveControl = Array.ConvertAll((DriveControl[])Enum.GetValues(typeof(DriveControl)), mode =>
+            {
+                GameObject go = Child(driveControl.gameObject, mode.ToString());
+                ToggleState(go);
+                GUIWdToggleDriveControl toggle = go.AddComponent<GUIWdToggleDriveControl>();
+                toggle.group = 4;
+                toggle.driveControl = mode;
+                toggle.onChange.Add(new EventDelegate(driveControl, "OnValueChange"));
+                return toggle;
+            });
+
+            GUIWdPlayerSettingsCalibrate calibrate = Child<GUIWdPlayerSettingsCalibrate>(panel, "pnCalibrate");
+            calibrate.gameObject.SetActive(false);
+            calibrate.wdCalibrate = Child<UIWidget>(calibrate.gameObject, "wdCalibrate");
+            calibrate.wdCalibrating = Child<UIWidget>(calibrate.gameObject, "wdCalibrating");
+            calibrate.tweenFill = Child<TweenFill>(calibrate.wdCalibrating.gameObject, "spFill");
+            calibrate.tweenFill.enabled = false;
+            calibrate.wdButtons = Child<UIWidget>(calibrate.gameObject, "wdButtons");
+            Button(Child(calibrate.wdButtons.gameObject, "btnCalibrate"), calibrate, "Calibrate");
+            calibrate.wdClosePopUp = calibrate.gameObject.AddComponent<ClosePopUp>();
+            Button(Child(calibrate.gameObject, "btnClose"), calibrate, "CalibrateEnd");
+            Button(Child(panel, "wdCalibrate"), calibrate, "OpenCalibrate");
+
+            GameObject leaderboardsRow = Child(panel, "wdLeaderboards");
+            GUIWdToogleState leaderboardsState = ToggleState(leaderboardsRow);
+            GUIWdPlayerSettingsLeaderboards leaderboards = leaderboardsRow.AddComponent<GUIWdPlayerSettingsLeaderboards>();
+            leaderboards.spBakcground = Child<UISprite>(leaderboardsRow, "spBackground");
+            leaderboards.spBakcgroundBorde = Child<UISprite>(leaderboardsRow, "spBorder");
+            Button(leaderboardsRow, leaderboards, "ShowLedearBoards");
+            GameObject cloudRow = Child(panel, "wdCloudSystem");
+            ToggleState(cloudRow);
+            GUIWdPlayerSettingsCloudSystem cloud = cloudRow.AddComponent<GUIWdPlayerSettingsCloudSystem>();
+            cloud.lbText = Child<UILabel>(cloudRow, "lbText");
+            cloud.guiWdPlayerSettingsLeaderboards = leaderboardsState;
+            Button(cloudRow, cloud, "ConnectToCloudSystem");
+            GUIWdPlayerSettingsRestorePurchase restore = Child<GUIWdPlayerSettingsRestorePurchase>(panel, "wdRestorePurchase");
+            restore.lbIcon = Child<UILabel>(restore.gameObject, "lbIcon");
+            restore.spSquare = Child<UISprite>(restore.gameObject, "spSquare");
+            Button(restore.gameObject, restore, "Restore");
+
+            GUIWdLanguageButton language = Child<GUIWdLanguageButton>(panel, "wdLanguage");
+            language.spFlagIcon = Child<UISprite>(language.gameObject, "spFlagIcon");
+            GameObject notificationsRow = Child(panel, "wdNotifications");
+            GUIWdToogleState notificationsState = ToggleState(notificationsRow);
+            GUIWdEnableNotificationButton notifications = notificationsRow.AddComponent<GUIWdEnableNotificationButton>();
+            notifications.wdToggleOn = notificationsState.wdOn.AddComponent<UIWidget>();
+            notifications.wdToogleOff = notificationsState.wdOff.AddComponent<UIWidget>();
+            notifications.lbText = Child<UILabel>(notificationsRow, "lbText");
+            Button(notificationsRow, notifications, "NotificationClick");
+            notifications.pnDisableNotifications = Child<UIPanel>(panel, "pnDisableNotifications");
+            GameObject confirm = notifications.pnDisableNotifications.gameObject;
+            confirm.SetActive(false);
+            ClosePopUp closeConfirm = confirm.AddComponent<ClosePopUp>();
+            Button(Child(confirm, "btnYes"), notifications, "DisableNotifications").onClick.Add(new EventDelegate(closeConfirm, "CloseThisPopUp"));
+            Button(Child(confirm, "btnNo"), closeConfirm, "CloseThisPopUp");
+
+            foreach (AudioGroup group in new[] { AudioGroup.MASTER, AudioGroup.MUSIC, AudioGroup.FX })
+            {
+                GameObject row = Child(panel, "wd" + group);
+                MuteGroupButton mute = Child<MuteGroupButton>(row, "btnMute");
+                mute.audioGroup = group;
+                mute.mutedSprite = Child<UISprite>(mute.gameObject, "spMuted");
+                mute.unmutedSprite = Child<UISprite>(mute.gameObject, "spUnmuted");
+                Button(mute.gameObject, mute, "SetMute");
+                UISlider slider = Child<UISlider>(row, "slVolume");
+                VolumeSlider volume = slider.gameObject.AddComponent<VolumeSlider>();
+                volume.audioGroup = group;
+                volume.muteGroupButton = mute;
+                slider.onChange.Add(new EventDelegate(volume, "OnValueChange") { parameters = new[] { new EventDelegate.Parameter(slider, "value") } });
+            }
+        }
+
+        static GUIWdToogleState ToggleState(GameObject row)
+        {
+            GUIWdToogleState state = row.AddComponent<GUIWdToogleState>();
+            state.wdOn = Child(row, "wdOn");
+            state.wdOff = Child(row, "wdOff");
+            return state;
+        }
+
+        /// <summary>
+        /// The player progress panel: its progress widget, whose exploration part (gas stations
+        /// visited, photos taken) shows when the top bar's button asks for it.
+        /// </summary>
+        public static GUIPnPlayerProgress PlayerProgress(GameObject parent)
+        {
+            GUIPnPlayerProgress panel = Child<GUIPnPlayerProgress>(parent, "pnPlayerProgress");
+            panel.guiWdProgress = Child<GUIWdProgress>(panel.gameObject, "wdProgress");
+            panel.guiWdProgress.wdExplorationProgress = Child<UIWidget>(panel.guiWdProgress.gameObject, "wdExploration");
+            GameObject exploration = panel.guiWdProgress.wdExplorationProgress.gameObject;
+            exploration.SetActive(false);
+            ExplorationEntry(Child<GUIWdGasStationsEntry>(exploration, "wdGasStations"));
+            ExplorationEntry(Child<GUIWdPhotosEntry>(exploration, "wdPhotos"));
+            return panel;
+        }
+
+        static void ExplorationEntry(GUIWdExplorationEntry entry)
+        {
+            entry.lbProgress = Child<UILabel>(entry.gameObject, "lbProgress");
+            entry.spProgressBar = Child<UISprite>(entry.gameObject, "spProgressBar");
+            entry.spBackground = Child<UISprite>(entry.gameObject, "spBackground");
         }
 
         static AudioSource Source(GameObject owner, AudioClip clip = null)
