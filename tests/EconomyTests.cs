@@ -162,11 +162,8 @@ public class EconomyTests : GameTest
         Assert.False(Singleton<ManagerOffer>.instance.ofertas[0].isAvailable);
 
         AppStore.SetOwned("com.aim.cars.starterpack");
-        EconomyScenes.Add<GUIWdPlayerSettingsRestorePurchase>("wdRestore", w =>
-        {
-            w.lbIcon = EconomyScenes.Child<UILabel>(w, "lbIcon");
-            w.spSquare = EconomyScenes.Child<UISprite>(w, "spSquare");
-        }).Restore();
+        SettingsScenes.OpenSettings();
+        Tap(SettingsScenes.SettingsPanel + "wdRestorePurchase");
         Engine.Frames(5);
         Assert.Equal(4000 + 5000, Gold);
 

@@ -23,20 +23,6 @@ public class StuntRecorder : StuntReader
 /// <summary>What the free-drive tests build beyond the game's scenes.</summary>
 public static class FreeDriveScenes
 {
-    /// <summary>The exploration part of the player progress panel, with its gas stations row, shown.</summary>
-    public static GUIWdGasStationsEntry ShowExplorationProgress()
-    {
-        GUIWdProgress progress = new GameObject("wdProgress").AddComponent<GUIWdProgress>();
-        progress.wdExplorationProgress = GameScenes.FreeDrive.Child<UIWidget>(progress.gameObject, "wdExploration");
-        progress.wdExplorationProgress.gameObject.SetActive(false);
-        GUIWdGasStationsEntry entry = GameScenes.FreeDrive.Child<GUIWdGasStationsEntry>(progress.wdExplorationProgress.gameObject, "wdGasStations");
-        entry.lbProgress = GameScenes.FreeDrive.Child<UILabel>(entry.gameObject, "lbProgress");
-        entry.spProgressBar = GameScenes.FreeDrive.Child<UISprite>(entry.gameObject, "spProgressBar");
-        entry.spBackground = GameScenes.FreeDrive.Child<UISprite>(entry.gameObject, "spBackground");
-        progress.ShowExplorationProgress();
-        return entry;
-    }
-
     /// <summary>
     /// A part of a car touches a trigger: both get OnTriggerEnter with the other's collider, and so
     /// does the car's own object, as the physics engine sends it to the rigidbody's object too. A

@@ -284,12 +284,13 @@ public class FreeDriveTests : GameTest
         Collider trafficCar = new GameObject("TrafficCar").AddComponent<BoxCollider>();
         FreeDriveScenes.Touch(trafficCar, Named<Collider>("GasStation1"));
         FreeDriveScenes.Touch(Detector, Named<Collider>("GasStation2"));
-        Assert.Equal("1 / 2", FreeDriveScenes.ShowExplorationProgress().lbProgress.text);
 
         Engine.Reset(typeof(ManagerScenes).Assembly, typeof(GameScenes).Assembly);
         GameScenes.Start();
         Assert.True(Engine.RunUntil(() => Active("1MainMenu"), 10f));
-        Assert.Equal("1 / 2", FreeDriveScenes.ShowExplorationProgress().lbProgress.text);
+        Tap("UIRootMainMenu/PersistentElements/wdTopBar/wdProgress");
+        Assert.Equal("1 / 2", Named<UILabel>("UIRootMainMenu/PersistentElements/pnPlayerProgress/wdProgress/wdExploration/wdGasStations/lbProgress").text);
+        Assert.Equal("0 / 3", Named<UILabel>("UIRootMainMenu/PersistentElements/pnPlayerProgress/wdProgress/wdExploration/wdPhotos/lbProgress").text);
     }
 
     [Fact]

@@ -46,9 +46,12 @@ public class SavedProgressTests : GameTest
 
     static GUIWdPlayerSettingsCloudSystem SignIn()
     {
-        GUIWdPlayerSettingsCloudSystem row = SavedProgressScenes.BuildSettingsRows(out _);
-        row.ConnectToCloudSystem();
-        return row;
+        if (!GUIWdTopBar.instance.pnSettings.gameObject.activeSelf)
+        {
+            SettingsScenes.OpenSettings();
+        }
+        Tap(SettingsScenes.SettingsPanel + "wdCloudSystem");
+        return GameObject.Find(SettingsScenes.SettingsPanel + "wdCloudSystem").GetComponent<GUIWdPlayerSettingsCloudSystem>();
     }
 
     static PlayerPrefStore CloudCopy()
@@ -197,7 +200,6 @@ public class SavedProgressTests : GameTest
     public void NoInternetPopupShowsOnlyWhileOfflineAndItsReturnIsAnnounced()
     {
         StartGame();
-        SavedProgressScenes.PopupCamera();
         int returns = 0;
         ManagerTime.OnInternetAvaliableCallBack += () => returns++;
 
@@ -222,8 +224,13 @@ public class SavedProgressTests : GameTest
     {
         StartGame();
         SocialManager.tutorialCompleted = true;
+        GUICloudState marker = Object.FindObjectOfType<GUICloudState>();
+        bool shown = false;
+        CloudManager.OnGameCloudSaved += saving => shown |= saving && marker.wdCloud.gameObject.activeSelf;
         GUIWdPlayerSettingsCloudSystem row = SignIn();
 
+        Assert.True(shown);
+        Assert.False(marker.wdCloud.gameObject.activeSelf);
         Assert.Equal("ON", row.lbText.text);
         Assert.Equal(PlayGamesLocalUser.LocalPlayerId, Prefs.prefsData.idGooglePlay);
         PlayerPrefStore copy = CloudCopy();
@@ -260,7 +267,6 @@ public class SavedProgressTests : GameTest
         SignIn();
         firstId = Prefs.prefsData.id;
         Restart(newDevice: true);
-        SavedProgressScenes.PopupCamera();
         SocialManager.firstTimeMap = true;
         SignIn();
         return Object.FindObjectOfType<GUIWdCloudConflict>();
@@ -321,7 +327,6 @@ public class SavedProgressTests : GameTest
     public void ReadingBackItsOwnCopyRaisesNoConflict()
     {
         StartGame();
-        SavedProgressScenes.PopupCamera();
         SignIn();
         Cloud.ClearCloudPrefs();
         Cloud.GetCloud();
@@ -335,7 +340,6 @@ public class SavedProgressTests : GameTest
     public void SignInWithAnotherAccountAsksWhichProgressToKeep()
     {
         StartGame();
-        SavedProgressScenes.PopupCamera();
         SocialManager.tutorialCompleted = true;
         Prefs.prefsData.idGooglePlay = "another_player";
         SignIn();
@@ -360,7 +364,6 @@ public class SavedProgressTests : GameTest
     public void FailedSignInShowsTheLoginCanceledPopup()
     {
         StartGame();
-        SavedProgressScenes.PopupCamera();
         PlayGamesPlatform.SignInSucceeds = false;
         GUIWdPlayerSettingsCloudSystem row = SignIn();
 
@@ -396,8 +399,8 @@ public class SavedProgressTests : GameTest
     public void LeaderboardsOpenAfterSignInAndScoresAreReported()
     {
         StartGame();
-        SavedProgressScenes.BuildSettingsRows(out GUIWdPlayerSettingsLeaderboards leaderboards);
-        leaderboards.ShowLedearBoards();
+        SettingsScenes.OpenSettings();
+        Tap(SettingsScenes.SettingsPanel + "wdLeaderboards");
         Assert.Contains(Log, line => line.Contains("[PlayGames] ShowLeaderboardUI"));
 
         SocialManager.ReportScoreToLeaderboard1();

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// What the settings, audio and photo tests need beyond GameScenes: the start and a restart of the
-/// game on the same saved data, and widgets wired as the inspector would before they wake.
+/// game on the same saved data, and the settings panel.
 /// </summary>
 public static class SettingsScenes
 {
@@ -32,17 +32,14 @@ public static class SettingsScenes
         return value;
     }
 
-    /// <summary>A component on a new object, wired before its object wakes.</summary>
-    public static T Build<T>(Action<T> wire = null, Transform parent = null) where T : Component
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        go.transform.SetParent(parent);
-        T component = go.AddComponent<T>();
-        wire?.Invoke(component);
-        go.SetActive(true);
-        return component;
-    }
+    /// <summary>The path of the main menu top bar's settings panel, that its settings button opens.</summary>
+    public const string SettingsPanel = "UIRootMainMenu/PersistentElements/wdTopBar/pnSettings/";
+
+    /// <summary>Opens the main menu's settings panel as its top-bar button does.</summary>
+    public static void OpenSettings() => GUIWdTopBar.instance.ShowSettings();
+
+    /// <summary>The volume slider of a row of the settings panel, that the player drags.</summary>
+    public static UISlider Slider(string row) => GameObject.Find(SettingsPanel + row + "/slVolume").GetComponent<UISlider>();
 
     /// <summary>A child object holding T.</summary>
     public static T Child<T>(Component parent, string name = null) where T : Component

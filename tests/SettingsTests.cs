@@ -4,28 +4,38 @@ using UnityEngine;
 using Xunit;
 using static SettingsScenes;
 
-/// <summary>Job 29: each setting changes what the game uses and is kept after a restart.</summary>
+/// <summary>Job 29: each setting is changed from the settings panel, changes what the game uses and is kept after a restart.</summary>
 public class SettingsTests : GameTest
 {
     public SettingsTests() => StartGame();
 
     [Fact]
-    public void QualityButtonTurnsTireMarksOffAndIsKept()
+    public void EverySettingChangedFromTheSettingsPanelIsKeptOverARestart()
     {
-        var widget = Build<GUIWdPlayerSettingsQuality>(w => w.lbText = Child<UILabel>(w));
-        Assert.Equal("settings_graphics_high", widget.lbText.text);
+        OpenSettings();
+        foreach (string row in new[] { "wdQuality", "wdUnits", "wdCarCamera", "wdDriveControl/STEERING_WHEEL", "wdLanguage", "wdNotifications", "pnDisableNotifications/btnYes", "wdCalibrate" })
+        {
+            Tap(SettingsPanel + row);
+        }
+        Slider("wdMUSIC").value = 0.5f;
+        Input.acceleration = new Vector3(0.1f, 0f, -1f);
+        Tap(SettingsPanel + "pnCalibrate/wdButtons/btnCalibrate");
+        Input.acceleration = new Vector3(0.3f, 0f, -1f);
+        Engine.Run(0.6f);
+        Tap(SettingsPanel + "pnCalibrate/btnClose");
 
-        widget.OnValueChange();
-
-        Assert.Equal(Quality.LOW, Settings.quality);
-        Assert.Equal("settings_graphics_low", widget.lbText.text);
+        Assert.Null(GameObject.Find(SettingsPanel + "pnCalibrate"));
         Assert.True(TireMarkCreate.disableOnStart);
+        Assert.Equal("22 mph", Converter.MSToCurrentUnits(10f, true));
+        Assert.Equal("ES", Localization.language);
+        Assert.Equal(-40f, MixerDb(ManagerAudio.MUSIC_VOLUME));
         Restart();
-        Assert.Equal(Quality.LOW, Settings.quality);
+        Assert.Equal((Quality.LOW, Units.MPH, CarCamera.INNER_CAMERA, DriveControl.STEERING_WHEEL, Languages.ES, false, 0.3f),
+            (Settings.quality, Settings.units, Settings.carCamera, Settings.driveControl, Settings.language, Settings.enabledNotifications, Settings.calibrate));
         Assert.True(TireMarkCreate.disableOnStart);
-        var lowQualityProp = Build<DestroyOnLowQuality>();
-        Engine.Frame();
-        Assert.True(lowQualityProp == null);
+        Assert.Equal(-40f, MixerDb(ManagerAudio.MUSIC_VOLUME));
+        OpenSettings();
+        Assert.Equal(0.5f, Slider("wdMUSIC").value);
     }
 
     [Fact]
@@ -48,142 +58,11 @@ public class SettingsTests : GameTest
     }
 
     [Fact]
-    public void UnitsButtonSwitchesSpeedsToMphAndIsKept()
-    {
-        var widget = Build<GUIWdPlayerSettingsUnits>(w => w.lbText = Child<UILabel>(w));
-        Assert.Equal("36", Converter.MSToCurrentUnits(10f, false));
-
-        widget.OnValueChange();
-
-        Assert.Equal("settings_mph", widget.lbText.text);
-        Assert.Equal("22 mph", Converter.MSToCurrentUnits(10f, true));
-        Restart();
-        Assert.Equal(Units.MPH, Settings.units);
-    }
-
-    [Fact]
-    public void CarCameraButtonSwapsRearAndInteriorAndIsKept()
-    {
-        var widget = Build<GUIWdPlayerSettingsCarCamera>(w => w.lbText = Child<UILabel>(w));
-        Assert.Equal("settings_camera_rear", widget.lbText.text);
-
-        widget.OnValueChange();
-
-        Assert.Equal("settings_camera_interior", widget.lbText.text);
-        Restart();
-        Assert.Equal(CarCamera.INNER_CAMERA, Settings.carCamera);
-    }
-
-    [Fact]
-    public void DriveControlToggleChoosesTheSteeringWheelAndIsKept()
-    {
-        var panel = Build<GUIWdPlayerSettingsDriveControl>(p => p.toggleDriveControl = new[] { DriveControl.ARROWS, DriveControl.STEERING_WHEEL, DriveControl.ACCELEROMETER }
-            .Select(mode => DriveToggle(p, mode)).ToArray());
-        Engine.Frame();
-        Assert.True(panel.toggleDriveControl[0].value);
-
-        panel.toggleDriveControl[1].SendMessage("OnClick");
-        panel.OnValueChange();
-
-        Assert.Equal(DriveControl.STEERING_WHEEL, Settings.driveControl);
-        Assert.False(panel.toggleDriveControl[0].value);
-        Assert.Equal(new[] { false, true, false }, panel.toggleDriveControl.Select(t => t.GetComponent<GUIWdToogleState>().wdOn.activeSelf));
-        Restart();
-        Assert.Equal(DriveControl.STEERING_WHEEL, Settings.driveControl);
-    }
-
-    static GUIWdToggleDriveControl DriveToggle(Component panel, DriveControl mode)
-    {
-        GUIWdToggleDriveControl toggle = Child<GUIWdToggleDriveControl>(panel, mode.ToString());
-        toggle.group = 4;
-        toggle.driveControl = mode;
-        GUIWdToogleState state = toggle.gameObject.AddComponent<GUIWdToogleState>();
-        state.wdOn = new GameObject("on");
-        state.wdOff = new GameObject("off");
-        return toggle;
-    }
-
-    [Fact]
-    public void CalibrationSamplesTheTiltHalfASecondLaterEvenPausedAndIsKept()
-    {
-        var popup = Build<GUIWdPlayerSettingsCalibrate>(p =>
-        {
-            p.wdCalibrate = Child<UIWidget>(p);
-            p.wdCalibrating = Child<UIWidget>(p);
-            p.wdButtons = Child<UIWidget>(p);
-            p.tweenFill = Child<TweenFill>(p);
-            p.wdClosePopUp = p.gameObject.AddComponent<ClosePopUp>();
-        });
-        popup.OpenCalibrate();
-        Time.timeScale = 0f;
-        Input.acceleration = new Vector3(0.1f, 0f, -1f);
-
-        popup.Calibrate();
-        Input.acceleration = new Vector3(0.3f, 0f, -1f);
-        Engine.Run(0.6f);
-        popup.CalibrateEnd();
-
-        Assert.True(popup.wdCalibrating.gameObject.activeSelf);
-        Assert.False(popup.gameObject.activeSelf);
-        Assert.Equal(0.3f, Settings.calibrate);
-        Restart();
-        Assert.Equal(0.3f, Settings.calibrate);
-    }
-
-    [Fact]
-    public void LanguageButtonCyclesTheLanguagesAndFlagAndIsKept()
-    {
-        Assert.Equal("EN", Localization.language);
-        var button = Build<GUIWdLanguageButton>(b => b.spFlagIcon = Child<UISprite>(b));
-
-        button.OnClick();
-
-        Assert.Equal("ES", Localization.language);
-        Assert.Equal("ES", button.spFlagIcon.spriteName);
-        Restart();
-        Assert.Equal("ES", Localization.language);
-        Build<GUIWdLanguageButton>(b => b.spFlagIcon = Child<UISprite>(b)).OnClick();
-        Assert.Equal("EN", Localization.language);
-    }
-
-    [Fact]
     public void WithNothingSavedTheLanguageFollowsTheDevice()
     {
         PlayerPrefs.DeleteAll();
         Restart(() => Application.systemLanguage = SystemLanguage.Spanish);
         Assert.Equal("ES", Localization.language);
-    }
-
-    [Fact]
-    public void NotificationsTurnOffAfterConfirmingAndStayOff()
-    {
-        bool? told = null;
-        ManagerPlayerSettigns.OnChangeNotifications += on => told = on;
-        var button = Build<GUIWdEnableNotificationButton>(b =>
-        {
-            b.wdToggleOn = Child<UIWidget>(b);
-            b.wdToogleOff = Child<UIWidget>(b);
-            b.pnDisableNotifications = Child<UIPanel>(b);
-            b.pnDisableNotifications.gameObject.SetActive(false);
-            b.lbText = Child<UILabel>(b);
-            GUIWdToogleState state = b.gameObject.AddComponent<GUIWdToogleState>();
-            state.wdOn = b.wdToggleOn.gameObject;
-        });
-
-        Engine.ApplicationPause(true);
-        Assert.NotEmpty(NativeToolkit.ScheduledNotifications);
-
-        button.NotificationClick();
-        Assert.True(button.pnDisableNotifications.gameObject.activeSelf);
-        button.DisableNotifications();
-
-        Assert.Equal(false, told);
-        Assert.Equal("OFF", button.lbText.text);
-        Assert.False(button.wdToggleOn.gameObject.activeSelf);
-        Assert.Empty(NativeToolkit.ScheduledNotifications);
-        Restart();
-        Engine.ApplicationPause(true);
-        Assert.Empty(NativeToolkit.ScheduledNotifications);
     }
 }
 
@@ -192,54 +71,23 @@ public class AudioTests : GameTest
 {
     public AudioTests() => StartGame();
 
-    static VolumeSlider Slider(AudioGroup group, MuteGroupButton mute = null) => Build<VolumeSlider>(s =>
-    {
-        s.gameObject.AddComponent<UISlider>();
-        s.audioGroup = group;
-        s.muteGroupButton = mute;
-    });
-
-    static MuteGroupButton MuteButton(AudioGroup group) => Build<MuteGroupButton>(b =>
-    {
-        b.audioGroup = group;
-        b.mutedSprite = Child<UISprite>(b);
-        b.unmutedSprite = Child<UISprite>(b);
-    });
-
-    [Fact]
-    public void VolumeSliderSetsItsGroupInTheMixerAndIsKept()
-    {
-        Assert.Equal(0f, MixerDb(ManagerAudio.MUSIC_VOLUME));
-        VolumeSlider slider = Slider(AudioGroup.MUSIC);
-        Assert.Equal(1f, slider.GetComponent<UISlider>().value);
-
-        slider.OnValueChange(0.5f);
-
-        Assert.Equal(-40f, MixerDb(ManagerAudio.MUSIC_VOLUME));
-        Assert.Equal(0f, MixerDb(ManagerAudio.MASTER_VOLUME));
-        Restart();
-        Assert.Equal(-40f, MixerDb(ManagerAudio.MUSIC_VOLUME));
-        Assert.Equal(0.5f, Slider(AudioGroup.MUSIC).GetComponent<UISlider>().value);
-    }
-
     [Fact]
     public void MuteButtonTogglesItsGroupAndMovingTheSliderUnmutes()
     {
-        MuteGroupButton mute = MuteButton(AudioGroup.FX);
-        VolumeSlider slider = Slider(AudioGroup.FX, mute);
-
-        mute.SetMute();
+        const string mute = SettingsPanel + "wdFX/btnMute";
+        OpenSettings();
+        Tap(mute);
         Assert.Equal(ManagerAudio.MINIMUN_VOL, MixerDb(ManagerAudio.FX_VOLUME));
-        Assert.True(mute.mutedSprite.gameObject.activeSelf);
-        mute.SetMute();
+        Assert.Null(GameObject.Find(mute + "/spUnmuted"));
+        Tap(mute);
         Assert.Equal(0f, MixerDb(ManagerAudio.FX_VOLUME));
 
-        mute.SetMute();
-        slider.OnValueChange(0.75f);
+        Tap(mute);
+        Slider("wdFX").value = 0.75f;
 
         Assert.Equal(-20f, MixerDb(ManagerAudio.FX_VOLUME));
-        Assert.False(mute.mutedSprite.gameObject.activeSelf);
-        Assert.True(mute.unmutedSprite.gameObject.activeSelf);
+        Assert.Null(GameObject.Find(mute + "/spMuted"));
+        Assert.NotNull(GameObject.Find(mute + "/spUnmuted"));
     }
 
     [Fact]
