@@ -93,6 +93,7 @@ public static partial class GameScenes
             garage.wdDriveButton = Child<UIWidget>(mainMenu.Garage, "wdDriveButton");
             garage.pnCarProgress = CarProgressPanel(mainMenu.Garage);
             mainMenu.pnPlayerSettings = Child<UIPanel>(camera, "pnPlayerSettings");
+            Settings.Widgets(mainMenu.pnPlayerSettings.gameObject);
             mainMenu.pnPopUpCloseApplication = Child<UIPanel>(camera, "pnPopUpCloseApplication");
             mainMenu.pnPopUpCloseApplication.gameObject.SetActive(false);
             mainMenu.pnPopUpCloseApplication.gameObject.AddComponent<PopUpExitApplication>();
@@ -151,6 +152,9 @@ public static partial class GameScenes
             topBar.pnSettings = Child<UIPanel>(go, "pnSettings");
             topBar.pnSettings.gameObject.SetActive(false);
             topBar.pnChallengeMain = Challenges.ChallengePanel(go);
+            Settings.Widgets(topBar.pnSettings.gameObject);
+            Button(Child(go, "wdProgress"), Settings.PlayerProgress(parent), "OpenExplorationProgress");
+            SavedProgressPrefabs.CloudState(parent);
             MissionsParts.Panel(topBar);
             return topBar;
         }

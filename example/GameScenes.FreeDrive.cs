@@ -214,6 +214,7 @@ public static partial class GameScenes
             gui.guiPnPause.gameObject.SetActive(false);
 
             gui.pnSettings = Child<UIPanel>(gui.gameObject, "pnSettings");
+            Settings.Widgets(gui.pnSettings.gameObject);
             gui.pnSettings.gameObject.SetActive(false);
         }
 
