@@ -98,6 +98,7 @@ public static partial class GameScenes
             mainMenu.pnPopUpCloseApplication.gameObject.AddComponent<PopUpExitApplication>();
             mainMenu.PersistentElements = Child(root, "PersistentElements");
             TopBar(mainMenu.PersistentElements);
+            Economy.MainMenu(mainMenu);
 
             GarageCarsManager parking = new GameObject("GarageCars").AddComponent<GarageCarsManager>();
             List<GarageCar> slots = new List<GarageCar>();

@@ -44,7 +44,8 @@ public static partial class GameScenes
         amazon.remoteConfiguration = managers.AddComponent<RemoteConfiguration>();
         amazon.remoteConfiguration.amazonRemoteConfiguration = amazon;
 
-        managers.AddComponent<ManagerRateUs>().prefab = Engine.BuildPrefab(() => new GameObject("pnRateUs"));
+        ManagerRateUs rateUs = managers.AddComponent<ManagerRateUs>();
+        rateUs.prefab = Economy.RateUs(rateUs);
         managers.AddComponent<LocalNotificationsManager>();
         managers.AddComponent<CampaignTracking>();
 
@@ -58,7 +59,7 @@ public static partial class GameScenes
         };
     }
 
-    /// <summary>The popups and panels of the store, as prefabs.</summary>
+    /// <summary>The popups and panels of the store and the rate-us prompt, as prefabs; the wallet and ad widgets of the main menu.</summary>
     public static class Economy
     {
         public static T Widget<T>(GameObject parent, string name) where T : Component
@@ -118,12 +119,67 @@ public static partial class GameScenes
                 store.tweenGoldIcon = Widget<TweenScale>(store.gameObject, "spGoldIcon");
                 store.lbNoAds = Widget<UILabel>(store.gameObject, "lbNoAds");
                 Widget<GUIWdCreditStoreVideoRewards>(store.wdVideoReward.gameObject, "wdCoins").lbCoins = Widget<UILabel>(store.wdVideoReward.gameObject, "lbCoins");
+                GUIWdVideoRewardButton video = Widget<GUIWdVideoRewardButton>(store.wdVideoReward.gameObject, "wdVideoRewardButton");
+                video.needLimit = true;
+                video.wdClaimOn = Widget<UIWidget>(video.gameObject, "wdClaimOn");
+                video.wdClainOf = Widget<UIWidget>(video.gameObject, "wdClaimOff");
+                video.lbNoVideoReason = Widget<UILabel>(video.gameObject, "lbNoVideoReason");
+                video.lbNoVideoReason.gameObject.AddComponent<TweenColor>();
+                Button(video.wdClaimOn.gameObject, store, "GiveCreditsByAds");
+                Button(video.wdClainOf.gameObject, video, "NoVideoEffect");
                 for (CreditStore pack = CreditStore.MINI_PACK; pack <= CreditStore.DEFINITIVE_PACK; pack++)
                 {
                     StoreButton(store.gameObject, pack);
                 }
                 return store.gameObject;
             });
+        }
+    
+        /// <summary>The rate-us prompt: rate, remind me later and close, each of them closing it.</summary>
+        public static GameObject RateUs(ManagerRateUs rateUs)
+        {
+            return Engine.BuildPrefab(() =>
+            {
+                ClosePopUp popup = new GameObject("pnRateUs").AddComponent<ClosePopUp>();
+                Button(Widget<UIWidget>(popup.gameObject, "btnRate").gameObject, rateUs, "Rate").onClick.Add(new EventDelegate(popup, "CloseThisPopUp"));
+                Button(Widget<UIWidget>(popup.gameObject, "btnRemindMeLater").gameObject, rateUs, "RemindMeLater").onClick.Add(new EventDelegate(popup, "CloseThisPopUp"));
+                Button(Widget<UIWidget>(popup.gameObject, "btnCloseRateUs").gameObject, popup, "CloseThisPopUp");
+                return popup.gameObject;
+            });
+        }
+
+        static GUIWdCurrency Currency(GameObject parent, CurrencyType currency)
+        {
+            GUIWdCurrency balance = Widget<GUIWdCurrency>(parent, "wdCurrency" + currency);
+            balance.currencyType = currency;
+            balance.lbAmount = Widget<UILabel>(balance.gameObject, "lbAmount");
+            return balance;
+        }
+
+        /// <summary>
+        /// The main menu's wallet and ad widgets: the balances on the top bar; on the menu the banner
+        /// and the interstitial; in the garage the banner hidden, the car-offer badge that shows the
+        /// offered car, and the blueprints inventory.
+        /// </summary>
+        public static void MainMenu(GUIControllerMainMenu mainMenu)
+        {
+            GameObject topBar = mainMenu.PersistentElements.transform.Find("wdTopBar").gameObject;
+            Currency(topBar, CurrencyType.HARD_CURRENCY);
+            GUIWdCurrency tickets = Currency(topBar, CurrencyType.TICKET_CURRENCY);
+            tickets.spFill = Widget<UISprite>(tickets.gameObject, "spFill");
+            Widget<GUIWdLoadBanner>(mainMenu.Menu, "wdLoadBanner").position = ScrenBannerPosition.MAIN;
+            Widget<GUIWdLoadInterstitial>(mainMenu.Menu, "wdLoadInterstitial");
+            Widget<GUIWdHideBanner>(mainMenu.Garage, "wdHideBanner").position = ScrenBannerPosition.MAIN;
+            GUIWdAvailableCarOffer offer = Widget<GUIWdAvailableCarOffer>(mainMenu.Garage, "wdAvailableCarOffer");
+            offer.wdDiscount = Widget<UIWidget>(offer.gameObject, "wdDiscount");
+            Button(offer.gameObject, offer, "CenterOfferElement");
+            GameObject inventory = Widget<UIWidget>(mainMenu.Garage, "wdInventory").gameObject;
+            for (CurrencyType bluePrint = CurrencyType.BLUE_PRINT_1; bluePrint <= CurrencyType.BLUE_PRINT_14; bluePrint++)
+            {
+                GUIComponentInventoryEntry entry = Widget<GUIComponentInventoryEntry>(inventory, "wd" + bluePrint);
+                entry.currencyType = bluePrint;
+                entry.lbCurrencyAmount = Widget<UILabel>(entry.gameObject, "lbAmount");
+            }
         }
     }
 }

@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// What the economy tests need beyond the scenes the game builds: its widgets (balance, banners,
-/// notification banners, car-offer badge) put on the current UI root as a scene would hold them.
+/// Helpers of the economy tests that press, wait or read; Add and Child are left only for the
+/// restore-purchases test, until it goes through the settings panel.
 /// </summary>
 static class EconomyScenes
 {
@@ -22,13 +22,6 @@ static class EconomyScenes
     {
         return GameScenes.Economy.Widget<T>(parent.gameObject, name);
     }
-
-    public static GUIWdCurrency Currency(CurrencyType currency) =>
-        Add<GUIWdCurrency>("wdCurrency" + currency, w =>
-        {
-            w.currencyType = currency;
-            w.lbAmount = Child<UILabel>(w, "lbAmount");
-        });
 
     public static GUIWdCreditStoreController OpenStore()
     {

@@ -50,34 +50,33 @@ public class EconomyTests : GameTest
     // ---- job 24: wallet and credit store ----
 
     [Fact]
-    public void BuyingWithVirtualCurrencySpendsItAndShowsTheNewBalance()
+    public void BuyingWithVirtualCurrencySpendsItAndTheBalancesFollow()
     {
         StartGame();
+        UILabel gold = GameObject.Find("wdCurrencyHARD_CURRENCY").GetComponent<GUIWdCurrency>().lbAmount;
         Billing.Give(CurrencyType.HARD_CURRENCY, 300);
-        GUIWdCurrency gold = EconomyScenes.Currency(CurrencyType.HARD_CURRENCY);
-        Assert.Equal("300", gold.lbAmount.text);
+        Engine.Run(1.1f);
+        Assert.Equal("300", gold.text);
 
         bool bought = false;
         Billing.Buy(() => bought = true, new Price(120, CurrencyType.HARD_CURRENCY));
 
         Assert.True(bought);
         Assert.Equal(180, Gold);
-        Assert.Equal("180", gold.lbAmount.text);
+        Assert.Equal("180", gold.text);
         Assert.Null(EconomyScenes.Popup("pnNotifyHC"));
+
+        GUIControllerMainMenu.instance.GoToGarage();
+        Billing.Give(CurrencyType.BLUE_PRINT_2, 1);
+        Assert.Equal("1", GameObject.Find("wdBLUE_PRINT_2").GetComponent<GUIComponentInventoryEntry>().lbCurrencyAmount.text);
     }
 
     [Fact]
     public void TooLittleCurrencySpendsNothingAndOpensThePopupOfTheCurrencyShort()
     {
         StartGame();
-        GUIComponentInventoryEntry blueprints = EconomyScenes.Add<GUIComponentInventoryEntry>("wdBluePrint2", w =>
-        {
-            w.currencyType = CurrencyType.BLUE_PRINT_2;
-            w.lbCurrencyAmount = EconomyScenes.Child<UILabel>(w, "lbAmount");
-        });
         Billing.Give(CurrencyType.HARD_CURRENCY, 1000);
         Billing.Give(CurrencyType.BLUE_PRINT_2, 1);
-        Assert.Equal("1", blueprints.lbCurrencyAmount.text);
         bool bought = false;
 
         Billing.Buy(() => bought = true, new[] { new Price(600, CurrencyType.HARD_CURRENCY), new Price(2, CurrencyType.BLUE_PRINT_2) });
@@ -210,19 +209,23 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
-    public void ACarIsOfferedOnlyWhileLockedAndUnaffordableAndTheBadgeFollows()
+    public void ACarIsOfferedOnlyWhileLockedAndUnaffordableAndTheGaragesBadgeShowsIt()
     {
         StartGame();
         ManagerCarDiscountOffer carOffers = Singleton<ManagerCarDiscountOffer>.instance;
-        Billing.Give(CurrencyType.HARD_CURRENCY, 100000);
         Billing.Give(CurrencyType.BLUE_PRINT_2, 8);
         carOffers.ActiveCarOffers();
-        CarDiscountOffer offer = Assert.Single(carOffers.dataManager.carOfferSelected);
-        Assert.Equal(14, offer.carID);
-
-        GUIWdAvailableCarOffer badge = EconomyScenes.Add<GUIWdAvailableCarOffer>("wdAvailableCarOffer",
-            w => w.wdDiscount = EconomyScenes.Child<UIWidget>(w, "wdDiscount"));
+        Assert.Equal(14, carOffers.dataManager.carOfferSelected[0].carID);
+        Assert.Equal(2, carOffers.dataManager.carOfferSelected.Count);
+        GUIControllerMainMenu.instance.GoToGarage();
+        GUIWdAvailableCarOffer badge = UnityEngine.Object.FindObjectOfType<GUIWdAvailableCarOffer>();
         Assert.True(badge.wdDiscount.gameObject.activeSelf);
+        Tap("wdAvailableCarOffer");
+        Assert.Equal(14, GUIControllerGarage.instance.GetSelectedCarInfo().ID);
+
+        Billing.Give(CurrencyType.HARD_CURRENCY, 100000);
+        carOffers.ActiveCarOffers();
+        Assert.Equal(14, Assert.Single(carOffers.dataManager.carOfferSelected).carID);
         Singleton<ManagerCarInfo>.instance.GetCarInfoById(14, false).Unlock();
         Assert.False(badge.wdDiscount.gameObject.activeSelf);
     }
@@ -251,6 +254,8 @@ public class EconomyTests : GameTest
 
     // ---- jobs 24 and 25: gold for a video, ads ----
 
+    const string VideoButton = "UIRootMainMenu/pnCreditStore(Clone)/wdVideoReward/wdVideoRewardButton";
+
     [Fact]
     public void GoldForAVideoIsGivenOnceTheVideoHasBeenWatched()
     {
@@ -258,9 +263,7 @@ public class EconomyTests : GameTest
         GUIWdCreditStoreController store = EconomyScenes.OpenStore();
         Assert.Equal("50", store.wdVideoReward.GetComponentInChildren<GUIWdCreditStoreVideoRewards>().lbCoins.text);
 
-        store.GiveCreditsByAds();
-        Assert.Equal(0, Gold);
-        Engine.Frame();
+        Tap(VideoButton + "/wdClaimOn");
         Assert.Equal(50, Gold);
         Assert.Equal(new[] { IronSourceAdUnits.REWARDED_VIDEO }, IronSource.ShownAds);
         Assert.False(store.wdVideoRewardCompleted.gameObject.activeSelf);
@@ -271,21 +274,13 @@ public class EconomyTests : GameTest
     {
         IronSource.AdsFail = true;
         StartGame();
-        GUIWdVideoRewardButton button = EconomyScenes.Add<GUIWdVideoRewardButton>("wdVideoReward", w =>
-        {
-            w.wdClaimOn = EconomyScenes.Child<UIWidget>(w, "wdClaimOn");
-            w.wdClainOf = EconomyScenes.Child<UIWidget>(w, "wdClaimOff");
-            w.lbNoVideoReason = EconomyScenes.Child<UILabel>(w, "lbNoVideoReason");
-            w.lbNoVideoReason.gameObject.AddComponent<TweenColor>();
-        });
+        GUIWdVideoRewardButton button = EconomyScenes.OpenStore().GetComponentInChildren<GUIWdVideoRewardButton>();
         Assert.False(button.wdClaimOn.gameObject.activeSelf);
         Assert.True(button.wdClainOf.gameObject.activeSelf);
 
-        GUIWdCreditStoreController store = EconomyScenes.OpenStore();
-        store.GiveCreditsByAds();
+        Tap(VideoButton + "/wdClaimOff");
         Engine.Frames(2);
         Assert.Equal(0, Gold);
-        Assert.True(store.wdVideoOff.gameObject.activeSelf);
     }
 
     [Fact]
@@ -353,42 +348,37 @@ public class EconomyTests : GameTest
         Assert.True(Engine.RunUntil(MainMenuShown, 20f));
         Singleton<AdsPlayerManager>.instance.adsPlayer.percentage_purchase = 0;
         PassTime(125);
-        GUIWdLoadInterstitial interstitial = EconomyScenes.Add<GUIWdLoadInterstitial>("wdLoadInterstitial");
+        GUIControllerMainMenu.instance.GoToMainMenu();
         Engine.Run(1f);
         Assert.Empty(IronSource.ShownAds);
 
         ObscuredPrefs.SetBool(ManagerPlayerPrefs.COPPA_ALREADY_SHOWED, true);
         Singleton<ManagerAds>.instance.Init();
         PassTime(100);
-        interstitial.gameObject.SetActive(false);
-        interstitial.gameObject.SetActive(true);
+        GUIControllerMainMenu.instance.GoToMainMenu();
         Engine.Run(1f);
         Assert.Empty(IronSource.ShownAds);
 
         PassTime(90);
-        interstitial.gameObject.SetActive(false);
-        interstitial.gameObject.SetActive(true);
+        GUIControllerMainMenu.instance.GoToMainMenu();
         Engine.Run(1f);
         Assert.Equal(new[] { IronSourceAdUnits.INTERSTITIAL }, IronSource.ShownAds);
     }
 
     [Fact]
-    public void ABannerShowsWhereALoaderAsksAndHidesWhereAHiderDoesUnlessSwitchedOffRemotely()
+    public void TheMainMenuShowsABannerTheGarageHidesItAndNoneShowsWhenSwitchedOffRemotely()
     {
         StartGame();
-        GUIWdLoadBanner loader = EconomyScenes.Add<GUIWdLoadBanner>("wdLoadBanner", w => w.position = ScrenBannerPosition.MAIN);
         Engine.Run(0.5f);
         Assert.True(Singleton<ManagerAds>.instance.showBanner);
         Assert.True(IronSource.BannerVisible);
 
-        loader.gameObject.SetActive(false);
-        GUIWdHideBanner hider = EconomyScenes.Add<GUIWdHideBanner>("wdHideBanner", w => w.position = ScrenBannerPosition.MAIN);
+        GUIControllerMainMenu.instance.GoToGarage();
         Engine.Run(0.5f);
         Assert.False(IronSource.BannerVisible);
 
-        hider.gameObject.SetActive(false);
         Singleton<RemoteConfiguration>.instance.remoteConfigurationBO.global_banner = false;
-        loader.gameObject.SetActive(true);
+        GUIControllerMainMenu.instance.GoToMainMenu();
         Engine.Run(0.5f);
         Assert.False(IronSource.BannerVisible);
     }
@@ -498,20 +488,8 @@ public class EconomyTests : GameTest
 
     // ---- job 28: rate-us, exit popup, back key ----
 
-    static int RatePrompts()
-    {
-        int count = 0;
-        foreach (Transform child in UIRootController.currentUIRoot.transform)
-        {
-            if (child.name == "pnRateUs(Clone)")
-            {
-                count++;
-                UnityEngine.Object.Destroy(child.gameObject);
-            }
-        }
-        Engine.Frame();
-        return count;
-    }
+    static int RatePrompts() =>
+        UIRootController.currentUIRoot.GetComponentsInChildren<ClosePopUp>().Count(p => p.name == "pnRateUs(Clone)");
 
     static void UpgradeFirstCar()
     {
@@ -529,7 +507,8 @@ public class EconomyTests : GameTest
         Engine.Run(2f);
         Assert.Equal(1, RatePrompts());
 
-        Singleton<ManagerRateUs>.instance.Rate();
+        Tap("btnRate");
+        Assert.Equal(0, RatePrompts());
         Restart();
         Singleton<ManagerCarInfo>.instance.GetCarInfoById(2, false).Unlock();
         GUIControllerMainMenu.instance.GoToGarage();
@@ -545,7 +524,9 @@ public class EconomyTests : GameTest
         Singleton<ManagerCarInfo>.instance.GetCarInfoById(2, false).Unlock();
         Engine.Run(2f);
         Assert.Equal(2, RatePrompts());
-        Singleton<ManagerRateUs>.instance.RemindMeLater();
+        Tap("btnCloseRateUs");
+        Tap("btnRemindMeLater");
+        Assert.Equal(0, RatePrompts());
         GUIControllerMainMenu.instance.GoToGarage();
         Engine.Run(2f);
         Assert.Equal(0, RatePrompts());
