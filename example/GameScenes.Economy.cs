@@ -134,7 +134,7 @@ public static partial class GameScenes
                 return store.gameObject;
             });
         }
-    
+
         /// <summary>The rate-us prompt: rate, remind me later and close, each of them closing it.</summary>
         public static GameObject RateUs(ManagerRateUs rateUs)
         {
