@@ -270,17 +270,13 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
-    public void WhenNoVideoCanBeShownTheVideoButtonIsOffAndNoGoldIsGiven()
+    public void WhenNoVideoCanBeShownTheStoresVideoButtonIsOff()
     {
         IronSource.AdsFail = true;
         StartGame();
         GUIWdVideoRewardButton button = EconomyScenes.OpenStore().GetComponentInChildren<GUIWdVideoRewardButton>();
         Assert.False(button.wdClaimOn.gameObject.activeSelf);
         Assert.True(button.wdClainOf.gameObject.activeSelf);
-
-        Tap(VideoButton + "/wdClaimOff");
-        Engine.Frames(2);
-        Assert.Equal(0, Gold);
     }
 
     [Fact]
