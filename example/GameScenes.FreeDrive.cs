@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// exploration progress; the game scene ("2Game": the game logic, its HUD and pause panel, the
 /// touch controls, the spawn point), the city it loads on top ("2GameCity": traffic, gas stations,
 /// garage, workshop and store zones, a breakable prop, a hidden radar item, streetlights, the
-/// out-of-bounds guard) and the map ("MapAditive"). Art is blank.
+/// out-of-bounds guard, streaming zones) and the map ("MapAditive"). Art is blank.
 /// </summary>
 public static partial class GameScenes
 {
@@ -50,6 +50,9 @@ public static partial class GameScenes
         /// <summary>A day and a night last 2π / DayNightSpeed seconds.</summary>
         public const float DayNightSpeed = 2f;
 
+        /// <summary>The layer of the city's streaming zones, which the car's streamer looks for.</summary>
+        public const string StreamingLayer = "Streaming";
+
         public static T Child<T>(GameObject parent, string name) where T : Component
         {
             return Child(parent, name).AddComponent<T>();
@@ -90,10 +93,11 @@ public static partial class GameScenes
         }
 
         /// <summary>
-        /// A car: rigidbody, vehicle with engine, gearbox and a wheel, the car's hub (CarStatus), its
-        /// exterior camera (the main camera) and interior camera, stunt detector, respawn, the bits it
-        /// sheds in a crash, the crash detector that breaks props, and the trigger that finds the
-        /// streetlights near it.
+        /// A car: rigidbody, vehicle with engine, gearbox and a wheel, its engine sound, its paint on
+        /// named renderers, the car's hub (CarStatus), its exterior camera (the main camera) and
+        /// interior camera, stunt detector, respawn, the bits it sheds in a crash, the crash detector
+        /// that breaks props, the trigger that finds the streetlights near it, and the streamer that
+        /// loads the city's zones around it.
         /// </summary>
         public static CarStatus CarPrefab(int id)
         {
@@ -114,6 +118,23 @@ public static partial class GameScenes
                 suspension.wheel = suspension.gameObject.AddComponent<Wheel>();
                 gearbox.outputDrives = new[] { suspension.gameObject.AddComponent<DriveForce>() };
 
+                SoundController sound = Child<SoundController>(car, "Sound");
+                sound.vehicleParent = vehicle;
+                sound.engine = engine;
+                sound.gearBoxTransmission = gearbox;
+                sound.engineThrottle = AudioClip.Create("engine_throttle", 2f);
+                sound.engineNoThrottle = AudioClip.Create("engine_no_throttle", 2f);
+                sound.startEngine = AudioClip.Create("engine_start", 1f);
+                sound.brakeNoise = AudioClip.Create("brake_noise", 1f);
+                sound.shiftTrigger = AudioClip.Create("shift", 0.3f);
+                sound.wind = AudioClip.Create("wind", 2f);
+                sound.engineThrottleSource = sound.gameObject.AddComponent<AudioSource>();
+                sound.engineNoThrottleSource = sound.gameObject.AddComponent<AudioSource>();
+                sound.startEngineSource = sound.gameObject.AddComponent<AudioSource>();
+                sound.brakeNoiseSource = sound.gameObject.AddComponent<AudioSource>();
+                sound.shiftTriggerSource = sound.gameObject.AddComponent<AudioSource>();
+                sound.windSource = sound.gameObject.AddComponent<AudioSource>();
+
                 CarStatus status = car.AddComponent<CarStatus>();
                 status.carID = id;
                 status.dummy = false;
@@ -121,6 +142,10 @@ public static partial class GameScenes
                 status.vehicleParentReference = vehicle;
                 status.breakableObjectsAudioSource = car.GetComponent<AudioSource>();
                 status.mobileImputGet = car.AddComponent<VehicleAxesMobileInput>();
+                status.carColorApplyConfiguration = car.AddComponent<CarColorApplyConfiguration>();
+                status.carColorApplyConfiguration.bodyRenderers = new Renderer[] { Child<MeshRenderer>(car, "Body") };
+                status.carColorApplyConfiguration.rimsRenderers = new Renderer[] { Child<MeshRenderer>(car, "Rims") };
+                status.carColorApplyConfiguration.windowsRenderers = new Renderer[] { Child<MeshRenderer>(car, "Windows") };
                 status.aimStuntDetectReference = car.AddComponent<AIMStuntDetect>();
                 status.reSpawnBehaviour = car.AddComponent<AxesRepositionCarBehaviour>();
 
@@ -164,6 +189,10 @@ public static partial class GameScenes
                 StreetlightController streetlightController = streetlights.AddComponent<StreetlightController>();
                 SetField(streetlightController, "checkTime", 0.5f);
                 SetField(streetlightController, "light", Child<Light>(streetlights, "StreetLight").transform);
+
+                AIMStreamer streamer = Child<AIMStreamer>(car, "Streamer");
+                streamer.bubbleCenter = car.transform;
+                streamer.streamingLayerName = StreamingLayer;
                 return car;
             }).GetComponent<CarStatus>();
         }
@@ -336,6 +365,16 @@ public static partial class GameScenes
             }
 
             Zone(new GameObject("CarLifeGuard"), new Vector3(1000f, 0f, 1000f), 50f).gameObject.AddComponent<CarLifeGuard>();
+
+            // Streaming zones: one around the garage, one far to the north-west.
+            Vector3[] zones = { poisMap.poisGarageInfo[0].position, new Vector3(-500f, 0f, 500f) };
+            for (int i = 0; i < zones.Length; i++)
+            {
+                GameObject zone = new GameObject("StreamingZone" + (i + 1));
+                zone.layer = LayerMask.NameToLayer(StreamingLayer);
+                Zone(zone, zones[i], 40f);
+                zone.AddComponent<AIMStreamingZone>().zoneName = zone.name;
+            }
         }
 
         static void BuildBreakableProp(Vector3 position)

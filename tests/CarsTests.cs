@@ -217,7 +217,7 @@ public class CarsTests : GameTest
     // ---- job 7: workshop ----
 
     [Fact]
-    public void AToneAppliedInTheWorkshopIsKeptOnTheCar()
+    public void AToneAppliedInTheWorkshopIsKeptAndShowsOnTheCarDriven()
     {
         StartGame();
         int applied = 0;
@@ -236,8 +236,11 @@ public class CarsTests : GameTest
 
         Restart();
         Assert.Equal("Gold", Car(1).carVisualsConfiguration.colorConfiguration.colorInfo.rimColor.name);
-        workshop = OpenWorkshop(1);
-        Assert.Same(Paint(CarPart.WheelCover, "Gold").material.materialHigh, workshop.carStatus.carColorApplyConfiguration.rimsRenderers[0].sharedMaterial);
+        GUIControllerMainMenu.instance.GoToGame();
+        Assert.True(Engine.RunUntil(() => SceneShown("2Game"), 10f));
+        CarStatus driven = Singleton<ManagerCarLoader>.instance.selectedCarStatus;
+        Assert.Equal(1, driven.carID);
+        Assert.Same(Paint(CarPart.WheelCover, "Gold").material.materialHigh, driven.carColorApplyConfiguration.rimsRenderers[0].sharedMaterial);
     }
 
     [Fact]

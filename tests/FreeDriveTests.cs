@@ -390,6 +390,20 @@ public class FreeDriveTests : GameTest
     }
 
     [Fact]
+    public void StreamingZonesLoadAroundAndAheadOfTheCarAndUnloadWhenItLeaves()
+    {
+        Drive();
+        Assert.Equal((true, false), (ZoneLoaded("StreamingZone1"), ZoneLoaded("StreamingZone2")));
+
+        Car.transform.position = Named<Transform>("StreamingZone2").position + Vector3.back * 150f;
+        Engine.Frame();
+        Assert.Equal((false, true), (ZoneLoaded("StreamingZone1"), ZoneLoaded("StreamingZone2")));
+    }
+
+    static bool ZoneLoaded(string name) =>
+        (bool)typeof(AIMStreamingZone).GetField("isZoneLoaded", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Named<AIMStreamingZone>(name));
+
+    [Fact]
     public void TheStuntDetectorReportsDriftsJumpsRollsScratchesAndSpeed()
     {
         Drive();

@@ -539,13 +539,7 @@ public class DrivingAudioTests : GameTest
     [Fact]
     public void TheEngineSoundFollowsThePedalAndTheRevs()
     {
-        SoundController sound = Car.gameObject.AddComponent<SoundController>();
-        sound.vehicleParent = Car.vehicleParentReference;
-        sound.engine = Car.GetComponentInChildren<GasMotor>();
-        foreach (string field in new[] { "engineThrottleSource", "engineNoThrottleSource", "startEngineSource", "brakeNoiseSource", "shiftTriggerSource", "windSource" })
-        {
-            typeof(SoundController).GetField(field).SetValue(sound, Child<AudioSource>(Car, field));
-        }
+        SoundController sound = Car.GetComponentInChildren<SoundController>();
         DriveInput pedals = Object.FindObjectOfType<DriveInput>();
 
         pedals.GasButtonPress();
