@@ -204,8 +204,9 @@ public static partial class GameScenes
                 entry.transform.position = Entries[i].position;
                 entry.cluster = Entries[i].id;
                 entry.EntryPoint2DElementGameObject = icon;
-                entry.children = new[] { Child(entry.gameObject, "Visuals") };
-                Trigger(entry.gameObject, Entries[i].position).gameObject.AddComponent<EntryPointCollidersLogic>().entry = entry;
+                BoxCollider trigger = Trigger(entry.gameObject, Entries[i].position);
+                trigger.gameObject.AddComponent<EntryPointCollidersLogic>().entry = entry;
+                entry.children = new[] { Child(entry.gameObject, "Visuals"), trigger.gameObject };
                 controller.entryPoints[i] = entry;
             }
 

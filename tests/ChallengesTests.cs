@@ -413,6 +413,16 @@ public class ChallengesTests : GameTest
         NoExceptions();
     }
 
+    [Fact]
+    public void DuringAChallengeAnotherEntryPointOffersNothing()
+    {
+        Enter(1);
+        Go();
+        Pass("EntryPoint2");
+        Assert.False(Shown(Object.FindObjectOfType<GUIWdChallengeEntryInfo>().wdChallengeEntryInfo));
+        Assert.Equal(4, Tickets);
+    }
+
     /// <summary>Runs the sprint through its checkpoints, each after the given seconds; the balances of its prizes' currencies before and after.</summary>
     (int[] before, int[] after) WinSprint(float secondsBetween)
     {
