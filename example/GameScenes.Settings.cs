@@ -154,7 +154,7 @@ public static partial class GameScenes
                 entryPoint.entryInfo = entryInfo;
                 spot.SetActive(true);
             }
-            PhotoPanel(uiRoot);
+            entryInfo.spButtonPlay.gameObject.AddComponent<UIButtonActivate>().target = PhotoPanel(uiRoot);
         }
 
         static GUIWdPhotoEntryInfo PhotoEntryInfo(GameObject uiRoot)
@@ -175,7 +175,7 @@ public static partial class GameScenes
             return info;
         }
 
-        static void PhotoPanel(GameObject uiRoot)
+        static GameObject PhotoPanel(GameObject uiRoot)
         {
             GameObject go = Child(uiRoot, "pnPhotoTrial");
             go.SetActive(false);
@@ -201,6 +201,7 @@ public static partial class GameScenes
                 popup.AddComponent<ClosePopUp>();
                 return popup;
             });
+            return go;
         }
     }
 }

@@ -453,8 +453,9 @@ public class PhotoTests : GameTest
         PhotoEntryPointBehaviour spot = Spot("photo_tower");
         spot.SendMessage("OnTriggerEnter", Car.GetComponentInChildren<Collider>());
         Assert.True(Ui<GUIWdPhotoEntryInfo>("wdPhotoEntryInfo").icNotCompleted.gameObject.activeSelf);
+        Tap("UIRoot2Game/wdPhotoEntryInfo/spButtonPlay");
         GUIPhotoTrialController panel = Ui<GUIPhotoTrialController>("pnPhotoTrial");
-        panel.gameObject.SetActive(true);
+        Assert.True(panel.gameObject.activeSelf);
 
         panel.TakeScreensShoot();
         Engine.Frames(4);
