@@ -277,7 +277,7 @@ public static partial class GameScenes
                 entryPoint.entryInfo = entryInfo;
                 spot.SetActive(true);
             }
-            PhotoPanel(uiRoot);
+            entryInfo.spButtonPlay.gameObject.AddComponent<UIButtonActivate>().target = PhotoPanel(uiRoot);
         }
 
         static GUIWdPhotoEntryInfo PhotoEntryInfo(GameObject uiRoot)
@@ -298,7 +298,7 @@ public static partial class GameScenes
             return info;
         }
 
-        static void PhotoPanel(GameObject uiRoot)
+        static GameObject PhotoPanel(GameObject uiRoot)
         {
             GameObject go = Child(uiRoot, "pnPhotoTrial");
             go.SetActive(false);
@@ -324,6 +324,7 @@ public static partial class GameScenes
                 popup.AddComponent<ClosePopUp>();
                 return popup;
             });
+            return go;
         }
     }
 }

@@ -301,8 +301,9 @@ public class PhotoTests : GameTest
         PhotoEntryPointBehaviour spot = Spot("photo_tower");
         spot.SendMessage("OnTriggerEnter", Car.GetComponentInChildren<Collider>());
         Assert.True(Ui<GUIWdPhotoEntryInfo>("wdPhotoEntryInfo").icNotCompleted.gameObject.activeSelf);
+        Tap("UIRoot2Game/wdPhotoEntryInfo/spButtonPlay");
         GUIPhotoTrialController panel = Ui<GUIPhotoTrialController>("pnPhotoTrial");
-        panel.gameObject.SetActive(true);
+        Assert.True(panel.gameObject.activeSelf);
 
         panel.TakeScreensShoot();
         Engine.Frames(4);
@@ -387,13 +388,7 @@ public class DrivingAudioTests : GameTest
     [Fact]
     public void TheEngineSoundFollowsThePedalAndTheRevs()
     {
-        SoundController sound = Car.gameObject.AddComponent<SoundController>();
-        sound.vehicleParent = Car.vehicleParentReference;
-        sound.engine = Car.GetComponentInChildren<GasMotor>();
-        foreach (string field in new[] { "engineThrottleSource", "engineNoThrottleSource", "startEngineSource", "brakeNoiseSource", "shiftTriggerSource", "windSource" })
-        {
-            typeof(SoundController).GetField(field).SetValue(sound, Child<AudioSource>(Car, field));
-        }
+        SoundController sound = Car.GetComponentInChildren<SoundController>();
         DriveInput pedals = Object.FindObjectOfType<DriveInput>();
 
         pedals.GasButtonPress();
