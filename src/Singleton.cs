@@ -10,8 +10,8 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
 	public static T instance {
 		get {
-			// Any singleton being destroyed sets this shared flag, so instance returns null from
-			// then on while playing, even after a scene change.
+			// Set for this type once the application quits, so instance returns null while shutting
+			// down.
 			if( applicationIsQuitting && Application.isPlaying)
 			{
 				Debug.LogWarning("<color=green>[Singleton]</color> Instance '"+ typeof(T) +
@@ -49,7 +49,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 		}
 	}
 
-	protected virtual void OnDestroy()
+	protected virtual void OnApplicationQuit()
 	{
 		applicationIsQuitting = true;
 	}

@@ -437,4 +437,16 @@ public class FreeDriveTests : GameTest
         challenge.challengeID = -1;
         Assert.Null(pois.GetBlipChallenge(challenge));
     }
+
+    [Fact]
+    public void OnASecondDriveTheLampsFindTheDayNightManagerAgain()
+    {
+        Drive();
+        Gui.guiPnPause.BackToMenu();
+        Assert.True(Engine.RunUntil(() => Active("1MainMenu"), 10f));
+        GUIControllerMainMenu.instance.GoToGame();
+        Assert.True(Engine.RunUntil(() => Active("2Game") && Loaded(GameScenes.CityScene), 10f));
+        Assert.NotNull(Singleton<DayNightManager>.instance);
+        Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
+    }
 }
