@@ -42,11 +42,12 @@ public class BackButton : Singleton<BackButton>
     }
 
     /// <summary>
-    /// Takes the newest action off the stack, then runs it (so it may add itself again). Does
-    /// nothing when the stack is empty.
+    /// Drops the actions of objects destroyed with their scene, takes the newest action off the
+    /// stack, then runs it (so it may add itself again). Does nothing when the stack is empty.
     /// </summary>
     public void ExecuteBackButtonAction()
     {
+        actions.RemoveAll(action => action.Target is Object target && target == null);
         if (actions.Count == 0)
         {
             return;

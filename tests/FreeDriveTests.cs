@@ -449,4 +449,14 @@ public class FreeDriveTests : GameTest
         Assert.NotNull(Singleton<DayNightManager>.instance);
         Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
     }
+
+    [Fact]
+    public void TheBackKeyInTheWorkshopRunsNoBackActionOfTheGameScene()
+    {
+        Drive();
+        FreeDriveScenes.Touch(Detector, Named<Collider>("WorkshopZone"));
+        Assert.True(Engine.RunUntil(() => Active("4Workshop"), 10f));
+        Press(KeyCode.Escape);
+        Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
+    }
 }
