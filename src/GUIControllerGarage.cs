@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The garage view: walks the cars, locked ones too, and tells which one is selected. The car
-/// shown is also the car to drive (ManagerCarLoader.selectedCarInfo).
+/// The garage view: walks the cars, locked ones too, and tells which one is selected. An unlocked
+/// car shown is also the car to drive (ManagerCarLoader.selectedCarInfo).
 /// </summary>
 public class GUIControllerGarage : MonoBehaviour
 {
@@ -59,12 +59,15 @@ public class GUIControllerGarage : MonoBehaviour
     }
 
     /// <summary>
-    /// Selects the car and shows it.
+    /// Selects the car and shows it; an unlocked one becomes the car to drive.
     /// </summary>
     public void ShowCar(CarInfo carInfo)
     {
         selectedCarInfo = carInfo;
-        Singleton<ManagerCarLoader>.instance.selectedCarInfo = carInfo;
+        if (carInfo.IsUnlock())
+        {
+            Singleton<ManagerCarLoader>.instance.selectedCarInfo = carInfo;
+        }
         garageCarsManager.UpdagetGUI();
     }
 

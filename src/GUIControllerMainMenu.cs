@@ -136,8 +136,8 @@ public class GUIControllerMainMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the rewarded car, waits five scaled seconds, then unlocks the selected car and opens
-    /// the garage.
+    /// Shows the rewarded car, waits five scaled seconds, then unlocks the car shown and opens the
+    /// garage on it, now the car to drive.
     /// </summary>
     IEnumerator LaunchGarageAfterDailyRewardCoroutine(int carID)
     {
@@ -146,11 +146,11 @@ public class GUIControllerMainMenu : MonoBehaviour
         
         // Scaled time: this wait stalls if Time.timeScale is 0.
         yield return new WaitForSeconds(5f);
-        Singleton<ManagerCarLoader>.instance.selectedCarInfo.Unlock();
+        GUIControllerGarage.instance.GetSelectedCarInfo().Unlock();
         
         Garage.SetActive(true);
         garageCarsManager.SetCarButtonActive(true);
-        garageCarsManager.UpdagetGUI();
+        garageCarsManager.ShowCarWithID(carID);
         Singleton<BackButton>.instance.AddAction(GoToMainMenu);
     }
 

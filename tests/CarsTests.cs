@@ -29,7 +29,7 @@ public class CarsTests : GameTest
     static void AssertShown(int id, bool locked)
     {
         Assert.Equal(id, Garage.GetSelectedCarInfo().ID);
-        Assert.Equal(id, Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID);
+        Assert.Equal(!locked, Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID == id);
         Assert.Equal("CarIcon" + id, Garage.spCarIcon.GetComponent<UISprite>().spriteName);
         Assert.Equal(locked, Garage.wdLocked.gameObject.activeSelf);
         Assert.Equal(!locked, Garage.wdDriveButton.gameObject.activeSelf);
