@@ -182,8 +182,7 @@ public class IronsourceAIM : MonoBehaviour
         }
 
 		ManagerAdsChronometer.instance.chrono.Reload();
-		// Releases the lock set in ShowVideoReward; if no reward event arrives, further rewarded
-		// videos stay blocked.
+		// Releases the lock set in ShowVideoReward, as a failed or closed video also does.
 		securityFlag = false;
 	}
 	void OnRewardedVideoAdRewardedEvent(IronSourcePlacement placement)
@@ -209,6 +208,7 @@ public class IronsourceAIM : MonoBehaviour
 	void OnRewardedFailed (IronSourceError error)
 	{
 		Debug.Log ("IRONSOURCE OnRewardAdFailedEvent "+error);
+		securityFlag = false;
 		ManagerAds.LaunchAdsFailed();
 	}
 	void OnRewardedVideoAdStartedEvent()
@@ -222,6 +222,7 @@ public class IronsourceAIM : MonoBehaviour
 		Debug.Log ("IRONSOURCE OnRewardedVideoAdClosedEvent");
 		// Asks the SDK again rather than assuming true, since a new video may not have loaded yet.
 		isVideoRewardAvailable = IronSource.Agent.isRewardedVideoAvailable();
+		securityFlag = false;
 	}
 	bool securityFlag;
 
@@ -235,8 +236,7 @@ public class IronsourceAIM : MonoBehaviour
 	}
     
     /// <summary>
-    /// Stores the callback even when nothing is shown; in that case it never runs, because only a
-    /// closed interstitial calls it.
+    /// Runs the callback when the shown interstitial closes, or at once when none is shown.
     /// </summary>
     public void ShowInterstitial(DoSomethingOnCloseAds doSomethingOnCloseAds)
     {
@@ -248,12 +248,15 @@ public class IronsourceAIM : MonoBehaviour
                 Debug.Log(TAG + "Showing video..");
                 lastDoSomethingOnCloseAdsVideo = doSomethingOnCloseAds;
                 IronSource.Agent.showInterstitial();
+                return;
             }
         }
         else
         {
             Debug.LogError("No tenemos videos");
         }
+        if (doSomethingOnCloseAds != null)
+            doSomethingOnCloseAds();
     }
 
     public void ShowVideoReward(DoSomethingOnCloseAds doSomethingOnCloseAds)
@@ -262,7 +265,7 @@ public class IronsourceAIM : MonoBehaviour
 
         lastDoSomethingOnCloseAdsVideoRewarded = doSomethingOnCloseAds;
 
-        // securityFlag blocks a second show while a video is running and has not yet rewarded.
+        // securityFlag blocks a second show while a video is running.
         if(IsVideoRewardAvailable() && !securityFlag)
         {
             Debug.Log(TAG + "Showing incentive video..");

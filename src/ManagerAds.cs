@@ -132,10 +132,13 @@ public class ManagerAds : Singleton<ManagerAds>
                     break;
                 case ADS_TYPE_CONTROLLER.CUSTOM:
                     
-                    // Custom ads need a connection; without one the call returns and
-                    // doSomethingOnClose never runs.
+                    // Custom ads need a connection; without one doSomethingOnClose runs at once.
                     if (!ManagerTime.instance.isInternetAvailable)
+                    {
+                        if (doSomethingOnClose != null)
+                            doSomethingOnClose();
                         return;
+                    }
 
                     if (ManagerBundle.instance.currentBundle != null)
                     {

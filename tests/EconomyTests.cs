@@ -587,4 +587,38 @@ public class EconomyTests : GameTest
         exit.GetComponent<PopUpExitApplication>().CloseApplication();
         Assert.True(Application.quitRequested);
     }
+
+    [Fact]
+    public void WhenNoAdIsShownTheGarageOpensAtOnce()
+    {
+        IronSource.AdsFail = true;
+        StartGame();
+        AdsPlayerBO ads = Singleton<AdsPlayerManager>.instance.adsPlayer;
+        ads.percentage_purchase = 0;
+        PassTime(200);
+        GUIControllerMainMenu menu = GUIControllerMainMenu.instance;
+        menu.GoToGarage();
+        Assert.True(menu.isGarageEnable);
+
+        (ads.percentage_heyzap, ads.percentage_purchase) = (0, 100);
+        PassTime(200);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        menu.GoToMainMenu();
+        menu.GoToGarage();
+        Assert.True(menu.isGarageEnable);
+    }
+
+    [Fact]
+    public void AVideoThatFailedDoesNotBlockTheNextOne()
+    {
+        StartGame();
+        GUIWdCreditStoreController store = EconomyScenes.OpenStore();
+        IronSource.AdsFail = true;
+        store.GiveCreditsByAds();
+        Engine.Frames(2);
+        IronSource.AdsFail = false;
+        store.GiveCreditsByAds();
+        Engine.Frames(2);
+        Assert.Equal(50, Gold);
+    }
 }
