@@ -20,10 +20,10 @@ public class AmazonRemoteConfiguration : MonoBehaviour
     public void RequestConfigurationFile(bool alreadyInit)
     {
         this.alreadyInit = alreadyInit;
-        // Does nothing until the refresh interval has passed or after a successful parse in this
-        // session.
-        if (remoteConfiguration.IsTimeToRefresh() && !jsonSuccess)
+        // Does nothing until the refresh interval has passed; then this refresh has no file yet.
+        if (remoteConfiguration.IsTimeToRefresh())
         {
+            jsonSuccess = false;
             if (client == null)
             {
                 Logger.LogError("No se ha inicializado el cliente ServerClientS3");

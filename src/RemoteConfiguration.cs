@@ -52,6 +52,7 @@ public class RemoteConfiguration : Singleton<RemoteConfiguration>
 
     void Start()
     {
+        Singleton<EconomyManager>.instance.adsDAO.Reload(remoteConfigurationBO.ads_values);
         amazonRemoteConfiguration.RequestConfigurationFile(false);
     }
 

@@ -475,6 +475,7 @@ public class EconomyTests : GameTest
         RemoteFolder("{\"amazon_refresh_rate\": 3600, \"global_banner\": true}");
         Restart();
         Assert.False(Singleton<RemoteConfiguration>.instance.globalBanner);
+        Assert.Equal(3, Singleton<ManagerAds>.instance.LIMIT_REWARDS_ADS_AVAILABLES);
 
         ServerClientS3.LocalFolder = folder;
         Singleton<ManagerPlayerPrefs>.instance.SetString(Application.bundleIdentifier + "_RemoteConfiguration_DATE",
@@ -482,6 +483,13 @@ public class EconomyTests : GameTest
         Engine.ApplicationPause(true);
         Engine.ApplicationPause(false);
         Assert.True(Singleton<RemoteConfiguration>.instance.globalBanner);
+
+        RemoteFolder("{\"amazon_refresh_rate\": 3600, \"global_banner\": false}");
+        Singleton<ManagerPlayerPrefs>.instance.SetString(Application.bundleIdentifier + "_RemoteConfiguration_DATE",
+            DateTime.Now.AddHours(-2).ToBinary().ToString(CultureInfo.InvariantCulture));
+        Engine.ApplicationPause(true);
+        Engine.ApplicationPause(false);
+        Assert.False(Singleton<RemoteConfiguration>.instance.globalBanner);
     }
 
     [Fact]
