@@ -75,6 +75,9 @@ public class LocalNotificationsManager : Singleton<LocalNotificationsManager>
 			// Pausing schedules too, since the game may be killed while paused without OnDisable
 			// running.
 			Logger.Log(TAG, "OnApplicationPause generamos notificaciones por posible cierre forzado del juego");
+			// A bundle or a mission to claim may have come up since Load.
+			notificacionBundlesStarterLeft.mustShow 			= Singleton<ManagerBundle>.instance.data.isStarterPack;
+			notificacionMissionNotClaimed.mustShow = Singleton<MissionsManager>.instance.MissionReadyToClaim();
 			CreateNotifications();
 		}
 	}

@@ -629,4 +629,14 @@ public class EconomyTests : GameTest
         Engine.Frames(2);
         Assert.Equal(50, Gold);
     }
+
+    [Fact]
+    public void AStarterBundleThatComesUpDuringPlayIsNotifiedOnPause()
+    {
+        StartGame();
+        PassTime(Singleton<IAPChronometer>.instance.chronoControllerWaiting.data.timeLeft + 60);
+        Assert.True(Singleton<ManagerBundle>.instance.data.isStarterPack);
+        Engine.ApplicationPause(true);
+        Assert.Contains(NativeToolkit.ScheduledNotifications, n => n.id == DataNotifications.ID_STARTER_PACK_EXPIRED);
+    }
 }
