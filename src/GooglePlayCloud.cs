@@ -72,8 +72,8 @@ public class GooglePlayCloud : SaveCloud
     }
 
     /// <summary>
-    /// Marks saving first so CloudManager queues any write made while the open request runs. If the
-    /// open fails, GameCloudSaved(false) is never called and isSaving stays true.
+    /// Marks saving first so CloudManager queues any write made while the open request runs; a
+    /// failed open ends the saving.
     /// </summary>
     public override void WriteData(byte[] data, TimeSpan totalPlaytime)
     {
@@ -105,6 +105,7 @@ public class GooglePlayCloud : SaveCloud
                 else
                 {
                     Logger.Log(TAG, "WriteData - Couldn't Save game reqStatus: " + reqStatus + ", metadata: " + openedGame);
+                    Singleton<CloudManager>.instance.GameCloudSaved(false);
                 }
             }
         );
@@ -215,6 +216,7 @@ public class GooglePlayCloud : SaveCloud
         else
         {
             Logger.Log(TAG, "DeleteData - Couldn't open : " + game);
+            Singleton<CloudManager>.instance.GameCloudSaved(false);
         }
     }
 
@@ -233,6 +235,7 @@ public class GooglePlayCloud : SaveCloud
             else
             {
                 Logger.Log(TAG, "WriteData - SaveGameAfterDelete - Couldn't Save game reqStatus: " + reqStatus + ", metadata: " + openedGame2);
+                Singleton<CloudManager>.instance.GameCloudSaved(false);
             }
         }
         );

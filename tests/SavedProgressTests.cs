@@ -405,4 +405,12 @@ public class SavedProgressTests : GameTest
         Assert.Equal("leaderboard1", score.leaderboardID);
         Assert.Equal(60, score.value);
     }
+
+    [Fact]
+    public void ACloudSaveThatCannotOpenTheSavedGameEndsTheSaving()
+    {
+        StartGame();
+        Singleton<CloudManager>.instance.WriteData("{}", TimeSpan.Zero);
+        Assert.False(Singleton<CloudManager>.instance.isSaving);
+    }
 }
