@@ -458,6 +458,7 @@ public class EconomyTests : GameTest
         RemoteFolder("{\"amazon_refresh_rate\": 3600, \"global_banner\": true}");
         Restart();
         Assert.False(Singleton<RemoteConfiguration>.instance.globalBanner);
+        Assert.Equal(3, Singleton<ManagerAds>.instance.LIMIT_REWARDS_ADS_AVAILABLES);
 
         ServerClientS3.LocalFolder = folder;
         Singleton<ManagerPlayerPrefs>.instance.SetString(Application.bundleIdentifier + "_RemoteConfiguration_DATE",
@@ -465,6 +466,13 @@ public class EconomyTests : GameTest
         Engine.ApplicationPause(true);
         Engine.ApplicationPause(false);
         Assert.True(Singleton<RemoteConfiguration>.instance.globalBanner);
+
+        RemoteFolder("{\"amazon_refresh_rate\": 3600, \"global_banner\": false}");
+        Singleton<ManagerPlayerPrefs>.instance.SetString(Application.bundleIdentifier + "_RemoteConfiguration_DATE",
+            DateTime.Now.AddHours(-2).ToBinary().ToString(CultureInfo.InvariantCulture));
+        Engine.ApplicationPause(true);
+        Engine.ApplicationPause(false);
+        Assert.False(Singleton<RemoteConfiguration>.instance.globalBanner);
     }
 
     [Fact]
@@ -560,5 +568,49 @@ public class EconomyTests : GameTest
 
         exit.GetComponent<PopUpExitApplication>().CloseApplication();
         Assert.True(Application.quitRequested);
+    }
+
+    [Fact]
+    public void WhenNoAdIsShownTheGarageOpensAtOnce()
+    {
+        IronSource.AdsFail = true;
+        StartGame();
+        AdsPlayerBO ads = Singleton<AdsPlayerManager>.instance.adsPlayer;
+        ads.percentage_purchase = 0;
+        PassTime(200);
+        GUIControllerMainMenu menu = GUIControllerMainMenu.instance;
+        menu.GoToGarage();
+        Assert.True(menu.isGarageEnable);
+
+        (ads.percentage_heyzap, ads.percentage_purchase) = (0, 100);
+        PassTime(200);
+        Application.internetReachability = NetworkReachability.NotReachable;
+        menu.GoToMainMenu();
+        menu.GoToGarage();
+        Assert.True(menu.isGarageEnable);
+    }
+
+    [Fact]
+    public void AVideoThatFailedDoesNotBlockTheNextOne()
+    {
+        StartGame();
+        GUIWdCreditStoreController store = EconomyScenes.OpenStore();
+        IronSource.AdsFail = true;
+        store.GiveCreditsByAds();
+        Engine.Frames(2);
+        IronSource.AdsFail = false;
+        store.GiveCreditsByAds();
+        Engine.Frames(2);
+        Assert.Equal(50, Gold);
+    }
+
+    [Fact]
+    public void AStarterBundleThatComesUpDuringPlayIsNotifiedOnPause()
+    {
+        StartGame();
+        PassTime(Singleton<IAPChronometer>.instance.chronoControllerWaiting.data.timeLeft + 60);
+        Assert.True(Singleton<ManagerBundle>.instance.data.isStarterPack);
+        Engine.ApplicationPause(true);
+        Assert.Contains(NativeToolkit.ScheduledNotifications, n => n.id == DataNotifications.ID_STARTER_PACK_EXPIRED);
     }
 }
