@@ -2,27 +2,10 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Helpers of the economy tests that press, wait or read; Add and Child are left only for the
-/// restore-purchases test, until it goes through the settings panel.
+/// Helpers of the economy tests that press, wait or read.
 /// </summary>
 static class EconomyScenes
 {
-    public static T Add<T>(string name, Action<T> fill = null) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        go.transform.SetParent(UIRootController.currentUIRoot.transform);
-        T widget = go.AddComponent<T>();
-        fill?.Invoke(widget);
-        go.SetActive(true);
-        return widget;
-    }
-
-    public static T Child<T>(Component parent, string name) where T : Component
-    {
-        return GameScenes.Economy.Widget<T>(parent.gameObject, name);
-    }
-
     public static GUIWdCreditStoreController OpenStore()
     {
         GUIControllerMainMenu.instance.GoToOffer();

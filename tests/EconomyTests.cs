@@ -395,21 +395,15 @@ public class EconomyTests : GameTest
     public void NotificationsSwitchedOffInTheSettingsAreClearedAndNoneIsScheduled()
     {
         StartGame();
-        GUIWdEnableNotificationButton button = EconomyScenes.Add<GUIWdEnableNotificationButton>("wdNotifications", w =>
-        {
-            w.gameObject.AddComponent<GUIWdToogleState>();
-            w.wdToggleOn = EconomyScenes.Child<UIWidget>(w, "wdToggleOn");
-            w.wdToogleOff = EconomyScenes.Child<UIWidget>(w, "wdToggleOff");
-            w.pnDisableNotifications = EconomyScenes.Child<UIPanel>(w, "pnDisableNotifications");
-            w.lbText = EconomyScenes.Child<UILabel>(w, "lbText");
-        });
         Engine.ApplicationPause(true);
         Engine.ApplicationPause(false);
         Assert.NotEmpty(NativeToolkit.ScheduledNotifications);
 
-        button.NotificationClick();
-        Assert.True(button.pnDisableNotifications.gameObject.activeSelf);
-        button.DisableNotifications();
+        SettingsScenes.OpenSettings();
+        Tap(SettingsScenes.SettingsPanel + "wdNotifications");
+        Tap(SettingsScenes.SettingsPanel + "pnDisableNotifications/btnYes");
+        GUIWdEnableNotificationButton button = GameObject.Find(SettingsScenes.SettingsPanel + "wdNotifications").GetComponent<GUIWdEnableNotificationButton>();
+        Assert.False(button.pnDisableNotifications.gameObject.activeSelf);
         Assert.Empty(NativeToolkit.ScheduledNotifications);
         Assert.Equal("OFF", button.lbText.text);
         Engine.ApplicationPause(true);

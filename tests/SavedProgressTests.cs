@@ -18,14 +18,10 @@ public class SavedProgressTests : GameTest
     static CloudPrefsController Cloud => Prefs.cloudController;
     static string LastSeenKey => Application.bundleIdentifier + "_ManagerTime_LAST_TIME";
 
-    /// <summary>Starts the game up to the main menu; the rate-us manager, a timer, is there from the first frame.</summary>
+    /// <summary>Starts the game up to the main menu.</summary>
     static void StartGame()
     {
         GameScenes.Start();
-        if (Singleton<ManagerRateUs>.instance == null)
-        {
-            GameObject.Find("Managers").AddComponent<ManagerRateUs>();
-        }
         Assert.True(Engine.RunUntil(() =>
             SceneManager.GetActiveScene().name == "1MainMenu" && Object.FindObjectOfType<LoadingScene>() == null, 20f));
     }
