@@ -212,7 +212,7 @@ public class MissionsTests : GameTest
     }
 
     [Fact]
-    public void InTheGameTheHudShowsTheSlotsAndThePauseTopBarOpensMissionsAndChallenges()
+    public void InTheGameTheHudShowsTheSlotsAndThePauseTopBarOpensMissionsChallengesAndSettings()
     {
         StartGame(1, 5, 10);
         GoToDrive();
@@ -228,6 +228,8 @@ public class MissionsTests : GameTest
         Assert.True(GUIWdTopBar.instance.pnMissions.gameObject.activeInHierarchy);
         Tap("wdChallenges");
         Assert.True(GUIWdTopBar.instance.pnChallengeMain.gameObject.activeInHierarchy);
+        Tap("wdSettings");
+        Assert.True(GUIWdTopBar.instance.pnSettings.GetComponentInChildren<GUIWdPlayerSettingsQuality>().gameObject.activeInHierarchy);
         Tap("wdMissions");
         TapPanel("wdMissionSlot2/wdClaimButtons/btClaim");
         Engine.Run(0.5f);
