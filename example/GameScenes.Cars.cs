@@ -175,11 +175,18 @@ public static partial class GameScenes
             GameObject go = car.gameObject;
             car.carID = carID;
             car.upgradeManager = go.AddComponent<UpgradeManagerSimple>();
-            car.carColorApplyConfiguration = go.AddComponent<CarColorApplyConfiguration>();
-            car.carColorApplyConfiguration.bodyRenderers = new Renderer[] { Child<MeshRenderer>(go, "Body") };
-            car.carColorApplyConfiguration.rimsRenderers = new Renderer[] { Child<MeshRenderer>(go, "Rims") };
-            car.carColorApplyConfiguration.windowsRenderers = new Renderer[] { Child<MeshRenderer>(go, "Windows") };
+            car.carColorApplyConfiguration = Paint(go);
             return car;
+        }
+
+        /// <summary>A car's paint: its body, rims and windows as named renderers.</summary>
+        public static CarColorApplyConfiguration Paint(GameObject car)
+        {
+            CarColorApplyConfiguration paint = car.AddComponent<CarColorApplyConfiguration>();
+            paint.bodyRenderers = new Renderer[] { Child<MeshRenderer>(car, "Body") };
+            paint.rimsRenderers = new Renderer[] { Child<MeshRenderer>(car, "Rims") };
+            paint.windowsRenderers = new Renderer[] { Child<MeshRenderer>(car, "Windows") };
+            return paint;
         }
 
         /// <summary>

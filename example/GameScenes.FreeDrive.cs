@@ -142,10 +142,7 @@ public static partial class GameScenes
                 status.vehicleParentReference = vehicle;
                 status.breakableObjectsAudioSource = car.GetComponent<AudioSource>();
                 status.mobileImputGet = car.AddComponent<VehicleAxesMobileInput>();
-                status.carColorApplyConfiguration = car.AddComponent<CarColorApplyConfiguration>();
-                status.carColorApplyConfiguration.bodyRenderers = new Renderer[] { Child<MeshRenderer>(car, "Body") };
-                status.carColorApplyConfiguration.rimsRenderers = new Renderer[] { Child<MeshRenderer>(car, "Rims") };
-                status.carColorApplyConfiguration.windowsRenderers = new Renderer[] { Child<MeshRenderer>(car, "Windows") };
+                status.carColorApplyConfiguration = CarsParts.Paint(car);
                 status.aimStuntDetectReference = car.AddComponent<AIMStuntDetect>();
                 status.reSpawnBehaviour = car.AddComponent<AxesRepositionCarBehaviour>();
 
