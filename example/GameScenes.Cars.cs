@@ -73,8 +73,9 @@ public static partial class GameScenes
 
         /// <summary>
         /// The main menu: on its UI root the menu and garage controllers, the menu with its offer
-        /// widget, the garage view with the selected car's icon, lock, drive button and upgrade
-        /// panel, the top bar, the settings and exit popups; and the garage's parking, one slot per car.
+        /// widget and its garage and daily-rewards buttons, the garage view with the selected car's
+        /// icon, lock, drive button and upgrade panel, the top bar, the settings and exit popups; and
+        /// the garage's parking, one slot per car.
         /// </summary>
         public static void BuildMainMenu()
         {
@@ -85,18 +86,23 @@ public static partial class GameScenes
             camera.AddComponent<UICamera>();
             mainMenu.Menu = Child(camera, "Menu");
             Child(Child(mainMenu.Menu, "pnMainMenu_5"), "wdOffer");
+            Button(Child(mainMenu.Menu, "btnGarage"), mainMenu, "GoToGarage");
+            Button(Child(mainMenu.Menu, "btnDailyRewards"), mainMenu, "GoToDailyRewards");
             mainMenu.Garage = Child(camera, "Garage");
             mainMenu.Garage.SetActive(false);
             mainMenu.Garage.AddComponent<GUICarView>();
             garage.spCarIcon = Child<UISprite>(mainMenu.Garage, "spCarIcon").gameObject.AddComponent<GUISpCarIcon>();
             garage.wdLocked = Child<UIWidget>(mainMenu.Garage, "wdLocked");
             garage.wdDriveButton = Child<UIWidget>(mainMenu.Garage, "wdDriveButton");
+            Button(garage.wdDriveButton.gameObject, mainMenu, "GoToGame");
             garage.pnCarProgress = CarProgressPanel(mainMenu.Garage);
             mainMenu.pnPlayerSettings = Child<UIPanel>(camera, "pnPlayerSettings");
             Settings.Widgets(mainMenu.pnPlayerSettings.gameObject);
             mainMenu.pnPopUpCloseApplication = Child<UIPanel>(camera, "pnPopUpCloseApplication");
             mainMenu.pnPopUpCloseApplication.gameObject.SetActive(false);
-            mainMenu.pnPopUpCloseApplication.gameObject.AddComponent<PopUpExitApplication>();
+            PopUpExitApplication exit = mainMenu.pnPopUpCloseApplication.gameObject.AddComponent<PopUpExitApplication>();
+            Button(Child(exit.gameObject, "btnYes"), exit, "CloseApplication");
+            Button(Child(exit.gameObject, "btnNo"), exit, "ClosePopUp");
             mainMenu.PersistentElements = Child(root, "PersistentElements");
             TopBar(mainMenu.PersistentElements);
             Economy.MainMenu(mainMenu);
@@ -133,8 +139,8 @@ public static partial class GameScenes
 
         /// <summary>
         /// The top bar, as the main menu, the workshop, the car store and the game's pause hold it:
-        /// its buttons, each with the widget shown while its panel is open, the badges, and the
-        /// panels it opens, closed.
+        /// its buttons, each with the widget shown while its panel is open, the back arrow, the
+        /// badges, and the panels it opens, closed.
         /// </summary>
         public static GUIWdTopBar TopBar(GameObject parent)
         {
@@ -146,6 +152,8 @@ public static partial class GameScenes
             TopBarButton(topBar, "wdChallenges", "ShowChallenges", out topBar.wdChallengesInactive);
             TopBarButton(topBar, "wdCredit", "OpenCreditStore", out topBar.wdCreditInactive);
             TopBarButton(topBar, "wdGacha", "ShowGacha", out topBar.wdGachaInactive);
+            topBar.wdBackButton = Child<UIWidget>(go, "wdBackButton");
+            Button(topBar.wdBackButton.gameObject, topBar, "BackButtonClick");
             topBar.wdTempFade = Child<UIWidget>(go, "wdTempFade");
             topBar.wdGachaNotification = Child<UIWidget>(go, "wdGachaNotification");
             topBar.wdMissionsNotification = Child<UIWidget>(go, "wdMissionsNotification");

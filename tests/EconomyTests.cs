@@ -555,12 +555,12 @@ public class EconomyTests : GameTest
         Assert.True(menu.isMenuEnable);
         Press(KeyCode.Escape);
         Assert.True(exit.activeSelf);
-        Press(KeyCode.Escape);
+        Tap("UIRootMainMenu/Camera/pnPopUpCloseApplication/btnNo");
         Assert.False(exit.activeSelf);
         Press(KeyCode.Escape);
         Assert.True(exit.activeSelf);
 
-        exit.GetComponent<PopUpExitApplication>().CloseApplication();
+        Tap("UIRootMainMenu/Camera/pnPopUpCloseApplication/btnYes");
         Assert.True(Application.quitRequested);
     }
 

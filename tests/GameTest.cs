@@ -29,6 +29,13 @@ public abstract class GameTest : IDisposable
         Engine.Frame();
     }
 
+    /// <summary>Presses (or releases) the active object of that name (or path), as NGUI's camera sends it, and runs a frame.</summary>
+    protected static void Press(string name, bool pressed)
+    {
+        GameObject.Find(name).SendMessage("OnPress", pressed);
+        Engine.Frame();
+    }
+
     void Record(string condition, string stackTrace, LogType type) => Log.Add(type + ": " + condition);
 
     public void Dispose()

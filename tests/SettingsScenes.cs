@@ -49,11 +49,12 @@ public static class SettingsScenes
         return go.AddComponent<T>();
     }
 
-    /// <summary>The game up to the main menu, then its drive button, until the car is in the city.</summary>
+    /// <summary>The game up to the main menu, then the garage's drive button, until the car is in the city.</summary>
     public static void Drive()
     {
         StartGame();
-        GUIControllerMainMenu.instance.GoToGame();
+        GameObject.Find("btnGarage").SendMessage("OnClick");
+        GameObject.Find("wdDriveButton").SendMessage("OnClick");
         Engine.RunUntil(() => SceneManager.GetActiveScene().name == "2Game" && UnityEngine.Object.FindObjectOfType<LoadingScene>() == null
             && Singleton<ManagerCarLoader>.instance.selectedCarStatus != null, 10f);
         Engine.Frames(3);
