@@ -73,9 +73,9 @@ public static partial class GameScenes
 
         /// <summary>
         /// The main menu: on its UI root the menu and garage controllers, the menu with its offer
-        /// widget and its garage and daily-rewards buttons, the garage view with the selected car's
-        /// icon, lock, drive button and upgrade panel, the top bar, the settings and exit popups; and
-        /// the garage's parking, one slot per car.
+        /// widget and its garage and daily-rewards buttons, the garage view with its arrows and the
+        /// selected car's icon, lock, drive button and upgrade panel (its pay button), the top bar, the
+        /// settings and exit popups; and the garage's parking, one slot per car.
         /// </summary>
         public static void BuildMainMenu()
         {
@@ -90,7 +90,9 @@ public static partial class GameScenes
             Button(Child(mainMenu.Menu, "btnDailyRewards"), mainMenu, "GoToDailyRewards");
             mainMenu.Garage = Child(camera, "Garage");
             mainMenu.Garage.SetActive(false);
-            mainMenu.Garage.AddComponent<GUICarView>();
+            GUICarView carView = mainMenu.Garage.AddComponent<GUICarView>();
+            Button(Child(mainMenu.Garage, "btnNextCar"), carView, "NextCar");
+            Button(Child(mainMenu.Garage, "btnPreviousCar"), carView, "PreviousCar");
             garage.spCarIcon = Child<UISprite>(mainMenu.Garage, "spCarIcon").gameObject.AddComponent<GUISpCarIcon>();
             garage.wdLocked = Child<UIWidget>(mainMenu.Garage, "wdLocked");
             garage.wdDriveButton = Child<UIWidget>(mainMenu.Garage, "wdDriveButton");
@@ -129,6 +131,7 @@ public static partial class GameScenes
             GameObject go = panel.gameObject;
             panel.wdMaxLevel = Child<UIWidget>(go, "wdMaxLevel");
             panel.wdButtonPay = Child<UIWidget>(go, "wdButtonPay");
+            Button(panel.wdButtonPay.gameObject, panel, "IncreaseCarLevel");
             panel.wdBluePrint = Child<UIWidget>(go, "wdBluePrint");
             panel.lbAmount = Child<UILabel>(go, "lbAmount");
             panel.lbPriceSC = Child<UILabel>(panel.wdButtonPay.gameObject, "lbPriceSC");
@@ -198,21 +201,45 @@ public static partial class GameScenes
         }
 
         /// <summary>
-        /// The workshop: the car being driven, on show, and the workshop screen with its part tabs
-        /// and apply button, and the top bar whose missions panel drives back to the city.
+        /// The workshop: the car being driven, on show, and the workshop screen with its part tabs, each
+        /// showing its part's palette (a button per colour) and hiding the others, the apply button,
+        /// and the top bar whose missions panel drives back to the city.
         /// </summary>
         public static void BuildWorkshop()
         {
             GameObject root = UIRootObject("UIRootWorkshop");
             GUIControllerWorkshop workshop = root.AddComponent<GUIControllerWorkshop>();
             workshop.wdApplyButton = Child<UIWidget>(root, "wdApplyButton");
+            Button(workshop.wdApplyButton.gameObject, workshop, "Apply");
             workshop.lbParts = Child<GUILabelSelectedColorMultiple>(root, "lbParts");
-            workshop.lbParts.lbOptions = new[]
+            string[] parts = { "Body", "Rims", "Windows" };
+            ManagerWorkshop manager = Singleton<ManagerWorkshop>.instance;
+            WorkShopValues[] ranges = { manager.bodyRange, manager.WheelCoverRange, manager.WindScreenRange };
+            GameObject[] palettes = new GameObject[parts.Length];
+            workshop.lbParts.lbOptions = new UILabel[parts.Length];
+            for (int i = 0; i < parts.Length; i++)
             {
-                Child<UILabel>(workshop.lbParts.gameObject, "lbBody"),
-                Child<UILabel>(workshop.lbParts.gameObject, "lbRims"),
-                Child<UILabel>(workshop.lbParts.gameObject, "lbWindows")
-            };
+                palettes[i] = Child(root, "pn" + parts[i] + "Colors");
+                palettes[i].SetActive(i == 0);
+                foreach (ColorToneInfo tone in ranges[i].tone)
+                {
+                    foreach (ColorInfo colorInfo in tone.GetComponentsInChildren<ColorInfo>(true))
+                    {
+                        Button(Child(palettes[i], "btn" + colorInfo.name), workshop, "SelectColor").onClick[0].parameters = new[] { new EventDelegate.Parameter(colorInfo, null) };
+                    }
+                }
+                workshop.lbParts.lbOptions[i] = Child<UILabel>(workshop.lbParts.gameObject, "lb" + parts[i]);
+                Button(workshop.lbParts.lbOptions[i].gameObject, workshop, "Show" + parts[i]);
+            }
+            for (int i = 0; i < parts.Length; i++)
+            {
+                for (int j = 0; j < parts.Length; j++)
+                {
+                    UIButtonActivate show = workshop.lbParts.lbOptions[i].gameObject.AddComponent<UIButtonActivate>();
+                    show.target = palettes[j];
+                    show.state = i == j;
+                }
+            }
             workshop.carStatus = ShowroomCar(new GameObject("Showroom"), Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID);
             GameObject camera = Child(root, "Camera");
             camera.AddComponent<UICamera>();

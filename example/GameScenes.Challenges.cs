@@ -26,6 +26,8 @@ public static partial class GameScenes
             GUIWdCarDeny deny = go.AddComponent<GUIWdCarDeny>();
             deny.spCarIcon = Challenges.Child<UISprite>(go, "spCarIcon");
             deny.wdButtonGarage = Challenges.Child<UIWidget>(go, "wdButtonGarage");
+            Button(deny.wdButtonGarage.gameObject, deny, "GoToGarage");
+            Button(Challenges.Child(go, "btnClose"), deny, "ClosePopUp");
             return go;
         });
 

@@ -54,16 +54,15 @@ public class CarsTests : GameTest
     {
         StartGame();
         Assert.True(GUIControllerMainMenu.instance.isMenuEnable);
-        GUIControllerMainMenu.instance.GoToGarage();
+        Tap("btnGarage");
         Assert.True(GUIControllerMainMenu.instance.isGarageEnable);
         AssertShown(1, false);
         Assert.Equal(new[] { 1 }, ParkedCars());
 
-        GUICarView view = Object.FindObjectOfType<GUICarView>();
-        view.NextCar();
+        Tap("btnNextCar");
         AssertShown(2, true);
-        view.PreviousCar();
-        view.PreviousCar();
+        Tap("btnPreviousCar");
+        Tap("btnPreviousCar");
         AssertShown(14, true);
         Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
     }
@@ -73,13 +72,13 @@ public class CarsTests : GameTest
     {
         StartGame();
         Car(3).Unlock();
-        GUIControllerMainMenu.instance.GoToGarage();
+        Tap("btnGarage");
         Assert.Equal(new[] { 1, 3 }, ParkedCars());
-        Object.FindObjectOfType<GUICarView>().PreviousCar();
-        Object.FindObjectOfType<GUICarView>().PreviousCar();
+        Tap("btnPreviousCar");
+        Tap("btnPreviousCar");
         AssertShown(3, false);
 
-        GUIControllerMainMenu.instance.GoToGame();
+        Tap("wdDriveButton");
         Assert.True(Engine.RunUntil(() => SceneShown("2Game"), 10f));
         Assert.Equal(3, Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID);
         Assert.Equal(3, Singleton<ManagerCarLoader>.instance.selectedCarStatus.carID);
@@ -89,11 +88,15 @@ public class CarsTests : GameTest
     public void TheCarDenyPopupOfTheGameShowsThatCarInTheGarage()
     {
         StartGame();
-        GUIControllerMainMenu.instance.GoToGame();
+        Tap("btnGarage");
+        Tap("wdDriveButton");
         Assert.True(Engine.RunUntil(() => SceneShown("2Game"), 10f));
 
         Singleton<ManagerPopUps>.instance.LaunchCarDeny(2);
-        Object.FindObjectOfType<GUIWdCarDeny>().GoToGarage();
+        Tap("btnClose");
+        Assert.Null(Object.FindObjectOfType<GUIWdCarDeny>());
+        Singleton<ManagerPopUps>.instance.LaunchCarDeny(2);
+        Tap("wdButtonGarage");
         Assert.True(Engine.RunUntil(() => SceneShown("1MainMenu") && GUIControllerMainMenu.instance.isGarageEnable, 10f));
         AssertShown(2, true);
     }
@@ -114,7 +117,7 @@ public class CarsTests : GameTest
 
         Restart();
         Assert.True(Car(14).IsUnlock());
-        GUIControllerMainMenu.instance.GoToGarage();
+        Tap("btnGarage");
         Assert.Equal(new[] { 1, 14 }, ParkedCars());
     }
 
@@ -122,8 +125,8 @@ public class CarsTests : GameTest
     public void ACarPrizeUnlocksItsOwnCarWhateverCarWasShown()
     {
         StartGame();
-        GUIControllerMainMenu.instance.GoToGarage();
-        Object.FindObjectOfType<GUICarView>().NextCar();
+        Tap("btnGarage");
+        Tap("btnNextCar");
         AssertShown(2, true);
 
         new PrizeUnlockCar(CurrencyType.BLUE_PRINT_3, 1, 1f, 7).Give();
@@ -151,14 +154,14 @@ public class CarsTests : GameTest
     public void UpgradingPaysTheNextLevelsPriceAndIsKept()
     {
         StartGame();
-        GUIControllerMainMenu.instance.GoToGarage();
+        Tap("btnGarage");
         GUIPnCarProgress panel = Garage.pnCarProgress;
         Assert.Equal("1/4", panel.lbAmount.text);
         Assert.Equal("500", panel.lbPriceSC.text);
         Assert.False(panel.wdBluePrint.gameObject.activeSelf);
 
         Singleton<ManagerBilling>.instance.Give(CurrencyType.HARD_CURRENCY, 600);
-        panel.IncreaseCarLevel();
+        Tap("wdButtonPay");
         Assert.Equal(2, Car(1).carProgress.level);
         Assert.Equal(100, Singleton<ManagerBilling>.instance.GetBalance(CurrencyType.HARD_CURRENCY));
         Assert.Equal("2/4", panel.lbAmount.text);
@@ -173,9 +176,9 @@ public class CarsTests : GameTest
     public void UpgradingWithTooLittleCurrencyOpensThePopupAndChangesNothing()
     {
         StartGame();
-        GUIControllerMainMenu.instance.GoToGarage();
+        Tap("btnGarage");
         Singleton<ManagerBilling>.instance.Give(CurrencyType.HARD_CURRENCY, 499);
-        Garage.pnCarProgress.IncreaseCarLevel();
+        Tap("wdButtonPay");
         Assert.Equal(1, Car(1).carProgress.level);
         Assert.Equal(499, Singleton<ManagerBilling>.instance.GetBalance(CurrencyType.HARD_CURRENCY));
         Assert.NotNull(Object.FindObjectOfType<GUIWdNotifyHC>());
@@ -207,7 +210,7 @@ public class CarsTests : GameTest
         Assert.Equal(new[] { 3000, 4 }, progress.progress.prices.Select(x => x.amount));
 
         car.Unlock();
-        GUIControllerMainMenu.instance.GoToGarage();
+        Tap("btnGarage");
         GUIControllerMainMenu.instance.garageCarsManager.ShowCarWithID(2);
         Assert.Equal("4/4", Garage.pnCarProgress.lbAmount.text);
         Assert.True(Garage.pnCarProgress.wdMaxLevel.gameObject.activeSelf);
@@ -226,17 +229,18 @@ public class CarsTests : GameTest
         CarColorApplyConfiguration paint = workshop.carStatus.carColorApplyConfiguration;
         Assert.Same(Paint(CarPart.WheelCover, "Silver").material.materialHigh, paint.rimsRenderers[0].sharedMaterial);
 
-        workshop.ShowRims();
-        workshop.SelectColor(Paint(CarPart.WheelCover, "Gold"));
+        Tap("lbRims");
+        Tap("btnGold");
         Assert.Same(Paint(CarPart.WheelCover, "Gold").material.materialHigh, paint.rimsRenderers[0].sharedMaterial);
         Assert.True(workshop.wdApplyButton.gameObject.activeSelf);
-        workshop.Apply();
+        Tap("wdApplyButton");
         Assert.Equal(1, applied);
         Assert.False(workshop.wdApplyButton.gameObject.activeSelf);
 
         Restart();
         Assert.Equal("Gold", Car(1).carVisualsConfiguration.colorConfiguration.colorInfo.rimColor.name);
-        GUIControllerMainMenu.instance.GoToGame();
+        Tap("btnGarage");
+        Tap("wdDriveButton");
         Assert.True(Engine.RunUntil(() => SceneShown("2Game"), 10f));
         CarStatus driven = Singleton<ManagerCarLoader>.instance.selectedCarStatus;
         Assert.Equal(1, driven.carID);
@@ -249,16 +253,16 @@ public class CarsTests : GameTest
         StartGame();
         GUIControllerWorkshop workshop = OpenWorkshop(1);
         Renderer body = workshop.carStatus.carColorApplyConfiguration.bodyRenderers[0];
-        workshop.SelectColor(Paint(CarPart.Body, "Red"));
+        Tap("btnRed");
         Assert.Same(Paint(CarPart.Body, "Red").material.materialHigh, body.sharedMaterial);
-        workshop.SelectColor(Paint(CarPart.Body, "White"));
+        Tap("btnWhite");
         Assert.False(workshop.wdApplyButton.gameObject.activeSelf);
 
-        workshop.SelectColor(Paint(CarPart.Body, "Blue"));
-        workshop.ShowWindows();
+        Tap("btnBlue");
+        Tap("lbWindows");
         Assert.Same(Paint(CarPart.Body, "White").material.materialHigh, body.sharedMaterial);
 
-        workshop.SelectColor(Paint(CarPart.WindScreen, "Dark"));
+        Tap("btnDark");
         Singleton<ManagerScenes>.instance.LoadMainScene(MainScene.MAIN_MENU, true);
         Assert.True(Engine.RunUntil(() => SceneShown("1MainMenu"), 10f));
         CarColorsInfo worn = Car(1).carVisualsConfiguration.colorConfiguration.colorInfo;
