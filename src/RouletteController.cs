@@ -63,7 +63,6 @@ public class RouletteController : MonoBehaviour
         GUIWdRouletteInfo.OnRouletteLimitedReachedRight += LoadNextTileReachedRight;
         GUIWdRouletteInfo.OnRouletteCenterPrizeReached += CenterPrizeReached;
         ManagerAds.OnAdsFailed += RewardFailed;
-        Init();
     }
 
     void OnDisable()
@@ -121,6 +120,7 @@ public class RouletteController : MonoBehaviour
     public void LoadBasica()
     {
         load(this.createPrizes());
+        Init();
     }
 
     private void load(List<Prize> premios)

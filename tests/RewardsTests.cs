@@ -229,6 +229,7 @@ public class RewardsTests : GameTest
         Restart();
         roulette = OpenRoulette();
         Assert.Equal(prize.id, roulette.premioGanador.id);
+        Assert.Equal("x" + prize.amount, roulette.itemPrizes[2].infoReward.lbAmount.text);
         roulette.DoubleClaim();
         Assert.True(Engine.RunUntil(() => Roulette.prizeNotClaimed == null, 2f));
         Assert.Equal(gold + 2 * prize.amount, Balance(CurrencyType.HARD_CURRENCY));
