@@ -6,7 +6,7 @@ public static partial class GameScenes
     /// <summary>
     /// The rewards: daily rewards, gacha and roulette with the panels they open, the blueprint and
     /// bullseye managers with their respawn timers; and, on every top bar a scene holds, the
-    /// roulette button and the fade the gacha plays on the bar.
+    /// roulette button (it opens and closes the roulette) and the fade the gacha plays on the bar.
     /// </summary>
     static partial void AddRewards(GameObject managers)
     {
@@ -37,6 +37,7 @@ public static partial class GameScenes
                         GameObject go = UIChild(bar.gameObject, "wdDailyRewardsButton");
                         go.SetActive(false);
                         bar.dailyRewardsButton = go.AddComponent<DailyRewardsButton>();
+                        Button(go, bar.dailyRewardsButton, "GoToRouletteFree");
                         bar.dailyRewardsButton.wdDailyAvailable = UIChild<UIWidget>(go, "wdDailyAvailable");
                         bar.dailyRewardsButton.wdDailyWaiting = UIChild<UIWidget>(go, "wdDailyWaiting");
                         bar.dailyRewardsButton.wdFade = UIChild<UIWidget>(go, "wdFade");
@@ -196,6 +197,7 @@ public static partial class GameScenes
         {
             GUIDailyRewardItem item = new GameObject("wdDailyRewardItem").AddComponent<GUIDailyRewardItem>();
             GameObject go = item.gameObject;
+            Button(go, item, "ClaimIfCarUnlock");
             item.day = UIChild<GUIDayInfo>(go, "wdDay");
             item.day.lbDay = UIChild<UILabel>(item.day.gameObject, "lbDay");
             item.day.claimDay = UIChild<UIWidget>(item.day.gameObject, "claimDay");
@@ -228,9 +230,11 @@ public static partial class GameScenes
             panel.wdRewardReadyElements = UIChild<UIWidget>(go, "wdRewardReadyElements");
             GameObject bot = UIChild(panel.wdRewardReadyElements.gameObject, "wdBotElements");
             panel.wdClaimElements = UIChild<UIWidget>(bot, "wdClaimElements");
+            Button(panel.wdClaimElements.gameObject, panel, "Claim");
             UIChild<UIWidget>(panel.wdClaimElements.gameObject, "wdVideoReward");
             panel.wdRewardWaitingElements = UIChild<UIWidget>(go, "wdRewardWaitingElements");
             panel.wdFinalReward = UIChild<UIWidget>(go, "wdFinalReward");
+            Button(panel.wdFinalReward.gameObject, panel, "GoToFinalCar");
             panel.wdCalendary1 = UIChild<UIWidget>(go, "wdCalendary1");
             panel.wdCalendary2 = UIChild<UIWidget>(go, "wdCalendary2");
             panel.wdCarUnlock = UIChild<UIWidget>(go, "wdCarUnlock");
@@ -253,8 +257,8 @@ public static partial class GameScenes
         }
 
         /// <summary>
-        /// The roulette: five tiles on a clipped strip; the panel's opening tween loads the prizes when
-        /// it ends.
+        /// The roulette: five tiles on a clipped strip, the spin and claim buttons; the panel's opening
+        /// tween loads the prizes when it ends.
         /// </summary>
         internal static GameObject BuildRoulettePanel()
         {
@@ -262,7 +266,11 @@ public static partial class GameScenes
             GameObject go = roulette.gameObject;
             TweenScale open = go.AddComponent<TweenScale>();
             open.onFinished.Add(new EventDelegate(roulette, "LoadBasica"));
-            UIChild<UIWidget>(UIChild<UIWidget>(UIChild(go, "wdBotElements"), "wdClaimElements").gameObject, "wdVideoReward");
+            GameObject bot = UIChild(go, "wdBotElements");
+            Button(UIChild(bot, "wdSpinButton"), roulette, "TirarRuletaGratis");
+            UIWidget claim = UIChild<UIWidget>(bot, "wdClaimElements");
+            Button(claim.gameObject, roulette, "Claim");
+            UIChild<UIWidget>(claim.gameObject, "wdVideoReward");
             GameObject strip = BuildStrip(go, "wdStrip").gameObject;
             roulette.center = UIChild<UIWidget>(strip, "center");
             roulette.parentPrizes = UIChild(strip, "parentPrizes");
@@ -297,8 +305,9 @@ public static partial class GameScenes
         }
 
         /// <summary>
-        /// The gacha: the main view with the free and pay buttons over a strip of the possible prizes,
-        /// the box, and the cards of the prizes won.
+        /// The gacha: the close button, the main view with the free and pay buttons over a strip of the
+        /// possible prizes, the box (a tap opens it at once), and the cards of the prizes won with the
+        /// button that pays to open again.
         /// </summary>
         internal static GameObject BuildGachaPanel()
         {
@@ -307,11 +316,13 @@ public static partial class GameScenes
             gacha.timeRewardShow = 0.5f;
             gacha.prefabGachaReward = Engine.BuildPrefab(BuildGachaCard);
 
+            Button(UIChild(go, "wdCloseButton"), gacha, "CloseGachaButton");
             gacha.wdGachaMain = UIChild<UIWidget>(go, "wdGachaMain");
             gacha.wdGachaMain.gameObject.AddComponent<TweenAlpha>().enabled = false;
             gacha.wdPayButton = UIChild<UIWidget>(gacha.wdGachaMain.gameObject, "wdPayButton_50");
-            gacha.wdPayButton.gameObject.AddComponent<UIButton>();
+            Button(gacha.wdPayButton.gameObject, gacha, "GachaFromMainButton");
             gacha.wdFreeButton = UIChild<UIWidget>(gacha.wdGachaMain.gameObject, "wdFreeButton");
+            Button(gacha.wdFreeButton.gameObject, gacha, "GachaFromMainButton");
             gacha.lbAmount = UIChild<UILabel>(gacha.wdPayButton.gameObject, "lbAmount");
             gacha.lbCrono = UIChild<UILabel>(gacha.wdGachaMain.gameObject, "lbCrono");
             UIPanel preview = BuildStrip(gacha.wdGachaMain.gameObject, "wdPreview");
@@ -325,7 +336,7 @@ public static partial class GameScenes
             gacha.wdGachaRewards.gameObject.AddComponent<TweenAlpha>().enabled = false;
             gacha.gridGachaRewards = UIChild<UIGrid>(gacha.wdGachaRewards.gameObject, "gridGachaRewards");
             gacha.wdFinishElements = UIChild<UIWidget>(gacha.wdGachaRewards.gameObject, "wdFinishElements");
-            UIChild<UIButton>(gacha.wdFinishElements.gameObject, "wdPayButton_50");
+            Button(UIChild(gacha.wdFinishElements.gameObject, "wdPayButton_50"), gacha, "OpenAgainButton");
             gacha.lbAmountAgain = UIChild<UILabel>(gacha.wdFinishElements.gameObject, "lbAmountAgain");
 
             gacha.wdBoxAnimation = UIChild<UIWidget>(go, "wdBoxAnimation");
@@ -333,6 +344,7 @@ public static partial class GameScenes
             gacha.wdBoxAnimation.gameObject.SetActive(false);
             gacha.boxAnimation = UIChild<UISprite>(gacha.wdBoxAnimation.gameObject, "spBox").gameObject.AddComponent<BoxAnimation>();
             gacha.boxAnimation.gachaController = gacha;
+            Button(gacha.boxAnimation.gameObject, gacha.boxAnimation, "StartAnimationByClic");
             gacha.boxAnimation.spBody = UIChild<UISprite>(gacha.boxAnimation.gameObject, "spBody");
             gacha.boxAnimation.spFlare = UIChild<UISprite>(gacha.boxAnimation.gameObject, "spFlare");
             Tween<TweenAlpha>(gacha.boxAnimation.spFlare.gameObject);

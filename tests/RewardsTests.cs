@@ -50,6 +50,8 @@ public class RewardsTests : GameTest
         Engine.ApplicationPause(false);
     }
 
+    const string DailyClaim = "UIRootMainMenu/pnDailyReward(Clone)/wdRewardReadyElements/wdBotElements/wdClaimElements";
+
     static GUIPnDailyRewardController OpenDailyReward()
     {
         Assert.True(Engine.RunUntil(() => Daily.rewardIsOpen, 2f));
@@ -64,8 +66,7 @@ public class RewardsTests : GameTest
         Assert.False(panel.transform.Find("wdRewardReadyElements/wdBotElements/wdClaimElements/wdVideoReward").gameObject.activeSelf);
         int gold = Balance(CurrencyType.HARD_CURRENCY);
 
-        panel.Claim();
-        panel.Claim();
+        Tap(DailyClaim);
         Assert.Equal(gold + 50, Balance(CurrencyType.HARD_CURRENCY));
         Assert.Equal(DailyRewardStates.CLAIMED, Daily.data.actives[0]);
         Assert.False(panel.wdRewardReadyElements.gameObject.activeSelf);
@@ -92,7 +93,7 @@ public class RewardsTests : GameTest
         GUIPnDailyRewardController panel = OpenDailyReward();
         for (int day = 0; day < 6; day++)
         {
-            panel.Claim();
+            Tap(DailyClaim);
             PassOffline(TimeSpan.FromDays(1));
         }
         Assert.True(panel.wdCarUnlock.gameObject.activeSelf);
@@ -100,7 +101,7 @@ public class RewardsTests : GameTest
         CarInfo car = Singleton<ManagerCarInfo>.instance.GetCarInfoById(14);
         Assert.False(car.IsUnlock());
 
-        panel.uiGrid.transform.GetChild(6).GetComponent<GUIDailyRewardItem>().ClaimIfCarUnlock();
+        panel.uiGrid.transform.GetChild(6).gameObject.SendMessage("OnClick");
         Assert.True(Engine.RunUntil(() => car.IsUnlock(), 6f));
         Assert.False(Daily.rewardIsOpen);
         Assert.False(Daily.data.isFirstTime);
@@ -115,7 +116,8 @@ public class RewardsTests : GameTest
     public void MissingADayStartsTheLadderAgain()
     {
         StartGame();
-        OpenDailyReward().Claim();
+        OpenDailyReward();
+        Tap(DailyClaim);
         PassOffline(TimeSpan.FromDays(1));
         Assert.Equal(1, Daily.data.current);
 
@@ -126,9 +128,11 @@ public class RewardsTests : GameTest
         Assert.True(Daily.isDailyRewardAvailable);
     }
 
+    const string GachaPanel = "UIRootMainMenu/Camera/pnGacha(Clone)/";
+
     static GachaController OpenGacha()
     {
-        GUIControllerMainMenu.instance.AuxGacha();
+        Tap("wdGacha");
         return GachaController.instance;
     }
 
@@ -142,8 +146,10 @@ public class RewardsTests : GameTest
         Prize prize = OnlyPrize(GachaData.prizes, 0);
         int gold = Balance(CurrencyType.HARD_CURRENCY);
 
-        gacha.GachaFromMainButton();
+        Tap(GachaPanel + "wdGachaMain/wdFreeButton");
         Assert.False(Gacha.isItemAvailable);
+        Tap(GachaPanel + "wdBoxAnimation/spBox");
+        Assert.True(Engine.RunUntil(() => gacha.wdGachaRewards.gameObject.activeSelf, 1.6f));
         Assert.True(Engine.RunUntil(() => gacha.wdFinishElements.gameObject.activeInHierarchy, 10f));
         Assert.Equal(gold + 5 * prize.amount, Balance(CurrencyType.HARD_CURRENCY));
         Assert.All(gacha.gridGachaRewards.GetChildList(), card => Assert.Equal(ItemState.SHOWN, card.GetComponent<GUIWdGachaItem>().currentState));
@@ -164,18 +170,24 @@ public class RewardsTests : GameTest
         Prize prize = OnlyPrize(GachaData.prizes, 1);
         int blueprints = Balance(prize.currencyType);
 
-        gacha.GachaFromMainButton();
+        Tap(GachaPanel + "wdGachaMain/wdPayButton_50");
         Engine.Run(3f);
         Assert.False(gacha.wdGachaRewards.gameObject.activeSelf);
         Assert.NotNull(Object.FindObjectOfType<GUIWdNotifyHC>());
 
         Singleton<ManagerBilling>.instance.Give(CurrencyType.HARD_CURRENCY, GachaData.price.amount + 10);
-        gacha.GachaFromMainButton();
+        Tap(GachaPanel + "wdGachaMain/wdPayButton_50");
         Assert.Equal(10, Balance(CurrencyType.HARD_CURRENCY));
         Assert.True(Engine.RunUntil(() => gacha.wdFinishElements.gameObject.activeInHierarchy, 10f));
         Assert.Equal(blueprints + 5 * prize.amount, Balance(prize.currencyType));
         Assert.False(Gacha.isItemAvailable);
+
+        Singleton<ManagerBilling>.instance.Give(CurrencyType.HARD_CURRENCY, GachaData.price.amount);
+        Tap(GachaPanel + "wdGachaRewards/wdFinishElements/wdPayButton_50");
+        Assert.Equal(10, Balance(CurrencyType.HARD_CURRENCY));
     }
+
+    const string RouletteButtons = "UIRootMainMenu/pnRoulette(Clone)/wdBotElements/";
 
     static RouletteController OpenRoulette()
     {
@@ -188,7 +200,7 @@ public class RewardsTests : GameTest
     {
         Prize taken = null;
         RouletteController.OnPrizeTaked += prize => taken = prize;
-        roulette.TirarRuletaGratis();
+        Tap(RouletteButtons + "wdSpinButton");
         Engine.Run(2.5f);
         roulette.ParaRuleta();
         Assert.True(Engine.RunUntil(() => taken != null, 20f));
@@ -210,7 +222,7 @@ public class RewardsTests : GameTest
         Assert.Equal("x" + prize.amount, winner.infoReward.lbAmount.text);
         Assert.Same(prize, Roulette.prizeNotClaimed);
 
-        roulette.Claim();
+        Tap(RouletteButtons + "wdClaimElements");
         Assert.False(Roulette.isRouletteAvailable);
         Assert.True(GUIWdTopBar.instance.dailyRewardsButton.wdDailyWaiting.gameObject.activeSelf);
         Assert.True(Engine.RunUntil(() => Balance(prize.currencyType) == blueprints + prize.amount, 1f));
@@ -266,7 +278,7 @@ public class RewardsTests : GameTest
 
         EnableUIRoot(MainScene.MAIN_MENU);
         Assert.True(Engine.RunUntil(() => Roulette.rouletteIsOpen, 1f));
-        Roulette.CloseRoulette();
+        Tap("wdDailyRewardsButton");
         EnableUIRoot(MainScene.MAIN_MENU);
         Engine.Run(1f);
         Assert.False(Roulette.rouletteIsOpen);
@@ -275,7 +287,8 @@ public class RewardsTests : GameTest
     /// <summary>Drives off from the main menu in the selected car.</summary>
     static Collider GoToGame()
     {
-        GUIControllerMainMenu.instance.GoToGame();
+        Tap("btnGarage");
+        Tap("UIRootMainMenu/Camera/Garage/wdDriveButton");
         Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "2Game" && SceneManager.GetSceneByName(GameScenes.CityScene).isLoaded
             && Object.FindObjectOfType<LoadingScene>() == null, 10f));
         return Singleton<ManagerCarLoader>.instance.selectedCarTransform.GetComponentInChildren<Collider>();
