@@ -196,6 +196,7 @@ public static partial class GameScenes
 
         /// <summary>
         /// The game scene. Scene2GameLogic comes first, so that it hides the UI before the UI wakes.
+        /// The pause panel holds its continue, menu and map buttons.
         /// </summary>
         public static void BuildGame()
         {
@@ -206,7 +207,7 @@ public static partial class GameScenes
 
             GameObject input = new GameObject("VehicleInput");
             input.AddComponent<MobileInput>();
-            input.AddComponent<DriveInput>();
+            DriveInput driveInput = input.AddComponent<DriveInput>();
             logic.vehicleAxesInput = input.AddComponent<VehicleAxesInput>();
 
             GameObject missions = new GameObject("MissionRecorder");
@@ -225,7 +226,7 @@ public static partial class GameScenes
             logic.pnLoadingCanvas.SetActive(false);
 
             logic.pnHud = Child<UIPanel>(gui.gameObject, "pnHUD_2");
-            gui.guiWdHUD = BuildHud(logic.pnHud.gameObject, gui);
+            gui.guiWdHUD = BuildHud(logic.pnHud.gameObject, gui, driveInput);
             logic.vehicleAxesInput.steeringWheel = gui.guiWdHUD.GetComponentInChildren<CarSteeringWheel>(true);
             RewardsParts.BuildGame(gui.gameObject, logic.pnHud.gameObject);
 
@@ -236,6 +237,9 @@ public static partial class GameScenes
             GameObject wdPause = Child(gui.guiPnPause.gameObject, "wdPause");
             Child(wdPause, "wdOffer");
             gui.guiPnPause.wdGachaNotification = Child<UIWidget>(wdPause, "wdGachaNotification");
+            Button(Child(wdPause, "btnContinue"), gui.guiPnPause, "Continue");
+            Button(Child(wdPause, "btnMenu"), gui.guiPnPause, "BackToMenu");
+            Button(Child(wdPause, "btnMap"), gui.guiPnPause, "Map");
             gui.guiPnPause.guiWdTopBar = BuildTopBar(gui);
             gui.guiPnPause.gameObject.SetActive(false);
 
@@ -244,10 +248,31 @@ public static partial class GameScenes
             gui.pnSettings.gameObject.SetActive(false);
         }
 
-        static GUIWdHUD BuildHud(GameObject pnHud, GUIControllerGame gui)
+        /// <summary>
+        /// The HUD and its buttons: pause, camera, the car button with its window (whose fade ends
+        /// in DisableCarSettings), respawn, the radar that opens the map, and the arrows and pedals
+        /// (pressed and released).
+        /// </summary>
+        static GUIWdHUD BuildHud(GameObject pnHud, GUIControllerGame gui, DriveInput driveInput)
         {
             GUIWdHUD hud = pnHud.AddComponent<GUIWdHUD>();
             hud.guiControllerGame = gui;
+            hud.wdPauseButton = Child<UIWidget>(pnHud, "wdPauseButton");
+            Button(hud.wdPauseButton.gameObject, gui, "OnPause");
+            Button(Child(pnHud, "wdCameraButton"), hud, "SwitchCamera");
+            GameObject carButton = Child(pnHud, "wdCarButton");
+            Button(carButton, hud, "ShowCarSettings");
+            hud.icCar = Child<UILabel>(carButton, "icCar");
+            hud.icRing = Child<UILabel>(carButton, "icRing");
+            hud.spCarShadow = Child<UISprite>(carButton, "spCarShadow");
+            Tween<TweenColor>(hud.icCar.gameObject);
+            Tween<TweenColor>(hud.icRing.gameObject);
+            Tween<TweenAlpha>(hud.spCarShadow.gameObject);
+            hud.wdCarSettings = Child<UIWidget>(pnHud, "wdCarSettings");
+            hud.wdCarSettings.gameObject.SetActive(false);
+            TweenAlpha fade = Tween<TweenAlpha>(hud.wdCarSettings.gameObject);
+            fade.from = 0f;
+            fade.onFinished.Add(new EventDelegate(hud, "DisableCarSettings"));
             hud.wdPhotoButton = Child<UIWidget>(pnHud, "wdPhotoButton");
             hud.spGearFill = Child<UISprite>(pnHud, "spGearFill");
             hud.lbSpeed = Child<UILabel>(pnHud, "lbSpeed");
@@ -261,12 +286,19 @@ public static partial class GameScenes
 
             GUICarDriveController controls = Child<GUICarDriveController>(pnHud, "wdControls");
             controls.wdArrows = Child<UIWidget>(controls.gameObject, "wdArrows");
+            foreach (string control in new[] { "Gas", "Brake", "HandBrake", "DirLeft", "DirRight" })
+            {
+                UIEventTrigger trigger = Child<UIEventTrigger>(controls.wdArrows.gameObject, "btn" + control);
+                trigger.onPress.Add(new EventDelegate(driveInput, control + "ButtonPress"));
+                trigger.onRelease.Add(new EventDelegate(driveInput, control + "ButtonRelease"));
+            }
             controls.wdSteeringWheel = Child<UIWidget>(controls.gameObject, "wdSteeringWheel");
             controls.wdSteeringWheel.gameObject.AddComponent<CarSteeringWheel>();
 
             GUIRespawnCar respawn = Child<GUIRespawnCar>(pnHud, "wdRespawn");
             respawn.reSpawnButton = Child<UIWidget>(respawn.gameObject, "btnRespawn");
             respawn.reSpawnButton.gameObject.SetActive(false);
+            Button(respawn.reSpawnButton.gameObject, respawn, "ReSpawnPlayerCar");
             respawn.tweenAlpha = Tween<TweenAlpha>(respawn.gameObject);
             respawn.tweenAlphaIcon = Tween<TweenAlpha>(respawn.reSpawnButton.gameObject);
             respawn.tweenScale = Tween<TweenScale>(respawn.reSpawnButton.gameObject);
@@ -278,6 +310,7 @@ public static partial class GameScenes
             radar.radarOutiline = Child<Text>(radar.gameObject, "radarOutline");
             radar.radarShine = Child<UISprite>(radar.gameObject, "radarShine");
             hud.radarController = radar;
+            Button(radar.gameObject, hud, "MapFromRadar");
             return hud;
         }
 

@@ -19,7 +19,14 @@ public class FreeDriveTests : GameTest
     {
         GameScenes.Start();
         Assert.True(Engine.RunUntil(() => Active("1MainMenu"), 10f));
-        GUIControllerMainMenu.instance.GoToGame();
+        GoToGame();
+    }
+
+    /// <summary>From the main menu, the garage's drive button, until the city is there.</summary>
+    static void GoToGame()
+    {
+        Tap("btnGarage");
+        Tap("wdDriveButton");
         Assert.True(Engine.RunUntil(() => Active("2Game") && Loaded(GameScenes.CityScene), 10f));
     }
 
@@ -50,21 +57,20 @@ public class FreeDriveTests : GameTest
     public void PedalsAndArrowsMoveTheCarsInputs()
     {
         Drive();
-        DriveInput buttons = Object.FindObjectOfType<DriveInput>();
+        MobileInput input = Object.FindObjectOfType<DriveInput>().currentMobileInput;
         VehicleParent vehicle = Car.vehicleParentReference;
         Assert.True(Object.FindObjectOfType<GUICarDriveController>().wdArrows.gameObject.activeSelf);
 
-        buttons.GasButtonPress();
-        buttons.DirLeftButtonPress();
-        Engine.Frame();
+        Press("btnGas", true);
+        Press("btnDirLeft", true);
         Assert.Equal((1f, 0f, -1f), (vehicle.accelInput, vehicle.brakeInput, vehicle.steerInput));
 
-        buttons.GasButtonRelease();
-        buttons.DirLeftButtonRelease();
-        buttons.BrakeButtonPress();
-        buttons.DirRightButtonPress();
-        Engine.Frame();
-        Assert.Equal((0f, 1f, 1f), (vehicle.accelInput, vehicle.brakeInput, vehicle.steerInput));
+        Press("btnGas", false);
+        Press("btnDirLeft", false);
+        Press("btnBrake", true);
+        Press("btnDirRight", true);
+        Press("btnHandBrake", true);
+        Assert.Equal((0f, 1f, 1f, 1f), (vehicle.accelInput, vehicle.brakeInput, vehicle.steerInput, input.ebrake));
     }
 
     [Fact]
@@ -73,9 +79,9 @@ public class FreeDriveTests : GameTest
         Drive();
         ManagerPlayerSettigns settings = Singleton<ManagerPlayerSettigns>.instance;
         VehicleParent vehicle = Car.vehicleParentReference;
-        Gui.OnPause();
+        Tap("wdPauseButton");
         settings.driveControl = DriveControl.STEERING_WHEEL;
-        Gui.guiPnPause.Continue();
+        Tap("btnContinue");
         Engine.Frame();
         CarSteeringWheel wheel = Object.FindObjectOfType<CarSteeringWheel>();
         Assert.False(Object.FindObjectOfType<GUICarDriveController>().wdArrows.gameObject.activeSelf);
@@ -88,10 +94,10 @@ public class FreeDriveTests : GameTest
         Engine.Frames(2);
         Assert.Equal(90f / wheel.wheelAngleMax, vehicle.steerInput, 3);
 
-        Gui.OnPause();
+        Tap("wdPauseButton");
         settings.driveControl = DriveControl.ACCELEROMETER;
         settings.calibrate = 0f;
-        Gui.guiPnPause.Continue();
+        Tap("btnContinue");
         Input.acceleration = new Vector3(-0.27f, 0f, -1f);
         Engine.Frames(30);
         Assert.False(wheel.gameObject.activeInHierarchy);
@@ -108,27 +114,32 @@ public class FreeDriveTests : GameTest
         Assert.Equal(("90", "KMH", "3"), (hud.lbSpeed.text, hud.lbUnit.text, hud.lbGear.text));
         Assert.True(hud.spGearFill.fillAmount > 0.5f);
 
-        Gui.OnPause();
+        Tap("wdPauseButton");
         Singleton<ManagerPlayerSettigns>.instance.units = Units.MPH;
-        Gui.guiPnPause.Continue();
+        Tap("btnContinue");
         Car.carRigidbody.velocity = -Car.transform.forward * 5f;
         Engine.Frame();
         Assert.Equal(("11", "MPH", "R"), (hud.lbSpeed.text, hud.lbUnit.text, hud.lbGear.text));
     }
 
     [Fact]
-    public void SwitchingTheCameraGoesInsideTheCarAndBackTakingTheTrafficAlong()
+    public void TheCarButtonTogglesItsWindowAndTheCameraGoesInsideTheCarAndBackTakingTheTrafficAlong()
     {
         Drive();
+        Tap("wdCarButton");
+        Assert.True(Gui.guiWdHUD.wdCarSettings.gameObject.activeSelf);
+        Tap("wdCarButton");
+        Assert.False(Gui.guiWdHUD.wdCarSettings.gameObject.activeSelf);
+
         TSTrafficSpawner traffic = Object.FindObjectOfType<TSTrafficSpawner>();
         Assert.Same(Camera.main.transform, traffic.transform.parent);
 
-        Gui.guiWdHUD.SwitchCamera();
+        Tap("wdCameraButton");
         Assert.True(Car.interiorCameraSystem.activeSelf && !Car.exteriorCameraSystem.activeSelf);
         Assert.Equal(CarCamera.INNER_CAMERA, Singleton<ManagerPlayerSettigns>.instance.carCamera);
         Assert.Same(Car.cameraReference.transform, traffic.transform.parent);
 
-        Gui.guiWdHUD.SwitchCamera();
+        Tap("wdCameraButton");
         Assert.True(Car.exteriorCameraSystem.activeSelf && !Car.interiorCameraSystem.activeSelf);
         Assert.Equal(CarCamera.BACK_CAMERA, Singleton<ManagerPlayerSettigns>.instance.carCamera);
     }
@@ -147,7 +158,7 @@ public class FreeDriveTests : GameTest
         Engine.Run(1.5f);
         Assert.True(respawn.reSpawnButton.gameObject.activeSelf);
 
-        respawn.ReSpawnPlayerCar();
+        Tap("btnRespawn");
         Assert.Equal(safe, Car.transform.position);
         Assert.Equal(Vector3.up, Car.transform.up);
         Assert.False(respawn.reSpawnButton.gameObject.activeSelf);
@@ -163,7 +174,7 @@ public class FreeDriveTests : GameTest
         Assert.False(respawn.reSpawnButton.gameObject.activeSelf);
 
         Car.carRigidbody.velocity = Vector3.zero;
-        Object.FindObjectOfType<DriveInput>().GasButtonPress();
+        Press("btnGas", true);
         Engine.Run(2.5f);
         Assert.True(respawn.reSpawnButton.gameObject.activeSelf);
     }
@@ -172,19 +183,19 @@ public class FreeDriveTests : GameTest
     public void PauseStopsTimeContinueResumesAndBackToMenuLoadsTheMenu()
     {
         Drive();
-        Gui.OnPause();
+        Tap("wdPauseButton");
         float time = Time.time;
         Engine.Run(1f);
         Assert.Equal((0f, time), (Time.timeScale, Time.time));
         Assert.True(Gui.guiPnPause.gameObject.activeSelf && !Gui.guiWdHUD.gameObject.activeSelf);
 
-        Gui.guiPnPause.Continue();
+        Tap("btnContinue");
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Gui.guiWdHUD.gameObject.activeSelf && !Gui.guiPnPause.gameObject.activeSelf);
 
         Press(KeyCode.Escape);
         Assert.Equal(0f, Time.timeScale);
-        Gui.guiPnPause.BackToMenu();
+        Tap("btnMenu");
         Assert.True(Engine.RunUntil(() => Active("1MainMenu"), 10f));
         Assert.Equal(1f, Time.timeScale);
     }
@@ -193,8 +204,8 @@ public class FreeDriveTests : GameTest
     public void TheMapOpensOnTheCarPansZoomsAndClosesAndOpensAgain()
     {
         Drive();
-        Gui.OnPause();
-        Gui.guiPnPause.Map();
+        Tap("wdPauseButton");
+        Tap("btnMap");
         Assert.True(Engine.RunUntil(() => Loaded("MapAditive") && Object.FindObjectOfType<LoadingScene>() == null, 5f));
         Minimap map = Object.FindObjectOfType<Minimap>();
         Blip1 marker = Object.FindObjectOfType<MyPosition>().GetComponent<Blip1>();
@@ -213,7 +224,7 @@ public class FreeDriveTests : GameTest
 
         Press(KeyCode.Escape);
         Assert.True(Engine.RunUntil(() => !Loaded("MapAditive"), 2f));
-        Gui.guiPnPause.Map();
+        Tap("btnMap");
         Assert.True(Engine.RunUntil(() => Loaded("MapAditive") && Object.FindObjectOfType<LoadingScene>() == null, 5f));
     }
 
@@ -223,8 +234,8 @@ public class FreeDriveTests : GameTest
         Drive();
         ManagerScenes scenes = Singleton<ManagerScenes>.instance;
         string below = scenes.GetLastAditiveScene().name;
-        Gui.OnPause();
-        Gui.guiPnPause.Map();
+        Tap("wdPauseButton");
+        Tap("btnMap");
         Assert.True(Engine.RunUntil(() => Loaded("MapAditive") && Object.FindObjectOfType<LoadingScene>() == null, 5f));
 
         Object.FindObjectOfType<Minimap>().CloseMapFromRadar();
@@ -240,7 +251,7 @@ public class FreeDriveTests : GameTest
     public void TheMapFromTheRadarPausesTheGameAndTheBackKeyResumesIt()
     {
         Drive();
-        Gui.guiWdHUD.MapFromRadar();
+        Tap("wdRadar");
         Assert.True(Engine.RunUntil(() => Loaded("MapAditive") && Object.FindObjectOfType<LoadingScene>() == null, 5f));
         Assert.Equal(0f, Time.timeScale);
 
@@ -457,10 +468,10 @@ public class FreeDriveTests : GameTest
     public void OnASecondDriveTheLampsFindTheDayNightManagerAgain()
     {
         Drive();
-        Gui.guiPnPause.BackToMenu();
+        Tap("wdPauseButton");
+        Tap("btnMenu");
         Assert.True(Engine.RunUntil(() => Active("1MainMenu"), 10f));
-        GUIControllerMainMenu.instance.GoToGame();
-        Assert.True(Engine.RunUntil(() => Active("2Game") && Loaded(GameScenes.CityScene), 10f));
+        GoToGame();
         Assert.NotNull(Singleton<DayNightManager>.instance);
         Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
     }
