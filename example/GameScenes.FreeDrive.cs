@@ -7,8 +7,9 @@ using UnityEngine.UI;
 /// Free drive and the world: the managers of the car to drive, the points of interest and the
 /// exploration progress; the game scene ("2Game": the game logic, its HUD and pause panel, the
 /// touch controls, the spawn point), the city it loads on top ("2GameCity": traffic, gas stations,
-/// garage, workshop and store zones, a breakable prop, a hidden radar item, streetlights, the
-/// out-of-bounds guard, streaming zones) and the map ("MapAditive"). Art is blank.
+/// garage, workshop and store zones, a breakable prop, a hidden radar item, a missions' jump zone
+/// of each trigger type, streetlights, the out-of-bounds guard, streaming zones) and the map
+/// ("MapAditive"). Art is blank.
 /// </summary>
 public static partial class GameScenes
 {
@@ -382,6 +383,13 @@ public static partial class GameScenes
 
             BuildBreakableProp(new Vector3(0f, 0f, 20f));
             new GameObject("HiddenItem").AddComponent<RadarElement>().transform.position = new Vector3(150f, 0f, 0f);
+            foreach (MissionTriggerType type in System.Enum.GetValues(typeof(MissionTriggerType)))
+            {
+                MissionTriggerBehaviour jump = new GameObject("Jump" + type).AddComponent<MissionTriggerBehaviour>();
+                jump.missionTriggerType = type;
+                jump.triggerReference = Zone(Child(jump.gameObject, "Trigger"), new Vector3(60f, 0f, 60f * (int)type), 10f).gameObject.AddComponent<MissionTriggerChild>();
+                jump.triggerReference.triggerBehaviour = jump;
+            }
 
             LightDayNightController lamps = new GameObject("Lamps").AddComponent<LightDayNightController>();
             lamps.lights = new GameObject[StreetlightCount];

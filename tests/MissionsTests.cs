@@ -322,19 +322,11 @@ public class MissionsTests : GameTest
     }
 
     [Fact]
-    public void AJumpZoneCountsOnLeavingItWhileItsMissionRuns()
+    public void AJumpZoneOfTheCityCountsOnLeavingItWhileItsMissionRuns()
     {
         StartGame(1, 5, 12);
-        GameObject zone = new GameObject("TubePlatform");
-        MissionTriggerBehaviour trigger = zone.AddComponent<MissionTriggerBehaviour>();
-        trigger.missionTriggerType = MissionTriggerType.TUBE_PLATFORM;
-        GameObject child = new GameObject("Trigger");
-        child.SetActive(false);
-        child.transform.SetParent(zone.transform);
-        trigger.triggerReference = child.AddComponent<MissionTriggerChild>();
-        trigger.triggerReference.triggerBehaviour = trigger;
-        MissionsScenes.BuildRecorder();
-        Assert.True(child.activeSelf);
+        GoToDrive();
+        GameObject child = GameObject.Find("JumpTUBE_PLATFORM/Trigger");
 
         child.SendMessage("OnTriggerEnter", (Collider)null);
         Assert.Equal(0f, Missions.slot3.data.missionDataPrefs.currentValue);
