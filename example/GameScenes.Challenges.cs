@@ -181,7 +181,8 @@ public static partial class GameScenes
 
         /// <summary>
         /// The entry points of the world, each with its trigger and its map icon, the controller that
-        /// loads a challenge, and the start popup under the game's UI.
+        /// loads a challenge, and the start popup under the game's UI with its play, cancel and
+        /// leaderboard buttons.
         /// </summary>
         public static void BuildEntryPoints()
         {
@@ -225,6 +226,9 @@ public static partial class GameScenes
             info.lbBestScore = Child<UILabel>(panel, "lbBestScore");
             info.lbMaxScoreTitle = Child<UILabel>(panel, "lbMaxScoreTitle");
             info.guiWdInfoReward = Rewards(panel);
+            Button(Child(panel, "wdPlayButton"), info, "PlayChallengeButton");
+            Button(Child(panel, "wdCancelButton"), info, "CloseChallengeButton");
+            Button(Child(panel, "wdLeaderboardButton"), info, "ShowCurrentLeaderBoards");
             popup.SetActive(true);
             root.SetActive(true);
         }
@@ -246,8 +250,8 @@ public static partial class GameScenes
 
         /// <summary>
         /// The challenge panel of the menus (GUIWdTopBar.pnChallengeMain): tickets with their timer,
-        /// the rotation's timer, one row per challenge of the rotation and the selected one's details.
-        /// It starts hidden.
+        /// the rotation's timer, one row per challenge of the rotation (a tap selects it) and the selected
+        /// one's details with its start button. It starts hidden.
         /// </summary>
         public static GUIPnChallengeMain ChallengePanel(GameObject parent)
         {
@@ -268,6 +272,7 @@ public static partial class GameScenes
             info.lbChallengeName = Child<UILabel>(info.gameObject, "lbChallengeName");
             info.lbScore = Child<UILabel>(info.gameObject, "lbScore");
             info.wdStartOn = Child<UIWidget>(info.gameObject, "wdStartOn");
+            Button(info.wdStartOn.gameObject, info, "Play");
             info.wdStartOff = Child<UIWidget>(info.gameObject, "wdStartOff");
             info.guiWdInfoReward = Rewards(info.gameObject);
             main.guiWdChallengePanelInfo = info;
@@ -276,6 +281,7 @@ public static partial class GameScenes
             {
                 GUIWdChallengeMain row = Child<GUIWdChallengeMain>(body, "wdChallenge" + (i + 1));
                 row.guiPnChallengeMain = main;
+                Button(row.gameObject, row, "ChallengeSelected");
                 row.lbChallengeName = Child<UILabel>(row.gameObject, "lbChallengeName");
                 row.icChallenge = Child<UILabel>(row.gameObject, "icChallenge");
                 row.spBackground = Child<UISprite>(row.gameObject, "spBackground");
@@ -296,8 +302,8 @@ public static partial class GameScenes
         }
 
         /// <summary>
-        /// The challenge GUI prefab, one for every kind: welcome, countdown, pause, win and lose
-        /// panels, and the HUD of each kind.
+        /// The challenge GUI prefab, one for every kind: welcome (start, garage, leaderboard), countdown,
+        /// pause (continue, retry, exit), win and lose (retry, exit) panels, and the HUD of each kind.
         /// </summary>
         public static GameObject ChallengeGUI()
         {
@@ -334,6 +340,9 @@ public static partial class GameScenes
                 GUI_ChallengeController c = root.AddComponent<GUI_ChallengeController>();
                 c.pnStartChallenge = Child<UIPanel>(root, "pnStartChallenge");
                 c.pnStartChallenge.gameObject.AddComponent<GUIPnStartChallenge>();
+                Button(Child(c.pnStartChallenge.gameObject, "wdStartButton"), c, "StartCountDown");
+                Button(Child(c.pnStartChallenge.gameObject, "wdGarageButton"), c, "GoToGarage");
+                Button(Child(c.pnStartChallenge.gameObject, "wdLeaderboardButton"), c, "GoToLeaderboard");
                 c.pnCountDown = Hidden<UIPanel>(root, "pnCountDown");
                 Gui_ChallengeCountDown countDown = c.pnCountDown.gameObject.AddComponent<Gui_ChallengeCountDown>();
                 countDown.countDownLabel = Child<UILabel>(c.pnCountDown.gameObject, "lbCountDown");
@@ -343,6 +352,9 @@ public static partial class GameScenes
                 pause.guiChallenge = c;
                 pause.gUI_ChallengeController = c;
                 pause.wdRetryOn = Child<UIWidget>(pause.gameObject, "wdRetryOn");
+                Button(pause.wdRetryOn.gameObject, pause, "RetryButtonBeforeFinish");
+                Button(Child(pause.gameObject, "wdContinueButton"), pause, "ContinueButton");
+                Button(Child(pause.gameObject, "wdExitButton"), pause, "ExitButton");
                 pause.wdRetryOff = Child<UIWidget>(pause.gameObject, "wdRetryOff");
                 c.pnChallengeWin = FinishPanel(root, "pnChallengeWin_0", c, true, radarRow, sprintRow);
                 c.pnChallengeLose = FinishPanel(root, "pnChallengeLose_0", c, false, radarRow, sprintRow);
@@ -399,6 +411,8 @@ public static partial class GameScenes
             finish.isPnWin = win;
             finish.lbScore = Child<UILabel>(go, "lbScore");
             finish.wdRetryOn = Child<UIWidget>(go, "wdRetryOn");
+            Button(finish.wdRetryOn.gameObject, finish, "Retry");
+            Button(Child(go, "wdExitButton"), finish, "ExitChallenge");
             finish.wdRetryOff = Child<UIWidget>(go, "wdRetryOff");
             finish.lbMaxScore = Child<UILabel>(go, "lbMaxScore");
             finish.lbTargetScore = Child<UILabel>(go, "lbTargetScore");

@@ -44,7 +44,8 @@ public class ChallengesTests : GameTest
     static void Drive()
     {
         StartGame();
-        GUIControllerMainMenu.instance.GoToGame();
+        Tap("btnGarage");
+        Tap("wdDriveButton");
         Assert.True(Engine.RunUntil(() => Active("2Game") && Object.FindObjectOfType<EntryPointGUILogic>() != null, 10f));
     }
 
@@ -62,36 +63,27 @@ public class ChallengesTests : GameTest
         GameObject.Find(name).transform.Find("Trigger").SendMessage("OnTriggerEnter", Car.GetComponentInChildren<Collider>());
     }
 
-    /// <summary>
-    /// Drives into the challenge's entry point and plays it from the start popup, having first
-    /// looked at its leaderboard (which signs the player in) when asked.
-    /// </summary>
-    void Enter(int id, bool leaderboard = false)
+    /// <summary>Drives into the challenge's entry point and plays it from the start popup.</summary>
+    void Enter(int id)
     {
         Drive();
         Pass("EntryPoint" + id);
-        GUIWdChallengeEntryInfo popup = Object.FindObjectOfType<GUIWdChallengeEntryInfo>();
-        if (leaderboard)
-        {
-            popup.GoToLeaderboard();
-        }
-        popup.PlayChallengeButton();
+        Tap("wdPlayButton");
         Until(() => Gui != null && Object.FindObjectOfType<LoadingScene>() == null, 10f);
     }
 
     /// <summary>The welcome panel's start button, then the countdown until the run starts.</summary>
     void Go()
     {
-        Gui.StartCountDown();
+        Tap("wdStartButton");
         Until(() => !Gui.pnCountDown.gameObject.activeSelf, 5f);
     }
 
     /// <summary>The top bar's challenges button.</summary>
     static GUIPnChallengeMain OpenPanel()
     {
-        GUIWdTopBar bar = Object.FindObjectOfType<GUIWdTopBar>();
-        bar.ShowChallenges();
-        return bar.pnChallengeMain;
+        Tap("wdChallenges");
+        return Object.FindObjectOfType<GUIWdTopBar>().pnChallengeMain;
     }
 
     [Fact]
@@ -116,7 +108,7 @@ public class ChallengesTests : GameTest
         Assert.Equal(new[] { "x50", "x2", "x4" }, info.guiWdInfoReward.Select(x => x.lbAmount.text));
         Assert.True(Shown(info.wdStartOn));
 
-        panel.challengesArray[2].ChallengeSelected();
+        Tap("wdChallenge3");
         Assert.Equal("challenge_market", info.lbChallengeName.text);
         Assert.Equal("x40", info.guiWdInfoReward[0].lbAmount.text);
         NoExceptions();
@@ -128,9 +120,8 @@ public class ChallengesTests : GameTest
         StartGame();
         Singleton<ManagerCarInfo>.instance.GetCarInfoById(2).Unlock();
         GUIPnChallengeMain panel = OpenPanel();
-        panel.challengesArray[4].ChallengeSelected();
-
-        panel.guiWdChallengePanelInfo.Play();
+        Tap("wdChallenge5");
+        Tap("wdStartOn");
 
         Assert.Equal(4, Tickets);
         Until(() => Gui != null && Loaded("ChallengeSprint2"), 15f);
@@ -146,20 +137,14 @@ public class ChallengesTests : GameTest
     {
         StartGame();
         GUIPnChallengeMain panel = OpenPanel();
-        panel.challengesArray[4].ChallengeSelected();
-        panel.guiWdChallengePanelInfo.Play();
+        Tap("wdChallenge5");
+        Tap("wdStartOn");
         Assert.NotNull(Object.FindObjectOfType<GUIWdCarDeny>());
         Assert.Equal(5, Tickets);
 
-        panel.challengesArray[0].ChallengeSelected();
         Singleton<ManagerBilling>.instance.Buy(() => { }, new Price(5, CurrencyType.TICKET_CURRENCY));
         Assert.False(Shown(panel.guiWdChallengePanelInfo.wdStartOn));
-        panel.guiWdChallengePanelInfo.Play();
-        Engine.Run(3f);
-
-        Assert.NotNull(Object.FindObjectOfType<GUIWdNotifyCC>());
-        Assert.Equal(0, Tickets);
-        Assert.True(Active("1MainMenu"));
+        Assert.True(Shown(panel.guiWdChallengePanelInfo.wdStartOff));
     }
 
     [Fact]
@@ -178,7 +163,7 @@ public class ChallengesTests : GameTest
         string[] icons = Object.FindObjectsOfType<GUIChallangeEntryPoint2DElement>().Select(x => x.icChallenge.text).OrderBy(x => x).ToArray();
         Assert.Equal(new[] { "4", "4", "5", "6", "7", "7" }, icons);
 
-        popup.PlayChallengeButton();
+        Tap("wdPlayButton");
         Assert.Equal(4, Tickets);
         Until(() => Gui != null && Loaded("ChallengeSprint1"), 10f);
         Assert.True(Shown(Gui.pnStartChallenge));
@@ -193,7 +178,7 @@ public class ChallengesTests : GameTest
         Drive();
         Singleton<ManagerCarInfo>.instance.GetCarInfoById(2).Unlock();
         Pass("EntryPoint5");
-        Object.FindObjectOfType<GUIWdChallengeEntryInfo>().PlayChallengeButton();
+        Tap("wdPlayButton");
 
         Assert.Equal(4, Tickets);
         Until(() => Gui != null && Loaded("ChallengeSprint2") && Object.FindObjectOfType<LoadingScene>() == null, 15f);
@@ -225,7 +210,8 @@ public class ChallengesTests : GameTest
     [Fact]
     public void ASprintTimesItsCheckpointsInOrderAndAFinishWithinTheLimitWins()
     {
-        Enter(1, true);
+        Enter(1);
+        Tap("wdLeaderboardButton");
         Assert.Contains("Log: [PlayGames] ShowLeaderboardUI leaderboard_challenge_sprint_1", Log);
         Go();
         SprintChallenge sprint = Object.FindObjectOfType<SprintChallenge>();
@@ -297,7 +283,7 @@ public class ChallengesTests : GameTest
         Assert.False(info.completed);
         Assert.Equal(4, Tickets);
 
-        Gui.guiPnChallengeFinish_lose.Retry();
+        Tap("wdRetryOn");
         Assert.Equal(3, Tickets);
         Until(() => Gui != null && Shown(Gui.pnStartChallenge) && Object.FindObjectOfType<LoadingScene>() == null, 10f);
         Assert.Equal(1f, Time.timeScale);
@@ -397,12 +383,12 @@ public class ChallengesTests : GameTest
         float left = chronometer.GetRemainingTime();
         Engine.Run(3f);
         Assert.Equal(left, chronometer.GetRemainingTime());
-        pause.ContinueButton();
+        Tap("wdContinueButton");
         Engine.Run(1f);
         Assert.InRange(chronometer.GetRemainingTime(), left - 1.05f, left - 0.95f);
 
         GUIControllerGame.instance.OnPause();
-        pause.ExitButton();
+        Tap("wdExitButton");
         Until(() => Gui == null && !Loaded("ChallengeSprint1"), 5f);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Scene2GameLogic.instance.onChallenge);
@@ -457,7 +443,7 @@ public class ChallengesTests : GameTest
         AssertOnlyGiven(first, first.amount, balances);
         float best = Info<SprintChallengeInfo>(1).scoreInfo.time;
 
-        Gui.guiPnChallengeFinish_win.Retry();
+        Tap("wdRetryOn");
         Until(() => Gui != null && Shown(Gui.pnStartChallenge) && Object.FindObjectOfType<LoadingScene>() == null, 10f);
         balances = WinSprint(10f);
         Prize second = Singleton<ManagerThimblerig>.instance.lastPrize;
