@@ -219,7 +219,10 @@ public static partial class GameScenes
             logic.GUIChallengeEntry = info;
             info.wdChallengeEntryInfo = Hidden<UIWidget>(popup, "wdChallengeEntryInfo");
             GameObject panel = info.wdChallengeEntryInfo.gameObject;
-            panel.AddComponent<TweenAlpha>().enabled = false;
+            TweenAlpha fade = panel.AddComponent<TweenAlpha>();
+            fade.from = 0f;
+            fade.enabled = false;
+            fade.onFinished.Add(new EventDelegate(info, "StartChallengePanelInactive"));
             info.lbChallengeName = Child<UILabel>(panel, "lbChallengeName");
             info.lbTicketsAmount = Child<UILabel>(panel, "lbTicketsAmount");
             info.icTickets = Child<UILabel>(panel, "icTickets");

@@ -57,10 +57,10 @@ public class ChallengesTests : GameTest
         Time.timeScale = 1f;
     }
 
-    /// <summary>The car drives through the named object's trigger.</summary>
-    static void Pass(string name)
+    /// <summary>The car drives into the named object's trigger (or, with OnTriggerExit, out of it).</summary>
+    static void Pass(string name, string message = "OnTriggerEnter")
     {
-        GameObject.Find(name).transform.Find("Trigger").SendMessage("OnTriggerEnter", Car.GetComponentInChildren<Collider>());
+        GameObject.Find(name).transform.Find("Trigger").SendMessage(message, Car.GetComponentInChildren<Collider>());
     }
 
     /// <summary>Drives into the challenge's entry point and plays it from the start popup.</summary>
@@ -162,7 +162,10 @@ public class ChallengesTests : GameTest
         Assert.Equal("events_best_time", Object.FindObjectOfType<EntryPointGUILogic>().lbMaxScore.text);
         string[] icons = Object.FindObjectsOfType<GUIChallangeEntryPoint2DElement>().Select(x => x.icChallenge.text).OrderBy(x => x).ToArray();
         Assert.Equal(new[] { "4", "4", "5", "6", "7", "7" }, icons);
+        Pass("EntryPoint1", "OnTriggerExit");
+        Assert.False(Shown(popup.wdChallengeEntryInfo));
 
+        Pass("EntryPoint1");
         Tap("wdPlayButton");
         Assert.Equal(4, Tickets);
         Until(() => Gui != null && Loaded("ChallengeSprint1"), 10f);
