@@ -89,6 +89,13 @@ public static partial class GameScenes
             return go;
         }
 
+        /// <summary>Puts a free-drive-only object of the game scene on the list of what a challenge turns off.</summary>
+        public static void OffDuringChallenges(GameObject go)
+        {
+            Scene2GameLogic logic = Scene2GameLogic.instance;
+            logic.AditiveScenesIfNotChallengeMode = new List<GameObject>(logic.AditiveScenesIfNotChallengeMode) { go }.ToArray();
+        }
+
         static T Hidden<T>(GameObject parent, string name) where T : Component
         {
             GameObject go = Child(parent, name);

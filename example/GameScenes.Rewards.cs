@@ -63,6 +63,7 @@ public static partial class GameScenes
                 spawner.bit.body = UIChild(spawner.blueprintObject, "body");
                 spawner.bit.myCollider = spawner.blueprintObject.AddComponent<BoxCollider>();
                 spawner.bit.myCollider.isTrigger = true;
+                Challenges.OffDuringChallenges(spawner.gameObject);
             }
             foreach (BulleyeInfo info in Singleton<EconomyManager>.instance.bulleyesDAO.bullEyes)
             {
@@ -76,6 +77,7 @@ public static partial class GameScenes
                 target.BronzeBulleye = UIChild(target.body, "Bronze");
                 target.SilverBulleye = UIChild(target.body, "Silver");
                 target.GoldBulleye = UIChild(target.body, "Gold");
+                Challenges.OffDuringChallenges(spawner.gameObject);
             }
 
             GUIBluePrintController panel = UIChild<GUIBluePrintController>(uiRoot, "pnBluePrint");

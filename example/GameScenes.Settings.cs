@@ -276,6 +276,7 @@ public static partial class GameScenes
                 entryPoint.photoInfo = new PhotoInfo { id = id };
                 entryPoint.entryInfo = entryInfo;
                 spot.SetActive(true);
+                Challenges.OffDuringChallenges(spot);
             }
             entryInfo.spButtonPlay.gameObject.AddComponent<UIButtonActivate>().target = PhotoPanel(uiRoot);
         }

@@ -398,18 +398,20 @@ public class ChallengesTests : GameTest
         Assert.False(Singleton<ManagerPlayerPrefs>.instance.isInChallengeMode);
         Assert.Equal(GameScenes.Challenges.Entries[0].position, Car.transform.position);
         Assert.True(GameObject.Find("EntryPoint1").transform.Find("Visuals").gameObject.activeSelf);
+        Assert.All(Scene2GameLogic.instance.AditiveScenesIfNotChallengeMode, x => Assert.True(x.activeSelf));
         Assert.Equal(4, Tickets);
         NoExceptions();
     }
 
     [Fact]
-    public void DuringAChallengeAnotherEntryPointOffersNothing()
+    public void DuringAChallengeAnotherEntryPointOffersNothingAndTheFreeDriveObjectsAreOff()
     {
         Enter(1);
         Go();
         Pass("EntryPoint2");
         Assert.False(Shown(Object.FindObjectOfType<GUIWdChallengeEntryInfo>().wdChallengeEntryInfo));
         Assert.Equal(4, Tickets);
+        Assert.Equal((0, 0, 0), (Object.FindObjectsOfType<BluePrintSpawner>().Length, Object.FindObjectsOfType<BulleEyeSpawner>().Length, Object.FindObjectsOfType<PhotoEntryPointBehaviour>().Length));
     }
 
     /// <summary>Runs the sprint through its checkpoints, each after the given seconds; the balances of its prizes' currencies before and after.</summary>
