@@ -91,6 +91,13 @@ public static partial class GameScenes
             return go;
         }
 
+        /// <summary>Puts a free-drive-only object of the game scene on the list of what a challenge turns off.</summary>
+        public static void OffDuringChallenges(GameObject go)
+        {
+            Scene2GameLogic logic = Scene2GameLogic.instance;
+            logic.AditiveScenesIfNotChallengeMode = new List<GameObject>(logic.AditiveScenesIfNotChallengeMode) { go }.ToArray();
+        }
+
         static T Hidden<T>(GameObject parent, string name) where T : Component
         {
             GameObject go = Child(parent, name);
@@ -183,7 +190,8 @@ public static partial class GameScenes
 
         /// <summary>
         /// The entry points of the world, each with its trigger and its map icon, the controller that
-        /// loads a challenge, and the start popup under the game's UI.
+        /// loads a challenge, and the start popup under the game's UI with its play, cancel and
+        /// leaderboard buttons.
         /// </summary>
         public static void BuildEntryPoints()
         {
@@ -220,13 +228,19 @@ public static partial class GameScenes
             logic.GUIChallengeEntry = info;
             info.wdChallengeEntryInfo = Hidden<UIWidget>(popup, "wdChallengeEntryInfo");
             GameObject panel = info.wdChallengeEntryInfo.gameObject;
-            panel.AddComponent<TweenAlpha>().enabled = false;
+            TweenAlpha fade = panel.AddComponent<TweenAlpha>();
+            fade.from = 0f;
+            fade.enabled = false;
+            fade.onFinished.Add(new EventDelegate(info, "StartChallengePanelInactive"));
             info.lbChallengeName = Child<UILabel>(panel, "lbChallengeName");
             info.lbTicketsAmount = Child<UILabel>(panel, "lbTicketsAmount");
             info.icTickets = Child<UILabel>(panel, "icTickets");
             info.lbBestScore = Child<UILabel>(panel, "lbBestScore");
             info.lbMaxScoreTitle = Child<UILabel>(panel, "lbMaxScoreTitle");
             info.guiWdInfoReward = Rewards(panel);
+            Button(Child(panel, "wdPlayButton"), info, "PlayChallengeButton");
+            Button(Child(panel, "wdCancelButton"), info, "CloseChallengeButton");
+            Button(Child(panel, "wdLeaderboardButton"), info, "ShowCurrentLeaderBoards");
             popup.SetActive(true);
             root.SetActive(true);
         }
@@ -248,8 +262,8 @@ public static partial class GameScenes
 
         /// <summary>
         /// The challenge panel of the menus (GUIWdTopBar.pnChallengeMain): tickets with their timer,
-        /// the rotation's timer, one row per challenge of the rotation and the selected one's details.
-        /// It starts hidden.
+        /// the rotation's timer, one row per challenge of the rotation (a tap selects it) and the selected
+        /// one's details with its start button. It starts hidden.
         /// </summary>
         public static GUIPnChallengeMain ChallengePanel(GameObject parent)
         {
@@ -270,6 +284,7 @@ public static partial class GameScenes
             info.lbChallengeName = Child<UILabel>(info.gameObject, "lbChallengeName");
             info.lbScore = Child<UILabel>(info.gameObject, "lbScore");
             info.wdStartOn = Child<UIWidget>(info.gameObject, "wdStartOn");
+            Button(info.wdStartOn.gameObject, info, "Play");
             info.wdStartOff = Child<UIWidget>(info.gameObject, "wdStartOff");
             info.guiWdInfoReward = Rewards(info.gameObject);
             main.guiWdChallengePanelInfo = info;
@@ -278,6 +293,7 @@ public static partial class GameScenes
             {
                 GUIWdChallengeMain row = Child<GUIWdChallengeMain>(body, "wdChallenge" + (i + 1));
                 row.guiPnChallengeMain = main;
+                Button(row.gameObject, row, "ChallengeSelected");
                 row.lbChallengeName = Child<UILabel>(row.gameObject, "lbChallengeName");
                 row.icChallenge = Child<UILabel>(row.gameObject, "icChallenge");
                 row.spBackground = Child<UISprite>(row.gameObject, "spBackground");
@@ -298,8 +314,8 @@ public static partial class GameScenes
         }
 
         /// <summary>
-        /// The challenge GUI prefab, one for every kind: welcome, countdown, pause, win and lose
-        /// panels, and the HUD of each kind.
+        /// The challenge GUI prefab, one for every kind: welcome (start, garage, leaderboard), countdown,
+        /// pause (continue, retry, exit), win and lose (retry, exit) panels, and the HUD of each kind.
         /// </summary>
         public static GameObject ChallengeGUI()
         {
@@ -336,6 +352,9 @@ public static partial class GameScenes
                 GUI_ChallengeController c = root.AddComponent<GUI_ChallengeController>();
                 c.pnStartChallenge = Child<UIPanel>(root, "pnStartChallenge");
                 c.pnStartChallenge.gameObject.AddComponent<GUIPnStartChallenge>();
+                Button(Child(c.pnStartChallenge.gameObject, "wdStartButton"), c, "StartCountDown");
+                Button(Child(c.pnStartChallenge.gameObject, "wdGarageButton"), c, "GoToGarage");
+                Button(Child(c.pnStartChallenge.gameObject, "wdLeaderboardButton"), c, "GoToLeaderboard");
                 c.pnCountDown = Hidden<UIPanel>(root, "pnCountDown");
                 Gui_ChallengeCountDown countDown = c.pnCountDown.gameObject.AddComponent<Gui_ChallengeCountDown>();
                 countDown.countDownLabel = Child<UILabel>(c.pnCountDown.gameObject, "lbCountDown");
@@ -345,6 +364,9 @@ public static partial class GameScenes
                 pause.guiChallenge = c;
                 pause.gUI_ChallengeController = c;
                 pause.wdRetryOn = Child<UIWidget>(pause.gameObject, "wdRetryOn");
+                Button(pause.wdRetryOn.gameObject, pause, "RetryButtonBeforeFinish");
+                Button(Child(pause.gameObject, "wdContinueButton"), pause, "ContinueButton");
+                Button(Child(pause.gameObject, "wdExitButton"), pause, "ExitButton");
                 pause.wdRetryOff = Child<UIWidget>(pause.gameObject, "wdRetryOff");
                 c.pnChallengeWin = FinishPanel(root, "pnChallengeWin_0", c, true, radarRow, sprintRow);
                 c.pnChallengeLose = FinishPanel(root, "pnChallengeLose_0", c, false, radarRow, sprintRow);
@@ -401,6 +423,8 @@ public static partial class GameScenes
             finish.isPnWin = win;
             finish.lbScore = Child<UILabel>(go, "lbScore");
             finish.wdRetryOn = Child<UIWidget>(go, "wdRetryOn");
+            Button(finish.wdRetryOn.gameObject, finish, "Retry");
+            Button(Child(go, "wdExitButton"), finish, "ExitChallenge");
             finish.wdRetryOff = Child<UIWidget>(go, "wdRetryOff");
             finish.lbMaxScore = Child<UILabel>(go, "lbMaxScore");
             finish.lbTargetScore = Child<UILabel>(go, "lbTargetScore");
