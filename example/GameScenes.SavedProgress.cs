@@ -16,10 +16,18 @@ public static partial class GameScenes
         prefs.wdOverriteData = SavedProgressPrefabs.Popup<GUIWdOverrideCloudData>("wdOverrideCloudData", (w, go) =>
         {
             w.lblMessageInfo = SavedProgressPrefabs.Child<UILabel>(go, "lbMessage");
-            w.lblButtonInfo = SavedProgressPrefabs.Child<UILabel>(go, "lbButton");
+            w.lblButtonInfo = SavedProgressPrefabs.Child<UILabel>(SavedProgressPrefabs.Button(go, "btnOverrideDataFromCloud", w, "OverrideDataFromCloud"), "lbButton");
         });
-        prefs.wdLoginCanceled = SavedProgressPrefabs.Popup<GUIWdLoginCanceled>("wdLoginCanceled", null);
-        prefs.wdCloudConflictBetweenAccounts = SavedProgressPrefabs.Popup<GUIWdCloudConflictBetweenUser>("wdCloudConflictBetweenUser", null);
+        prefs.wdLoginCanceled = SavedProgressPrefabs.Popup<GUIWdLoginCanceled>("wdLoginCanceled", (w, go) =>
+        {
+            SavedProgressPrefabs.Button(go, "btnLoginToGoogleServices", w, "LoginToGoogleServices");
+            SavedProgressPrefabs.Button(go, "btnContinueAnyway", w, "ContinueAnyway");
+        });
+        prefs.wdCloudConflictBetweenAccounts = SavedProgressPrefabs.Popup<GUIWdCloudConflictBetweenUser>("wdCloudConflictBetweenUser", (w, go) =>
+        {
+            SavedProgressPrefabs.Button(go, "btnChooseLocal", w, "ChooseLocal");
+            SavedProgressPrefabs.Button(go, "btnChooseCloud", w, "ChooseCloud");
+        });
         managers.AddComponent<ManagerTime>().pnNoInternet = SavedProgressPrefabs.Popup<ClosePopUp>("pnNoInternet", (w, go) =>
             SavedProgressPrefabs.Child<UILabel>(go, "lbNoInternet").text = "No internet connection");
         managers.AddComponent<CloudManager>();
@@ -27,7 +35,10 @@ public static partial class GameScenes
         managers.AddComponent<AutoSave>();
     }
 
-    /// <summary>The popups of the saved progress, as prefabs, and the cloud-state marker.</summary>
+    /// <summary>
+    /// The popups of the saved progress, as prefabs, with their buttons (the conflict's choices and
+    /// accept, the override's confirmation, the sign-in retry and continue), and the cloud-state marker.
+    /// </summary>
     static class SavedProgressPrefabs
     {
         /// <summary>The saving and pending-save markers, hidden until a cloud save tells.</summary>
@@ -45,6 +56,10 @@ public static partial class GameScenes
             go.transform.SetParent(parent.transform);
             return go.AddComponent<T>();
         }
+
+        /// <summary>A child button of a popup, wired to the popup's handler.</summary>
+        public static GameObject Button(GameObject popup, string name, MonoBehaviour window, string method) =>
+            GameScenes.Button(Child<UIWidget>(popup, name).gameObject, window, method).gameObject;
 
         public static GameObject Popup<T>(string name, System.Action<T, GameObject> fill) where T : Component
         {
@@ -64,6 +79,9 @@ public static partial class GameScenes
                 w.currentData = Board(go, "wdCurrent");
                 w.cloudData = Board(go, "wdCloud");
                 w.btnAccept = Child<UIWidget>(go, "btnAccept");
+                GameScenes.Button(w.btnAccept.gameObject, w, "Accept");
+                Button(go, "btnChooseLocal", w, "ChooseLocal");
+                Button(go, "btnChooseCloud", w, "ChooseCloud");
             });
         }
 

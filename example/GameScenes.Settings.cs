@@ -242,7 +242,7 @@ public static partial class GameScenes
         /// <summary>
         /// What the game scene holds for photos, under its UI root: the HUD's free-view panel with
         /// its orbiting camera, the photo spots, the entry info a spot shows and the photo panel its
-        /// button opens (hidden until then).
+        /// button opens (hidden until then), with the panel's take, save, close and car-store buttons.
         /// </summary>
         public static void AddPhotoMode()
         {
@@ -305,6 +305,9 @@ public static partial class GameScenes
             GUIPhotoTrialController panel = go.AddComponent<GUIPhotoTrialController>();
             panel.wdTopBar = Child<UIWidget>(go, "wdTopBar");
             panel.wdPhotoButton = Child<UIWidget>(go, "wdPhotoButton");
+            Button(panel.wdPhotoButton.gameObject, panel, "TakeScreensShoot");
+            Button(Child(panel.wdTopBar.gameObject, "btnEndPhotoMode"), panel, "EndPhotoMode");
+            Button(Child(panel.wdTopBar.gameObject, "btnGoToCarStore"), panel, "GoToCarStore");
             panel.wdPhotoWindow = Child<UIWidget>(go, "wdPhotoWindow");
             panel.wdPhotoWindow.gameObject.SetActive(false);
             GUIWdPhotoWindow window = panel.wdPhotoWindow.gameObject.AddComponent<GUIWdPhotoWindow>();
@@ -312,6 +315,7 @@ public static partial class GameScenes
             window.wdAlreadyTaken = Child(window.gameObject, "wdAlreadyTaken");
             panel.wdAlreadyTaken = window.wdAlreadyTaken;
             panel.wdSaveButton = Child(window.gameObject, "wdSaveButton");
+            Button(panel.wdSaveButton, panel, "SaveScreensShoot");
             panel.spFondo = Child<UISprite>(go, "spFondo");
             panel.spBottomLine = Child<UISprite>(go, "spBottomLine");
             panel.lblTitle = Child<UILabel>(go, "lbTitle");

@@ -277,10 +277,9 @@ public class SavedProgressTests : GameTest
         Assert.Equal("First Phone", conflict.cloudData.lblDeviceName.text);
         Assert.Equal(SystemInfo.deviceName, conflict.currentData.lblDeviceName.text);
 
-        conflict.ChooseCloud();
-        conflict.Accept();
-        Engine.Frame();
-        Object.FindObjectOfType<GUIWdOverrideCloudData>().OverrideDataFromCloud();
+        Tap("btnChooseCloud");
+        Tap("btnAccept");
+        Tap("btnOverrideDataFromCloud");
         Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<AutoDestroySingleton>() != null, 5f));
         Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "1MainMenu", 10f));
 
@@ -296,11 +295,10 @@ public class SavedProgressTests : GameTest
     [Fact]
     public void ChoosingLocalOnAConflictOverwritesTheCloud()
     {
-        GUIWdCloudConflict conflict = ConflictOnASecondDevice(out _);
-        conflict.ChooseLocal();
-        conflict.Accept();
-        Engine.Frame();
-        Object.FindObjectOfType<GUIWdOverrideCloudData>().OverrideDataFromCloud();
+        ConflictOnASecondDevice(out _);
+        Tap("btnChooseLocal");
+        Tap("btnAccept");
+        Tap("btnOverrideDataFromCloud");
         Engine.Run(1f);
 
         PlayerPrefStore copy = CloudCopy();
@@ -339,17 +337,16 @@ public class SavedProgressTests : GameTest
         SocialManager.tutorialCompleted = true;
         Prefs.prefsData.idGooglePlay = "another_player";
         SignIn();
-        GUIWdCloudConflictBetweenUser choice = Object.FindObjectOfType<GUIWdCloudConflictBetweenUser>();
         Assert.False(Singleton<BackButton>.instance.enabled);
 
-        choice.ChooseLocal();
+        Tap("btnChooseLocal");
         Assert.True(Cloud.disableCloudByConflictUser);
         Assert.False(Cloud.CanSaveCloud());
         Assert.Null(CloudCopy());
 
         Cloud.disableCloudByConflictUser = false;
         Cloud.ShowConflictDifferentUser(null);
-        Object.FindObjectOfType<GUIWdCloudConflictBetweenUser>().ChooseCloud();
+        Tap("btnChooseCloud");
         Engine.Run(1f);
         Assert.Equal(PlayGamesLocalUser.LocalPlayerId, Prefs.prefsData.idGooglePlay);
         Assert.DoesNotContain(TutorialKey, Prefs.prefsData.keys);
@@ -365,11 +362,9 @@ public class SavedProgressTests : GameTest
 
         Assert.Equal("OFF", row.lbText.text);
         Assert.False(Cloud.canReadData);
-        GUIWdLoginCanceled canceled = Object.FindObjectOfType<GUIWdLoginCanceled>();
 
         PlayGamesPlatform.SignInSucceeds = true;
-        canceled.LoginToGoogleServices();
-        Engine.Frame();
+        Tap("btnLoginToGoogleServices");
         Assert.Null(Object.FindObjectOfType<GUIWdLoginCanceled>());
         Assert.Equal(PlayGamesLocalUser.LocalPlayerId, Prefs.prefsData.idGooglePlay);
         Assert.NotNull(CloudCopy());

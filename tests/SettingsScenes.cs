@@ -35,8 +35,12 @@ public static class SettingsScenes
     /// <summary>The path of the main menu top bar's settings panel, that its settings button opens.</summary>
     public const string SettingsPanel = "UIRootMainMenu/PersistentElements/wdTopBar/pnSettings/";
 
-    /// <summary>Opens the main menu's settings panel as its top-bar button does.</summary>
-    public static void OpenSettings() => GUIWdTopBar.instance.ShowSettings();
+    /// <summary>Taps the main menu top bar's settings button, that opens (or closes) its settings panel.</summary>
+    public static void OpenSettings()
+    {
+        GameObject.Find("UIRootMainMenu/PersistentElements/wdTopBar/wdSettings").SendMessage("OnClick");
+        Engine.Frame();
+    }
 
     /// <summary>The volume slider of a row of the settings panel, that the player drags.</summary>
     public static UISlider Slider(string row) => GameObject.Find(SettingsPanel + row + "/slVolume").GetComponent<UISlider>();

@@ -293,34 +293,31 @@ public class PhotoTests : GameTest
         Assert.Equal(8f, Vector3.Distance(orbit.position, Car.transform.position), 2);
     }
 
+    /// <summary>Drives into a spot, taps its entry's button and the photo panel's take button.</summary>
+    GUIPhotoTrialController TakePhotoAt(string id)
+    {
+        Spot(id).SendMessage("OnTriggerEnter", Car.GetComponentInChildren<Collider>());
+        Tap("UIRoot2Game/wdPhotoEntryInfo/spButtonPlay");
+        Tap("UIRoot2Game/pnPhotoTrial/wdPhotoButton");
+        Engine.Frames(3);
+        return Ui<GUIPhotoTrialController>("pnPhotoTrial");
+    }
+
     [Fact]
     public void APhotoAtASpotCountsOnceAndIsSavedAsAPng()
     {
         int taken = 0;
         PhotoInfo.OnPhotoTaken += p => taken++;
-        PhotoEntryPointBehaviour spot = Spot("photo_tower");
-        spot.SendMessage("OnTriggerEnter", Car.GetComponentInChildren<Collider>());
-        Assert.True(Ui<GUIWdPhotoEntryInfo>("wdPhotoEntryInfo").icNotCompleted.gameObject.activeSelf);
-        Tap("UIRoot2Game/wdPhotoEntryInfo/spButtonPlay");
-        GUIPhotoTrialController panel = Ui<GUIPhotoTrialController>("pnPhotoTrial");
-        Assert.True(panel.gameObject.activeSelf);
-
-        panel.TakeScreensShoot();
-        Engine.Frames(4);
+        GUIPhotoTrialController panel = TakePhotoAt("photo_tower");
         Assert.True(Ui<GUIWdPhotoWindow>("pnPhotoTrial/wdPhotoWindow").wdNewPhoto.activeSelf);
-        panel.TakeScreensShoot();
-        Engine.Frames(4);
-
-        Assert.True(Ui<GUIWdPhotoWindow>("pnPhotoTrial/wdPhotoWindow").wdAlreadyTaken.activeSelf);
-        Assert.Equal(1, taken);
         Assert.Equal(1, Photos.PhotosCompleted());
         Assert.True(Photos.GetPhotoById("photo_tower").completed);
         Assert.Equal(new Vector2(1280f, 720f), new Vector2(panel.screenshotLogic.screenShootDummy.mainTexture.width, panel.screenshotLogic.screenShootDummy.mainTexture.height));
 
         string folder = panel.screenshotLogic.pathFolderName();
         string[] before = System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder) : new string[0];
-        panel.SaveScreensShoot();
-        Engine.Frames(2);
+        Tap("UIRoot2Game/pnPhotoTrial/wdPhotoWindow/wdSaveButton");
+        Engine.Frame();
         string[] saved = System.IO.Directory.GetFiles(folder, "screen_1280x720_*.png").Except(before).ToArray();
         try
         {
@@ -336,8 +333,12 @@ public class PhotoTests : GameTest
                 System.IO.Directory.Delete(folder);
             }
         }
+        Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<LoadingScene>() != null, 5f));
         Assert.True(Engine.RunUntil(() => Car != null && Object.FindObjectOfType<LoadingScene>() == null, 10f));
-        Assert.True(Spot("photo_tower").photoInfo.completed);
+        TakePhotoAt("photo_tower");
+        Assert.True(Ui<GUIWdPhotoWindow>("pnPhotoTrial/wdPhotoWindow").wdAlreadyTaken.activeSelf);
+        Assert.True(Ui<GUIWdPhotoEntryInfo>("wdPhotoEntryInfo").icCompleted.gameObject.activeSelf);
+        Assert.Equal(1, taken);
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 
@@ -360,7 +361,8 @@ public class PhotoTests : GameTest
 
         Assert.True(Photos.GetPhotoById(daily.photoInfo.id).completed);
         Assert.DoesNotContain(Photos.photoInfos, p => p.visitToday || p.isDailyMission);
-        GUIControllerMainMenu.instance.GoToGame();
+        Tap("btnGarage");
+        Tap("UIRootMainMenu/Camera/Garage/wdDriveButton");
         Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<PhotoEntryPointBehaviour>().Length > 0, 10f));
         Assert.Single(Photos.photoInfos, p => p.isDailyMission);
     }
