@@ -111,7 +111,8 @@ public static partial class GameScenes
         /// The settings widgets, added into a settings panel with their buttons wired: the quality,
         /// units, car camera and drive control rows, the tilt calibration row with its popup, the
         /// cloud, leaderboards and restore purchases rows, the language and notifications buttons
-        /// (with the confirmation to turn them off) and a volume slider and mute button per group.
+        /// (with the confirmation to turn them off) and a volume slider and mute button per group
+        /// (its muted sprite hidden, as every group starts unmuted).
         /// </summary>
         public static void Widgets(GameObject panel)
         {
@@ -188,6 +189,7 @@ public static partial class GameScenes
                 MuteGroupButton mute = Child<MuteGroupButton>(row, "btnMute");
                 mute.audioGroup = group;
                 mute.mutedSprite = Child<UISprite>(mute.gameObject, "spMuted");
+                mute.mutedSprite.gameObject.SetActive(false);
                 mute.unmutedSprite = Child<UISprite>(mute.gameObject, "spUnmuted");
                 Button(mute.gameObject, mute, "SetMute");
                 UISlider slider = Child<UISlider>(row, "slVolume");

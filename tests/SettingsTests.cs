@@ -76,6 +76,7 @@ public class AudioTests : GameTest
     {
         const string mute = SettingsPanel + "wdFX/btnMute";
         OpenSettings();
+        Assert.Null(GameObject.Find(mute + "/spMuted"));
         Tap(mute);
         Assert.Equal(ManagerAudio.MINIMUN_VOL, MixerDb(ManagerAudio.FX_VOLUME));
         Assert.Null(GameObject.Find(mute + "/spUnmuted"));
