@@ -111,7 +111,8 @@ public static partial class GameScenes
         /// The settings widgets, added into a settings panel with their buttons wired: the quality,
         /// units, car camera and drive control rows, the tilt calibration row with its popup, the
         /// cloud, leaderboards and restore purchases rows, the language and notifications buttons
-        /// (with the confirmation to turn them off) and a volume slider and mute button per group.
+        /// (with the confirmation to turn them off) and a volume slider and mute button per group
+        /// (its muted sprite hidden, as every group starts unmuted).
         /// </summary>
         public static void Widgets(GameObject panel)
         {
@@ -188,6 +189,7 @@ public static partial class GameScenes
                 MuteGroupButton mute = Child<MuteGroupButton>(row, "btnMute");
                 mute.audioGroup = group;
                 mute.mutedSprite = Child<UISprite>(mute.gameObject, "spMuted");
+                mute.mutedSprite.gameObject.SetActive(false);
                 mute.unmutedSprite = Child<UISprite>(mute.gameObject, "spUnmuted");
                 Button(mute.gameObject, mute, "SetMute");
                 UISlider slider = Child<UISlider>(row, "slVolume");
@@ -242,7 +244,7 @@ public static partial class GameScenes
         /// <summary>
         /// What the game scene holds for photos, under its UI root: the HUD's free-view panel with
         /// its orbiting camera, the photo spots, the entry info a spot shows and the photo panel its
-        /// button opens (hidden until then).
+        /// button opens (hidden until then), with the panel's take, save, close and car-store buttons.
         /// </summary>
         public static void AddPhotoMode()
         {
@@ -306,6 +308,9 @@ public static partial class GameScenes
             GUIPhotoTrialController panel = go.AddComponent<GUIPhotoTrialController>();
             panel.wdTopBar = Child<UIWidget>(go, "wdTopBar");
             panel.wdPhotoButton = Child<UIWidget>(go, "wdPhotoButton");
+            Button(panel.wdPhotoButton.gameObject, panel, "TakeScreensShoot");
+            Button(Child(panel.wdTopBar.gameObject, "btnEndPhotoMode"), panel, "EndPhotoMode");
+            Button(Child(panel.wdTopBar.gameObject, "btnGoToCarStore"), panel, "GoToCarStore");
             panel.wdPhotoWindow = Child<UIWidget>(go, "wdPhotoWindow");
             panel.wdPhotoWindow.gameObject.SetActive(false);
             GUIWdPhotoWindow window = panel.wdPhotoWindow.gameObject.AddComponent<GUIWdPhotoWindow>();
@@ -313,6 +318,7 @@ public static partial class GameScenes
             window.wdAlreadyTaken = Child(window.gameObject, "wdAlreadyTaken");
             panel.wdAlreadyTaken = window.wdAlreadyTaken;
             panel.wdSaveButton = Child(window.gameObject, "wdSaveButton");
+            Button(panel.wdSaveButton, panel, "SaveScreensShoot");
             panel.spFondo = Child<UISprite>(go, "spFondo");
             panel.spBottomLine = Child<UISprite>(go, "spBottomLine");
             panel.lblTitle = Child<UILabel>(go, "lbTitle");
