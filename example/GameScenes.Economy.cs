@@ -24,7 +24,7 @@ public static partial class GameScenes
 
         ManagerBilling billing = managers.AddComponent<ManagerBilling>();
         billing.pnNotifyHC = Economy.NotifyHC();
-        billing.pnNotifyCC = Engine.BuildPrefab(() => new GameObject("pnNotifyCC", typeof(GUIWdNotifyCC)));
+        billing.pnNotifyCC = Economy.NotifyCC();
         billing.pnPurchaseFinish = Economy.PurchaseFinish(false);
         billing.pnPurchaseWrong = Economy.PurchaseFinish(true);
         managers.AddComponent<ManagerCreditStore>().pnCreditStore = Economy.CreditStorePanel();
@@ -36,7 +36,7 @@ public static partial class GameScenes
         ManagerAds ads = managers.AddComponent<ManagerAds>();
         ads.ironsource = managers.AddComponent<IronsourceAIM>();
         ads.customAdsController = managers.AddComponent<CustomAdsController>();
-        ads.customAdsController.pnCustomAds = Engine.BuildPrefab(() => new GameObject("pnCustomAds", typeof(GUIWdCustomAds)));
+        ads.customAdsController.pnCustomAds = Economy.CustomAds();
         managers.AddComponent<ManagerAdsChronometer>();
 
         AmazonRemoteConfiguration amazon = managers.AddComponent<AmazonRemoteConfiguration>();
@@ -76,10 +76,11 @@ public static partial class GameScenes
             button.spIcon = Widget<UISprite>(button.gameObject, "spIcon");
             button.lbAmount = Widget<UILabel>(button.gameObject, "lbAmount");
             button.lbPrice = Widget<UILabel>(button.gameObject, "lbPrice");
+            Button(button.gameObject, button, "Buy");
             return button;
         }
 
-        /// <summary>The not-enough-hard-currency popup, offering two packs.</summary>
+        /// <summary>The not-enough-hard-currency popup, offering two packs and a way to the store.</summary>
         public static GameObject NotifyHC()
         {
             return Engine.BuildPrefab(() =>
@@ -91,7 +92,31 @@ public static partial class GameScenes
                 popup.guiWdCreditStoreButton1.fromRecomendedPanel = true;
                 popup.guiWdCreditStoreButton2.fromRecomendedPanel = true;
                 popup.wdGoToStore = Widget<UIWidget>(popup.gameObject, "wdGoToStore");
+                Button(popup.wdGoToStore.gameObject, popup, "GoToCreditStore");
                 return popup.gameObject;
+            });
+        }
+
+        /// <summary>The not-enough-other-currency popup: to the roulette, or cancel.</summary>
+        public static GameObject NotifyCC()
+        {
+            return Engine.BuildPrefab(() =>
+            {
+                GUIWdNotifyCC popup = new GameObject("pnNotifyCC").AddComponent<GUIWdNotifyCC>();
+                Button(Widget<UIWidget>(popup.gameObject, "btnRoulette").gameObject, popup, "GoToRoulette");
+                Button(Widget<UIWidget>(popup.gameObject, "btnCancel").gameObject, popup, "Cancel");
+                return popup.gameObject;
+            });
+        }
+
+        /// <summary>The game's own ad, with its close button.</summary>
+        public static GameObject CustomAds()
+        {
+            return Engine.BuildPrefab(() =>
+            {
+                GUIWdCustomAds ad = new GameObject("pnCustomAds").AddComponent<GUIWdCustomAds>();
+                Button(Widget<UIWidget>(ad.gameObject, "btnClose").gameObject, ad, "Close");
+                return ad.gameObject;
             });
         }
 
@@ -107,7 +132,7 @@ public static partial class GameScenes
             });
         }
 
-        /// <summary>The credit store: the six gold packs and the gold for a video.</summary>
+        /// <summary>The credit store: the six gold packs, the gold for a video, the roulette and close buttons.</summary>
         public static GameObject CreditStorePanel()
         {
             return Engine.BuildPrefab(() =>
@@ -127,6 +152,8 @@ public static partial class GameScenes
                 video.lbNoVideoReason.gameObject.AddComponent<TweenColor>();
                 Button(video.wdClaimOn.gameObject, store, "GiveCreditsByAds");
                 Button(video.wdClainOf.gameObject, video, "NoVideoEffect");
+                Button(Widget<UIWidget>(store.gameObject, "btnRoulette").gameObject, store, "GoToRoulette");
+                Button(Widget<UIWidget>(store.gameObject, "btnClose").gameObject, store, "CloseCreditStorePopUp");
                 for (CreditStore pack = CreditStore.MINI_PACK; pack <= CreditStore.DEFINITIVE_PACK; pack++)
                 {
                     StoreButton(store.gameObject, pack);

@@ -66,7 +66,7 @@ public class EconomyTests : GameTest
         Assert.Equal("180", gold.text);
         Assert.Null(EconomyScenes.Popup("pnNotifyHC"));
 
-        GUIControllerMainMenu.instance.GoToGarage();
+        Tap("btnGarage");
         Billing.Give(CurrencyType.BLUE_PRINT_2, 1);
         Assert.Equal("1", GameObject.Find("wdBLUE_PRINT_2").GetComponent<GUIComponentInventoryEntry>().lbCurrencyAmount.text);
     }
@@ -83,8 +83,11 @@ public class EconomyTests : GameTest
         Assert.False(bought);
         Assert.Equal(1000, Gold);
         Assert.Null(EconomyScenes.Popup("pnNotifyHC"));
-        EconomyScenes.Popup("pnNotifyCC").GetComponent<GUIWdNotifyCC>().GoToRoulette();
-        Engine.Frame();
+        Tap("UIRootMainMenu/pnNotifyCC(Clone)/btnCancel");
+        Assert.Null(EconomyScenes.Popup("pnNotifyCC"));
+        Singleton<ManagerRoulette>.instance.CloseRoulette();
+        Billing.Buy(() => bought = true, new Price(2, CurrencyType.BLUE_PRINT_2));
+        Tap("UIRootMainMenu/pnNotifyCC(Clone)/btnRoulette");
         Assert.Null(EconomyScenes.Popup("pnNotifyCC"));
         Assert.True(Singleton<ManagerRoulette>.instance.rouletteIsOpen);
 
@@ -98,12 +101,11 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
-    public void FromTheNotEnoughGoldPopupTheStoreOpensAndTheBackKeyClosesIt()
+    public void TheStoreOpensFromTheNotEnoughGoldPopupAndClosesByTheBackKeyOrForTheRoulette()
     {
         StartGame();
         Billing.Buy(() => { }, new Price(100, CurrencyType.HARD_CURRENCY));
-        EconomyScenes.Popup("pnNotifyHC").GetComponent<GUIWdNotifyHC>().GoToCreditStore();
-        Engine.Frame();
+        Tap("UIRootMainMenu/pnNotifyHC(Clone)/wdGoToStore");
 
         GameObject store = Singleton<ManagerCreditStore>.instance.pnInstantiate;
         Assert.True(store.activeInHierarchy);
@@ -113,7 +115,15 @@ public class EconomyTests : GameTest
         Press(KeyCode.Escape);
         Assert.False(store.activeSelf);
         Assert.False(Billing.OpenFromNeedHard);
+
+        Singleton<ManagerRoulette>.instance.CloseRoulette();
+        EconomyScenes.OpenStore();
+        Tap(Store + "btnRoulette");
+        Assert.False(store.activeSelf);
+        Assert.True(Singleton<ManagerRoulette>.instance.rouletteIsOpen);
     }
+
+    const string Store = "UIRootMainMenu/pnCreditStore(Clone)/";
 
     [Fact]
     public void ARealMoneyPackIsRefusedByTheStoreAndThePopupSaysSo()
@@ -123,7 +133,7 @@ public class EconomyTests : GameTest
         Assert.Equal("1.200", button.lbAmount.text);
         Assert.Equal("1.99 EUR", button.lbPrice.text);
 
-        button.Buy();
+        Tap(Store + "btnSMALL_PACK");
 
         Assert.Equal(new[] { "com.aim.cars.small" }, AppStore.Purchases);
         Assert.Equal(0, Gold);
@@ -140,13 +150,14 @@ public class EconomyTests : GameTest
         GUIWdCreditStoreController store = EconomyScenes.OpenStore();
         Assert.True(store.lbNoAds.gameObject.activeSelf);
 
-        EconomyScenes.PackButton(CreditStore.MEDIUM_PACK).Buy();
+        Tap(Store + "btnMEDIUM_PACK");
 
         Assert.Equal(2500, Gold);
         Assert.Equal("2.500", EconomyScenes.Popup("pnPurchaseFinish").GetComponent<GUIWdPurchaseFinishController>().lbAmount.text);
         Assert.True(Billing.HasBuyAnyMarketItem);
         Assert.False(Singleton<AdsPlayerManager>.instance.haveBanners);
-        store.CloseCreditStorePopUp();
+        Tap(Store + "btnClose");
+        Assert.False(store.gameObject.activeSelf);
         EconomyScenes.OpenStore();
         Assert.False(store.lbNoAds.gameObject.activeSelf);
     }
@@ -214,7 +225,7 @@ public class EconomyTests : GameTest
         carOffers.ActiveCarOffers();
         Assert.Equal(14, carOffers.dataManager.carOfferSelected[0].carID);
         Assert.Equal(2, carOffers.dataManager.carOfferSelected.Count);
-        GUIControllerMainMenu.instance.GoToGarage();
+        Tap("btnGarage");
         GUIWdAvailableCarOffer badge = UnityEngine.Object.FindObjectOfType<GUIWdAvailableCarOffer>();
         Assert.True(badge.wdDiscount.gameObject.activeSelf);
         Tap("wdAvailableCarOffer");
@@ -251,7 +262,7 @@ public class EconomyTests : GameTest
 
     // ---- jobs 24 and 25: gold for a video, ads ----
 
-    const string VideoButton = "UIRootMainMenu/pnCreditStore(Clone)/wdVideoReward/wdVideoRewardButton";
+    const string ClaimVideo = Store + "wdVideoReward/wdVideoRewardButton/wdClaimOn";
 
     [Fact]
     public void GoldForAVideoIsGivenOnceTheVideoHasBeenWatched()
@@ -260,7 +271,7 @@ public class EconomyTests : GameTest
         GUIWdCreditStoreController store = EconomyScenes.OpenStore();
         Assert.Equal("50", store.wdVideoReward.GetComponentInChildren<GUIWdCreditStoreVideoRewards>().lbCoins.text);
 
-        Tap(VideoButton + "/wdClaimOn");
+        Tap(ClaimVideo);
         Assert.Equal(50, Gold);
         Assert.Equal(new[] { IronSourceAdUnits.REWARDED_VIDEO }, IronSource.ShownAds);
         Assert.False(store.wdVideoRewardCompleted.gameObject.activeSelf);
@@ -287,21 +298,18 @@ public class EconomyTests : GameTest
         GUIControllerMainMenu menu = GUIControllerMainMenu.instance;
         for (int i = 0; i < 2; i++)
         {
-            menu.GoToMainMenu();
-            menu.GoToGarage();
-            Assert.False(menu.isGarageEnable);
-            Engine.Frame();
+            OpenGarage();
+            Assert.Equal(i + 1, IronSource.ShownAds.Count);
             Assert.True(menu.isGarageEnable);
             Engine.Frame();
             PassTime(200);
         }
 
-        menu.GoToMainMenu();
-        menu.GoToGarage();
-        Engine.Frames(2);
+        OpenGarage();
+        Engine.Frame();
         Assert.Equal(new[] { IronSourceAdUnits.INTERSTITIAL, IronSourceAdUnits.INTERSTITIAL }, IronSource.ShownAds);
         Assert.False(menu.isGarageEnable);
-        EconomyScenes.Popup("pnCustomAds").GetComponent<GUIWdCustomAds>().Close();
+        Tap("UIRootMainMenu/pnCustomAds(Clone)/btnClose");
         Assert.True(menu.isGarageEnable);
     }
 
@@ -310,7 +318,8 @@ public class EconomyTests : GameTest
     {
         StartGame();
         Singleton<ManagerAds>.instance.mustShow = false;
-        EconomyScenes.OpenStore().GiveCreditsByAds();
+        EconomyScenes.OpenStore();
+        Tap(ClaimVideo);
         Assert.Equal(50, Gold);
         Assert.Empty(IronSource.ShownAds);
     }
@@ -366,7 +375,7 @@ public class EconomyTests : GameTest
         Assert.True(Singleton<ManagerAds>.instance.showBanner);
         Assert.True(IronSource.BannerVisible);
 
-        GUIControllerMainMenu.instance.GoToGarage();
+        Tap("btnGarage");
         Engine.Run(0.5f);
         Assert.False(IronSource.BannerVisible);
 
@@ -414,7 +423,8 @@ public class EconomyTests : GameTest
     public void InGameBannersShowOneAtATimeAndTheWaitingOnesFollow()
     {
         StartGame();
-        GUIControllerMainMenu.instance.GoToGame();
+        Tap("btnGarage");
+        Tap("UIRootMainMenu/Camera/Garage/wdDriveButton");
         Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<GUIWdHUD>() != null && UnityEngine.Object.FindObjectOfType<LoadingScene>() == null, 20f));
         GUIWdHUD hud = UnityEngine.Object.FindObjectOfType<GUIWdHUD>();
 
@@ -486,9 +496,16 @@ public class EconomyTests : GameTest
     static int RatePrompts() =>
         UIRootController.currentUIRoot.GetComponentsInChildren<ClosePopUp>().Count(p => p.name == "pnRateUs(Clone)");
 
+    /// <summary>Back to the menu and the garage's button, as the player enters the garage again.</summary>
+    static void OpenGarage()
+    {
+        GUIControllerMainMenu.instance.GoToMainMenu();
+        Tap("btnGarage");
+    }
+
     static void UpgradeFirstCar()
     {
-        GUIControllerMainMenu.instance.GoToGarage();
+        OpenGarage();
         Singleton<ManagerBilling>.instance.Give(CurrencyType.HARD_CURRENCY, 500);
         GUIControllerGarage.instance.pnCarProgress.IncreaseCarLevel();
     }
@@ -506,7 +523,7 @@ public class EconomyTests : GameTest
         Assert.Equal(0, RatePrompts());
         Restart();
         Singleton<ManagerCarInfo>.instance.GetCarInfoById(2, false).Unlock();
-        GUIControllerMainMenu.instance.GoToGarage();
+        OpenGarage();
         Engine.Run(2f);
         Assert.Equal(0, RatePrompts());
     }
@@ -522,17 +539,17 @@ public class EconomyTests : GameTest
         Tap("btnCloseRateUs");
         Tap("btnRemindMeLater");
         Assert.Equal(0, RatePrompts());
-        GUIControllerMainMenu.instance.GoToGarage();
+        OpenGarage();
         Engine.Run(2f);
         Assert.Equal(0, RatePrompts());
 
         PassTime(3 * 3600 + 60);
         Singleton<RemoteConfiguration>.instance.remoteConfigurationBO.rate_us_enable = false;
-        GUIControllerMainMenu.instance.GoToGarage();
+        OpenGarage();
         Engine.Run(2f);
         Assert.Equal(0, RatePrompts());
         Singleton<RemoteConfiguration>.instance.remoteConfigurationBO.rate_us_enable = true;
-        GUIControllerMainMenu.instance.GoToGarage();
+        OpenGarage();
         Engine.Run(2f);
         Assert.Equal(1, RatePrompts());
     }
@@ -544,8 +561,7 @@ public class EconomyTests : GameTest
         GUIControllerMainMenu menu = GUIControllerMainMenu.instance;
         GameObject exit = menu.pnPopUpCloseApplication.gameObject;
         Singleton<BackButton>.instance.Clear();
-        menu.GoToMainMenu();
-        menu.GoToGarage();
+        OpenGarage();
         Billing.Buy(() => { }, new Price(100, CurrencyType.HARD_CURRENCY));
 
         Press(KeyCode.Escape);
@@ -573,14 +589,13 @@ public class EconomyTests : GameTest
         ads.percentage_purchase = 0;
         PassTime(200);
         GUIControllerMainMenu menu = GUIControllerMainMenu.instance;
-        menu.GoToGarage();
+        Tap("btnGarage");
         Assert.True(menu.isGarageEnable);
 
         (ads.percentage_heyzap, ads.percentage_purchase) = (0, 100);
         PassTime(200);
         Application.internetReachability = NetworkReachability.NotReachable;
-        menu.GoToMainMenu();
-        menu.GoToGarage();
+        OpenGarage();
         Assert.True(menu.isGarageEnable);
     }
 
@@ -588,13 +603,13 @@ public class EconomyTests : GameTest
     public void AVideoThatFailedDoesNotBlockTheNextOne()
     {
         StartGame();
-        GUIWdCreditStoreController store = EconomyScenes.OpenStore();
+        EconomyScenes.OpenStore();
         IronSource.AdsFail = true;
-        store.GiveCreditsByAds();
-        Engine.Frames(2);
+        Tap(ClaimVideo);
         IronSource.AdsFail = false;
-        store.GiveCreditsByAds();
-        Engine.Frames(2);
+        Tap(Store + "btnClose");
+        EconomyScenes.OpenStore();
+        Tap(ClaimVideo);
         Assert.Equal(50, Gold);
     }
 
