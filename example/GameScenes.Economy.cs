@@ -185,8 +185,8 @@ public static partial class GameScenes
 
         /// <summary>
         /// The main menu's wallet and ad widgets: the balances on the top bar; on the menu the banner
-        /// and the interstitial; in the garage the banner hidden, the car-offer badge that shows the
-        /// offered car, and the blueprints inventory.
+        /// and the interstitial; in the garage the banner hidden, the car-offer badge whose discount
+        /// marker, shown while an offer runs, shows the offered car, and the blueprints inventory.
         /// </summary>
         public static void MainMenu(GUIControllerMainMenu mainMenu)
         {
@@ -199,7 +199,7 @@ public static partial class GameScenes
             Widget<GUIWdHideBanner>(mainMenu.Garage, "wdHideBanner").position = ScrenBannerPosition.MAIN;
             GUIWdAvailableCarOffer offer = Widget<GUIWdAvailableCarOffer>(mainMenu.Garage, "wdAvailableCarOffer");
             offer.wdDiscount = Widget<UIWidget>(offer.gameObject, "wdDiscount");
-            Button(offer.gameObject, offer, "CenterOfferElement");
+            Button(offer.wdDiscount.gameObject, offer, "CenterOfferElement");
             GameObject inventory = Widget<UIWidget>(mainMenu.Garage, "wdInventory").gameObject;
             for (CurrencyType bluePrint = CurrencyType.BLUE_PRINT_1; bluePrint <= CurrencyType.BLUE_PRINT_14; bluePrint++)
             {

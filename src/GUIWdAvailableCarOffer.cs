@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -98,21 +99,21 @@ public class GUIWdAvailableCarOffer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Null offer entries keep their previous lock and equality flags, since those fields are not
-	/// reset here.
+	/// A missing or null offer entry counts as neither locked nor the same car.
 	/// </summary>
 	private void CheckDiscountedCars()
 	{
+		car0IsLocked = car1IsLocked = areTheSame = false;
 		if(Singleton<ManagerCarDiscountOffer>.instance.dataManager.carOfferSelected[0] != null)
 		{
 			car0IsLocked = !Singleton<ManagerCarInfo>.instance.GetCarInfoById(Singleton<ManagerCarDiscountOffer>.instance.dataManager.carOfferSelected[0].carID, false).IsUnlock();
 		}
 
-		if(Singleton<ManagerCarDiscountOffer>.instance.dataManager.carOfferSelected[1] != null)
+		if(Singleton<ManagerCarDiscountOffer>.instance.dataManager.carOfferSelected.ElementAtOrDefault(1) != null)
 		{
 			car1IsLocked = !Singleton<ManagerCarInfo>.instance.GetCarInfoById(Singleton<ManagerCarDiscountOffer>.instance.dataManager.carOfferSelected[1].carID, false).IsUnlock();
 		}
-		if(Singleton<ManagerCarDiscountOffer>.instance.dataManager.carOfferSelected[0] != null && Singleton<ManagerCarDiscountOffer>.instance.dataManager.carOfferSelected[1] != null)
+		if(Singleton<ManagerCarDiscountOffer>.instance.dataManager.carOfferSelected[0] != null && Singleton<ManagerCarDiscountOffer>.instance.dataManager.carOfferSelected.ElementAtOrDefault(1) != null)
 		{
 			areTheSame = Singleton<ManagerCarDiscountOffer>.instance.dataManager.carOfferSelected[1].carID == Singleton<ManagerCarDiscountOffer>.instance.dataManager.carOfferSelected[0].carID;
 		}

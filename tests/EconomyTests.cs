@@ -227,13 +227,16 @@ public class EconomyTests : GameTest
         Assert.Equal(2, carOffers.dataManager.carOfferSelected.Count);
         Tap("btnGarage");
         GUIWdAvailableCarOffer badge = UnityEngine.Object.FindObjectOfType<GUIWdAvailableCarOffer>();
-        Assert.True(badge.wdDiscount.gameObject.activeSelf);
-        Tap("wdAvailableCarOffer");
+        Tap("wdDiscount");
         Assert.Equal(14, GUIControllerGarage.instance.GetSelectedCarInfo().ID);
 
         Billing.Give(CurrencyType.HARD_CURRENCY, 100000);
         carOffers.ActiveCarOffers();
         Assert.Equal(14, Assert.Single(carOffers.dataManager.carOfferSelected).carID);
+        Tap("wdDiscount");
+        Assert.Equal(14, GUIControllerGarage.instance.GetSelectedCarInfo().ID);
+        Assert.False(badge.wdDiscount.gameObject.activeSelf);
+        carOffers.ActiveCarOffers();
         Singleton<ManagerCarInfo>.instance.GetCarInfoById(14, false).Unlock();
         Assert.False(badge.wdDiscount.gameObject.activeSelf);
     }
