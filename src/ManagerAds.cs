@@ -146,7 +146,7 @@ public class ManagerAds : Singleton<ManagerAds>
                     }
                     else
                     {
-                        ironsource.ShowVideoReward(doSomethingOnClose);
+                        ShowRewardVideoForActions(ADS_TYPE_CONTROLLER.HEYZAP, doSomethingOnClose);
                     }
 
                     break;

@@ -596,10 +596,13 @@ public class EconomyTests : GameTest
         Assert.True(menu.isGarageEnable);
 
         (ads.percentage_heyzap, ads.percentage_purchase) = (0, 100);
-        PassTime(200);
-        Application.internetReachability = NetworkReachability.NotReachable;
-        OpenGarage();
-        Assert.True(menu.isGarageEnable);
+        foreach (NetworkReachability network in new[] { NetworkReachability.ReachableViaLocalAreaNetwork, NetworkReachability.NotReachable })
+        {
+            PassTime(200);
+            Application.internetReachability = network;
+            OpenGarage();
+            Assert.True(menu.isGarageEnable);
+        }
     }
 
     [Fact]
