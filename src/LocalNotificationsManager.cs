@@ -75,9 +75,6 @@ public class LocalNotificationsManager : Singleton<LocalNotificationsManager>
 			// Pausing schedules too, since the game may be killed while paused without OnDisable
 			// running.
 			Logger.Log(TAG, "OnApplicationPause generamos notificaciones por posible cierre forzado del juego");
-			// A bundle or a mission to claim may have come up since Load.
-			notificacionBundlesStarterLeft.mustShow 			= Singleton<ManagerBundle>.instance.data.isStarterPack;
-			notificacionMissionNotClaimed.mustShow = Singleton<MissionsManager>.instance.MissionReadyToClaim();
 			CreateNotifications();
 		}
 	}
@@ -85,6 +82,9 @@ public class LocalNotificationsManager : Singleton<LocalNotificationsManager>
     void CreateNotifications()
 	{
 		Logger.Log(TAG, "CreateNotifications");
+		// A bundle or a mission to claim may have come up since Load.
+		notificacionBundlesStarterLeft.mustShow 			= Singleton<ManagerBundle>.instance.data.isStarterPack;
+		notificacionMissionNotClaimed.mustShow = Singleton<MissionsManager>.instance.MissionReadyToClaim();
 		// With notifications off, this also clears anything already scheduled rather than just
 		// skipping.
 		if(!canCreateNotification)

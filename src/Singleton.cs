@@ -10,9 +10,9 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
 	public static T instance {
 		get {
-			// Set for this type once the application quits, so instance returns null while shutting
-			// down.
-			if( applicationIsQuitting && Application.isPlaying)
+			// Set for this type once the application quits; while shutting down, instance returns
+			// null once no instance of the type is left.
+			if( applicationIsQuitting && Application.isPlaying && FindObjectsOfType(typeof(T)).Length == 0)
 			{
 				Debug.LogWarning("<color=green>[Singleton]</color> Instance '"+ typeof(T) +
 					"' already destroyed on application quit."+

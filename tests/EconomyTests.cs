@@ -619,13 +619,23 @@ public class EconomyTests : GameTest
         Assert.Equal(50, Gold);
     }
 
-    [Fact]
-    public void AStarterBundleThatComesUpDuringPlayIsNotifiedOnPause()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AStarterBundleThatComesUpDuringPlayIsNotifiedOnPauseAndOnQuit(bool quit)
     {
         StartGame();
         PassTime(Singleton<IAPChronometer>.instance.chronoControllerWaiting.data.timeLeft + 60);
         Assert.True(Singleton<ManagerBundle>.instance.data.isStarterPack);
-        Engine.ApplicationPause(true);
+        if (quit)
+        {
+            Engine.ApplicationQuit();
+        }
+        else
+        {
+            Engine.ApplicationPause(true);
+        }
         Assert.Contains(NativeToolkit.ScheduledNotifications, n => n.id == DataNotifications.ID_STARTER_PACK_EXPIRED);
+        Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
     }
 }

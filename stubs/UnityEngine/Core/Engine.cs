@@ -112,7 +112,13 @@ namespace UnityEngine
 
         public static void ApplicationPause(bool paused) => world.Broadcast("OnApplicationPause", paused);
         public static void ApplicationFocus(bool focus) => world.Broadcast("OnApplicationFocus", focus);
-        public static void ApplicationQuit() => world.Broadcast("OnApplicationQuit", null);
+
+        /// <summary>Quits as the player does: OnApplicationQuit to every object, then every object goes, the last made first (OnDisable, OnDestroy).</summary>
+        public static void ApplicationQuit()
+        {
+            world.Broadcast("OnApplicationQuit", null);
+            world.DestroyAll();
+        }
     }
 
     internal sealed class World
@@ -421,6 +427,19 @@ namespace UnityEngine
             component.destroyed = true;
             go.components.Remove(component);
             version++;
+        }
+
+        internal void DestroyAll()
+        {
+            GameObject[] all = gameObjects.ToArray();
+            for (int i = all.Length - 1; i >= 0; i--)
+            {
+                GameObject go = all[i];
+                if (!go.IsAsset && go.m_Transform.m_Parent == null)
+                {
+                    DestroyNow(go);
+                }
+            }
         }
 
         internal void DropAll()
