@@ -91,9 +91,13 @@ public static partial class GameScenes
             return go;
         }
 
-        /// <summary>Puts a free-drive-only object of the game scene on the list of what a challenge turns off.</summary>
+        /// <summary>
+        /// Puts a free-drive-only object of the game scene on the list of what a challenge turns off.
+        /// The scene holds it off: the game turns it on when it is not heading into a challenge.
+        /// </summary>
         public static void OffDuringChallenges(GameObject go)
         {
+            go.SetActive(false);
             Scene2GameLogic logic = Scene2GameLogic.instance;
             logic.AditiveScenesIfNotChallengeMode = new List<GameObject>(logic.AditiveScenesIfNotChallengeMode) { go }.ToArray();
         }

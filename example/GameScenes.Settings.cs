@@ -277,7 +277,6 @@ public static partial class GameScenes
                 PhotoEntryPointBehaviour entryPoint = spot.AddComponent<PhotoEntryPointBehaviour>();
                 entryPoint.photoInfo = new PhotoInfo { id = id };
                 entryPoint.entryInfo = entryInfo;
-                spot.SetActive(true);
                 Challenges.OffDuringChallenges(spot);
             }
             entryInfo.spButtonPlay.gameObject.AddComponent<UIButtonActivate>().target = PhotoPanel(uiRoot);

@@ -126,6 +126,7 @@ public class ChallengesTests : GameTest
         Assert.Equal(4, Tickets);
         Until(() => Gui != null && Loaded("ChallengeSprint2"), 15f);
         Assert.Equal(2, Car.carID);
+        Assert.All(Scene2GameLogic.instance.AditiveScenesIfNotChallengeMode, x => Assert.False(x.activeSelf));
         Assert.Same(Info<SprintChallengeInfo>(5), Gui.challengeInfo);
         Assert.True(Shown(Gui.pnStartChallenge));
         Assert.Equal(GameScenes.Challenges.Entries[4].position, Singleton<ManagerCarLoader>.instance.lastPointInteractionable.position);
