@@ -140,9 +140,8 @@ public class CarsTests : GameTest
     public void TheDailyRewardsFinalCarIsShownInTheGarage()
     {
         StartGame();
-        Singleton<ManagerDailyReward>.instance.LaunchDailyReward();
-        Engine.Frame();
-        Object.FindObjectOfType<GUIPnDailyRewardController>().GoToFinalCar();
+        Tap("btnDailyRewards");
+        Tap("wdFinalReward");
         Assert.True(GUIControllerMainMenu.instance.isGarageEnable);
         AssertShown(14, true);
         Assert.True(GUIWdTopBar.instance.gameObject.activeSelf);
@@ -289,7 +288,7 @@ public class CarsTests : GameTest
         Assert.True(GachaController.instance.gameObject.activeInHierarchy);
         Assert.True(GUIWdTopBar.instance.wdGachaInactive.gameObject.activeSelf);
 
-        GachaController.instance.CloseGachaButton();
+        Tap("wdCloseButton");
         Assert.False(GachaController.instance.gameObject.activeInHierarchy);
         Assert.False(GUIWdTopBar.instance.wdGachaInactive.gameObject.activeSelf);
         Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));

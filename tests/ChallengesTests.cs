@@ -381,7 +381,7 @@ public class ChallengesTests : GameTest
         CountDownTimer chronometer = Object.FindObjectOfType<CountDownTimer>();
         GUIPnChallengePausePanel pause = Gui.pnChallengePause.GetComponent<GUIPnChallengePausePanel>();
 
-        GUIControllerGame.instance.OnPause();
+        Tap("wdPauseButton");
         Assert.True(Shown(pause));
         Assert.Equal(0f, Time.timeScale);
         float left = chronometer.GetRemainingTime();
@@ -391,7 +391,7 @@ public class ChallengesTests : GameTest
         Engine.Run(1f);
         Assert.InRange(chronometer.GetRemainingTime(), left - 1.05f, left - 0.95f);
 
-        GUIControllerGame.instance.OnPause();
+        Tap("wdPauseButton");
         Tap("wdExitButton");
         Until(() => Gui == null && !Loaded("ChallengeSprint1"), 5f);
         Assert.Equal(1f, Time.timeScale);

@@ -510,7 +510,7 @@ public class EconomyTests : GameTest
     {
         OpenGarage();
         Singleton<ManagerBilling>.instance.Give(CurrencyType.HARD_CURRENCY, 500);
-        GUIControllerGarage.instance.pnCarProgress.IncreaseCarLevel();
+        Tap("wdButtonPay");
     }
 
     [Fact]

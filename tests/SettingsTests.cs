@@ -379,12 +379,12 @@ public class DrivingAudioTests : GameTest
     [Fact]
     public void PausingMutesTheCarAndGameplaySoundsUntilTheGameContinues()
     {
-        GUIControllerGame.instance.OnPause();
+        Tap("wdPauseButton");
 
         Assert.Equal(ManagerAudio.MINIMUN_VOL, MixerDb(ManagerAudio.CAR_FX_VOLUME));
         Assert.Equal(ManagerAudio.MINIMUN_VOL, MixerDb(ManagerAudio.GAMEPLAY_FX_VOLUME));
         Assert.Equal(0f, MixerDb(ManagerAudio.MUSIC_VOLUME));
-        GUIControllerGame.instance.guiPnPause.Continue();
+        Tap("btnContinue");
         Assert.True(Engine.RunUntil(() => MixerDb(ManagerAudio.CAR_FX_VOLUME) == 0f && MixerDb(ManagerAudio.GAMEPLAY_FX_VOLUME) == 0f, 5f));
     }
 
@@ -392,9 +392,8 @@ public class DrivingAudioTests : GameTest
     public void TheEngineSoundFollowsThePedalAndTheRevs()
     {
         SoundController sound = Car.GetComponentInChildren<SoundController>();
-        DriveInput pedals = Object.FindObjectOfType<DriveInput>();
 
-        pedals.GasButtonPress();
+        Press("btnGas", true);
         Car.carRigidbody.velocity = Car.transform.forward * 6f;
         Engine.Run(0.3f);
         Assert.Equal(1f, sound.engineThrottleSource.volume);
@@ -402,7 +401,7 @@ public class DrivingAudioTests : GameTest
         Assert.Equal(sound.engine.engineCurrentPitch, sound.engineThrottleSource.pitch);
         Assert.True(sound.engineThrottleSource.pitch > 0.5f);
 
-        pedals.GasButtonRelease();
+        Press("btnGas", false);
         Engine.Run(0.5f);
         Assert.InRange(sound.engineThrottleSource.volume, 0.1f, 0.3f);
         Assert.InRange(sound.engineNoThrottleSource.volume, 0.1f, 0.3f);
