@@ -79,17 +79,9 @@ public static partial class GameScenes
         /// <summary>Points of a search target; a trap takes as many away.</summary>
         public const float TargetScore = 20f;
 
-        public static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            return Child(parent, name).AddComponent<T>();
-        }
+        public static T Child<T>(GameObject parent, string name) where T : Component => CarsParts.Child<T>(parent, name);
 
-        public static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
-        }
+        public static GameObject Child(GameObject parent, string name) => CarsParts.Child(parent, name);
 
         /// <summary>
         /// Puts a free-drive-only object of the game scene on the list of what a challenge turns off.

@@ -54,17 +54,9 @@ public static partial class GameScenes
         /// <summary>The layer of the city's streaming zones, which the car's streamer looks for.</summary>
         public const string StreamingLayer = "Streaming";
 
-        public static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            return Child(parent, name).AddComponent<T>();
-        }
+        public static T Child<T>(GameObject parent, string name) where T : Component => CarsParts.Child<T>(parent, name);
 
-        public static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
-        }
+        public static GameObject Child(GameObject parent, string name) => CarsParts.Child(parent, name);
 
         /// <summary>Sets a private field as the inspector does.</summary>
         static void SetField(object target, string name, object value)
@@ -316,12 +308,7 @@ public static partial class GameScenes
         }
 
         /// <summary>A tween as the prefab holds it: stopped until the code plays it.</summary>
-        static T Tween<T>(GameObject go) where T : UITweener
-        {
-            T tween = go.AddComponent<T>();
-            tween.enabled = false;
-            return tween;
-        }
+        static T Tween<T>(GameObject go) where T : UITweener => RewardsParts.Tween<T>(go);
 
         /// <summary>
         /// The pause's top bar, the main menu's one on the persistent elements (so it stays while

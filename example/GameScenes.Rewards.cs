@@ -147,17 +147,9 @@ public static partial class GameScenes
             reward.lblToolkitCountReward = UIChild<UILabel>(reward.wdToolkit, "lblToolkitCountReward");
         }
 
-        public static GameObject UIChild(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
-        }
+        public static GameObject UIChild(GameObject parent, string name) => CarsParts.Child(parent, name);
 
-        public static T UIChild<T>(GameObject parent, string name) where T : Component
-        {
-            return UIChild(parent, name).AddComponent<T>();
-        }
+        public static T UIChild<T>(GameObject parent, string name) where T : Component => CarsParts.Child<T>(parent, name);
 
         /// <summary>A tween as the prefab holds it: stopped until the code plays it.</summary>
         public static T Tween<T>(GameObject go) where T : UITweener

@@ -41,14 +41,9 @@ public static partial class GameScenes
         public const float FreeViewTurnVelocity = 2000f;
         const string FreeViewInspector = "{\"zoomVelocity\":500,\"minimumFOV\":20,\"maximumFOV\":80,\"avoidWalls\":true,\"radius\":8}";
 
-        static T Child<T>(GameObject parent, string name) where T : Component => Child(parent, name).AddComponent<T>();
+        static T Child<T>(GameObject parent, string name) where T : Component => CarsParts.Child<T>(parent, name);
 
-        static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
-        }
+        static GameObject Child(GameObject parent, string name) => CarsParts.Child(parent, name);
 
         public static void AddPhotos(GameObject managers)
         {
