@@ -80,7 +80,7 @@ public static partial class GameScenes
             return button;
         }
 
-        /// <summary>The not-enough-hard-currency popup, offering two packs and a way to the store.</summary>
+        /// <summary>The not-enough-hard-currency popup, offering two packs, a way to the store and a close.</summary>
         public static GameObject NotifyHC()
         {
             return Engine.BuildPrefab(() =>
@@ -93,6 +93,7 @@ public static partial class GameScenes
                 popup.guiWdCreditStoreButton2.fromRecomendedPanel = true;
                 popup.wdGoToStore = Widget<UIWidget>(popup.gameObject, "wdGoToStore");
                 Button(popup.wdGoToStore.gameObject, popup, "GoToCreditStore");
+                Button(Widget<UIWidget>(popup.gameObject, "btnClose").gameObject, popup, "Cancel");
                 return popup.gameObject;
             });
         }
@@ -128,6 +129,7 @@ public static partial class GameScenes
                 popup.wrong = wrong;
                 popup.spIcon = Widget<UISprite>(popup.gameObject, "spIcon");
                 popup.lbAmount = Widget<UILabel>(popup.gameObject, "lbAmount");
+                Button(Widget<UIWidget>(popup.gameObject, "btnClose").gameObject, popup, "Cancel");
                 return popup.gameObject;
             });
         }

@@ -281,7 +281,9 @@ public static partial class GameScenes
             controls.wdArrows = Child<UIWidget>(controls.gameObject, "wdArrows");
             foreach (string control in new[] { "Gas", "Brake", "HandBrake", "DirLeft", "DirRight" })
             {
-                UIEventTrigger trigger = Child<UIEventTrigger>(controls.wdArrows.gameObject, "btn" + control);
+                // The pedals sit beside the arrows and the steering wheel, so every steering mode has them.
+                GameObject parent = control.StartsWith("Dir") ? controls.wdArrows.gameObject : controls.gameObject;
+                UIEventTrigger trigger = Child<UIEventTrigger>(parent, "btn" + control);
                 trigger.onPress.Add(new EventDelegate(driveInput, control + "ButtonPress"));
                 trigger.onRelease.Add(new EventDelegate(driveInput, control + "ButtonRelease"));
             }
@@ -430,7 +432,7 @@ public static partial class GameScenes
 
         /// <summary>
         /// The full map: the map texture the player pans and zooms, its centre (target), the
-        /// player's blinking marker, the blips of the garages and the panel controller.
+        /// player's blinking marker, the blips of the garages, the panel controller and the close button.
         /// </summary>
         public static void BuildMap(POIsMap poisMap)
         {
@@ -449,6 +451,7 @@ public static partial class GameScenes
             map.mapTexture = RectChild(mapObject, "MapTexture", 2048f);
             map.mapTextureRectTransform = map.mapTexture;
             map.focusedPoint = RectChild(mapObject, "FocusedPoint", 1f).gameObject.AddComponent<Blip1>();
+            Button(Child<UIWidget>(canvas, "btnCloseMap").gameObject, map, "CloseMapFromRadar");
 
             GameObject me = RectChild(mapObject, "MyPosition", 32f).gameObject;
             me.AddComponent<Blip1>();

@@ -251,7 +251,7 @@ public static partial class GameScenes
         }
 
         /// <summary>
-        /// The roulette: five tiles on a clipped strip, the spin and claim buttons; the panel's opening
+        /// The roulette: five tiles on a clipped strip, the spin, stop and claim buttons; the panel's opening
         /// tween loads the prizes when it ends.
         /// </summary>
         internal static GameObject BuildRoulettePanel()
@@ -262,6 +262,7 @@ public static partial class GameScenes
             open.onFinished.Add(new EventDelegate(roulette, "LoadBasica"));
             GameObject bot = UIChild(go, "wdBotElements");
             Button(UIChild(bot, "wdSpinButton"), roulette, "TirarRuletaGratis");
+            Button(UIChild(bot, "wdStopButton"), roulette, "ParaRuleta");
             UIWidget claim = UIChild<UIWidget>(bot, "wdClaimElements");
             Button(claim.gameObject, roulette, "Claim");
             UIChild<UIWidget>(claim.gameObject, "wdVideoReward");

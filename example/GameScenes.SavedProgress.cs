@@ -17,6 +17,7 @@ public static partial class GameScenes
         {
             w.lblMessageInfo = SavedProgressPrefabs.Child<UILabel>(go, "lbMessage");
             w.lblButtonInfo = SavedProgressPrefabs.Child<UILabel>(SavedProgressPrefabs.Button(go, "btnOverrideDataFromCloud", w, "OverrideDataFromCloud"), "lbButton");
+            SavedProgressPrefabs.Button(go, "btnNotOverrideData", w, "NotOverrideData");
         });
         prefs.wdLoginCanceled = SavedProgressPrefabs.Popup<GUIWdLoginCanceled>("wdLoginCanceled", (w, go) =>
         {
@@ -29,7 +30,10 @@ public static partial class GameScenes
             SavedProgressPrefabs.Button(go, "btnChooseCloud", w, "ChooseCloud");
         });
         managers.AddComponent<ManagerTime>().pnNoInternet = SavedProgressPrefabs.Popup<ClosePopUp>("pnNoInternet", (w, go) =>
-            SavedProgressPrefabs.Child<UILabel>(go, "lbNoInternet").text = "No internet connection");
+        {
+            SavedProgressPrefabs.Child<UILabel>(go, "lbNoInternet").text = "No internet connection";
+            SavedProgressPrefabs.Button(go, "btnClose", w, "CloseThisPopUp");
+        });
         managers.AddComponent<CloudManager>();
         managers.AddComponent<ManagerSocial>();
         managers.AddComponent<AutoSave>();
@@ -37,7 +41,8 @@ public static partial class GameScenes
 
     /// <summary>
     /// The popups of the saved progress, as prefabs, with their buttons (the conflict's choices and
-    /// accept, the override's confirmation, the sign-in retry and continue), and the cloud-state marker.
+    /// accept, the override's confirmation and way back, the no-internet close, the sign-in retry and
+    /// continue), and the cloud-state marker.
     /// </summary>
     static class SavedProgressPrefabs
     {

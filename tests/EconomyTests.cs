@@ -98,6 +98,8 @@ public class EconomyTests : GameTest
         Assert.Equal(CreditStore.MEDIUM_PACK, popup.guiWdCreditStoreButton1.creditStore);
         Assert.Equal(CreditStore.BIG_PACK, popup.guiWdCreditStoreButton2.creditStore);
         Assert.Equal("2.500", popup.guiWdCreditStoreButton1.lbAmount.text);
+        Tap("UIRootMainMenu/pnNotifyHC(Clone)/btnClose");
+        Assert.Null(EconomyScenes.Popup("pnNotifyHC"));
     }
 
     [Fact]
@@ -140,6 +142,8 @@ public class EconomyTests : GameTest
         Assert.NotNull(EconomyScenes.Popup("pnPurchaseWrong"));
         Assert.Null(EconomyScenes.Popup("pnPurchaseFinish"));
         Assert.False(Billing.HasBuyAnyMarketItem);
+        Tap("UIRootMainMenu/pnPurchaseWrong(Clone)/btnClose");
+        Assert.Null(EconomyScenes.Popup("pnPurchaseWrong"));
     }
 
     [Fact]

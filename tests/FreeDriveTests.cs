@@ -93,6 +93,9 @@ public class FreeDriveTests : GameTest
         wheel.SendMessage("OnDrag", Vector2.zero);
         Engine.Frames(2);
         Assert.Equal(90f / wheel.wheelAngleMax, vehicle.steerInput, 3);
+        Press("btnGas", true);
+        Assert.Equal(1f, vehicle.accelInput);
+        Press("btnGas", false);
 
         Tap("wdPauseButton");
         settings.driveControl = DriveControl.ACCELEROMETER;
@@ -238,7 +241,7 @@ public class FreeDriveTests : GameTest
         Tap("btnMap");
         Assert.True(Engine.RunUntil(() => Loaded("MapAditive") && Object.FindObjectOfType<LoadingScene>() == null, 5f));
 
-        Object.FindObjectOfType<Minimap>().CloseMapFromRadar();
+        Tap("btnCloseMap");
         Engine.Frames(3);
         Press(KeyCode.Escape);
         Engine.Frames(3);

@@ -196,13 +196,13 @@ public class RewardsTests : GameTest
         return Object.FindObjectOfType<RouletteController>();
     }
 
-    static Prize SpinAndStop(RouletteController roulette)
+    static Prize SpinAndStop()
     {
         Prize taken = null;
         RouletteController.OnPrizeTaked += prize => taken = prize;
         Tap(RouletteButtons + "wdSpinButton");
         Engine.Run(2.5f);
-        roulette.ParaRuleta();
+        Tap(RouletteButtons + "wdStopButton");
         Assert.True(Engine.RunUntil(() => taken != null, 20f));
         return taken;
     }
@@ -216,7 +216,7 @@ public class RewardsTests : GameTest
         Prize prize = OnlyPrize(RouletteData.prizes, 1);
         int blueprints = Balance(prize.currencyType);
 
-        Assert.Same(prize, SpinAndStop(roulette));
+        Assert.Same(prize, SpinAndStop());
         GUIWdRouletteInfo winner = Array.Find(roulette.itemPrizes, tile => tile.spPieceBorderWin.gameObject.activeSelf);
         Assert.Equal(roulette.center.transform.position.x, winner.transform.position.x, 3);
         Assert.Equal("x" + prize.amount, winner.infoReward.lbAmount.text);
@@ -235,7 +235,7 @@ public class RewardsTests : GameTest
         StartGame();
         RouletteController roulette = OpenRoulette();
         Prize prize = OnlyPrize(RouletteData.prizes, 0);
-        SpinAndStop(roulette);
+        SpinAndStop();
         int gold = Balance(CurrencyType.HARD_CURRENCY);
 
         Restart();

@@ -207,6 +207,8 @@ public class SavedProgressTests : GameTest
         Singleton<ManagerTime>.instance.CheckInternetPopup();
         Assert.Equal(UIRootController.currentUIRoot.transform, GameObject.Find("pnNoInternet(Clone)").transform.parent);
         Assert.Equal(0, returns);
+        Tap("UIRootMainMenu/pnNoInternet(Clone)/btnClose");
+        Assert.Null(GameObject.Find("pnNoInternet(Clone)"));
 
         Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
         Engine.Frames(3);
@@ -296,6 +298,10 @@ public class SavedProgressTests : GameTest
     public void ChoosingLocalOnAConflictOverwritesTheCloud()
     {
         ConflictOnASecondDevice(out _);
+        Tap("btnChooseLocal");
+        Tap("btnAccept");
+        Tap("btnNotOverrideData");
+        Assert.Null(Object.FindObjectOfType<GUIWdOverrideCloudData>());
         Tap("btnChooseLocal");
         Tap("btnAccept");
         Tap("btnOverrideDataFromCloud");
