@@ -451,7 +451,7 @@ public static partial class GameScenes
             map.mapTexture = RectChild(mapObject, "MapTexture", 2048f);
             map.mapTextureRectTransform = map.mapTexture;
             map.focusedPoint = RectChild(mapObject, "FocusedPoint", 1f).gameObject.AddComponent<Blip1>();
-            Button(Child<UIWidget>(canvas, "btnCloseMap").gameObject, map, "CloseMapFromRadar");
+            Button(Child<UIWidget>(canvas, "btnCloseMap").gameObject, Singleton<BackButton>.instance, "ExecuteBackButtonAction");
 
             GameObject me = RectChild(mapObject, "MyPosition", 32f).gameObject;
             me.AddComponent<Blip1>();

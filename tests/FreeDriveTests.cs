@@ -243,6 +243,9 @@ public class FreeDriveTests : GameTest
 
         Tap("btnCloseMap");
         Engine.Frames(3);
+        Assert.False(Loaded("MapAditive"));
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Gui.guiPnPause.gameObject.activeSelf);
         Press(KeyCode.Escape);
         Engine.Frames(3);
         Assert.False(Loaded("MapAditive"));
