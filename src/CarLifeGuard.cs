@@ -13,15 +13,22 @@ public class CarLifeGuard : MonoBehaviour
 
     //Cuando el coche choque contra alguno de los triggers puestos en las esquinas se lo llevará al punto de inicio inmediatamente.
 
+    // Set from the first collider that enters until the loading screen's wait ends, so the other
+    // colliders of the same car do not load it again.
+    bool resetting;
+
     public CarLifeGuard()
     {
     }
     /// <summary>
-    /// Any collider entering this trigger moves the selected car to the last interaction point; the
-    /// collider itself is not checked.
+    /// Any collider entering this trigger, unless a reset is under way, moves the selected car to
+    /// the last interaction point; the collider itself is not checked.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
+        if (resetting)
+            return;
+        resetting = true;
 
         //Y además se recicla el antiguo código para que cuando contacte con el trigger detrás de la montaña lo envíe de vuelta a la escena principal cargándola y descargando esta escena.
 
@@ -45,6 +52,7 @@ public class CarLifeGuard : MonoBehaviour
         //Además, el hecho que se haga un solo trigger en lugar de varios tiene más sentido ya que en el hecho de que debe volver al juego el coche debe estar siempre la escena, no podemos partir en trozos
         //y tenerlo tiempo-real / dinámicamente cargado puesto que existen varios sitios para enviar al coche y varios sitios para estar nosotros por lo que se optimizan recursos.
         yield return new WaitForSeconds(2f);
+        resetting = false;
         // After 2 seconds, ManagerScenes is told loading has finished. The loading scene is not
         // unloaded in this class.
         Singleton<ManagerScenes>.instance.LaunchOnFinishedLoading();

@@ -103,8 +103,8 @@ public class CarStatus : MonoBehaviour
     {
         if (!dummy)
         {
-            // Stays null when the engine is not a GasMotor. GetGear then reports "N" and
-            // GetEngineRPMZeroOne returns 0.
+            // Stays null when the engine is not a GasMotor. CalculateMaxSpeed then returns -1,
+            // GetGear reports "N" and GetEngineRPMZeroOne returns 0.
             gMotor = iMotor as GasMotor;
 
             maxVehicleSpeed = CalculateMaxSpeed();
@@ -156,8 +156,8 @@ public class CarStatus : MonoBehaviour
     public float CalculateMaxSpeed()
     {
         float maxSpeed = 0;
-        // Relies on gMotor being set; only reached when the engine is a GasMotor.
-        if (gMotor.outputDrives != null)
+        // An engine that is not a GasMotor (gMotor null) gives -1, like a broken drive chain.
+        if (gMotor != null && gMotor.outputDrives != null)
         {
             bool alreadyFound = false;
             if (gMotor.outputDrives.Length > 0)

@@ -56,7 +56,7 @@ public class CarSteeringWheel : MonoBehaviour {
         log("Widget Center: " + wheelCenter.ToString());
         this.isPressed = isPressed;
         // Records the starting finger angle so that the first drag adds only the change.
-        wheelOldAngle = Vector2.Angle(Vector2.up, new Vector3(UICamera.lastEventPosition.x - wheelCenter.x, UICamera.lastEventPosition.y - wheelCenter.y, 0));
+        wheelOldAngle = Vector2.SignedAngle(Vector2.up, new Vector3(UICamera.lastEventPosition.x - wheelCenter.x, UICamera.lastEventPosition.y - wheelCenter.y, 0));
         isReset = false;
     }
 
@@ -69,19 +69,16 @@ public class CarSteeringWheel : MonoBehaviour {
 
     void doSteeringCalculations() {
 
-        // Vector2.Angle is unsigned (0 to 180), so which side of the centre the touch is on
-        // decides the sign.
-        float wheelNewAngle = Vector2.Angle(Vector2.up, new Vector3(UICamera.lastEventPosition.x - wheelCenter.x, UICamera.lastEventPosition.y - wheelCenter.y, 0));
+        // Signed angle from straight up, positive counterclockwise, so the change keeps its sign
+        // when the finger crosses the vertical line through the centre.
+        float wheelNewAngle = Vector2.SignedAngle(Vector2.up, new Vector3(UICamera.lastEventPosition.x - wheelCenter.x, UICamera.lastEventPosition.y - wheelCenter.y, 0));
 
         Vector2 onlyXLastEventPosition = UICamera.lastEventPosition;
 
         // Touches within 10 pixels of the centre are ignored, where the angle jumps wildly.
         if (Vector2.Distance(new Vector2(onlyXLastEventPosition.x, UICamera.lastEventPosition.y), new Vector2(wheelCenter.x, wheelCenter.y)) > 10) {
 
-            if (UICamera.lastEventPosition.x > wheelCenter.x)
-                wheelAngle -= (wheelNewAngle - wheelOldAngle);
-            else
-                wheelAngle += (wheelNewAngle - wheelOldAngle);
+            wheelAngle += Mathf.DeltaAngle(wheelOldAngle, wheelNewAngle);
         }
         // Clamps to ±wheelAngleMax degrees. The default of 500 allows more than one full turn.
         if (wheelAngle > wheelAngleMax)

@@ -15,8 +15,8 @@ public abstract class GUIWdExplorationEntry : MonoBehaviour
 	protected virtual void UpdateGUI(int total, int amount)
 	{						
 		// Multiplying by 1f makes this float division; integer division would give 0 for any
-		// partial progress.
-		normalizedProgress = 1f*amount/total;
+		// partial progress. A zero total gives 0 rather than NaN.
+		normalizedProgress = total != 0 ? 1f*amount/total : 0f;
 		
 		// Turns red once everything is done. It is never reset here, so a row recycled with lower
 		// progress stays red.

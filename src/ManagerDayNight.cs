@@ -41,8 +41,13 @@ public class LightDayNightController : MonoBehaviour {
 	public GameObject[] lights;
 	
 	void Start () {
-		// This adds a handler but never removes it.
+		// Removed again in OnDestroy, so a manager that outlives these lights does not call them.
 		Singleton<DayNightManager>.instance.OnChangeLightCallback += new ChangeLightCallback (ChangeLightState);
+	}
+
+	void OnDestroy () {
+		if (Singleton<DayNightManager>.instance != null)
+			Singleton<DayNightManager>.instance.OnChangeLightCallback -= new ChangeLightCallback (ChangeLightState);
 	}
 	
 	void ChangeLightState (bool turnOn) {

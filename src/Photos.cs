@@ -67,6 +67,8 @@ public class Photos:MonoBehaviour {
 
 		if (dailyPhoto != null) {
 			notPhotosOfDailyReward.AddRange(System.Array.FindAll(photoInfos.ToArray(), x => x.id != dailyPhoto.id));
+		} else {
+			notPhotosOfDailyReward.AddRange(photoInfos);
 		}
 
 		dailyPhoto = notPhotosOfDailyReward[UnityEngine.Random.Range(0,notPhotosOfDailyReward.Count)];

@@ -83,6 +83,11 @@ public class SceneLoader : MonoBehaviour
     private AsyncOperation asyncOperation;
 
     /// <summary>
+    /// True from the start of a main scene load until its async operation is assigned.
+    /// </summary>
+    private bool mainSceneLoadStarting;
+
+    /// <summary>
     /// The async progress.
     /// </summary>
     public float asyncProgress = 0f;
@@ -219,6 +224,7 @@ public class SceneLoader : MonoBehaviour
     /// <param name="mainScene">Main scene.</param>
     private IEnumerator IELoadMainScene(MainScene mainScene, bool requireAditive)
 	{
+        mainSceneLoadStarting = true;
         // Passing through build index 1 first unloads the current scene with Single mode before
         // the target loads; START skips this because it is loaded additively.
         if (UseEmptyLoad && mainScene != MainScene.START)
@@ -242,6 +248,7 @@ public class SceneLoader : MonoBehaviour
         yield return StartCoroutine(CoroutineUtil.WaitForUnscaledSeconds(1f));
 
         //Cargamos la scena.
+        mainSceneLoadStarting = false;
         asyncOperation = SceneManager.LoadSceneAsync(MainSceneToName(mainScene), mainScene != MainScene.START ? LoadSceneMode.Single : LoadSceneMode.Additive);
         // Awaited so the caller's coroutine ends only after the loaded callback has fired.
         yield return StartCoroutine(CheckLoadSceneProgress(mainScene));
@@ -289,10 +296,11 @@ public class SceneLoader : MonoBehaviour
     /// <returns>True is loading the main scene.</returns>
     private bool IsLoadingMainScene()
     {
-        bool returnValue = false;
+        // A load waiting for its operation counts as loading.
+        bool returnValue = mainSceneLoadStarting;
 
         // Null before the first load, which counts as not loading.
-        if (asyncOperation != null)
+        if (asyncOperation != null && returnValue == false)
         {
             returnValue = asyncOperation.isDone == false;
         }
@@ -400,7 +408,7 @@ public class SceneLoader : MonoBehaviour
     /// <summary>
     /// Checks if the additive scenes are still loading.
     /// </summary>
-    /// <returns>True while every additive scene is still loading.</returns>
+    /// <returns>True while any additive scene is still loading.</returns>
     private bool IsLoadingAditiveScene(AditiveScene[] scenes)
     {
         // An empty array returns false, so the wait loop ends at once.
@@ -416,12 +424,12 @@ public class SceneLoader : MonoBehaviour
                 returnValue = scene.asyncOperation.isDone == false;
             }
 
-            // Returns false as soon as any one scene is done, so the wait ends on the first
-            // finished scene, not the last.
-            if (returnValue == false)
+            // Returns true as soon as any one scene is still loading, so the wait ends when the
+            // last scene is done, not the first.
+            if (returnValue)
             {
-                //Si una ya ha terminado retornaremos false;
-                return false;
+                //Si una aún no ha terminado retornaremos true;
+                return true;
             }
         }
 

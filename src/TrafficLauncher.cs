@@ -63,14 +63,14 @@ public class TrafficLauncher : MonoBehaviour
 
         if (Singleton<ManagerPlayerSettigns>.instance.quality == Quality.LOW)
         {
-            trafficSpawnerLow.amount = TRAFFIC_AMOUNT_HIGH;
-            trafficSpawnerLow.totalAmountOfCars = TRAFFIC_AMOUNT_HIGH; 
+            trafficSpawnerLow.amount = TRAFFIC_AMOUNT_LOW;
+            trafficSpawnerLow.totalAmountOfCars = TRAFFIC_AMOUNT_LOW; 
             EnableSpawner();
         }
         else
         {
-            trafficSpawnerLow.amount = TRAFFIC_AMOUNT_LOW;
-            trafficSpawnerLow.totalAmountOfCars = TRAFFIC_AMOUNT_LOW;  
+            trafficSpawnerLow.amount = TRAFFIC_AMOUNT_HIGH;
+            trafficSpawnerLow.totalAmountOfCars = TRAFFIC_AMOUNT_HIGH;  
             EnableSpawner();
         }
     }
@@ -86,9 +86,8 @@ public class TrafficLauncher : MonoBehaviour
             trafficSpawnerLow.transform.localScale = Vector3.one;
             trafficSpawnerLow.transform.localEulerAngles = Vector3.zero;
 
-            // Deactivation waits one second. If free mode is re-entered within that second, the
-            // pending coroutine still deactivates the spawner after EnableSpawner has activated
-            // it.
+            // Deactivation waits one second. EnableSpawner cancels a pending deactivation, so free
+            // mode re-entered within that second keeps the spawner on.
             StartCoroutine(DisableSpawnerCoroutine(1.0f, false));
         }
     }
@@ -97,6 +96,7 @@ public class TrafficLauncher : MonoBehaviour
     {
         if (trafficSpawnerLow != null)
         {
+            StopAllCoroutines();
             // Registers this launcher on the selected car so it can be reached through the car
             // status.
             Singleton<ManagerCarLoader>.instance.selectedCarStatus.trafficLauncher = this;

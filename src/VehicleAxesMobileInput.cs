@@ -103,7 +103,6 @@ public class VehicleAxesMobileInput : MonoBehaviour
                     {
                         vp.SetBrake(setter.brake);
                         vp.SetEbrake(0.0F);
-                        brakeDelayCounter = 0.0F;
                     }
 
                 }

@@ -74,6 +74,22 @@ public class FreeDriveTests : GameTest
     }
 
     [Fact]
+    public void HoldingTheBrakeWhileRollingHoldsTheHandbrakeOnlyUntilTheFullBrake()
+    {
+        Drive();
+        VehicleParent vehicle = Car.vehicleParentReference;
+        Car.carRigidbody.velocity = Car.transform.forward * 10f;
+        Press("btnBrake", true);
+        Assert.Equal((0f, 1f), (vehicle.brakeInput, vehicle.ebrakeInput));
+        Engine.Frames(10);
+        for (int i = 0; i < 3; i++)
+        {
+            Engine.Frame();
+            Assert.Equal((1f, 0f), (vehicle.brakeInput, vehicle.ebrakeInput));
+        }
+    }
+
+    [Fact]
     public void TheSteeringWheelOrTiltSteerOnceChosenInThePause()
     {
         Drive();
@@ -93,6 +109,10 @@ public class FreeDriveTests : GameTest
         wheel.SendMessage("OnDrag", Vector2.zero);
         Engine.Frames(2);
         Assert.Equal(90f / wheel.wheelAngleMax, vehicle.steerInput, 3);
+        UICamera.lastEventPosition = centre + new Vector2(-70f, -70f);
+        wheel.SendMessage("OnDrag", Vector2.zero);
+        Engine.Frames(2);
+        Assert.Equal(225f / wheel.wheelAngleMax, vehicle.steerInput, 3);
         Press("btnGas", true);
         Assert.Equal(1f, vehicle.accelInput);
         Press("btnGas", false);
@@ -204,6 +224,34 @@ public class FreeDriveTests : GameTest
     }
 
     [Fact]
+    public void ASecondTapOnBackToMenuWhileItLoadsLoadsTheMenuOnce()
+    {
+        Drive();
+        int loads = 0;
+        SceneManager.sceneLoaded += (scene, mode) => loads += scene.name == "1MainMenu" ? 1 : 0;
+        Tap("wdPauseButton");
+        GameObject menu = GameObject.Find("btnMenu");
+        Tap("btnMenu");
+        menu.SendMessage("OnClick");
+        Assert.True(Engine.RunUntil(() => Active("1MainMenu"), 10f));
+        Engine.Run(3f);
+        Assert.Equal(1, loads);
+    }
+
+    [Fact]
+    public void OnLowQualityTheCityGetsTheLowTrafficCount()
+    {
+        GameScenes.Start();
+        Assert.True(Engine.RunUntil(() => Active("1MainMenu"), 10f));
+        SettingsScenes.OpenSettings();
+        Tap(SettingsScenes.SettingsPanel + "wdQuality");
+        Assert.Equal(Quality.LOW, SettingsScenes.Settings.quality);
+        SettingsScenes.OpenSettings();
+        GoToGame();
+        Assert.Equal(2, Object.FindObjectOfType<TSTrafficSpawner>().amount);
+    }
+
+    [Fact]
     public void TheMapOpensOnTheCarPansZoomsAndClosesAndOpensAgain()
     {
         Drive();
@@ -274,9 +322,10 @@ public class FreeDriveTests : GameTest
         Vector3 spawn = Loader.lastPointInteractionable.position;
         Car.transform.position = new Vector3(1000f, 0f, 1000f);
         FreeDriveScenes.Touch(Detector, Named<Collider>("CarLifeGuard"));
+        FreeDriveScenes.Touch(Car.transform.Find("Streetlights").GetComponent<Collider>(), Named<Collider>("CarLifeGuard"));
         Assert.Equal(spawn, Car.transform.position);
         Engine.Frame();
-        Assert.NotNull(Object.FindObjectOfType<LoadingScene>());
+        Assert.Single(Object.FindObjectsOfType<LoadingScene>());
         Assert.True(Engine.RunUntil(() => Object.FindObjectOfType<LoadingScene>() == null, 5f));
     }
 

@@ -53,9 +53,9 @@ namespace AIM {
 			wheelCenter = camera.WorldToScreenPoint(uiWidget.worldCenter);
 			log ("Widget Center: " + wheelCenter.ToString ());
 			this.isPressed = isPressed;
-			// Vector2.Angle is unsigned, 0..180. Which side of the centre the touch is on decides
-			// the turn direction later.
-			wheelOldAngle = Vector2.Angle(Vector2.up, new Vector3 (UICamera.lastTouchPosition.x-wheelCenter.x, UICamera.lastTouchPosition.y-wheelCenter.y, 0f));
+			// Signed angle from straight up, positive counterclockwise, so a drag across the
+			// vertical line through the centre keeps the turn direction.
+			wheelOldAngle = Vector2.SignedAngle(Vector2.up, new Vector3 (UICamera.lastTouchPosition.x-wheelCenter.x, UICamera.lastTouchPosition.y-wheelCenter.y, 0f));
 
 			isReset = false;
 		}
@@ -73,16 +73,12 @@ namespace AIM {
 		}
 
 		void doSteeringCalculations(){
-			float wheelNewAngle = Vector2.Angle(Vector2.up, new Vector3 (UICamera.lastTouchPosition.x-wheelCenter.x, UICamera.lastTouchPosition.y-wheelCenter.y, 0f));
+			float wheelNewAngle = Vector2.SignedAngle(Vector2.up, new Vector3 (UICamera.lastTouchPosition.x-wheelCenter.x, UICamera.lastTouchPosition.y-wheelCenter.y, 0f));
 
 			// Touches within 10 pixels of the centre are ignored, because the angle swings sharply
 			// near it.
 			if(Vector2.Distance(new Vector2(UICamera.lastTouchPosition.x, UICamera.lastTouchPosition.y), new Vector2(wheelCenter.x, wheelCenter.y)) > 10.0f){
-				if(UICamera.lastTouchPosition.x > wheelCenter.x){
-					wheelAngle -= (wheelNewAngle - wheelOldAngle);
-				} else {
-					wheelAngle += (wheelNewAngle - wheelOldAngle);
-				}
+				wheelAngle += Mathf.DeltaAngle(wheelOldAngle, wheelNewAngle);
 			}
 			
 			// This allows more than a full turn. With max 500, a drag to 250 gives -0.5 after
