@@ -210,7 +210,7 @@ public class EffectsAudioController : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns null when every source is busy; callers then fail when they set the clip.
+    /// Returns null when every source is busy; StartMusic then waits for a fade-out to free one.
     /// </summary>
     AudioSource GetFreeAudioSource()
     {
@@ -257,7 +257,10 @@ public class EffectsAudioController : MonoBehaviour
     }
     public void RouletteBucleStop()
     {
-        audioSources[1].Stop();
+        if (currentAudioSource)
+        {
+            currentAudioSource.Stop();
+        }
     }
 
     /// <summary>
@@ -337,7 +340,8 @@ public class EffectsAudioController : MonoBehaviour
             selectedAudioClip = audioClips[audioClipIndex];
 
             // 2 - Get Free audio Source        
-            audioSource = GetFreeAudioSource();
+            while (GetFreeAudioSource() == null) yield return null;
+            audioSource = currentAudioSource = GetFreeAudioSource();
             audioSource.clip = selectedAudioClip;
             // 3 - Play
             audioSource.Play();

@@ -31,8 +31,8 @@ public class ExtractGeometry : MonoBehaviour
                 continue;
 
             validWidgets.Add(w);
-            // Points are transformed by this component's transform, not each widget's own.
-            vertices.AddRange(GetsVerticesInWorldCoordinates(w.geometry.verts.ToArray()));
+            // Points are transformed by each widget's own transform.
+            vertices.AddRange(GetsVerticesInWorldCoordinates(w.geometry.verts.ToArray(), w.transform));
             colors.AddRange(w.geometry.cols.ToArray());
             uvs.AddRange(w.geometry.uvs.ToArray());
             materials.Add(w.material);
@@ -67,25 +67,25 @@ public class ExtractGeometry : MonoBehaviour
         for (int i = 0; i < vertices.Length / 4; i++)
         {
 
-            // Each quad of four vertices becomes two triangles, (0,1,3) and (2,1,3); leftover
+            // Each quad of four vertices becomes two triangles, (0,1,3) and (1,2,3); leftover
             // vertices beyond a multiple of four are ignored.
             triangles.Add(ini + 0);
             triangles.Add(ini + 1);
             triangles.Add(ini + 3);
-            triangles.Add(ini + 2);
             triangles.Add(ini + 1);
+            triangles.Add(ini + 2);
             triangles.Add(ini + 3);
             ini += 4;
         }
         return triangles.ToArray();
     }
 
-    private List<Vector3> GetsVerticesInWorldCoordinates(Vector3[] vertices)
+    private List<Vector3> GetsVerticesInWorldCoordinates(Vector3[] vertices, Transform widgetTransform)
     {
         List<Vector3> gv = new List<Vector3>();
         foreach (var v in vertices)
         {
-            gv.Add(transform.TransformPoint(v));
+            gv.Add(widgetTransform.TransformPoint(v));
         }
         return gv;
 

@@ -87,8 +87,8 @@ public class ExtractGeometry2 : MonoBehaviour {
 				triangles.Add(ini + 0);
 				triangles.Add(ini + 1);
 				triangles.Add(ini + 3);
-				triangles.Add(ini + 2);
 				triangles.Add(ini + 1);
+				triangles.Add(ini + 2);
 				triangles.Add(ini + 3);
 				ini += 4;
 			}

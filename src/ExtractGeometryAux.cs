@@ -43,8 +43,8 @@ public class ExtractGeometryAux : MonoBehaviour {
 			triangles.Add(ini + 0);
 			triangles.Add(ini + 1);
 			triangles.Add(ini + 3);
-			triangles.Add(ini + 2);
 			triangles.Add(ini + 1);
+			triangles.Add(ini + 2);
 			triangles.Add(ini + 3);
 			ini += 4;
 		}

@@ -101,6 +101,7 @@ public class GUIPnFreeView : MonoBehaviour
 		freeViewCamera.target = cameraTargetToLook;
 
 		StopAllCoroutines();
+		StartCoroutine(RunAnimationIE());
 	}
 
 	IEnumerator RunAnimationIE()

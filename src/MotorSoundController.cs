@@ -115,7 +115,8 @@ public class MotorSoundController : MonoBehaviour {
 		if (motorSounds.Length == 1)
 		{
 			// With a single clip, the idle clip crossfades against it. The idle source's volume is
-			// set only here; otherwise it stays at the zero given in SetupAudioSource.
+			// set only here and zeroed by MuteAll; otherwise it stays at the zero given in
+			// SetupAudioSource.
 			EspecialFade(idleMotorSound, motorSounds[0], motorRPM, rootRPMs[0]);
 			MotorPitch(motorSounds[0], motorRPM, rootRPMs[0]);
 		}
@@ -216,6 +217,10 @@ public class MotorSoundController : MonoBehaviour {
 			if (muteBool == true){
 				motorSounds[i].volume = 0;
 			}
+		}
+		idleMotorSound.mute = muteBool;
+		if (muteBool == true){
+			idleMotorSound.volume = 0;
 		}
 
 	}

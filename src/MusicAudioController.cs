@@ -59,11 +59,15 @@ public class MusicAudioController : MonoBehaviour
     }
 
     /// <summary>
-    /// Passing false still starts a random clip at volume 0; the update loop then keeps it silent.
+    /// Passing false leaves the playing clip to the update loop, which fades it out.
     /// </summary>
     public void PlayFreeRoam(bool active)
     {
         playFreeRoam = active;
+        if (!active)
+        {
+            return;
+        }
         freeRoamIndex = Random.Range(0, freeRoamClips.Length);
         freeRoamSource.clip = freeRoamClips[freeRoamIndex];
         currentFreeRoamClipDuration = freeRoamSource.clip.length;
@@ -128,6 +132,10 @@ public class MusicAudioController : MonoBehaviour
     public void PlayMainMenu(bool active)
     {
         playMainMenu = active;
+        if (!active)
+        {
+            return;
+        }
         mainMenuSource.clip = mainMenuClips[0];
         mainMenuSource.volume = 0;
         mainMenuSource.Play();
@@ -163,6 +171,10 @@ public class MusicAudioController : MonoBehaviour
     public void PlayInterior(bool active)
     {
         playInterior = active;
+        if (!active)
+        {
+            return;
+        }
         interiorSource.clip = interiorClips[0];
         interiorSource.volume = 0;
         interiorSource.Play();

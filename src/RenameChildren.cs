@@ -30,11 +30,10 @@ public class RenameChildren : MonoBehaviour {
         foreach (Transform tran in transform)
         {
             // remove any prefix
-            if (tran.gameObject.name.Contains(wsCategory.ToString()))
+            if (tran.gameObject.name.StartsWith(wsCategory.ToString() + "_"))
             {
                 // Drops the category name plus the underscore after it, so "BIG_Tree" becomes
-                // "Tree". This assumes the name starts with the prefix, since Contains also
-                // matches it elsewhere in the name.
+                // "Tree".
                 tran.gameObject.name = tran.gameObject.name.Substring(wsCategory.ToString().Length + 1);
             }
         } 

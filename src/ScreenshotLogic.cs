@@ -114,6 +114,8 @@ public class ScreenshotLogic : MonoBehaviour {
         // Two end-of-frame waits pass before capturing, so the hidden elements are out of the
         // rendered image.
         screenShoot = ImageHelper.GetScreenshotAsTexture();
+        // A new capture is not saved yet, so the next share saves it instead of the last file.
+        screenshootLocation = string.Empty;
         screenShootDummy.mainTexture = screenShoot;
         screenShootDummy.fixedAspect = true;
 

@@ -119,8 +119,8 @@ public class SoundController:MonoBehaviour{
         SetAudioSource(engineThrottleSource, engineThrottle, true, true, enginePos);
         SetAudioSource(engineNoThrottleSource, engineNoThrottle, true, true, enginePos);
         SetAudioSource(brakeNoiseSource, brakeNoise, true, true, Vector3.zero);
-        SetAudioSource(startEngineSource, startEngine, true, false, enginePos);
-        // Set after SetAudioSource because looping sources are zeroed there.
+        SetAudioSource(startEngineSource, startEngine, false, false, enginePos);
+        // A one-shot source: the starter noise plays once each time the engine is turned on.
         startEngineSource.volume = startEngineVolume;
         startEngineSource.pitch = startEnginePitch;
 
@@ -242,9 +242,9 @@ public class SoundController:MonoBehaviour{
             {
                 if (Random.Range(0, 100) < rpmPeaksFrecuencyAtMaxRPM)
                 {
-                    // Fires when the roll is above the setting, so higher values give fewer
+                    // Fires when the roll is below the setting, so higher values give more
                     // backfires.
-                    if (Random.Range(0, 100) > backFireFrecuencyAtMaxRPM) { BackFireSoundEffect(); }
+                    if (Random.Range(0, 100) < backFireFrecuencyAtMaxRPM) { BackFireSoundEffect(); }
 
 
                     engineThrottleSource.volume = engine.engineCurrentVolume * previousaccelValue + Random.Range(minVolumeGainAtMaxRPM, maxVolumeGainAtMaxRPM);

@@ -104,12 +104,12 @@ public class AudioTests : GameTest
         Assert.True(Engine.RunUntil(() => music.freeRoamSource.volume > 0.2f, 10f));
 
         Assert.Contains(music.freeRoamSource.clip, music.freeRoamClips);
-        Assert.Equal(0f, music.mainMenuSource.volume);
+        Assert.True(Engine.RunUntil(() => music.mainMenuSource.volume == 0f, 10f));
         Assert.False(music.mainMenuSource.loop);
 
         Singleton<ManagerScenes>.instance.LoadMainScene(MainScene.WORKSHOP, false);
         Assert.True(Engine.RunUntil(() => music.interiorSource.volume > 0.1f, 10f));
-        Assert.Equal(0f, music.freeRoamSource.volume);
+        Assert.True(Engine.RunUntil(() => music.freeRoamSource.volume == 0f, 15f));
     }
 
     [Fact]
@@ -168,7 +168,7 @@ public class EditorToolsTests : GameTest
     {
         UIWidget parent = new GameObject("Panel").AddComponent<UIWidget>();
         Widget(parent.transform, "A", 1, 0f);
-        Widget(parent.transform, "B", 2, 5f);
+        Widget(parent.transform, "B", 2, 5f).transform.localPosition = new Vector3(0f, 2f, 0f);
         Widget(parent.transform, "Empty", 0, 0f);
         ExtractGeometry tool = new GameObject("Tool").AddComponent<ExtractGeometry>();
         tool.transform.position = new Vector3(0f, 10f, 0f);
@@ -178,9 +178,9 @@ public class EditorToolsTests : GameTest
 
         Mesh mesh = GameObject.Find("Mesh1").GetComponent<MeshFilter>().sharedMesh;
         Assert.Equal(12, mesh.vertexCount);
-        Assert.Equal(new Vector3(5f, 10f, 0f), mesh.vertices[4]);
-        Assert.Equal(new[] { 0, 1, 3, 2, 1, 3 }, mesh.GetTriangles(0));
-        Assert.Equal(new[] { 4, 5, 7, 6, 5, 7, 8, 9, 11, 10, 9, 11 }, mesh.GetTriangles(1));
+        Assert.Equal(new Vector3(5f, 2f, 0f), mesh.vertices[4]);
+        Assert.Equal(new[] { 0, 1, 3, 1, 2, 3 }, mesh.GetTriangles(0));
+        Assert.Equal(new[] { 4, 5, 7, 5, 6, 7, 8, 9, 11, 9, 10, 11 }, mesh.GetTriangles(1));
         Assert.Equal(new[] { "A_mat", "B_mat" }, GameObject.Find("Mesh1").GetComponent<MeshRenderer>().materials.Select(m => m.name));
     }
 
@@ -193,7 +193,7 @@ public class EditorToolsTests : GameTest
 
         ContextMenu(tool, "Extract geometry");
         GameObject baked = GameObject.Find("Logo_3D");
-        Assert.Equal(new[] { 0, 1, 3, 2, 1, 3 }, baked.GetComponent<MeshFilter>().sharedMesh.triangles);
+        Assert.Equal(new[] { 0, 1, 3, 1, 2, 3 }, baked.GetComponent<MeshFilter>().sharedMesh.triangles);
         Assert.Same(widget, baked.GetComponent<GeneratedMesh>().widget);
 
         Mesh mesh = baked.GetComponent<MeshFilter>().sharedMesh;
@@ -201,7 +201,7 @@ public class EditorToolsTests : GameTest
         ContextMenu(baked.GetComponent<GeneratedMesh>(), "Recalculate");
         Assert.Same(mesh, baked.GetComponent<MeshFilter>().sharedMesh);
         Assert.Equal(8, mesh.vertexCount);
-        Assert.Equal(12, mesh.triangles.Length);
+        Assert.Equal(new[] { 0, 1, 3, 1, 2, 3, 4, 5, 7, 5, 6, 7 }, mesh.triangles);
     }
 
     [Fact]
@@ -218,7 +218,7 @@ public class EditorToolsTests : GameTest
 
         GeneratedMesh[] meshes = Object.FindObjectsOfType<GeneratedMesh>();
         Assert.Equal(new[] { "A", "B" }, meshes.Select(m => m.widget.name).OrderBy(n => n));
-        Assert.Equal(12, meshes.Single(m => m.widget.name == "B").GetComponent<MeshFilter>().sharedMesh.triangles.Length);
+        Assert.Equal(new[] { 0, 1, 3, 1, 2, 3, 4, 5, 7, 5, 6, 7 }, meshes.Single(m => m.widget.name == "B").GetComponent<MeshFilter>().sharedMesh.triangles);
     }
 
     [Fact]
@@ -294,6 +294,16 @@ public class PhotoTests : GameTest
         Assert.Equal(8f, Vector3.Distance(orbit.position, Car.transform.position), 2);
     }
 
+    [Fact]
+    public void InitializeAndMoveFliesTheFreeViewCameraToItsDestination()
+    {
+        GUIPnFreeView freeView = GUIControllerGame.instance.guiWdHUD.pnFreeView;
+        NGUITools.SetActive(freeView.gameObject, true);
+        freeView.InitializeAndMove(Car.transform, Car.cameraResetTransform, Car.cameraTransformFollow);
+
+        Assert.True(Engine.RunUntil(() => Vector3.Distance(freeView.freeViewCamera.transform.position, Car.cameraTransformFollow.position) < 0.1f, 1f));
+    }
+
     /// <summary>Drives into a spot, taps its entry's button and the photo panel's take button.</summary>
     GUIPhotoTrialController TakePhotoAt(string id)
     {
@@ -344,6 +354,34 @@ public class PhotoTests : GameTest
     }
 
     [Fact]
+    public void SharingAgainAfterANewCaptureSavesTheNewCapture()
+    {
+        ScreenshotLogic logic = TakePhotoAt("photo_tower").screenshotLogic;
+        string folder = logic.pathFolderName();
+        string[] before = System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder) : new string[0];
+        System.Func<string[]> saved = () => System.IO.Directory.GetFiles(folder).Except(before).ToArray();
+        try
+        {
+            logic.ShareScreenShoot();
+            Engine.Frame();
+            System.IO.File.Delete(Assert.Single(saved()));
+            logic.TakeScreensShoot(new GameObject[0], null, null);
+            Engine.Frames(3);
+            logic.ShareScreenShoot();
+            Engine.Frame();
+            Assert.Single(saved());
+        }
+        finally
+        {
+            System.Array.ForEach(saved(), System.IO.File.Delete);
+            if (before.Length == 0)
+            {
+                System.IO.Directory.Delete(folder);
+            }
+        }
+    }
+
+    [Fact]
     public void ExactlyOnePhotoIsTheDailyOneAndANewDayClearsItsMarkAndTheVisits()
     {
         Assert.Single(Photos.photoInfos, p => p.isDailyMission);
@@ -389,9 +427,13 @@ public class DrivingAudioTests : GameTest
     }
 
     [Fact]
-    public void TheEngineSoundFollowsThePedalAndTheRevs()
+    public void TheStarterPlaysOnceAndTheEngineSoundFollowsThePedalAndTheRevs()
     {
         SoundController sound = Car.GetComponentInChildren<SoundController>();
+        sound.TurnEngineOnAudioEffect();
+        Assert.True(sound.startEngineSource.isPlaying);
+        Engine.Run(1.2f);
+        Assert.False(sound.startEngineSource.isPlaying);
 
         Press("btnGas", true);
         Car.carRigidbody.velocity = Car.transform.forward * 6f;
