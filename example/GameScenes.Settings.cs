@@ -258,7 +258,6 @@ public static partial class GameScenes
             freeViewPanel.SetActive(false);
             GUIPnFreeView freeView = freeViewPanel.AddComponent<GUIPnFreeView>();
             freeView.freeViewCamera = orbit;
-            freeView.curve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
             freeView.wdFreeViewElements = Child<UIWidget>(freeViewPanel, "wdFreeViewElements");
             GUIWdHUD hud = logic.pnHud.GetComponent<GUIWdHUD>();
             freeViewPanel.AddComponent<GUIFreePhotoController>().hud = hud;

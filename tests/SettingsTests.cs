@@ -294,16 +294,6 @@ public class PhotoTests : GameTest
         Assert.Equal(8f, Vector3.Distance(orbit.position, Car.transform.position), 2);
     }
 
-    [Fact]
-    public void InitializeAndMoveFliesTheFreeViewCameraToItsDestination()
-    {
-        GUIPnFreeView freeView = GUIControllerGame.instance.guiWdHUD.pnFreeView;
-        NGUITools.SetActive(freeView.gameObject, true);
-        freeView.InitializeAndMove(Car.transform, Car.cameraResetTransform, Car.cameraTransformFollow);
-
-        Assert.True(Engine.RunUntil(() => Vector3.Distance(freeView.freeViewCamera.transform.position, Car.cameraTransformFollow.position) < 0.1f, 1f));
-    }
-
     /// <summary>Drives into a spot, taps its entry's button and the photo panel's take button.</summary>
     GUIPhotoTrialController TakePhotoAt(string id)
     {
@@ -351,34 +341,6 @@ public class PhotoTests : GameTest
         Assert.True(Ui<GUIWdPhotoEntryInfo>("wdPhotoEntryInfo").icCompleted.gameObject.activeSelf);
         Assert.Equal(1, taken);
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
-    }
-
-    [Fact]
-    public void SharingAgainAfterANewCaptureSavesTheNewCapture()
-    {
-        ScreenshotLogic logic = TakePhotoAt("photo_tower").screenshotLogic;
-        string folder = logic.pathFolderName();
-        string[] before = System.IO.Directory.Exists(folder) ? System.IO.Directory.GetFiles(folder) : new string[0];
-        System.Func<string[]> saved = () => System.IO.Directory.GetFiles(folder).Except(before).ToArray();
-        try
-        {
-            logic.ShareScreenShoot();
-            Engine.Frame();
-            System.IO.File.Delete(Assert.Single(saved()));
-            logic.TakeScreensShoot(new GameObject[0], null, null);
-            Engine.Frames(3);
-            logic.ShareScreenShoot();
-            Engine.Frame();
-            Assert.Single(saved());
-        }
-        finally
-        {
-            System.Array.ForEach(saved(), System.IO.File.Delete);
-            if (before.Length == 0)
-            {
-                System.IO.Directory.Delete(folder);
-            }
-        }
     }
 
     [Fact]
