@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// World marker for a challenge entry. It owns an NGUI 2D icon that is created on enable and
-/// destroyed with this object.
+/// World marker for a challenge entry. It owns an NGUI 2D icon that is created on each enable, in
+/// place of the previous one, and destroyed with this object.
 /// </summary>
 public class EntryPointBehaviour : MonoBehaviour
 {
@@ -66,6 +66,8 @@ public class EntryPointBehaviour : MonoBehaviour
         // created and the icon stays null.
         this.sp_instance = Singleton<ManagerChallenge>.instance.FindChallengeInfoByCluster(this.cluster);
 
+        // The icon of an earlier enable is destroyed first, so only one stays in the panel.
+        Destroy(this.instanceEntryPointGameObject);
         if (this.EntryPoint2DElementGameObject && this.sp_instance)
         {
             // The icon is placed under the entry-points panel, its scale is set to 1 and it is

@@ -201,25 +201,25 @@ public class MissionRecorder : MonoBehaviour
             case MissionType.SCRATCH_COUNT:
                 scratchCountMissions.Remove((MissionScratchCount)mission);
                 break;
-            // Disables the trigger even when another mission of the same trigger type is still in
+            // Disables the trigger only when no other mission of the same trigger type is left in
             // the list.
             case MissionType.JUMP_TRUCK:
                 jumpTruckMissions.Remove((MissionJumpTruck)mission);
-                if (OnMissionTriggerDisabled != null)
+                if (OnMissionTriggerDisabled != null && jumpTruckMissions.Count == 0)
                 {
                     OnMissionTriggerDisabled(MissionTriggerType.TRUCK_RAMP);
                 }
                 break;
             case MissionType.JUMP_DOUGHNUT:
                 jumpDoughnutMissions.Remove((MissionJumpDoughnut)mission);
-                if (OnMissionTriggerDisabled != null)
+                if (OnMissionTriggerDisabled != null && jumpDoughnutMissions.Count == 0)
                 {
                     OnMissionTriggerDisabled(MissionTriggerType.DOUGNUT);
                 }
                 break;
             case MissionType.JUMP_TUBE_PLATFORM:
                 jumpTubePlatformMissions.Remove((MissionJumpTubePlatform)mission);
-                if (OnMissionTriggerDisabled != null)
+                if (OnMissionTriggerDisabled != null && jumpTubePlatformMissions.Count == 0)
                 {
                     OnMissionTriggerDisabled(MissionTriggerType.TUBE_PLATFORM);
                 }

@@ -197,8 +197,8 @@ public class RadarChallenge : Challenge {
 	}
 	
 	public override void ExitChallenge(bool mustSendQuitAnalitics){
-		// stuntReader is dereferenced without the null check StartChallenge uses.
-		stuntReader.StopChallenge();
+		if (stuntReader != null)
+			stuntReader.StopChallenge();
 		Scene2GameLogic.instance.FreeModeEnter();
 		RepositionCarOnExitPoint();
 		if(mustSendQuitAnalitics)
@@ -207,7 +207,8 @@ public class RadarChallenge : Challenge {
 	}
 
 	public override void ExitChallengeToGarage(){
-		stuntReader.StopChallenge();
+		if (stuntReader != null)
+			stuntReader.StopChallenge();
 		Scene2GameLogic.instance.FreeModeEnter();
 		Singleton<ManagerAnalitycs>.instance.ChallengeEnd(Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID, challengeInfo.challengeType, challengeInfo.challengeID, Analitycs_CHALLENGE_EXIT_STATUS.QUIT, challengeInfo.completed, challengeInfo.scoreInfo.averageSpeed, challengeInfo.configurationInfo.minimunAverageSpeed);
 		base.ExitChallengeToGarage();

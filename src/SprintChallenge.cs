@@ -226,7 +226,10 @@ public class SprintChallenge : Challenge
     /// </summary>
     public override void ExitChallenge(bool mustSendQuitAnalitics)
     {
-        stuntReader.StopChallenge();
+        if (stuntReader != null)
+        {
+            stuntReader.StopChallenge();
+        }
 		// The car is moved to the exit point before free mode starts, so free driving starts
 		// there.
 		RepositionCarOnExitPoint ();
@@ -246,7 +249,10 @@ public class SprintChallenge : Challenge
 
     public override void ExitChallengeToGarage()
     {
-        stuntReader.StopChallenge();
+        if (stuntReader != null)
+        {
+            stuntReader.StopChallenge();
+        }
         Scene2GameLogic.instance.FreeModeEnter();
         ManagerAnalitycs.instance.ChallengeEnd(ManagerCarLoader.instance.selectedCarInfo.ID
                 , challengeInfo.challengeType, challengeInfo.challengeID

@@ -404,6 +404,25 @@ public class ChallengesTests : GameTest
         NoExceptions();
     }
 
+    /// <summary>A sprint or radar without a stunt reader, as StartChallenge allows, still exits back to free drive.</summary>
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void ASprintOrRadarWithoutAStuntReaderExitsToFreeDrive(int id)
+    {
+        Enter(id);
+        if (id == 1) Object.FindObjectOfType<SprintChallenge>().stuntReader = null;
+        else Object.FindObjectOfType<RadarChallenge>().stuntReader = null;
+        Go();
+
+        Tap("wdPauseButton");
+        Tap("wdExitButton");
+        Until(() => Gui == null, 5f);
+        Assert.False(Scene2GameLogic.instance.onChallenge);
+        Assert.Equal(GameScenes.Challenges.Entries[id - 1].position, Car.transform.position);
+        NoExceptions();
+    }
+
     [Fact]
     public void DuringAChallengeAnotherEntryPointOffersNothingAndTheFreeDriveObjectsAreOff()
     {

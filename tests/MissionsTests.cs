@@ -337,6 +337,25 @@ public class MissionsTests : GameTest
     }
 
     [Fact]
+    public void AJumpZoneStaysOnWhileAnotherMissionOfItRunsAfterOneIsSkipped()
+    {
+        GameScenes.Start();
+        Singleton<EconomyManager>.instance.missionDAO.missions.RemoveAll(m => m.id != 1 && m.id != 12);
+        Singleton<EconomyManager>.instance.missionDAO.GetMissionById(12).slotAssign = new Vector3(0f, 1f, 1f);
+        Assert.True(Engine.RunUntil(MainMenuShown, 20f));
+        GoToDrive();
+        GameObject child = GameObject.Find("JumpTUBE_PLATFORM/Trigger");
+
+        Tap("wdMissionsGame");
+        TapPanel("wdMissionSlot2/wdSkipButton");
+        Engine.Run(0.5f);
+        Assert.Equal(MissionState.WAITING, Missions.slot2.data.missionDataPrefs.state);
+        Assert.True(child.activeSelf);
+        child.SendMessage("OnTriggerExit", (Collider)null);
+        Assert.Equal(1f, Missions.slot3.data.missionDataPrefs.currentValue);
+    }
+
+    [Fact]
     public void ACompletedMissionKeepsItsTargetAndStopsItsTimeUntilClaimed()
     {
         StartGame(1, 5, 10);
