@@ -122,7 +122,8 @@ public class SearchChallenge : Challenge {
 	
 	public override void ExitChallenge(bool mustSendQuitAnalitics){
 		// Car is repositioned before free mode is entered, the reverse of RadarChallenge's order.
-		stuntReader.StopChallenge();
+		if (stuntReader != null)
+			stuntReader.StopChallenge();
 		RepositionCarOnExitPoint();
 		Scene2GameLogic.instance.FreeModeEnter();
 		if(mustSendQuitAnalitics)
@@ -131,7 +132,8 @@ public class SearchChallenge : Challenge {
 	}
 
 	public override void ExitChallengeToGarage(){
-		stuntReader.StopChallenge();
+		if (stuntReader != null)
+			stuntReader.StopChallenge();
 		Scene2GameLogic.instance.FreeModeEnter();
 		Singleton<ManagerAnalitycs>.instance.ChallengeEnd(Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID, challengeInfo.challengeType, challengeInfo.challengeID, Analitycs_CHALLENGE_EXIT_STATUS.QUIT, challengeInfo.completed, challengeInfo.scoreInfo.points, challengeInfo.configurationInfo.minimunPoints);
 		base.ExitChallengeToGarage();

@@ -404,15 +404,17 @@ public class ChallengesTests : GameTest
         NoExceptions();
     }
 
-    /// <summary>A sprint or radar without a stunt reader, as StartChallenge allows, still exits back to free drive.</summary>
+    /// <summary>A sprint, radar or search without a stunt reader, as StartChallenge allows, still exits back to free drive.</summary>
     [Theory]
     [InlineData(1)]
     [InlineData(2)]
-    public void ASprintOrRadarWithoutAStuntReaderExitsToFreeDrive(int id)
+    [InlineData(3)]
+    public void ASprintRadarOrSearchWithoutAStuntReaderExitsToFreeDrive(int id)
     {
         Enter(id);
         if (id == 1) Object.FindObjectOfType<SprintChallenge>().stuntReader = null;
-        else Object.FindObjectOfType<RadarChallenge>().stuntReader = null;
+        else if (id == 2) Object.FindObjectOfType<RadarChallenge>().stuntReader = null;
+        else Object.FindObjectOfType<SearchChallenge>().stuntReader = null;
         Go();
 
         Tap("wdPauseButton");
