@@ -83,8 +83,8 @@ public class GameNotificationManager : MonoBehaviour
 	{
 		if(canPlayTopNotif)
 		{
-			// Claims the banner slot before raising the banner. Only NextTopNotification frees it,
-			// once the stack is empty.
+			// Claims the banner slot before raising the banner. NextTopNotification frees it once
+			// the stack is empty, LaunchTopNotification when no banner is raised.
 			canPlayTopNotif = false;
 			LaunchTopNotification(Localization.Get("ingame_message_ticket"));
 		}
@@ -136,11 +136,15 @@ public class GameNotificationManager : MonoBehaviour
 
 	void LaunchTopNotification(string msg)
 	{
-		// With no listener, or during a challenge, the message is dropped, but the slot stays
-		// claimed until the next-notification signal.
+		// With no listener, or during a challenge, the message is dropped and the slot freed, as
+		// no banner will end to free it.
 		if(OnLaunchTopNotificationCallBack != null && !Scene2GameLogic.instance.onChallenge)
 		{
 			OnLaunchTopNotificationCallBack(msg);
+		}
+		else
+		{
+			canPlayTopNotif = true;
 		}
 	}
 	void NextTopNotification()
@@ -154,6 +158,11 @@ public class GameNotificationManager : MonoBehaviour
 		if(OnLaunchTopNotificationCallBack != null && !Scene2GameLogic.instance.onChallenge)
 		{
 			OnLaunchTopNotificationCallBack(msg);
+		}
+		else
+		{
+			// Dropped as in LaunchTopNotification; the next waiting message follows.
+			NextTopNotification();
 		}
 	}
 	public void CollectionableInfoPicked(BulleyeInfo info)

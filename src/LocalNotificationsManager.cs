@@ -77,6 +77,11 @@ public class LocalNotificationsManager : Singleton<LocalNotificationsManager>
 			Logger.Log(TAG, "OnApplicationPause generamos notificaciones por posible cierre forzado del juego");
 			CreateNotifications();
 		}
+		else
+		{
+			// Back in the game, what was scheduled on pause must not fire while it is played.
+			ClearNotifications();
+		}
 	}
 
     void CreateNotifications()

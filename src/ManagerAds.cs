@@ -152,6 +152,11 @@ public class ManagerAds : Singleton<ManagerAds>
                     break;
             }
         }
+        else if (doSomethingOnClose != null)
+        {
+            // With ads turned off the action goes on at once, as in ShowRewardVideo.
+            doSomethingOnClose();
+        }
     }
 
     public void ShowRewardVideo(ADS_TYPE_CONTROLLER adsType, DoSomethingOnCloseAds doSomethingOnClose)

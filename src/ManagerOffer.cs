@@ -103,6 +103,7 @@ public class ManagerOffer : Singleton<ManagerOffer>, ITimeable {
 			// ReloadOffer supplies the recommended offer instead.
 			if (!datas.currentOffert.isAvailable) {
 				MoveNext ();
+				return;
 			}
 		}
 		// The timer restarts from the new current offer's time.
@@ -160,7 +161,7 @@ public class ManagerOffer : Singleton<ManagerOffer>, ITimeable {
 				datas.currentPos = dataConvert.currentPos;
 				datas.orden = dataConvert.orden;
 			}
-			catch(InvalidCastException e)
+			catch(Exception e)
 			{
 				Logger.LogWarning("ManagerOffer", "Elemento mal parseado en Load: " + e.Message);
 				LoadDefault();

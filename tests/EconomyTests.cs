@@ -267,6 +267,15 @@ public class EconomyTests : GameTest
         Assert.Equal("com.aim.cars.pack1", Singleton<ManagerOffer>.instance.datas.lastPackBuy);
     }
 
+    [Fact]
+    public void CorruptSavedOffersStartTheCycleAgain()
+    {
+        StartGame();
+        Singleton<ManagerPlayerPrefs>.instance.SetString(Application.bundleIdentifier + "_KEY_OFFER_", "{\"currentPos\": 1, \"orden\": [1,");
+        Restart();
+        Assert.Equal(CreditStore.PACK_STARTER, Singleton<ManagerOffer>.instance.datas.currentOffert.creditStore);
+    }
+
     // ---- jobs 24 and 25: gold for a video, ads ----
 
     const string ClaimVideo = Store + "wdVideoReward/wdVideoRewardButton/wdClaimOn";
@@ -395,7 +404,7 @@ public class EconomyTests : GameTest
     // ---- job 26: notifications ----
 
     [Fact]
-    public void PausingSchedulesTheNotificationsAndAColdStartClearsThem()
+    public void PausingSchedulesTheNotificationsAndAColdStartOrAResumeClearsThem()
     {
         NativeToolkit.ScheduleLocalNotification("old", "left by the last session", 99, 60);
         StartGame();
@@ -405,6 +414,8 @@ public class EconomyTests : GameTest
         Assert.Contains(NativeToolkit.ScheduledNotifications, n => n.id == DataNotifications.ID_5_DAYS_NOT_PLAYING && n.delayInMinutes == 7200);
         Assert.Contains(NativeToolkit.ScheduledNotifications, n => n.id == DataNotifications.ID_5_DAYS_NOT_PLAYING + 2 && n.delayInMinutes == 7200 + 2 * 1440);
         Assert.Equal("local_notification_retention_title", NativeToolkit.ScheduledNotifications.First(n => n.id == DataNotifications.ID_5_DAYS_NOT_PLAYING).title);
+        Engine.ApplicationPause(false);
+        Assert.Empty(NativeToolkit.ScheduledNotifications);
     }
 
     [Fact]
@@ -412,8 +423,8 @@ public class EconomyTests : GameTest
     {
         StartGame();
         Engine.ApplicationPause(true);
-        Engine.ApplicationPause(false);
         Assert.NotEmpty(NativeToolkit.ScheduledNotifications);
+        Engine.ApplicationPause(false);
 
         SettingsScenes.OpenSettings();
         Tap(SettingsScenes.SettingsPanel + "wdNotifications");
@@ -444,6 +455,33 @@ public class EconomyTests : GameTest
         Engine.Run(3.5f);
         Assert.False(hud.wdTopNotification.gameObject.activeSelf);
         Assert.True(GameNotificationManager.canPlayTopNotif);
+    }
+
+    [Fact]
+    public void MessagesDuringAChallengeAreDroppedAndLeaveTheBannerFree()
+    {
+        StartGame();
+        Tap("btnGarage");
+        Tap("UIRootMainMenu/Camera/Garage/wdDriveButton");
+        Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<EntryPointGUILogic>() != null && UnityEngine.Object.FindObjectOfType<LoadingScene>() == null, 20f));
+        GUIWdHUD hud = UnityEngine.Object.FindObjectOfType<GUIWdHUD>();
+        GameNotificationManager notifications = UnityEngine.Object.FindObjectOfType<GameNotificationManager>();
+        GameObject.Find("EntryPoint1").transform.Find("Trigger").SendMessage("OnTriggerEnter", Singleton<ManagerCarLoader>.instance.selectedCarStatus.GetComponentInChildren<Collider>());
+        Tap("wdPlayButton");
+        Assert.True(Engine.RunUntil(() => GUI_ChallengeController.instance != null && UnityEngine.Object.FindObjectOfType<LoadingScene>() == null, 10f));
+        Tap("wdStartButton");
+        Engine.Run(5f);
+
+        Singleton<ManagerTickets>.instance.Give(1);
+        notifications.GasStationRepaired("POI_GAS_1");
+        Assert.True(GameNotificationManager.canPlayTopNotif);
+        Tap("wdPauseButton");
+        Tap("wdExitButton");
+        Assert.True(Engine.RunUntil(() => !Scene2GameLogic.instance.onChallenge && Time.timeScale == 1f, 5f));
+        notifications.RouletteAvaliable();
+        Assert.Equal("spinwheel_free_spin_available", hud.lbTopNotification.text);
+        Engine.Run(3.5f);
+        Assert.False(hud.wdTopNotification.gameObject.activeSelf);
     }
 
     // ---- job 27: remote configuration ----
@@ -607,6 +645,11 @@ public class EconomyTests : GameTest
             OpenGarage();
             Assert.True(menu.isGarageEnable);
         }
+
+        Singleton<ManagerAds>.instance.mustShow = false;
+        PassTime(200);
+        OpenGarage();
+        Assert.True(menu.isGarageEnable);
     }
 
     [Fact]
