@@ -42,13 +42,15 @@ public class AmazonRemoteConfiguration : MonoBehaviour
                 {
                     Logger.LogError(TAG, "Error al cargar archivo de configuración remoto de AMAZON.");
                     Debug.LogException(e, this);
-                    // The failure is reported to analytics only on the second attempt and only
-                    // after initialisation.
+                    // A first failure schedules the retry; the failure is reported to analytics
+                    // only on the second attempt and only after initialisation.
                     if (secondAttempt)
                     {
                         if(alreadyInit)
                             ManagerAnalitycs.instance.NotifyRemoteConfigFailed();
                     }
+                    else
+                        StartCoroutine("WaitAndCheckOneMoreTime");
                 }
             }
         }

@@ -46,9 +46,9 @@ public class GUIWdCurrency : MonoBehaviour {
 	}
 
 	void OnCurrencyBalanceChanged (CurrencyType currencyType) {
-		// Sound plays only for a hard currency change that did not lower the balance; each change
-		// event still refreshes the widget, whichever currency changed.
-		if (currencyType == CurrencyType.HARD_CURRENCY && lastAmount <= Singleton<ManagerBilling>.instance.GetBalance(currencyType) && guiAudioClip != GUIAudioClip.NONE) {
+		// Sound plays only in the hard currency's widget, for a change that did not lower the
+		// balance; each change event still refreshes the widget, whichever currency changed.
+		if (currencyType == CurrencyType.HARD_CURRENCY && this.currencyType == currencyType && lastAmount <= Singleton<ManagerBilling>.instance.GetBalance(currencyType) && guiAudioClip != GUIAudioClip.NONE) {
 			Singleton<GUIAudioController>.instance.PlayAudioClip (guiAudioClip);
 		}
 		UpdateGUI ();

@@ -68,11 +68,12 @@ public class GameCenterController : AxesSocial
     {
         Logger.Log(TAG, "Progreso actual: " + GameCenterManager.GetAchievementProgress(achievementId));
         // Adds to the stored progress; with 90 stored and 15 added this submits 105, and the
-        // completion notice shows for any total of 100 or more.
-        float prog = GameCenterManager.GetAchievementProgress(achievementId) + progress;
+        // completion notice shows once, when the total first reaches 100.
+        float stored = GameCenterManager.GetAchievementProgress(achievementId);
+        float prog = stored + progress;
         Logger.Log(TAG, "Progreso nuevo: " + prog);
         GameCenterManager.SubmitAchievement(prog, achievementId);
-        if(prog >= 100)
+        if(prog >= 100 && stored < 100)
         {
             GameCenterManager.ShowGmaeKitNotification("Logro completado!", "Enhorabuena, has completado el logro" + achievementId);
         }

@@ -117,7 +117,7 @@ public class GooglePlayCloud : SaveCloud
 
         SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
 
-        builder = builder.WithUpdatedDescription("Saved game at " + DateTime.Now);
+        builder = builder.WithUpdatedDescription("Saved game at " + DateTime.Now).WithUpdatedPlayedTime(totalPlaytime);
         SavedGameMetadataUpdate updatedMetadata = builder.Build();
 
         Logger.Log(TAG, "WriteData - Saving game starting commit ");

@@ -65,7 +65,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
             }
             File.WriteAllBytes(game.path, updatedBinaryData);
             game.IsOpen = false;
-            Debug.Log("[PlayGames] saved game " + game.filename + " committed: " + updateForMetadata.UpdatedDescription);
+            Debug.Log("[PlayGames] saved game " + game.filename + " committed: " + updateForMetadata.UpdatedDescription + ", played time " + updateForMetadata.UpdatedPlayedTime);
             callback(SavedGameRequestStatus.Success, new LocalSavedGameMetadata(game.filename, game.path, false));
         }
 
@@ -99,7 +99,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
             get { return File.Exists(path) ? File.GetLastWriteTimeUtc(path) : DateTime.MinValue; }
         }
 
-        /// <summary>Always zero: no commit of src updates the played time.</summary>
+        /// <summary>Always zero: the played time of a commit is only logged.</summary>
         public TimeSpan TotalTimePlayed
         {
             get { return TimeSpan.Zero; }
