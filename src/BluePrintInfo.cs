@@ -44,7 +44,7 @@ public class BluePrintInfo
                 collected = bluePrintInfo.collected;
                 isActive = bluePrintInfo.isActive;
             }
-            catch (InvalidCastException e)
+            catch (ArgumentException e)
             {
                 Logger.LogWarning($"BluePrintInfo", $"Elemento mal parseado en Load: {e.Message}");
                 LoadDefault();

@@ -42,11 +42,12 @@ public class BluePrintSpawner : MonoBehaviour
 		if (info == null)
 			return;
 
-		// Load the trigger with the corresponding data
+		// Load the trigger with the corresponding data before showing it, so its OnEnable reads
+		// this entry and keeps the collider on.
 		if (info.isActive && (!info.collected) && bit != null) 
 		{
-			blueprintObject.SetActive(true);
 			bit.Load (info);
+			blueprintObject.SetActive(true);
 		}
 	}
 

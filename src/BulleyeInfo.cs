@@ -87,7 +87,7 @@ public class BulleyeInfo
 				collected = data.collected;
 				isBulleyeActive = data.isBulleyeActive;
 			}
-			catch (System.InvalidCastException e)
+			catch (System.ArgumentException e)
 			{
 				Logger.LogWarning ("BulleyeInfo", "Elemento mal parseado en Load: " + e.Message);
 				LoadDefault ();

@@ -95,14 +95,14 @@ public class CarTrunkChronometer : MonoBehaviour, ITimeable
             {
                 _CarTrunkChronometer _data = new _CarTrunkChronometer();
                 // Parsing into a temporary object means the live data changes only if parsing
-                // succeeds. Only InvalidCastException is caught here.
+                // succeeds. Text that is not JSON throws ArgumentException, which loads defaults.
                 JsonUtility.FromJsonOverwrite(dataStr, _data);
 
                 data.timeLeft = _data.timeLeft;
                 data.amount = _data.amount;
 
             }
-            catch (System.InvalidCastException e)
+            catch (System.ArgumentException e)
             {
                 Logger.LogWarning("CarTrunkController", "Elemento mal parseado en Load: " + e.Message);
                 LoadDefault();

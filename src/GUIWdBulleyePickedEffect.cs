@@ -75,7 +75,9 @@ public class GUIWdBulleyePickedEffect : MonoBehaviour
 		scale.PlayForward();
 		position.PlayForward();
 		
-		StartCoroutine(DisableAmount());
+		// An earlier pickup's pending hide is stopped, so it cannot hide this pickup's label early.
+		StopCoroutine("DisableAmount");
+		StartCoroutine("DisableAmount");
 	}
 	
 	IEnumerator DisableAmount()

@@ -152,9 +152,13 @@ public class ManagerBluePrint : Singleton<ManagerBluePrint>
 				return bluePrintsAvailables [i];
 			}
 				
+		// A pass that began at the start found no active entry: there is none.
+		if (currentActive == 0)
+			return null;
+
 		currentActive = 0;
 
-		// Recurses from the start after a full pass; with no active entry this never stops.
+		// Recurses once from the start after a pass that began later.
 		return GetBluePrintsActive ();
 	}
 }

@@ -279,9 +279,13 @@ public class ManagerBulleye : Singleton<ManagerBulleye>
 				return bulleyesClusters [i];
 			}
 		
+		// A pass that began at the start found no active target: there is none.
+		if (currentActive == 0)
+			return null;
+		
 		currentActive = 0;
 		
-		// Recurses from the start after a full pass; with no active target this never stops.
+		// Recurses once from the start after a pass that began later.
 		return GetBulleyeActive ();
 	}
 }

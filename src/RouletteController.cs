@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -441,10 +442,10 @@ public class RouletteController : MonoBehaviour
         float[] weigths = new float[this.premios.Count];
         for (int index = 0; index < this.premios.Count; index++)
         {
-            weigths[index] = this.premios[index].weight;
+            weigths[index] = this.premios[index].weight / this.premios.FindAll(x => x == this.premios[index]).Count;
         }
         // Weights are relative; the chosen index is taken from the same list that the strip
-        // displays.
+        // displays, where a prize shown twice has its weight split between its two places.
         return AxesRandom.RandomByFrecuency(weigths);
     }
 
@@ -468,9 +469,9 @@ public class RouletteController : MonoBehaviour
                     this.premiosAux.Add(prizes[index]);
                 }
             }
-            // A random comparer gives an unstable, non-uniform shuffle; it is only used to vary
-            // the display order.
-            premiosAux.Sort((x, y) => (UnityEngine.Random.value < 0.5f ? -1 : 1));
+            // Each entry draws its random key once, so the order is a consistent shuffle; it is only
+            // used to vary the display order.
+            premiosAux = premiosAux.OrderBy(x => UnityEngine.Random.value).ToList();
         }
         return this.premiosAux;
     }

@@ -230,6 +230,21 @@ public class RewardsTests : GameTest
     }
 
     [Fact]
+    public void EachPrizeIsDrawnByItsWeightHoweverOftenTheStripShowsIt()
+    {
+        StartGame();
+        RouletteController roulette = OpenRoulette();
+        Array.ForEach(RouletteData.prizes, prize => prize.weight = 1f);
+        Dictionary<int, int> wins = new Dictionary<int, int>();
+        for (int spin = 0; spin < 600; spin++)
+        {
+            Tap(RouletteButtons + "wdSpinButton");
+            wins[roulette.premioGanador.id] = wins.GetValueOrDefault(roulette.premioGanador.id) + 1;
+        }
+        Assert.All(RouletteData.prizes, prize => Assert.InRange(wins.GetValueOrDefault(prize.id), 70, 130));
+    }
+
+    [Fact]
     public void AnUnclaimedSpinIsKeptOverARestartAndDoubledByAVideo()
     {
         StartGame();
@@ -302,6 +317,7 @@ public class RewardsTests : GameTest
         BluePrintInfo info = BluePrints.bluePrintsAvailables.Find(x => x.isActive);
         BluePrintInfoTrigger pickup = GameObject.Find("BluePrintSpawner_" + info.id + "/blueprint").GetComponent<BluePrintInfoTrigger>();
         int blueprints = Balance(info.currencyType);
+        Assert.True(pickup.myCollider.enabled);
 
         pickup.SendMessage("OnTriggerEnter", car);
         Assert.False(pickup.body.activeSelf);
@@ -352,6 +368,19 @@ public class RewardsTests : GameTest
         Assert.True(Bulleyes.getCollectionableById(info.id).collected);
         PassOffline(TimeSpan.FromHours(1.1));
         Assert.False(Bulleyes.bulleyesClusters.Exists(x => x.collected));
+    }
+
+    [Fact]
+    public void ACorruptSavedTargetLoadsEmptyAndTheOthersKeepTheirState()
+    {
+        StartGame();
+        BulleyeInfo first = Bulleyes.bulleyesClusters[0];
+        List<int> active = Bulleyes.bulleyesClusters.FindAll(x => x.isBulleyeActive && x != first).ConvertAll(x => x.id);
+        Singleton<ManagerPlayerPrefs>.instance.SetString(Application.bundleIdentifier + "_BulleyeInfo__" + first.id + "." + first.cluster, "{\"type\":");
+
+        Restart();
+        Assert.Equal(active, Bulleyes.bulleyesClusters.FindAll(x => x.isBulleyeActive).ConvertAll(x => x.id));
+        Assert.Equal(BulleyesRewardType.NONE, Bulleyes.getCollectionableById(first.id).type);
     }
 
     [Fact]
