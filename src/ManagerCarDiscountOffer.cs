@@ -74,7 +74,7 @@ public class ManagerCarDiscountOffer : Singleton<ManagerCarDiscountOffer> {
                 JsonUtility.FromJsonOverwrite (dataConvert, dataConverted);
 			    dataManager.carOfferSelected = dataConverted.carOfferSelected;
             }
-            catch (System.InvalidCastException e)
+            catch (System.ArgumentException e)
             {
                 Logger.LogWarning(TAG, "Elemento mal parseado en Load: " + e.Message);
                 LoadDefault();

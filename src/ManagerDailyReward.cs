@@ -120,7 +120,7 @@ public class ManagerDailyReward : Singleton<ManagerDailyReward>, ITimeable {
 		if (jsonLoad != string.Empty && jsonLoad != "{}") {
 			try {
 				JsonUtility.FromJsonOverwrite (jsonLoad, data);
-			} catch (InvalidCastException e) {
+			} catch (ArgumentException e) {
 				Logger.LogWarning ("ManagerDailyReward", "Elemento mal parseado en Load: " + e.Message);
 				LoadDefault ();
 			}

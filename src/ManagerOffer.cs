@@ -161,7 +161,7 @@ public class ManagerOffer : Singleton<ManagerOffer>, ITimeable {
 				datas.currentPos = dataConvert.currentPos;
 				datas.orden = dataConvert.orden;
 			}
-			catch(Exception e)
+			catch(ArgumentException e)
 			{
 				Logger.LogWarning("ManagerOffer", "Elemento mal parseado en Load: " + e.Message);
 				LoadDefault();

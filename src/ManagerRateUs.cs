@@ -139,7 +139,7 @@ public class ManagerRateUs : Singleton<ManagerRateUs>, ITimeable {
 		if (json != string.Empty && json != "{}") {
 			try {
 				JsonUtility.FromJsonOverwrite(json, dataManager);
-			} catch(System.InvalidCastException e) {
+			} catch(System.ArgumentException e) {
 				Logger.LogWarning ("ManagerRateUs", "Elemento mal parseado en Load: " + e.Message);
 				this.dataManager = new _ManagerRateUs();
 			}

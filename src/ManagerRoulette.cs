@@ -117,9 +117,9 @@ public class ManagerRoulette : Singleton<ManagerRoulette>, ITimeable
             {
                 this.prizeNotClaimed = JsonUtility.FromJson<Prize>(prizeJson);
             }
-            catch (System.InvalidCastException e) {
+            catch (System.ArgumentException e) {
                 Logger.LogWarning("PrizeNotClaimed Roulette", "Elemento mal parseado en Load: " + e.Message);
-                // Only InvalidCastException is caught here; any other parse exception leaves Load.
+                // Text that is not JSON throws ArgumentException and leaves no pending prize.
                 prizeNotClaimed = null;
             }
         } else

@@ -72,7 +72,7 @@ public class RemoteConfigurationBO
             {
                 JsonUtility.FromJsonOverwrite(file, this);
             }
-            catch (System.InvalidCastException e)
+            catch (System.ArgumentException e)
             {
                 Logger.LogWarning(TAG, "Elemento mal parseado en Load: " + e.Message);
             }
