@@ -25,10 +25,10 @@ public class ColorToneInfo : MonoBehaviour {
         // The tone's colours are whatever ColorInfo children exist, in hierarchy order; set in the
         // editor array is overwritten.
         this.background = base.GetComponentsInChildren<ColorInfo>();
-        ColorInfo[] array = this.background;
-        for (int i = 0; i < array.Length; i++)
+        ColorInfo[] colors = this.background;
+        for (int i = 0; i < colors.Length; i++)
         {
-            ColorInfo colorInfo = array[i];
+            ColorInfo colorInfo = colors[i];
             colorInfo.Load();
         }
     }
@@ -37,10 +37,10 @@ public class ColorToneInfo : MonoBehaviour {
     /// </summary>
     private void Save()
     {
-        ColorInfo[] array = this.background;
-        for (int i = 0; i < array.Length; i++)
+        ColorInfo[] colors = this.background;
+        for (int i = 0; i < colors.Length; i++)
         {
-            ColorInfo colorInfo = array[i];
+            ColorInfo colorInfo = colors[i];
             colorInfo.Save();
         }
     }
