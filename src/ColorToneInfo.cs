@@ -28,8 +28,7 @@ public class ColorToneInfo : MonoBehaviour {
         ColorInfo[] colors = this.background;
         for (int i = 0; i < colors.Length; i++)
         {
-            ColorInfo colorInfo = colors[i];
-            colorInfo.Load();
+            colors[i].Load();
         }
     }
     /// <summary>
@@ -40,8 +39,7 @@ public class ColorToneInfo : MonoBehaviour {
         ColorInfo[] colors = this.background;
         for (int i = 0; i < colors.Length; i++)
         {
-            ColorInfo colorInfo = colors[i];
-            colorInfo.Save();
+            colors[i].Save();
         }
     }
 
