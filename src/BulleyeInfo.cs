@@ -71,17 +71,17 @@ public class BulleyeInfo
 		
 	public void Load ()
 	{		
-		string st = Singleton<ManagerPlayerPrefs>.instance.GetString (KEY_PLAYER_PREFS);
+		string json = Singleton<ManagerPlayerPrefs>.instance.GetString (KEY_PLAYER_PREFS);
 					
 		// An empty string or an empty JSON object counts as nothing saved.
-		if (st != string.Empty && st != "{ }")
+		if (json != string.Empty && json != "{ }")
 		{
 			try
 			{
 				BulleyeInfo data = new BulleyeInfo();
 				// Parsing goes into a spare instance, so id, tier and cluster keep their
 				// constructor values.
-				JsonUtility.FromJsonOverwrite(st, data);
+				JsonUtility.FromJsonOverwrite(json, data);
 				
 				type = data.type;			
 				collected = data.collected;

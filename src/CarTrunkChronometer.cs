@@ -93,13 +93,13 @@ public class CarTrunkChronometer : MonoBehaviour, ITimeable
         {
             try
             {
-                _CarTrunkChronometer _data = new _CarTrunkChronometer();
+                _CarTrunkChronometer saved = new _CarTrunkChronometer();
                 // Parsing into a temporary object means the live data changes only if parsing
                 // succeeds. Text that is not JSON throws ArgumentException, which loads defaults.
-                JsonUtility.FromJsonOverwrite(dataStr, _data);
+                JsonUtility.FromJsonOverwrite(dataStr, saved);
 
-                data.timeLeft = _data.timeLeft;
-                data.amount = _data.amount;
+                data.timeLeft = saved.timeLeft;
+                data.amount = saved.amount;
 
             }
             catch (System.ArgumentException e)

@@ -10,18 +10,18 @@ public class GUIWdInfoReward : MonoBehaviour
     public UISprite spGold;
     public UILabel lbAmount;
 
-    public void UpdateItem(Prize roulettePrice)
+    public void UpdateItem(Prize prize)
     {
         // "N0" with the GUI culture adds group separators, so 12000 shows as "x12,000" in an en-US
         // style culture.
-        lbAmount.text = "x" + roulettePrice.amount.ToString("N0", GUIUtils.instance.ci);
+        lbAmount.text = "x" + prize.amount.ToString("N0", GUIUtils.instance.ci);
 
-        switch (roulettePrice.prizeType)
+        switch (prize.prizeType)
         {
             case RoulettePrizeType.BLUE_PRINT:
                 spCard.spriteName = "SpCardBluePrint";
                 lbAmount.color = GUIUtils.instance.AzulT1;
-                spCar.spriteName = GUIUtils.instance.GetBluePrintFromCurrencyType(roulettePrice.currencyType);
+                spCar.spriteName = GUIUtils.instance.GetBluePrintFromCurrencyType(prize.currencyType);
                 break;
             case RoulettePrizeType.HARD_CURRENCY:
                 spCard.spriteName = "SpDailyCardBase";
@@ -41,8 +41,8 @@ public class GUIWdInfoReward : MonoBehaviour
 
         // Any prize type not listed keeps the sprite and colour set on the last call. Only the car
         // and gold icons are reset.
-        NGUITools.SetActive(spCar.gameObject, roulettePrice.prizeType == RoulettePrizeType.BLUE_PRINT);
-        NGUITools.SetActive(spGold.gameObject, roulettePrice.prizeType == RoulettePrizeType.HARD_CURRENCY);
+        NGUITools.SetActive(spCar.gameObject, prize.prizeType == RoulettePrizeType.BLUE_PRINT);
+        NGUITools.SetActive(spGold.gameObject, prize.prizeType == RoulettePrizeType.HARD_CURRENCY);
 
     }
 

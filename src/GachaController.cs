@@ -350,20 +350,20 @@ public class GachaController : MonoBehaviour {
     /// <summary>
     /// Load de next tile in the posiblePrizes
     /// </summary>
-    /// <param name="guiWdRouletteInfo">Gui wd roulette info.</param>
-    private void LoadNextTileReachedLeft(GUIWdGachaItem guiWdRouletteInfo) {
+    /// <param name="gachaItem">Gacha item.</param>
+    private void LoadNextTileReachedLeft(GUIWdGachaItem gachaItem) {
         // The tile that left on the left side is moved past the rightmost tile and reused.
         // indexDown walks premios circularly: with 5 prizes, Load leaves it at 5, so the first
         // left reload wraps to premios[0].
-        guiWdRouletteInfo.gameObject.transform.position = itemPrizes[(elements - 1)].separationMarginRight.transform.position;
+        gachaItem.gameObject.transform.position = itemPrizes[(elements - 1)].separationMarginRight.transform.position;
         indexDown++;
         if (indexDown >= premios.Count) {
             indexDown = 0;
         }
         var prize = premios[indexDown];
 
-        guiWdRouletteInfo.UpdateInfo(prize, true);
-        GUIWdGachaItem pivot = guiWdRouletteInfo;
+        gachaItem.UpdateInfo(prize, true);
+        GUIWdGachaItem pivot = gachaItem;
 
         // Shifts the array so itemPrizes stays ordered left to right, with the recycled tile at
         // the last slot.
@@ -376,8 +376,8 @@ public class GachaController : MonoBehaviour {
         lastItemReloadRight = itemPrizes[elements - 1];
     }
 
-    private void LoadNextTileReachedRight(GUIWdGachaItem guiWdRouletteInfo) {
-        guiWdRouletteInfo.gameObject.transform.position = itemPrizes[0].separationMarginLeft.transform.position;
+    private void LoadNextTileReachedRight(GUIWdGachaItem gachaItem) {
+        gachaItem.gameObject.transform.position = itemPrizes[0].separationMarginLeft.transform.position;
 
         // Walks premios backwards and wraps. With 5 prizes and indexDown at 5 after Load, the
         // first right reload shows premios[4].
@@ -387,8 +387,8 @@ public class GachaController : MonoBehaviour {
         }
         var prize = premios[indexDown];
 
-        guiWdRouletteInfo.UpdateInfo(prize, true);
-        GUIWdGachaItem pivot = guiWdRouletteInfo;
+        gachaItem.UpdateInfo(prize, true);
+        GUIWdGachaItem pivot = gachaItem;
 
         // Mirror of the left case: entries shift right and the recycled tile becomes slot 0.
         for (int i = (elements - 1); i > 0; i--) {

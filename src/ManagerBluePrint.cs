@@ -99,18 +99,18 @@ public class ManagerBluePrint : Singleton<ManagerBluePrint>
 		// and throws.
 		int maxBlueprintAvailableItems = Singleton<EconomyManager>.instance.blueprintDAO.GetMaxItemsAvailable ();
 		
-		List<BluePrintInfo> bInfo = new List<BluePrintInfo> ();
+		List<BluePrintInfo> candidates = new List<BluePrintInfo> ();
 		
-		bInfo.AddRange (bluePrintsAvailables);
+		candidates.AddRange (bluePrintsAvailables);
 		
 		// Everything is reset before the draw so entries from an earlier draw do not stay active.
 		for (int i = 0, max = bluePrintsAvailables.Count; i < max; i++)
 			bluePrintsAvailables [i].Reset ();
 				
 		for (int n = 0, max = maxBlueprintAvailableItems; n < max; n++) {
-			int id = AxesRandom.Range (0, bInfo.Count);
-			bInfo [id].Select ();
-			bInfo.RemoveAt (id);
+			int index = AxesRandom.Range (0, candidates.Count);
+			candidates [index].Select ();
+			candidates.RemoveAt (index);
 		}		
 		
 		for (int i = 0, max = bluePrintsAvailables.Count; i < max; i++)

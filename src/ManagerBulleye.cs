@@ -198,18 +198,18 @@ public class ManagerBulleye : Singleton<ManagerBulleye>
 	{
 		
 		// Obtenemos los bulleyes del cluster seleccionado
-		BulleyeInfo[] bs = getCollectionablesByCluster (bulleyesZone);
+		BulleyeInfo[] clusterBulleyes = getCollectionablesByCluster (bulleyesZone);
 				
 		// Por alguna extraña razon no hemos obtenido ningun bulleye
-		if (bs == null || bs.Length == 0)
+		if (clusterBulleyes == null || clusterBulleyes.Length == 0)
 			return;
 		
 		// All targets in the cluster are cleared and saved first, so earlier draws do not carry
 		// over.
-		for (int i = 0, max = bs.Length; i < max; i++) {
-			bs [i].isBulleyeActive = false;
-			bs [i].collected = false;
-			bs [i].Save ();
+		for (int i = 0, max = clusterBulleyes.Length; i < max; i++) {
+			clusterBulleyes [i].isBulleyeActive = false;
+			clusterBulleyes [i].collected = false;
+			clusterBulleyes [i].Save ();
 		}
 		
 		// Obtenemos los bulleyes por cluster agrupados por tier
@@ -225,21 +225,21 @@ public class ManagerBulleye : Singleton<ManagerBulleye>
 			// targets and one tier-2.
 			int maxItemsAvailable = bulleyeAvailablesByCluster [iTier];			
 			
-			List<BulleyeInfo> bInfo = new List<BulleyeInfo> ();
-			bInfo.AddRange (Array.FindAll (bs, x => x.tier == iTier + 1));
+			List<BulleyeInfo> candidates = new List<BulleyeInfo> ();
+			candidates.AddRange (Array.FindAll (clusterBulleyes, x => x.tier == iTier + 1));
 			
 			for (int i = 0; i < maxItemsAvailable; i++) {
 				// Stops early when a tier has fewer targets than the configured count.
-				if (bInfo.Count <= 0)
+				if (candidates.Count <= 0)
 					break;
 				
-				int id = AxesRandom.Range (0, bInfo.Count);
+				int index = AxesRandom.Range (0, candidates.Count);
 				
-				BulleyeInfo bul = bInfo [id];
+				BulleyeInfo bul = candidates [index];
 				bul.ReloadReward ();
 				
 				// Removed once drawn so no target is picked twice in one refill.
-				bInfo.RemoveAt (id);
+				candidates.RemoveAt (index);
 			}
 		}
 	}

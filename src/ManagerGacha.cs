@@ -59,11 +59,11 @@ public class ManagerGacha : Singleton<ManagerGacha>, ITimeable {
 		Debug.Log ("ManagerGacha.Start：：：：：：：：：：：：：" + this.gameObject.name+"    "+this.pnGacha.gameObject.name);
 		// Transform.Find returns null when the path is missing, so GetComponents would then throw.
 		// These loops only log the onClick method names.
-		Component[] widgets = pnGacha.transform.Find ("wdGachaRewards/wdFinishElements/wdPayButton_50").GetComponents<Component> ();
-		int size = widgets.Length;
+		Component[] finishPayButtonComponents = pnGacha.transform.Find ("wdGachaRewards/wdFinishElements/wdPayButton_50").GetComponents<Component> ();
+		int size = finishPayButtonComponents.Length;
 		for (int j = 0; j < size; j++)
 		{
-			Component component = widgets[j];
+			Component component = finishPayButtonComponents[j];
 			if ( component.GetType().ToString ().Equals( "UIButton") ) {
 				UIButton btn = component as UIButton;
 				for (int h = 0; h < btn.onClick.Count; h++) {
@@ -72,11 +72,11 @@ public class ManagerGacha : Singleton<ManagerGacha>, ITimeable {
 			}
 		}
 		Debug.Log ("11111111111111111111111");
-		Component[] widgets1 = pnGacha.transform.Find ("wdGachaMain/wdPayButton_50").GetComponents<Component> ();
-		int size1 = widgets1.Length;
+		Component[] mainPayButtonComponents = pnGacha.transform.Find ("wdGachaMain/wdPayButton_50").GetComponents<Component> ();
+		int size1 = mainPayButtonComponents.Length;
 		for (int j = 0; j < size1; j++)
 		{
-			Component component = widgets1[j];
+			Component component = mainPayButtonComponents[j];
 			if ( component.GetType().ToString ().Equals( "UIButton") ) {
 				UIButton btn = component as UIButton;
 				for (int h = 0; h < btn.onClick.Count; h++) {

@@ -463,8 +463,8 @@ public class RouletteController : MonoBehaviour
             prizes.AddRange(Singleton<EconomyManager>.instance.rouletteDAO.GetPrizes());
             for (int index = 0, countPremios = prizes.Count; index < countPremios; index++)
             {
-                int count = AxesRandom.Range(1, 3);
-                for (int index2 = 0, countPrizes = count; index2 < countPrizes; index2++)
+                int copies = AxesRandom.Range(1, 3);
+                for (int copy = 0, countPrizes = copies; copy < countPrizes; copy++)
                 {
                     this.premiosAux.Add(prizes[index]);
                 }
