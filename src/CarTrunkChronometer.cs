@@ -230,8 +230,7 @@ public class CarTrunkChronometer : MonoBehaviour, ITimeable
 
     private int CalculateFillPercentage(float PercentageValue)
     {
-        int percentage = Mathf.RoundToInt(Mathf.Lerp(0, carInfo.carProgress.GetHighLevel(), PercentageValue / 100f));
-        return percentage;
+        return Mathf.RoundToInt(Mathf.Lerp(0, carInfo.carProgress.GetHighLevel(), PercentageValue / 100f));
     }
 
     private void OnCarProgressIncrease(CarInfo carInfo)

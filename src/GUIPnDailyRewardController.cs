@@ -202,9 +202,8 @@ public class GUIPnDailyRewardController : MonoBehaviour
 		this.uiGrid.Reposition ();
 
 		//Posicionar el scroll
-		Transform transform = items[Singleton<ManagerDailyReward>.instance.data.current].transform;
 		// Requires 'current' inside the rewards range; there is no guard here.
-		this.CenterScrollOnSelectedCar (transform);
+		this.CenterScrollOnSelectedCar (items[Singleton<ManagerDailyReward>.instance.data.current].transform);
 
 	}
 
@@ -215,8 +214,7 @@ public class GUIPnDailyRewardController : MonoBehaviour
 	public void CenterPrize ()
 	{
 			// Recenters on the day index after a claim has moved it.
-			Transform transform = items [Singleton<ManagerDailyReward>.instance.data.current].transform;
-			this.CenterScrollOnSelectedCar (transform);
+			this.CenterScrollOnSelectedCar (items [Singleton<ManagerDailyReward>.instance.data.current].transform);
 	}
 
 	/// <summary>
@@ -256,10 +254,8 @@ public class GUIPnDailyRewardController : MonoBehaviour
 	/// <param name="scrollElementTransform">Scroll element transform.</param>
 	public void CenterScrollOnSelectedCar (Transform scrollElementTransform)
 	{
-		Transform transform = scrollElementTransform;
-
 		//Cojemos el scrollPanel
-		UIPanel panel = NGUITools.FindInParents<UIPanel> (transform.gameObject);
+		UIPanel panel = NGUITools.FindInParents<UIPanel> (scrollElementTransform.gameObject);
 
 		// Only clipped panels scroll; otherwise only lastElement is updated.
 		if (panel != null && panel.clipping != UIDrawCall.Clipping.None) {
@@ -268,7 +264,7 @@ public class GUIPnDailyRewardController : MonoBehaviour
 				UIScrollView scrollViewAux = panel.GetComponent <UIScrollView> ();
 				
 				// Calcular en parent que posicion corresponde al elemento hijo
-				Vector3 vector = -panel.cachedTransform.InverseTransformPoint (transform.position);
+				Vector3 vector = -panel.cachedTransform.InverseTransformPoint (scrollElementTransform.position);
 				
 				//Comprobar en que ejes se deven mover
 				if (!scrollViewAux.canMoveHorizontally) {

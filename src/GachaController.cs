@@ -360,10 +360,7 @@ public class GachaController : MonoBehaviour {
         if (indexDown >= premios.Count) {
             indexDown = 0;
         }
-        var prize = premios[indexDown];
-
-        gachaItem.UpdateInfo(prize, true);
-        GUIWdGachaItem pivot = gachaItem;
+        gachaItem.UpdateInfo(premios[indexDown], true);
 
         // Shifts the array so itemPrizes stays ordered left to right, with the recycled tile at
         // the last slot.
@@ -371,7 +368,7 @@ public class GachaController : MonoBehaviour {
             itemPrizes[i] = itemPrizes[i + 1];
         }
 
-        itemPrizes[elements - 1] = pivot;
+        itemPrizes[elements - 1] = gachaItem;
         lastItemReloadLeft = itemPrizes[0];
         lastItemReloadRight = itemPrizes[elements - 1];
     }
@@ -385,17 +382,14 @@ public class GachaController : MonoBehaviour {
         if (indexDown < 0) {
             indexDown = premios.Count - 1;
         }
-        var prize = premios[indexDown];
-
-        gachaItem.UpdateInfo(prize, true);
-        GUIWdGachaItem pivot = gachaItem;
+        gachaItem.UpdateInfo(premios[indexDown], true);
 
         // Mirror of the left case: entries shift right and the recycled tile becomes slot 0.
         for (int i = (elements - 1); i > 0; i--) {
             itemPrizes[i] = itemPrizes[i - 1];
         }
 
-        itemPrizes[0] = pivot;
+        itemPrizes[0] = gachaItem;
         lastItemReloadLeft = itemPrizes[0];
         lastItemReloadRight = itemPrizes[elements - 1];
     }
@@ -572,8 +566,7 @@ public class GachaController : MonoBehaviour {
             Vector3 targetPos = -panel.cachedTransform.InverseTransformPoint(element.position);
             // movimiento restringido
             if (!scrollView.canMoveHorizontally) {
-                Vector3 pos = panel.cachedTransform.localPosition;
-                targetPos.x = pos.x;
+                targetPos.x = panel.cachedTransform.localPosition.x;
             }
             // movimiento restringido
             if (!scrollView.canMoveVertically) targetPos.y = panel.cachedTransform.localPosition.y;

@@ -107,7 +107,7 @@ public class ManagerBluePrint : Singleton<ManagerBluePrint>
 		for (int i = 0, max = bluePrintsAvailables.Count; i < max; i++)
 			bluePrintsAvailables [i].Reset ();
 				
-		for (int n = 0, max = maxBlueprintAvailableItems; n < max; n++) {
+		for (int n = 0; n < maxBlueprintAvailableItems; n++) {
 			int index = AxesRandom.Range (0, candidates.Count);
 			candidates [index].Select ();
 			candidates.RemoveAt (index);

@@ -235,8 +235,7 @@ public class ManagerBulleye : Singleton<ManagerBulleye>
 				
 				int index = AxesRandom.Range (0, candidates.Count);
 				
-				BulleyeInfo bul = candidates [index];
-				bul.ReloadReward ();
+				candidates [index].ReloadReward ();
 				
 				// Removed once drawn so no target is picked twice in one refill.
 				candidates.RemoveAt (index);

@@ -60,8 +60,7 @@ public class ManagerGacha : Singleton<ManagerGacha>, ITimeable {
 		// Transform.Find returns null when the path is missing, so GetComponents would then throw.
 		// These loops only log the onClick method names.
 		Component[] finishPayButtonComponents = pnGacha.transform.Find ("wdGachaRewards/wdFinishElements/wdPayButton_50").GetComponents<Component> ();
-		int size = finishPayButtonComponents.Length;
-		for (int j = 0; j < size; j++)
+		for (int j = 0; j < finishPayButtonComponents.Length; j++)
 		{
 			Component component = finishPayButtonComponents[j];
 			if ( component.GetType().ToString ().Equals( "UIButton") ) {
@@ -73,8 +72,7 @@ public class ManagerGacha : Singleton<ManagerGacha>, ITimeable {
 		}
 		Debug.Log ("11111111111111111111111");
 		Component[] mainPayButtonComponents = pnGacha.transform.Find ("wdGachaMain/wdPayButton_50").GetComponents<Component> ();
-		int size1 = mainPayButtonComponents.Length;
-		for (int j = 0; j < size1; j++)
+		for (int j = 0; j < mainPayButtonComponents.Length; j++)
 		{
 			Component component = mainPayButtonComponents[j];
 			if ( component.GetType().ToString ().Equals( "UIButton") ) {

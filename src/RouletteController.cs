@@ -192,7 +192,6 @@ public class RouletteController : MonoBehaviour
     {
         guiWdRouletteInfo.gameObject.transform.position = this.itemPrizes[4].separationMarginRight.transform.position;
 
-        Prize prize;
         // Once a stop has been requested, the third recycled tile becomes the winner; it then
         // moves to the centre slot as the strip goes on.
         if (this.mustStop)
@@ -211,15 +210,13 @@ public class RouletteController : MonoBehaviour
             {
                 this.indexDown = 0;
             }
-            prize = this.premios[this.indexDown];
-            guiWdRouletteInfo.UpdateInfo(prize, false, this.center);
+            guiWdRouletteInfo.UpdateInfo(this.premios[this.indexDown], false, this.center);
         }
-        GUIWdRouletteInfo lastPrize = guiWdRouletteInfo;
         this.itemPrizes[0] = this.itemPrizes[1];
         this.itemPrizes[1] = this.itemPrizes[2];
         this.itemPrizes[2] = this.itemPrizes[3];
         this.itemPrizes[3] = this.itemPrizes[4];
-        this.itemPrizes[4] = lastPrize;
+        this.itemPrizes[4] = guiWdRouletteInfo;
 
         this.lastItemReloadLeft = this.itemPrizes[0];
         this.lastItemReloadRight = this.itemPrizes[4];
@@ -235,14 +232,12 @@ public class RouletteController : MonoBehaviour
         {
             this.indexDown = this.premios.Count - 1;
         }
-        Prize prize = this.premios[this.indexDown];
-        guiWdRouletteInfo.UpdateInfo(prize, false, this.center);
-        GUIWdRouletteInfo lastPrize = guiWdRouletteInfo;
+        guiWdRouletteInfo.UpdateInfo(this.premios[this.indexDown], false, this.center);
         this.itemPrizes[4] = this.itemPrizes[3];
         this.itemPrizes[3] = this.itemPrizes[2];
         this.itemPrizes[2] = this.itemPrizes[1];
         this.itemPrizes[1] = this.itemPrizes[0];
-        this.itemPrizes[0] = lastPrize;
+        this.itemPrizes[0] = guiWdRouletteInfo;
 
         this.lastItemReloadLeft = this.itemPrizes[0];
         this.lastItemReloadRight = this.itemPrizes[4];
@@ -464,7 +459,7 @@ public class RouletteController : MonoBehaviour
             for (int index = 0, countPremios = prizes.Count; index < countPremios; index++)
             {
                 int copies = AxesRandom.Range(1, 3);
-                for (int copy = 0, countPrizes = copies; copy < countPrizes; copy++)
+                for (int copy = 0; copy < copies; copy++)
                 {
                     this.premiosAux.Add(prizes[index]);
                 }
