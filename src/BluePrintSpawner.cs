@@ -17,7 +17,7 @@ public class BluePrintSpawner : MonoBehaviour
 
 	void OnEnable() 
 	{
-		LoadBulleye ();
+		LoadBluePrint ();
 	}
 
 
@@ -25,7 +25,7 @@ public class BluePrintSpawner : MonoBehaviour
 	//
 	// Blueprints
 	//
-	void LoadBulleye ()
+	void LoadBluePrint ()
 	{
 		//
 		// Get the data and please notice that every spawner has

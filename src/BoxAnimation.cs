@@ -11,7 +11,7 @@ public class BoxAnimation : MonoBehaviour
     public float delayStart, delayFinish, duration;
     public int tapaSprites, bodySprites;
 
-    private bool flag = true;
+    private bool canTapToOpen = true;
 
     /// <summary>
     /// The sprite is fetched on every enable, so OnDisable assumes at least one enable has already
@@ -27,7 +27,7 @@ public class BoxAnimation : MonoBehaviour
         // Resetting to the first frame and re-arming the tap means the next opening starts from a
         // closed box.
         spBox.spriteName = "Tapa_0";
-        flag = true;
+        canTapToOpen = true;
     }
 
     public void StartAnimation()
@@ -41,9 +41,9 @@ public class BoxAnimation : MonoBehaviour
     /// </summary>
     public void StartAnimationByClic()
     {
-        if (flag)
+        if (canTapToOpen)
         {
-            flag = false;
+            canTapToOpen = false;
             StopAllCoroutines();
             StartCoroutine(StartAnimationCoroutine(false));
         }

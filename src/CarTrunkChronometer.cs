@@ -205,7 +205,7 @@ public class CarTrunkChronometer : MonoBehaviour, ITimeable
     {
         // Turns a level into a 0–100 percentage and then back into a level count. With a max level
         // of 5 and level 2, you get 40%, which rounds to 2.
-        return CalculateFillPercentage(GetTrunkPercentage(carInfo.carProgress.level));
+        return FillFromPercentage(GetTrunkPercentage(carInfo.carProgress.level));
     }
 
     public float GetNextLevelFill()
@@ -214,12 +214,12 @@ public class CarTrunkChronometer : MonoBehaviour, ITimeable
         {
             return GetHighLevelFill();
         }
-        return CalculateFillPercentage(GetTrunkPercentage(carInfo.carProgress.level + 1));
+        return FillFromPercentage(GetTrunkPercentage(carInfo.carProgress.level + 1));
     }
 
     public float GetHighLevelFill()
     {
-        return CalculateFillPercentage(GetTrunkPercentage(carInfo.carProgress.GetHighLevel()));
+        return FillFromPercentage(GetTrunkPercentage(carInfo.carProgress.GetHighLevel()));
     }
 
     private float GetTrunkPercentage(int level)
@@ -228,9 +228,9 @@ public class CarTrunkChronometer : MonoBehaviour, ITimeable
         return scaler * level;
     }
 
-    private int CalculateFillPercentage(float PercentageValue)
+    private int FillFromPercentage(float percentage)
     {
-        return Mathf.RoundToInt(Mathf.Lerp(0, carInfo.carProgress.GetHighLevel(), PercentageValue / 100f));
+        return Mathf.RoundToInt(Mathf.Lerp(0, carInfo.carProgress.GetHighLevel(), percentage / 100f));
     }
 
     private void OnCarProgressIncrease(CarInfo carInfo)

@@ -162,10 +162,10 @@ public class GUIDailyRewardItem : MonoBehaviour
 		if(state != DailyRewardStates.CURRENT)
 			return;
 
-		Singleton<ManagerAds>.instance.LoadVideoReward (new DoSomethingOnCloseAds (_ClaimX2));
+		Singleton<ManagerAds>.instance.LoadVideoReward (new DoSomethingOnCloseAds (ClaimX2AfterVideo));
 	}
 	
-	private void _ClaimX2 ()
+	private void ClaimX2AfterVideo ()
 	{
 		// Checked again after the ad closes, because the state can change while the video plays,
 		// which blocks a second claim.

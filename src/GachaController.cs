@@ -257,7 +257,7 @@ public class GachaController : MonoBehaviour {
     /// <summary>
     /// pick into the scroll the obtained items
     /// </summary>
-    private void _PickGacha() {
+    private void PickGacha() {
         // DestroyImmediate removes old cards now, so the later GetChildList calls only see the new
         // ones; a deferred Destroy would leave them until the end of the frame.
         foreach (Transform element in this.gridGachaRewards.GetChildList()) {
@@ -445,7 +445,7 @@ public class GachaController : MonoBehaviour {
         this.wdGachaRewards.GetComponent<TweenAlpha>().PlayForward();
         this.wdBoxAnimation.GetComponent<TweenAlpha>().PlayReverse();
 
-        this._PickGacha();
+        this.PickGacha();
         revealCards = RevealAllCards();
         StartCoroutine(revealCards);
     }
@@ -459,15 +459,15 @@ public class GachaController : MonoBehaviour {
 
     public void OpenAgainButton() {
         Debug.Log("GachaController.OpenAgainButton====================");
-        Singleton<ManagerBilling>.instance.Buy(_OpenAgainButton, Singleton<EconomyManager>.instance.gachaDAO.GetPrice());
+        Singleton<ManagerBilling>.instance.Buy(OpenAgainAfterBuy, Singleton<EconomyManager>.instance.gachaDAO.GetPrice());
     }
 
     /// <summary>
     /// The rewards, main and box widgets are reset before the box animation restarts, so no tween
     /// state carries over from the previous opening.
     /// </summary>
-    private void _OpenAgainButton() {
-        Debug.Log("==========GachaController._OpenAgainButton=====================");
+    private void OpenAgainAfterBuy() {
+        Debug.Log("==========GachaController.OpenAgainAfterBuy=====================");
         this.ResetRewards();
         this.ResetMainGacha();
         this.ResetBox();

@@ -325,9 +325,9 @@ public class RouletteController : MonoBehaviour
     }
 
     public void DoubleClaim() {
-        // _DoubleClaim runs only when the rewarded video finishes; a failed ad reloads the strip
-        // instead.
-        Singleton<ManagerAds>.instance.LoadVideoReward(_DoubleClaim);
+        // DoubleClaimAfterVideo runs only when the rewarded video finishes; a failed ad reloads the
+        // strip instead.
+        Singleton<ManagerAds>.instance.LoadVideoReward(DoubleClaimAfterVideo);
     }
 
     /// <summary>
@@ -362,7 +362,7 @@ public class RouletteController : MonoBehaviour
     /// <summary>
     /// Duplica el premio
     /// </summary>
-    private void _DoubleClaim() {
+    private void DoubleClaimAfterVideo() {
         Logger.Log(TAG, "Giving double claim");
         ManagerRoulette.instance.TakeRoulette();
 
