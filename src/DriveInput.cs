@@ -31,11 +31,8 @@ public class DriveInput : MonoBehaviour
 		rigidBody.angularVelocity = Vector3.zero;
 	}
 
-	/// <summary>
-	/// Despite the parameter name, true enables input.
-	/// </summary>
-	public void EnableInputs(bool block){
-		inputsEnabled = block;
+	public void EnableInputs(bool enable){
+		inputsEnabled = enable;
 	}
 
 	public void ResetCar(){
@@ -47,9 +44,9 @@ public class DriveInput : MonoBehaviour
 	/// </summary>
 	void Gas(float gas){
 		if (inputsEnabled) {
-			float g = Mathf.Clamp (gas, 0f, 1f);
+			float clampedGas = Mathf.Clamp (gas, 0f, 1f);
 			if (currentMobileInput != null) {
-				currentMobileInput.SetAccel(g);
+				currentMobileInput.SetAccel(clampedGas);
 			}
 		}
 	}
@@ -74,9 +71,9 @@ public class DriveInput : MonoBehaviour
 
 	void Brake(float brake){
 		if (inputsEnabled) {
-			float _brake = Mathf.Clamp (brake, 0f, 1f);
+			float clampedBrake = Mathf.Clamp (brake, 0f, 1f);
 			if (currentMobileInput != null) {
-				currentMobileInput.SetBrake (_brake);
+				currentMobileInput.SetBrake (clampedBrake);
 			}
 		}
 	}

@@ -237,17 +237,17 @@ public class GUIControllerMainMenu : MonoBehaviour
         {
             for (int i = 0; i < parent.childCount; i++)
             {
-                Transform objt = parent.GetChild(i);
-                Component[] com = objt.GetComponents<Component>();
-                foreach (Component obj in com)
+                Transform child = parent.GetChild(i);
+                Component[] components = child.GetComponents<Component>();
+                foreach (Component component in components)
                 {
 
                     // Exact type name match, so subclasses of UIButton are not listed.
-                    if (obj.GetType().ToString().Equals("UIButton"))
+                    if (component.GetType().ToString().Equals("UIButton"))
                     {
-                        UIButton button = obj as UIButton;
-                        string path = obj.gameObject.name;
-                        Transform parentTest = obj.gameObject.transform.parent;
+                        UIButton button = component as UIButton;
+                        string path = component.gameObject.name;
+                        Transform parentTest = component.gameObject.transform.parent;
 
                         while (parentTest != null)
                         {
@@ -258,7 +258,7 @@ public class GUIControllerMainMenu : MonoBehaviour
 
                         for (int v = 0; v < button.onClick.Count; v++)
                         {
-                            Debug.Log("com:::::::::::::" + path + "   " + obj.GetType().ToString() + "     " + button.onClick[v].methodName);
+                            Debug.Log("com:::::::::::::" + path + "   " + component.GetType().ToString() + "     " + button.onClick[v].methodName);
 
                         }
                     }
@@ -266,9 +266,9 @@ public class GUIControllerMainMenu : MonoBehaviour
 
                 }
 
-                if (objt.childCount > 0)
+                if (child.childCount > 0)
                 {
-                    RecursiveAllObjs(objt);
+                    RecursiveAllObjs(child);
                 }
             }
         }

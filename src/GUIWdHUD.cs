@@ -65,7 +65,7 @@ public class GUIWdHUD : MonoBehaviour {
 	
 	// Cronos
 	public UIPanel cronos;
-	private bool flagcronos;
+	private bool cronosOpen;
 
 	public VehicleAxesCameraController vehicleAxesCameraController;
 
@@ -116,8 +116,8 @@ public class GUIWdHUD : MonoBehaviour {
 	#endregion
 	
 	public void OpenCronos(){
-		NGUITools.SetActive (cronos.gameObject, !flagcronos);
-		flagcronos = !flagcronos;
+		NGUITools.SetActive (cronos.gameObject, !cronosOpen);
+		cronosOpen = !cronosOpen;
 	}
 	
 	#region events and actions

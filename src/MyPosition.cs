@@ -30,10 +30,10 @@ public class MyPosition : MonoBehaviour
 		this.myBlip = base.GetComponent<Blip1>();
 		this.colorIcon = this.icon.color;
 		this.colorBackground = this.background.color;
-		POIInfo poiinfo = Singleton<ManagerCarLoader>.instance.currentPOIInfo;
+		POIInfo poiInfo = Singleton<ManagerCarLoader>.instance.currentPOIInfo;
 		// Without a current POI or controller the blip follows the selected car; otherwise it is
 		// pinned to the POI blip's fixed position.
-		if (poiinfo == null || this.blipsMapController == null)
+		if (poiInfo == null || this.blipsMapController == null)
 		{
 			this.myBlip.target = Singleton<ManagerCarLoader>.instance.selectedCarTransform;
 		}

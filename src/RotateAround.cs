@@ -44,7 +44,7 @@ public class RotateAround : MonoBehaviour {
 
     private Vector3 desiredPosition;
 
-    private float screenDPI;
+    private float screenFactor;
 
     public float angle;
 
@@ -77,10 +77,10 @@ public class RotateAround : MonoBehaviour {
         EasyTouch.On_PinchEnd += On_PinchEnd;
 
         var screenResolution = Screen.currentResolution;
-        screenDPI = Mathf.Sqrt((screenResolution.height * screenResolution.height) + (screenResolution.width * screenResolution.width));
+        screenFactor = Mathf.Sqrt((screenResolution.height * screenResolution.height) + (screenResolution.width * screenResolution.width));
 
         // A larger divisor makes swipe and pinch response slower.
-        screenDPI *= factorSlow;
+        screenFactor *= factorSlow;
     }
 
     void OnDisable()
@@ -127,8 +127,8 @@ public class RotateAround : MonoBehaviour {
     {
         // Swipe deltas are divided by the screen factor so the rotation speed stays similar across
         // resolutions.
-        currentYawVelocity = gesture.deltaPosition.x / screenDPI * yawVelocity;
-        currentPitchVelocity = - (gesture.deltaPosition.y / screenDPI) * pitchVelocity;
+        currentYawVelocity = gesture.deltaPosition.x / screenFactor * yawVelocity;
+        currentPitchVelocity = - (gesture.deltaPosition.y / screenFactor) * pitchVelocity;
 
         float speed = gesture.swipeVector.magnitude;
         // Any swipe with magnitude 1 or more gives full speed. dir stays at its last value after
@@ -144,7 +144,7 @@ public class RotateAround : MonoBehaviour {
 
     void On_PinchIn(Gesture gesture)
     {
-        currentZoomVelocity = gesture.deltaPinch / screenDPI * zoomVelocity;
+        currentZoomVelocity = gesture.deltaPinch / screenFactor * zoomVelocity;
 
         dirZoom =1;
         isPinching = true;
@@ -154,7 +154,7 @@ public class RotateAround : MonoBehaviour {
 
     void On_PinchOut(Gesture gesture)
     {
-        currentZoomVelocity = gesture.deltaPinch / screenDPI * zoomVelocity;
+        currentZoomVelocity = gesture.deltaPinch / screenFactor * zoomVelocity;
 
         dirZoom = -1;
 
