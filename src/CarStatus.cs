@@ -512,8 +512,7 @@ public class CarStatus : MonoBehaviour
         float currentVelocity = GetCurrentVelocity();
         // maxVehicleSpeed is 0 on dummies and -1 when the drive chain is incomplete; the progress
         // value is only meaningful when it is positive.
-        float progress = Mathf.InverseLerp(0, maxVehicleSpeed, currentVelocity);
-        return progress;
+        return Mathf.InverseLerp(0, maxVehicleSpeed, currentVelocity);
     }
 
     public string GetGear()

@@ -109,7 +109,7 @@ public class GUIWdHUD : MonoBehaviour {
 	/// </summary>
 	void LateUpdate () {
 		// Barra de cambio y RPM
-		spGearFill.fillAmount = Mathf.Lerp (0f, .6f, (float)Singleton<ManagerCarLoader>.instance.selectedCarStatus.GetEngineRPMZeroOne ());
+		spGearFill.fillAmount = Mathf.Lerp (0f, .6f, Singleton<ManagerCarLoader>.instance.selectedCarStatus.GetEngineRPMZeroOne ());
 		lbSpeed.text = Converter.MSToCurrentUnits(Singleton<ManagerCarLoader>.instance.selectedCarInfo.currentCarStatus.GetCurrentVelocity(), false);
 		lbGear.text = Singleton<ManagerCarLoader>.instance.selectedCarInfo.currentCarStatus.GetGear();
 	}

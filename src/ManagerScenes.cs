@@ -401,7 +401,6 @@ public class ManagerScenes : Singleton<ManagerScenes>
     }
 
     public float CurrentAsyncProgress() {
-        float progress = sceneLoader.asyncProgress;
-        return progress;
+        return sceneLoader.asyncProgress;
     }
 }

@@ -281,8 +281,7 @@ public class Minimap : MonoBehaviour
 	{
 		// Keeps blips on the round minimap edge; radius is half the width of minimapBounds, or 128
 		// by default.
-		Vector2 clamped = Vector2.ClampMagnitude(point, this.radius);
-		return clamped;
+		return Vector2.ClampMagnitude(point, this.radius);
 	}
 
 	private Vector2 GetLocalPositionInMap(Vector2 screenCoordinates)

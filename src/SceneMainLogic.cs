@@ -23,8 +23,7 @@ public class SceneMainLogic : MonoBehaviour
 		{
 			// Cached lookup: FindObjectOfType runs only while no instance is stored, and returns
 			// null if none is in the scene.
-			bool flag = _instance == null;
-			if (flag)
+			if (_instance == null)
 			{
 				_instance = UnityEngine.Object.FindObjectOfType<SceneMainLogic>();
 			}
@@ -34,8 +33,7 @@ public class SceneMainLogic : MonoBehaviour
 
 	private void Start ()
 	{
-		bool flag = SceneMainLogic.OnSceneStartLoaded != null;
-		if (flag)
+		if (SceneMainLogic.OnSceneStartLoaded != null)
 		{
 			SceneMainLogic.OnSceneStartLoaded();
 		}

@@ -124,8 +124,7 @@ public class TrafficLauncher : MonoBehaviour
             trafficSpawnerLow.enabled = true;
             trafficSpawnerLow.transform.gameObject.SetActive(true);
 
-            Transform parentRef = parent;
-            trafficSpawnerLow.transform.parent = parentRef;
+            trafficSpawnerLow.transform.parent = parent;
             trafficSpawnerLow.transform.localPosition = new Vector3(0, 0, zOffsetPositionForSpawner);
             trafficSpawnerLow.transform.localScale = Vector3.one;
             trafficSpawnerLow.transform.localEulerAngles = Vector3.zero;

@@ -123,8 +123,7 @@ public class VehicleAxesInput : MonoBehaviour {
         // stays above the lifted car.
         if (cameraHolder != null && cameraHolder.mode != VehicleAxesCameraController.CamModes.third)
         {
-            Vector3 newcamerapos = Camera.main.transform.position + Vector3.up * 3;
-            Camera.main.transform.position = newcamerapos;
+            Camera.main.transform.position = Camera.main.transform.position + Vector3.up * 3;
         }
         //Para que no se ponga detrás de forma errónea y poder usar minimapa.
         playerVehicle.transform.position = new Vector3(playerVehicle.transform.position.x, playerVehicle.transform.position.y + 3, playerVehicle.transform.position.z);
