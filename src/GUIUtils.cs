@@ -15,9 +15,6 @@ public class GUIUtils : Singleton<GUIUtils>
 	
 	#region CONSTANTS
 	
-	/// <summary>
-	/// These strings must match the challenge icons returned by GetChallengeIconFromChallengeType.
-	/// </summary>
 	public const string CHALLENGE_SPRINT_ICON = "4";
 	public const string CHALLENGE_GHYMKANA_ICON = "5";
 	public const string CHALLENGE_SEARCH_ICON = "6";
@@ -386,23 +383,20 @@ public class GUIUtils : Singleton<GUIUtils>
 		return "Null";
 	}
 	
-	/// <summary>
-	/// The icon strings here repeat the CHALLENGE_*_ICON constants; keep both in step.
-	/// </summary>
 	public string GetChallengeIconFromChallengeType(ChallengeType type)
 	{
 		switch(type)
 		{
 			case(ChallengeType.Gymkhana):
-				return "5";
+				return CHALLENGE_GHYMKANA_ICON;
 			case(ChallengeType.Pursuit):
 				return string.Empty;
 			case(ChallengeType.Radar):
-				return "7";
+				return CHALLENGE_RADAR_ICON;
 			case(ChallengeType.Search):
-				return "6";
+				return CHALLENGE_SEARCH_ICON;
 			case(ChallengeType.Sprint):
-				return "4";
+				return CHALLENGE_SPRINT_ICON;
 		}
 		
 		return "Null";
