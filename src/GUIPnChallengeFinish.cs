@@ -238,7 +238,7 @@ public class GUIPnChallengeFinish : MonoBehaviour
       lbChallengeName.text = Localization.Get(Singleton<GUIUtils>.instance.GetChallengeKeyFromChallengeType(ChallengeType.Radar))
           + " - " + Localization.Get(challenge.challengeAuxName);
 
-      lbTargetScore.text = Converter.MSToCurrentUnits(challenge.configurationInfo.minimunAverageSpeed, true).ToString();
+      lbTargetScore.text = Converter.MSToCurrentUnits(challenge.configurationInfo.minimunAverageSpeed, true);
 
       Singleton<ManagerAnalitycs>.instance.ChallengeEnd(Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID, challenge.challengeType,
                                                             challenge.challengeID, Analitycs_CHALLENGE_EXIT_STATUS.SUCESS,
@@ -276,7 +276,7 @@ public class GUIPnChallengeFinish : MonoBehaviour
 
       RadarChallengeInfo chInfo = (RadarChallengeInfo) Singleton<ManagerScenes>.instance.challengeInfo;
 
-      lbTargetScore.text = Converter.MSToCurrentUnits(challenge.configurationInfo.minimunAverageSpeed, true).ToString();
+      lbTargetScore.text = Converter.MSToCurrentUnits(challenge.configurationInfo.minimunAverageSpeed, true);
 
       Singleton<ManagerAnalitycs>.instance.ChallengeEnd(Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID, challenge.challengeType,
                                                             challenge.challengeID, Analitycs_CHALLENGE_EXIT_STATUS.FAIL,
@@ -289,7 +289,7 @@ public class GUIPnChallengeFinish : MonoBehaviour
   /// </summary>
   public void InsertRadarEntry(string checkpointName, float speed)
   {
-      GameObject spd = (GameObject) Instantiate(partialSpeedEntry);
+      GameObject spd = Instantiate(partialSpeedEntry);
 
       spd.transform.parent = wdScoreGridRadar.transform;
       spd.transform.localPosition = Vector3.zero;
@@ -321,7 +321,7 @@ public class GUIPnChallengeFinish : MonoBehaviour
           + " - " + Localization.Get(challenge.challengeAuxName);
 
       // For sprint the target is the time limit, so a lower time is better.
-      lbTargetScore.text = Converter.SecondsToRaceTime(challenge.configurationInfo.timeLimit, true).ToString();
+      lbTargetScore.text = Converter.SecondsToRaceTime(challenge.configurationInfo.timeLimit, true);
 
       Singleton<ManagerAnalitycs>.instance.ChallengeEnd(Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID, challenge.challengeType,
                                                             challenge.challengeID, Analitycs_CHALLENGE_EXIT_STATUS.SUCESS,
@@ -353,7 +353,7 @@ public class GUIPnChallengeFinish : MonoBehaviour
        lbChallengeName.text = Localization.Get(Singleton<GUIUtils>.instance.GetChallengeKeyFromChallengeType(ChallengeType.Sprint))
            + " - " + Localization.Get(challenge.challengeAuxName);
 
-       lbTargetScore.text = Converter.SecondsToRaceTime(challenge.configurationInfo.timeLimit, true).ToString();
+       lbTargetScore.text = Converter.SecondsToRaceTime(challenge.configurationInfo.timeLimit, true);
 
        Singleton<ManagerAnalitycs>.instance.ChallengeEnd(Singleton<ManagerCarLoader>.instance.selectedCarInfo.ID, challenge.challengeType,
                                                              challenge.challengeID, Analitycs_CHALLENGE_EXIT_STATUS.FAIL,
@@ -365,7 +365,7 @@ public class GUIPnChallengeFinish : MonoBehaviour
   /// </summary>
   public void InsertSprintEntry(string checkpointName, float speed)
   {
-      GameObject spd = (GameObject) Instantiate(partialTimeEntry);
+      GameObject spd = Instantiate(partialTimeEntry);
 
       spd.transform.parent = wdScoreGridSprint.transform;
       spd.transform.localPosition = Vector3.zero;

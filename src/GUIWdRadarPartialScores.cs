@@ -17,7 +17,7 @@ public class GUIWdRadarPartialScores : MonoBehaviour {
 			radarPointLabel.text = string.Format(Localization.Get("events_speed_camera_checkpoint"),name);
 		// The speed is passed as m/s and shown in the player's current units, with the unit shown
 		// since the flag is true.
-		speedLabel.text = Converter.MSToCurrentUnits(new float?(speed), true);
+		speedLabel.text = Converter.MSToCurrentUnits(speed, true);
 	}
 
 	/// <summary>
@@ -25,6 +25,6 @@ public class GUIWdRadarPartialScores : MonoBehaviour {
 	/// </summary>
 	public void UpdateSpeedLabel(string name, float speed){
 		radarPointLabel.text = string.Format(Localization.Get("events_speed_camera_checkpoint"),name);
-		speedLabel.text = Converter.MSToCurrentUnits(new float?(speed), true);
+		speedLabel.text = Converter.MSToCurrentUnits(speed, true);
 	}
 }

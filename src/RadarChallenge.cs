@@ -50,7 +50,7 @@ public class RadarChallenge : Challenge {
 		
 		// The GUI is created fresh for each initialization and parented to the first UIRoot, so
 		// that root must already exist.
-		GameObject ob = (GameObject) Instantiate (radarChallengeGUI);
+		GameObject ob = Instantiate (radarChallengeGUI);
 		ob.transform.parent = UIRoot.list[0].transform;
 		ob.transform.localScale = Vector3.one;
 		ob.transform.localPosition = Vector3.zero;

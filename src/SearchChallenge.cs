@@ -41,7 +41,7 @@ public class SearchChallenge : Challenge {
 
 		challengeInfo = (SearchChallengeInfo) ch_info;
 		
-		GameObject ob = (GameObject) Instantiate (searchChallengeGUI);
+		GameObject ob = Instantiate (searchChallengeGUI);
 		ob.transform.parent = UIRoot.list[0].transform;
 		ob.transform.localScale = Vector3.one;
 		ob.transform.localPosition = Vector3.zero;
