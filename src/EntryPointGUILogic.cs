@@ -25,8 +25,7 @@ public class EntryPointGUILogic : MonoBehaviour
         Debug.Log("EntryPointGUILogic.StartChallenge");
 
         YAdsController.ShowFullVideo(5, "任务开始 弹出全屏视频 100%");
-        bool ehdflag = true;
-        if (currentEntryPoint != null && ehdflag)
+        if (currentEntryPoint != null)
         {
             // A car id above 0 names the car the challenge needs. If that car is unlocked but not
             // selected, paying tickets switches to it and reloads the game scene.

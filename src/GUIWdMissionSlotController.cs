@@ -256,9 +256,7 @@ public class GUIWdMissionSlotController : MonoBehaviour
 
 			lbRewardAmount.text = slot.mission.missionDataPrefs.rewardData.amount.ToString("N0", GUIUtils.instance.ci);
 
-            MissionState state = slot.mission.missionDataPrefs.state;
-
-            switch (state)
+            switch (slot.mission.missionDataPrefs.state)
             {
                 case MissionState.IN_PROGRESS:
                     UpdateGUIActived();

@@ -161,8 +161,7 @@ public class RadarChallenge : Challenge {
 	public float CalculateAverageSpeed(){
 		// Divides by crossed points; with none crossed, float division gives NaN rather than
 		// throwing.
-		float val = totalSpeedRegistered/(passedRadarPoints.Count);
-		return val;
+		return totalSpeedRegistered/(passedRadarPoints.Count);
 	}
 	
 	private void OnCronometerCountDownEnd(CountDownTimer timer){
