@@ -43,7 +43,7 @@ public class RadarElement : MonoBehaviour {
 				else
 					outOfRange = true;
 			}
-			yield return new WaitForSeconds(0.03f);
+			yield return new WaitForSeconds(RadarController.TIME_TO_CHECK_DISTANCE);
 		}
 	}
 }

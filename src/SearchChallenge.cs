@@ -95,9 +95,8 @@ public class SearchChallenge : Challenge {
 	}
 	
 	public void UpdateScoreHit(float hit){
-		// Multiplier of 1 leaves the value unchanged; SearchChallengeConfiguration holds matching
-		// per-hit constants.
-		float points = hit * 1f;
+		// pointsPerHit is 1, so the value passes unchanged.
+		float points = hit * SearchChallengeConfiguration.pointsPerHit;
 		challengeScore.positiveHits++;
 		challengeScore.positivePoints += points;
 		challengeScore.points += points;
@@ -109,7 +108,7 @@ public class SearchChallenge : Challenge {
 	/// points.
 	/// </summary>
 	public void UpdateScoreTrap(float hit){
-		float points = hit * 1f;
+		float points = hit * SearchChallengeConfiguration.pointsLostPerTrap;
 		challengeScore.negativeHits++;
 		challengeScore.negativePoints += points;
 		challengeScore.points += points;
