@@ -289,12 +289,12 @@ public class GUIPnChallengeFinish : MonoBehaviour
   /// </summary>
   public void InsertRadarEntry(string checkpointName, float speed)
   {
-      GameObject spd = Instantiate(partialSpeedEntry);
+      GameObject row = Instantiate(partialSpeedEntry);
 
-      spd.transform.parent = wdScoreGridRadar.transform;
-      spd.transform.localPosition = Vector3.zero;
-      spd.transform.localScale = Vector3.one;
-      spd.GetComponent<GUIWdRadarPartialScores>().UpdateSpeedLabel(checkpointName, speed);
+      row.transform.parent = wdScoreGridRadar.transform;
+      row.transform.localPosition = Vector3.zero;
+      row.transform.localScale = Vector3.one;
+      row.GetComponent<GUIWdRadarPartialScores>().UpdateSpeedLabel(checkpointName, speed);
       wdScoreGridRadar.Reposition();
   }
 
@@ -361,16 +361,16 @@ public class GUIPnChallengeFinish : MonoBehaviour
   }
 
   /// <summary>
-  /// The parameter named speed is passed on as the checkpoint's partial time.
+  /// Clones a sprint row the same way, with the checkpoint's partial time.
   /// </summary>
-  public void InsertSprintEntry(string checkpointName, float speed)
+  public void InsertSprintEntry(string checkpointName, float partialTime)
   {
-      GameObject spd = Instantiate(partialTimeEntry);
+      GameObject row = Instantiate(partialTimeEntry);
 
-      spd.transform.parent = wdScoreGridSprint.transform;
-      spd.transform.localPosition = Vector3.zero;
-      spd.transform.localScale = Vector3.one;
-      spd.GetComponent<GUIWdSprintTrack>().UpdateSpeedLabel(checkpointName, speed);
+      row.transform.parent = wdScoreGridSprint.transform;
+      row.transform.localPosition = Vector3.zero;
+      row.transform.localScale = Vector3.one;
+      row.GetComponent<GUIWdSprintTrack>().UpdateSpeedLabel(checkpointName, partialTime);
       wdScoreGridSprint.Reposition();
   }
 

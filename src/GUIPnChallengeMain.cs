@@ -71,7 +71,7 @@ public class GUIPnChallengeMain : MonoBehaviour
 	{
 		// carIds is read with the same index as challengeIds, so it must be at least as long as
 		// that array. challengesArray must also be at least that long, or the second loop throws.
-		int[] carLevels = Singleton<ManagerChallengeChronometer>.instance.managerData.carIds;
+		int[] carIds = Singleton<ManagerChallengeChronometer>.instance.managerData.carIds;
 
 		elementos = new ChallengeInfo[Singleton<ManagerChallengeChronometer>.instance.managerData.challengeIds.Length];
 		for (int i = 0, j = elementos.Length; i < j; i++)
@@ -84,7 +84,7 @@ public class GUIPnChallengeMain : MonoBehaviour
 			GUIWdChallengeMain guiWdChallengeMain = challengesArray[i];
 			// Row numbers start at 1. The row given index 1 selects itself, so the info panel
 			// always shows the first challenge after a reload.
-			guiWdChallengeMain.UpdateElementInfo(i+1, elementos[i], carLevels[i], this);
+			guiWdChallengeMain.UpdateElementInfo(i+1, elementos[i], carIds[i], this);
 		}
 	}
 

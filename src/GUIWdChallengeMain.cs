@@ -49,7 +49,7 @@ public class GUIWdChallengeMain : MonoBehaviour
     {
         // Unselects every row, this one included, before highlighting it, so only one row is ever
         // highlighted.
-        foreach (GUIWdChallengeMain i in guiPnChallengeMain.challengesArray) i.ChallengeUnselected();
+        foreach (GUIWdChallengeMain row in guiPnChallengeMain.challengesArray) row.ChallengeUnselected();
 		
 		Color color = GUIUtils.instance.MisionVerdeMuyBorde;
 

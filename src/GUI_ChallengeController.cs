@@ -303,12 +303,12 @@ public class GUI_ChallengeController : Gui_Challenge
     /// <summary>
     /// Only Sprint shows elapsed total time; other types ignore this call.
     /// </summary>
-    public void UpdateChronometerTotalTime(float timeLeft)
+    public void UpdateChronometerTotalTime(float timePassed)
     {
         switch (challangeType)
         {
             case ChallengeType.Sprint:
-                guiChallengeSprint.UpdateChronometerTotalTime(timeLeft);
+                guiChallengeSprint.UpdateChronometerTotalTime(timePassed);
                 break;
         }
     }

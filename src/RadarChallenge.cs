@@ -50,12 +50,12 @@ public class RadarChallenge : Challenge {
 		
 		// The GUI is created fresh for each initialization and parented to the first UIRoot, so
 		// that root must already exist.
-		GameObject ob = Instantiate (radarChallengeGUI);
-		ob.transform.parent = UIRoot.list[0].transform;
-		ob.transform.localScale = Vector3.one;
-		ob.transform.localPosition = Vector3.zero;
+		GameObject gui = Instantiate (radarChallengeGUI);
+		gui.transform.parent = UIRoot.list[0].transform;
+		gui.transform.localScale = Vector3.one;
+		gui.transform.localPosition = Vector3.zero;
 			
-		guiChallengeController = ob.GetComponent<GUI_ChallengeController>();
+		guiChallengeController = gui.GetComponent<GUI_ChallengeController>();
 		if (guiChallengeController != null){
 			guiChallengeController.InitializeGui(challengeInfo);
 			guiChallengeController.SetChallengeRadar(this);

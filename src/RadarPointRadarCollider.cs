@@ -1,11 +1,11 @@
 using UnityEngine;
 
 public class RadarPointRadarCollider : MonoBehaviour {
-	private RadarPointRadarChallenge pather;
+	private RadarPointRadarChallenge radarPoint;
 	
 	void Start () {
 		// Needs a RadarPointRadarChallenge on this object or a parent, otherwise triggers throw.
-		pather = GetComponentInParent<RadarPointRadarChallenge>();
+		radarPoint = GetComponentInParent<RadarPointRadarChallenge>();
 	}
 	
 	/// <summary>
@@ -14,6 +14,6 @@ public class RadarPointRadarCollider : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter(Collider col){	
 		Debug.Log("speed:" + Singleton<ManagerCarLoader>.instance.selectedCarStatus.GetCurrentVelocity());
-		pather.RadarPointCompleted(Singleton<ManagerCarLoader>.instance.selectedCarStatus.GetCurrentVelocity());
+		radarPoint.RadarPointCompleted(Singleton<ManagerCarLoader>.instance.selectedCarStatus.GetCurrentVelocity());
 	}
 }

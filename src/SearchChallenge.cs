@@ -41,12 +41,12 @@ public class SearchChallenge : Challenge {
 
 		challengeInfo = (SearchChallengeInfo) ch_info;
 		
-		GameObject ob = Instantiate (searchChallengeGUI);
-		ob.transform.parent = UIRoot.list[0].transform;
-		ob.transform.localScale = Vector3.one;
-		ob.transform.localPosition = Vector3.zero;
+		GameObject gui = Instantiate (searchChallengeGUI);
+		gui.transform.parent = UIRoot.list[0].transform;
+		gui.transform.localScale = Vector3.one;
+		gui.transform.localPosition = Vector3.zero;
 			
-		guiChallengeController = ob.GetComponent<GUI_ChallengeController>();
+		guiChallengeController = gui.GetComponent<GUI_ChallengeController>();
 		
 		if (guiChallengeController != null){
 			guiChallengeController.InitializeGui(challengeInfo);

@@ -110,22 +110,22 @@ public class StuntReaderGymkhana : StuntReader
     /// </summary>
     public override void RecordStun(StunType stun, float quantity)
     {
-        float number = 0;
+        float points = 0;
         if (challengeUnderway)
         {
             switch (stun) 
             {
                 case StunType.Drift:
-                    number = Mathf.Round(quantity * 5);
-                    challengeScore.partialPoints += number;
-                    challengeScore.driftScore += number;
-                    guiChallangeGymkana.UpdateDriftScore(number);
+                    points = Mathf.Round(quantity * 5);
+                    challengeScore.partialPoints += points;
+                    challengeScore.driftScore += points;
+                    guiChallangeGymkana.UpdateDriftScore(points);
                     break;
                 case StunType.Air:
-                    number = Mathf.Round(quantity * 250);
-                    challengeScore.partialPoints += number;
-                    challengeScore.jumpScore += number;
-                    guiChallangeGymkana.UpdateJumpScore(number);
+                    points = Mathf.Round(quantity * 250);
+                    challengeScore.partialPoints += points;
+                    challengeScore.jumpScore += points;
+                    guiChallangeGymkana.UpdateJumpScore(points);
                     break;
                 case StunType.Scratch:
                     break;

@@ -5,17 +5,17 @@ using UnityEngine;
 /// </summary>
 public class WayPointSprintCollider : MonoBehaviour
 {
-    WayPointSprintChallenge pather;
+    WayPointSprintChallenge wayPoint;
 
     // Use this for initialization
     void Start()
     {
         // Found on the parent in Start, so a trigger entered before Start runs finds no waypoint.
-        pather = GetComponentInParent<WayPointSprintChallenge>();
+        wayPoint = GetComponentInParent<WayPointSprintChallenge>();
     }
 
     void OnTriggerEnter(Collider col)
     {
-        pather.WayPointCompleted();
+        wayPoint.WayPointCompleted();
     }
 }
