@@ -338,15 +338,15 @@ public class GUIWdMissionSlotController : MonoBehaviour
 	/// Only the distance missions are converted from metres into the player's units. Every other
 	/// mission type is truncated to a whole number.
 	/// </summary>
-	private string GetValueWithUnits(float target, bool units = false)
+	private string GetValueWithUnits(float amount, bool units = false)
 	{
 		switch (slot.mission.missionData.mission)
 		{
 			case MissionType.DRIFT_DISTANCE:
             case MissionType.DRIVEN_DISTANCE:
-                return Converter.MetersToCurrentUnits(target, true, units);
+                return Converter.MetersToCurrentUnits(amount, true, units);
             default:
-                return ((int)target) + "";
+                return ((int)amount) + "";
         }
 	}
 }

@@ -151,15 +151,15 @@ public class GUIWdMissionSlotControllerGame : MonoBehaviour
 		}
     }
 
-    private string GetValueWithUnits(float target, bool units = false)
+    private string GetValueWithUnits(float amount, bool units = false)
     {
         switch (slot.mission.missionData.mission)
         {
             case MissionType.DRIFT_DISTANCE:
             case MissionType.DRIVEN_DISTANCE:
-                return Converter.MetersToCurrentUnits(target, true, units);
+                return Converter.MetersToCurrentUnits(amount, true, units);
             default:
-                return ((int)target) + "";
+                return ((int)amount) + "";
         }
     }
     #endregion

@@ -226,10 +226,10 @@ public class GUIWdMissionsController : MonoBehaviour {
         if (ManagerScenes.instance.GetCurrentMainScene() == MainScene.GAME)
         {
             OpenMissionsPanel();
-            GUIPnPause instance = FindObjectOfType<GUIPnPause>();
-            if (instance)
+            GUIPnPause pausePanel = FindObjectOfType<GUIPnPause>();
+            if (pausePanel)
             {
-                instance.Continue();
+                pausePanel.Continue();
             }
             // In the game scene, driving just reopens the panel and resumes from pause; no scene
             // load.
