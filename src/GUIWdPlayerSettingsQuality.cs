@@ -26,23 +26,23 @@ public class GUIWdPlayerSettingsQuality : MonoBehaviour {
 	public void OnValueChange() {
 
 		//Cogemos la calidad
-		Quality qualityAux = Quality.HIGH;
+		Quality newQuality = Quality.HIGH;
 		// Toggles between the two values; any quality other than HIGH or LOW falls through and
 		// becomes HIGH.
 		switch (Singleton<ManagerPlayerSettigns>.instance.quality) {
 		case Quality.HIGH:
-			qualityAux = Quality.LOW;
+			newQuality = Quality.LOW;
 			break;
 		case Quality.LOW:
-			qualityAux = Quality.HIGH;
+			newQuality = Quality.HIGH;
 			break;
 		}
 
 		//La guarda en la instancia del manager
-		Singleton<ManagerPlayerSettigns>.instance.quality = qualityAux;
+		Singleton<ManagerPlayerSettigns>.instance.quality = newQuality;
 
 		//Cambia el texto
-		UpdateLabelColor(qualityAux);
+		UpdateLabelColor(newQuality);
 
 		//Aplica la calidad
 		Singleton<QualityManager>.instance.ApplyQuality();

@@ -23,22 +23,22 @@ public class GUIWdPlayerSettingsUnits : MonoBehaviour {
 	public void OnValueChange() {
 		
 		//Cogemos las unidades
-		Units unitsAux = Units.KMH;
+		Units newUnits = Units.KMH;
 		// Flips KMH and MPH; an unknown value falls through and becomes KMH.
 		switch (Singleton<ManagerPlayerSettigns>.instance.units) {
 			case Units.KMH:
-				unitsAux = Units.MPH;
+				newUnits = Units.MPH;
 				break;
 			case Units.MPH:
-				unitsAux = Units.KMH;
+				newUnits = Units.KMH;
 				break;
 		}
 		
 		//La guarda en la instancia del manager
-		Singleton<ManagerPlayerSettigns>.instance.units = unitsAux;
+		Singleton<ManagerPlayerSettigns>.instance.units = newUnits;
 		
 		//Cambia el texto
-		UpdateLabelColor(unitsAux);
+		UpdateLabelColor(newUnits);
 
 	}
 	

@@ -12,7 +12,7 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 
 	public Font [] allFonts;
 	public Font selectedFont;
-	private int aux = 0;
+	private int nextFontIndex = 0;
 	#region AUDIO
 
 	private string KEY_AUDIO {
@@ -43,10 +43,10 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 	/// before unused assets are unloaded.
 	/// </summary>
 	public void ChangeFont(){
-		selectedFont = allFonts[aux];
-		aux++;
-		if (aux >= allFonts.Length) {
-			aux = 0;
+		selectedFont = allFonts[nextFontIndex];
+		nextFontIndex++;
+		if (nextFontIndex >= allFonts.Length) {
+			nextFontIndex = 0;
 		}
 		LaunchChangeFontEvent();
 		Resources.UnloadUnusedAssets();
@@ -114,9 +114,9 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 	/// </summary>
 	public CarCamera carCamera {
 		get { 
-			string strUnits = Singleton<ManagerPlayerPrefs>.instance.GetString(KEY_CAR_CAMERA, CarCamera.BACK_CAMERA.ToString());
-			if (strUnits != null && strUnits.Length > 0) {
-				CarCamera answ = (CarCamera)Enum.Parse(typeof(CarCamera), strUnits);
+			string strCarCamera = Singleton<ManagerPlayerPrefs>.instance.GetString(KEY_CAR_CAMERA, CarCamera.BACK_CAMERA.ToString());
+			if (strCarCamera != null && strCarCamera.Length > 0) {
+				CarCamera answ = (CarCamera)Enum.Parse(typeof(CarCamera), strCarCamera);
 				return answ;
 			}
 			return CarCamera.BACK_CAMERA;
@@ -140,8 +140,8 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 	/// </summary>
 	public Languages language {
 		get { 
-			string strUnits = Singleton<ManagerPlayerPrefs>.instance.GetString(KEY_LANGUAGE, GetCodeFromSystemLanguage());
-			Languages answ = (Languages)Enum.Parse(typeof(Languages), strUnits);
+			string strLanguage = Singleton<ManagerPlayerPrefs>.instance.GetString(KEY_LANGUAGE, GetCodeFromSystemLanguage());
+			Languages answ = (Languages)Enum.Parse(typeof(Languages), strLanguage);
 
 			return answ;
 		} 
