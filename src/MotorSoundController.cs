@@ -141,11 +141,11 @@ public class MotorSoundController : MonoBehaviour {
 
 	void MotorFade(AudioSource motorSound, float rpm, float rootRPM){
 
-		float diferencePrevRPMrpm = (rpm >= rootRPM) ? rpm - rootRPM : rootRPM - rpm;
+		float rpmDifference = (rpm >= rootRPM) ? rpm - rootRPM : rootRPM - rpm;
 		// This reduces to 1 - diff / fadeRPMRange. With a range of 250, a root of 375 and 500 RPM,
 		// the ratio is 0.5 before the curve is applied.
-		float fadeRNPRatio = 1.0f - ((diferencePrevRPMrpm / ((fadeRPMRange) * .01f)) * .01f);
-		motorSound.volume = motorMaxVolume * fadeCurve.Evaluate(fadeRNPRatio);
+		float fadeRPMRatio = 1.0f - ((rpmDifference / ((fadeRPMRange) * .01f)) * .01f);
+		motorSound.volume = motorMaxVolume * fadeCurve.Evaluate(fadeRPMRatio);
 
 
 
@@ -153,10 +153,10 @@ public class MotorSoundController : MonoBehaviour {
 
 	void EspecialFade(AudioSource idleSound, AudioSource motorSound, float rpm, float rootRPM){
 
-		float diferencePrevRPMrpm = (rpm >= rootRPM) ? rpm - rootRPM : rootRPM - rpm;
+		float rpmDifference = (rpm >= rootRPM) ? rpm - rootRPM : rootRPM - rpm;
 	
-		float fadeRNPRatio = 1.0f - ((diferencePrevRPMrpm / ((fadeRPMRange) * .01f)) * .01f);
-		var curveResult = fadeCurve.Evaluate(fadeRNPRatio);
+		float fadeRPMRatio = 1.0f - ((rpmDifference / ((fadeRPMRange) * .01f)) * .01f);
+		var curveResult = fadeCurve.Evaluate(fadeRPMRatio);
 		motorSound.volume = motorMaxVolume * curveResult;
 		idleSound.volume = idleMaxVolume  * (1-curveResult);
 
@@ -165,18 +165,18 @@ public class MotorSoundController : MonoBehaviour {
 
 	void MotorPitch(AudioSource motorSound, float rpm, float rootRPM)
 	{
-		float diferencePrevRPMrpm = (rpm >= rootRPM) ? rpm - rootRPM : rootRPM - rpm;
+		float rpmDifference = (rpm >= rootRPM) ? rpm - rootRPM : rootRPM - rpm;
 		// A clip more than one band away from the current RPM keeps its last pitch.
-		if (diferencePrevRPMrpm <= pitchRPMRange)
+		if (rpmDifference <= pitchRPMRange)
 		{
 			// The shift grows with the distance from the root, up to pitchMultiplier (1/N) at one
 			// band away.
-			float pitchMaybe = (pitchMultiplier * ((diferencePrevRPMrpm / ((pitchRPMRange) * .01f)) * .01f));
+			float pitchOffset = (pitchMultiplier * ((rpmDifference / ((pitchRPMRange) * .01f)) * .01f));
 
 			// The result is raised above the root and lowered below it, then the whole pitch is
 			// scaled by pitchChangeLimit. With a root pitch of 1, 4 clips, a diff of 125 and a
 			// limit of 50, this gives 1.125 * 0.5 = 0.5625.
-			motorSound.pitch = ((rpm >= rootRPM) ? motorRootPitch + pitchMaybe : motorRootPitch - pitchMaybe) * pitchChangeLimit / 100;
+			motorSound.pitch = ((rpm >= rootRPM) ? motorRootPitch + pitchOffset : motorRootPitch - pitchOffset) * pitchChangeLimit / 100;
 		}
 
 	}
