@@ -53,9 +53,9 @@ public class ExtractGeometry : MonoBehaviour
         int firstVertex = 0;
         for (int i = 0; i < validWidgets.Count; i++)
         {
-            Vector3[] favj = validWidgets[i].geometry.verts.ToArray();
-            mesh.SetTriangles(GetTriangles(favj, firstVertex), i);
-            firstVertex += favj.Length;
+            Vector3[] widgetVertices = validWidgets[i].geometry.verts.ToArray();
+            mesh.SetTriangles(GetTriangles(widgetVertices, firstVertex), i);
+            firstVertex += widgetVertices.Length;
         }
         mesh.RecalculateBounds();
     }
@@ -82,12 +82,12 @@ public class ExtractGeometry : MonoBehaviour
 
     private List<Vector3> GetsVerticesInWorldCoordinates(Vector3[] vertices, Transform widgetTransform)
     {
-        List<Vector3> gv = new List<Vector3>();
+        List<Vector3> worldVertices = new List<Vector3>();
         foreach (var v in vertices)
         {
-            gv.Add(widgetTransform.TransformPoint(v));
+            worldVertices.Add(widgetTransform.TransformPoint(v));
         }
-        return gv;
+        return worldVertices;
 
     }
 }

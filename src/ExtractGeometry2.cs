@@ -52,7 +52,7 @@ public class ExtractGeometry2 : MonoBehaviour {
 	/// </summary>
 	private List<MeshRenderer> GenerateMeshes(List<UIWidget> widgetsWithGeometry)
 	{
-		List<MeshRenderer> rendes = new List<MeshRenderer>();
+		List<MeshRenderer> renderers = new List<MeshRenderer>();
 		foreach (var widget in widgetsWithGeometry)
 		{
 
@@ -105,11 +105,11 @@ public class ExtractGeometry2 : MonoBehaviour {
 			var gen = meshGO.AddComponent<GeneratedMesh>();
 			gen.widget = widget;
 
-			rendes.Add(meshGO.GetComponent<MeshRenderer>());
+			renderers.Add(meshGO.GetComponent<MeshRenderer>());
 		}
 
 
-		return rendes;
+		return renderers;
 	}
 
 	private List<UIWidget> GetWidgetsWithGeometry(Transform parent)

@@ -43,17 +43,17 @@ public class RenameChildren : MonoBehaviour {
     private void DisableAllCrashableComponent()
     {
         // Searches every active object in the loaded scenes, not just this object's children.
-        BreakableProp[] _childrenToCrash = FindObjectsOfType<BreakableProp>();
-        BreakablePropChild[] _childrenOfChildrenToCrash = FindObjectsOfType<BreakablePropChild>();
+        BreakableProp[] breakableProps = FindObjectsOfType<BreakableProp>();
+        BreakablePropChild[] breakablePropChildren = FindObjectsOfType<BreakablePropChild>();
 
-        foreach (var _childToDisable in _childrenToCrash)
+        foreach (var breakableProp in breakableProps)
         {
-            _childToDisable.enabled = false;
+            breakableProp.enabled = false;
         }
 
-        foreach (var _chilOfChildToDisable in _childrenOfChildrenToCrash)
+        foreach (var breakablePropChild in breakablePropChildren)
         {
-            _chilOfChildToDisable.enabled = false;
+            breakablePropChild.enabled = false;
         }
     }
 }
