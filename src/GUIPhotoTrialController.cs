@@ -40,10 +40,10 @@ public class GUIPhotoTrialController : MonoBehaviour
 	void OnEnable()
 	{
 
-		// This assumes a photo entry point has already been used; if none has, p is null and this
-		// throws.
-		PhotoEntryPointBehaviour p = Scene2GameLogic.instance.GetLastEntryPhotoPointUsed();
-		if(p.photoInfo.isDailyMission)
+		// This assumes a photo entry point has already been used; if none has, entryPoint is null
+		// and this throws.
+		PhotoEntryPointBehaviour entryPoint = Scene2GameLogic.instance.GetLastEntryPhotoPointUsed();
+		if(entryPoint.photoInfo.isDailyMission)
 		{
 			spFondo.color = Singleton<GUIUtils>.instance.PhotoDaily;
 			spBottomLine.color = Singleton<GUIUtils>.instance.PhotoDailyDegradateBottom;
@@ -91,15 +91,15 @@ public class GUIPhotoTrialController : MonoBehaviour
 		wdPhotoButton.gameObject.SetActive(false);
 
 		//GAMELOGIC PHOTO
-		PhotoEntryPointBehaviour p = Scene2GameLogic.instance.GetLastEntryPhotoPointUsed();
+		PhotoEntryPointBehaviour entryPoint = Scene2GameLogic.instance.GetLastEntryPhotoPointUsed();
 
 		// GUIWdPhotoWindow must sit on the same object as wdPhotoWindow.
-		GUIWdPhotoWindow photowindow = wdPhotoWindow.GetComponent<GUIWdPhotoWindow>();
+		GUIWdPhotoWindow photoWindow = wdPhotoWindow.GetComponent<GUIWdPhotoWindow>();
 		
-		photowindow.Refresh(p.photoInfo);
+		photoWindow.Refresh(entryPoint.photoInfo);
 		
 		// The entry point is told only after the window has been filled from its photo info.
-		p.OnTakePhoto();
+		entryPoint.OnTakePhoto();
 	}
 
 	public void OnScreenshoSaved()
