@@ -85,8 +85,7 @@ public class ManagerAudio: Singleton<ManagerAudio>
     public static float GetVolumeFromSlider(float vol)
     {
 
-        float amout = Mathf.Lerp(MINIMUN_VOL, MAX_VOL, vol);
-        return amout;
+        return Mathf.Lerp(MINIMUN_VOL, MAX_VOL, vol);
     }
 
     public void Mute()

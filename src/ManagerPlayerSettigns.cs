@@ -31,9 +31,7 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 	/// Falls back to the controller's initialVol until a volume has been saved for that group.
 	/// </summary>
 	public float GetAudioGroupVol(AudioGroupController audioGroup) {
-		float answ = Singleton<ManagerPlayerPrefs>.instance.GetFloat(KEY_AUDIO + audioGroup.audioGroup, audioGroup.initialVol);
-
-		return answ;
+		return Singleton<ManagerPlayerPrefs>.instance.GetFloat(KEY_AUDIO + audioGroup.audioGroup, audioGroup.initialVol);
 	}
 
 	#endregion
@@ -73,8 +71,7 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 	public Quality quality {
 		get { 
 			string strQuality = Singleton<ManagerPlayerPrefs>.instance.GetString(QUALITY, Quality.HIGH.ToString());
-			Quality answ = (Quality)Enum.Parse(typeof(Quality), strQuality);
-			return answ;
+			return (Quality)Enum.Parse(typeof(Quality), strQuality);
 		} 
 
 		set {
@@ -93,8 +90,7 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 	public Units units {
 		get { 
 			string strUnits = Singleton<ManagerPlayerPrefs>.instance.GetString(UNITS, Units.KMH.ToString());
-			Units answ = (Units)Enum.Parse(typeof(Units), strUnits);
-			return answ;
+			return (Units)Enum.Parse(typeof(Units), strUnits);
 		} 
 
 		set {
@@ -116,8 +112,7 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 		get { 
 			string strCarCamera = Singleton<ManagerPlayerPrefs>.instance.GetString(KEY_CAR_CAMERA, CarCamera.BACK_CAMERA.ToString());
 			if (strCarCamera != null && strCarCamera.Length > 0) {
-				CarCamera answ = (CarCamera)Enum.Parse(typeof(CarCamera), strCarCamera);
-				return answ;
+				return (CarCamera)Enum.Parse(typeof(CarCamera), strCarCamera);
 			}
 			return CarCamera.BACK_CAMERA;
 		} 
@@ -141,9 +136,7 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 	public Languages language {
 		get { 
 			string strLanguage = Singleton<ManagerPlayerPrefs>.instance.GetString(KEY_LANGUAGE, GetCodeFromSystemLanguage());
-			Languages answ = (Languages)Enum.Parse(typeof(Languages), strLanguage);
-
-			return answ;
+			return (Languages)Enum.Parse(typeof(Languages), strLanguage);
 		} 
 
 		// Applies the value to Localization by reading back the stored string, so the value is
@@ -184,8 +177,7 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 				intResult = 1;
 			}
 
-			bool answ = intResult == 1 ? true : false;
-			return answ;
+			return intResult == 1 ? true : false;
 		} 
 
 		set {
@@ -209,8 +201,7 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 	public DriveControl driveControl {
 		get { 
 			string strDriveControl = Singleton<ManagerPlayerPrefs>.instance.GetString(DRIVE_CONTROL, DriveControl.ARROWS.ToString());
-			DriveControl answ = (DriveControl)Enum.Parse(typeof(DriveControl), strDriveControl);
-			return answ;
+			return (DriveControl)Enum.Parse(typeof(DriveControl), strDriveControl);
 		} 
 
 		set {

@@ -102,8 +102,7 @@ public class MotorSoundController : MonoBehaviour {
 	public void SetRPMFromSlider(float ceroUno){
 		soundClipIndex = 0;
 		// Slider values from 0 to 1 map linearly: 0.5 gives 500 RPM when the max is 1000.
-		float rpmCalculado = Mathf.Lerp(0, motorMaxRPM, ceroUno);
-		MotorSetRPM(rpmCalculado);
+		MotorSetRPM(Mathf.Lerp(0, motorMaxRPM, ceroUno));
 	}
 
 	public float MotorMaxRPM(){

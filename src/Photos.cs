@@ -50,8 +50,7 @@ public class Photos:MonoBehaviour {
 	/// be a different instance with the same id.
 	/// </summary>
 	private void PhotoCompleted(PhotoInfo photoInfo) {
-		PhotoInfo p = System.Array.Find(this.photoInfos.ToArray(), x => x.id == photoInfo.id);
-		p.Load();
+		System.Array.Find(this.photoInfos.ToArray(), x => x.id == photoInfo.id).Load();
 	}
 
 	public PhotoInfo GetPhotoById(string id) {
