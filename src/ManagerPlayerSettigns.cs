@@ -257,7 +257,7 @@ public class ManagerPlayerSettigns : Singleton<ManagerPlayerSettigns> {
 	/// at startup.
 	/// </summary>
 	void Start() {
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Localization.language = language.ToString();
 	}
 
