@@ -390,11 +390,11 @@ public abstract class CloudPrefsController : MonoBehaviour
 		playerPrefStore.idGooglePlay = this.prefsData.idGooglePlay;
 		playerPrefStore.hardCurrency = ((!(Singleton<ManagerBilling>.instance == null)) ? Singleton<ManagerBilling>.instance.GetBalance(CurrencyType.HARD_CURRENCY) : 0);
 		playerPrefStore.objects = new PlayerPrefStoreItem[this.prefsData.keys.Count];
-		int num = 0;
-		foreach (string text in this.prefsData.keys)
+		int index = 0;
+		foreach (string key in this.prefsData.keys)
 		{
-			playerPrefStore.objects[num] = new PlayerPrefStoreItem(text, Singleton<ManagerPlayerPrefs>.instance.GetKeyToSavePreferences(text));
-			num++;
+			playerPrefStore.objects[index] = new PlayerPrefStoreItem(key, Singleton<ManagerPlayerPrefs>.instance.GetKeyToSavePreferences(key));
+			index++;
 		}
 		return playerPrefStore;
 	}

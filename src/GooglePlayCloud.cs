@@ -60,10 +60,10 @@ public class GooglePlayCloud : SaveCloud
         if (status == SavedGameRequestStatus.Success)
         {
             this.data = data;
-            var textNumber = Encoding.UTF8.GetString(data);
-            Logger.Log(TAG, "LoadData - Game read  Success " + textNumber);
+            var text = Encoding.UTF8.GetString(data);
+            Logger.Log(TAG, "LoadData - Game read  Success " + text);
             // An empty snapshot is reported as an empty string.
-            Singleton<CloudManager>.instance.CloudReadData((textNumber != null && textNumber.Length > 0) ? textNumber : string.Empty);
+            Singleton<CloudManager>.instance.CloudReadData((text != null && text.Length > 0) ? text : string.Empty);
         }
         else
         {
@@ -157,8 +157,8 @@ public class GooglePlayCloud : SaveCloud
         if (status == SavedGameRequestStatus.Success)
         {
             this.data = data;
-            var textNumber = Encoding.UTF8.GetString(data);
-            Logger.Log(TAG, "WriteData - Game read  Success after save: " + textNumber);
+            var text = Encoding.UTF8.GetString(data);
+            Logger.Log(TAG, "WriteData - Game read  Success after save: " + text);
         }
         else
         {
@@ -226,15 +226,15 @@ public class GooglePlayCloud : SaveCloud
 
         Logger.Log(TAG, "WriteData  - After delete game successfully ");
         ISavedGameClient _savedGame = PlayGamesPlatform.Instance.SavedGame;
-        _savedGame.OpenWithAutomaticConflictResolution(FILE_NAME, dataSource, conflictResolutionStrategy, (SavedGameRequestStatus reqStatus, ISavedGameMetadata openedGame2) =>
+        _savedGame.OpenWithAutomaticConflictResolution(FILE_NAME, dataSource, conflictResolutionStrategy, (SavedGameRequestStatus reqStatus, ISavedGameMetadata openedGame) =>
         {
             if (reqStatus == SavedGameRequestStatus.Success)
             {
-                SaveGame(openedGame2, savedData, totalPlaytime);
+                SaveGame(openedGame, savedData, totalPlaytime);
             }
             else
             {
-                Logger.Log(TAG, "WriteData - SaveGameAfterDelete - Couldn't Save game reqStatus: " + reqStatus + ", metadata: " + openedGame2);
+                Logger.Log(TAG, "WriteData - SaveGameAfterDelete - Couldn't Save game reqStatus: " + reqStatus + ", metadata: " + openedGame);
                 Singleton<CloudManager>.instance.GameCloudSaved(false);
             }
         }

@@ -7,22 +7,22 @@ using UnityEngine;
 public class ManagerAds : Singleton<ManagerAds>
 {
     public delegate void AdsFailed();
-    static AdsFailed btw;
+    static AdsFailed onAdsFailed;
     /// <summary>
-    /// Custom accessors over the static btw delegate, which LaunchAdsFailed calls when a rewarded
-    /// video fails to show.
+    /// Custom accessors over the static onAdsFailed delegate, which LaunchAdsFailed calls when a
+    /// rewarded video fails to show.
     /// </summary>
     public static event AdsFailed OnAdsFailed
     {
-        add { btw = (AdsFailed)System.Delegate.Combine(btw, value); }
-        remove { btw = (AdsFailed)System.Delegate.Remove(btw, value); }
+        add { onAdsFailed = (AdsFailed)System.Delegate.Combine(onAdsFailed, value); }
+        remove { onAdsFailed = (AdsFailed)System.Delegate.Remove(onAdsFailed, value); }
     }
 
     public static void LaunchAdsFailed()
     {
-        if(btw != null)
+        if(onAdsFailed != null)
         {
-            btw();
+            onAdsFailed();
         }
     }
 

@@ -68,9 +68,9 @@ public class ManagerAdsChronometer : Singleton<ManagerAdsChronometer>, ITimeable
         float[] countAds = new float[] { countHeizapAds, countPurchaseAds };
         // Index 0 picks ironSource and 1 picks custom, with weights from the two percentages; for
         // example 70 and 30 give about 70% ironSource.
-        int currentPercentage = AxesRandom.RandomByFrecuency(countAds);
+        int chosenIndex = AxesRandom.RandomByFrecuency(countAds);
 
-        ManagerAds.instance.ShowAdVideo(currentPercentage == 0 ? ADS_TYPE_CONTROLLER.HEYZAP : ADS_TYPE_CONTROLLER.CUSTOM, null);
+        ManagerAds.instance.ShowAdVideo(chosenIndex == 0 ? ADS_TYPE_CONTROLLER.HEYZAP : ADS_TYPE_CONTROLLER.CUSTOM, null);
         chrono.Reload();
     }
 
@@ -108,9 +108,9 @@ public class ManagerAdsChronometer : Singleton<ManagerAdsChronometer>, ITimeable
     void ShowVideoByProbsForActions(DoSomethingOnCloseAds doSomethingOnClose)
     {
         float[] countAds = new float[] { countHeizapAds, countPurchaseAds };
-        int currentPercentage = AxesRandom.RandomByFrecuency(countAds);
+        int chosenIndex = AxesRandom.RandomByFrecuency(countAds);
 
-        ManagerAds.instance.ShowAdVideo(currentPercentage == 0 ? ADS_TYPE_CONTROLLER.HEYZAP : ADS_TYPE_CONTROLLER.CUSTOM, doSomethingOnClose);
+        ManagerAds.instance.ShowAdVideo(chosenIndex == 0 ? ADS_TYPE_CONTROLLER.HEYZAP : ADS_TYPE_CONTROLLER.CUSTOM, doSomethingOnClose);
         chrono.Reload();
     }
 

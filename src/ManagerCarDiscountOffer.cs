@@ -200,16 +200,16 @@ public class ManagerCarDiscountOffer : Singleton<ManagerCarDiscountOffer> {
 	/// since selection do not count.
 	/// </summary>
 	public bool isOfferAvailable () {
-        int isUnLock = 0;
+        int lockedCount = 0;
 		foreach (CarDiscountOffer offer in dataManager.carOfferSelected) {
 
             CarInfo searchCar = Singleton<ManagerCarInfo>.instance.GetCarInfoById(offer.carID, false);
 
             if (!searchCar.IsUnlock())
             {
-                isUnLock++;
+                lockedCount++;
             }
 		}
-        return isUnLock > 0;
+        return lockedCount > 0;
 	}
 }

@@ -135,9 +135,9 @@ public class ManagerOffer : Singleton<ManagerOffer>, ITimeable {
 		}
 		// Draws without replacement, giving a random permutation of the available offers.
 		for (int i = 0, c = tempOffers.Count; i < c; i++) {
-			int ran=UnityEngine.Random.Range (0, tempOffers.Count);
-			datas.orden.Add (tempOffers [ran]);
-			tempOffers.RemoveAt (ran);
+			int randomIndex=UnityEngine.Random.Range (0, tempOffers.Count);
+			datas.orden.Add (tempOffers [randomIndex]);
+			tempOffers.RemoveAt (randomIndex);
 		}
 
 		Save ();

@@ -113,8 +113,8 @@ public class RemoteConfigurationBO
         Logger.Log(TAG, "game_name_forced: " + game_name_forced);
         Logger.Log(TAG, "rate_us_link: " + rate_us_link);
         Logger.Log(TAG, "rate_us_enable: " + rate_us_enable);
-        foreach (string title in servers)
-            Logger.Log(TAG, "servers: " + title);
+        foreach (string server in servers)
+            Logger.Log(TAG, "servers: " + server);
         Logger.Log(TAG, "Configuration Testing end *********************");
 
         Logger.Log(TAG, "Archivo de configuración remoto de actualizado y cargado correctamente");
