@@ -15,9 +15,7 @@ public class CloudPrefsAndroidController : CloudPrefsController
 		// Account mismatches go to the between-accounts dialog instead.
 		if (this.currentUIRoot != null && this.isLocalAndGoogleSameAccount && this.cloudDataPrefs.idGooglePlay == this.prefsData.idGooglePlay)
 		{
-			GameObject gameObject = NGUITools.AddChild(this.currentUIRoot, this.wdCloudConflict);
-			GUIWdCloudConflict componentInChildren = gameObject.GetComponentInChildren<GUIWdCloudConflict>();
-			componentInChildren.Init(base.GetPreferences(), this.cloudDataPrefs);
+			NGUITools.AddChild(this.currentUIRoot, this.wdCloudConflict).GetComponentInChildren<GUIWdCloudConflict>().Init(base.GetPreferences(), this.cloudDataPrefs);
 		}
 	}
 

@@ -354,9 +354,7 @@ public abstract class CloudPrefsController : MonoBehaviour
 		}
 		if (this.currentUIRoot != null)
 		{
-			GameObject gameObject = NGUITools.AddChild(this.currentUIRoot, this.wdCloudConflictBetweenAccounts);
-			GUIWdCloudConflictBetweenUser componentInChildren = gameObject.GetComponentInChildren<GUIWdCloudConflictBetweenUser>();
-			componentInChildren.Init(dataPrefs);
+			NGUITools.AddChild(this.currentUIRoot, this.wdCloudConflictBetweenAccounts).GetComponentInChildren<GUIWdCloudConflictBetweenUser>().Init(dataPrefs);
 		}
 	}
 
@@ -364,9 +362,7 @@ public abstract class CloudPrefsController : MonoBehaviour
 	{
 		if (this.currentUIRoot != null)
 		{
-			GameObject gameObject = NGUITools.AddChild(this.currentUIRoot, this.wdOverriteData);
-			GUIWdOverrideCloudData componentInChildren = gameObject.GetComponentInChildren<GUIWdOverrideCloudData>();
-			componentInChildren.Init(dataPrefs, isCloud);
+			NGUITools.AddChild(this.currentUIRoot, this.wdOverriteData).GetComponentInChildren<GUIWdOverrideCloudData>().Init(dataPrefs, isCloud);
 		}
 	}
 
@@ -405,8 +401,7 @@ public abstract class CloudPrefsController : MonoBehaviour
 		{
 			return;
 		}
-		PlayerPrefStore preferences = this.GetPreferences();
-		string data = JsonUtility.ToJson(preferences);
+		string data = JsonUtility.ToJson(this.GetPreferences());
 		TimeSpan time = TimeSpan.FromSeconds(this.prefsData.playerGlobalPlayTime);
 		Logger.Log(this.TAG, string.Concat(new object[]
 		{
@@ -605,8 +600,7 @@ public abstract class CloudPrefsController : MonoBehaviour
 	/// </summary>
 	public void CheckConflict()
 	{
-		MainScene currentMainScene = Singleton<ManagerScenes>.instance.GetCurrentMainScene();
-		if (currentMainScene != MainScene.GAME)
+		if (Singleton<ManagerScenes>.instance.GetCurrentMainScene() != MainScene.GAME)
 		{
 			Singleton<ManagerPlayerPrefs>.instance.isInChallengeMode = false;
 		}

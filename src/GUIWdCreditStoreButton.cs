@@ -59,9 +59,6 @@ public class GUIWdCreditStoreButton : MonoBehaviour {
 			this.spIcon.spriteName = Singleton<GUIUtils>.instance.CreditStoreToKey(this.creditStore);
 		}
 		
-		float amount = this.pack.gainPack ().amount;
-		double price = this.pack.purchaseType.amount;
-		
 		this.lbAmount.text = this.pack.gainPack ().amount.ToString ("N0", Singleton<GUIUtils>.instance.ci);
 		this.lbPrice.text = this.pack.purchaseType.amount + " " + this.pack.purchaseType.currencyCode;
 	}

@@ -57,8 +57,7 @@ public class IOSCloud : SaveCloud
         else
         {
             Logger.Log(TAG, "OnCloudDataReceivedAction data is full");
-            var str = Encoding.UTF8.GetString(data.bytesValue);
-            Singleton<CloudManager>.instance.CloudReadData(str);
+            Singleton<CloudManager>.instance.CloudReadData(Encoding.UTF8.GetString(data.bytesValue));
         }
     }
 

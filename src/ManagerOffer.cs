@@ -118,9 +118,7 @@ public class ManagerOffer : Singleton<ManagerOffer>, ITimeable {
 		// throw on indexing.
 		VirtualCurrencyPack[] packs = Array.FindAll (Singleton<ManagerBilling>.instance.storeAssets.packs, 
 			                              x => x.id != datas.lastPackBuy && x.id != "com.aim.cars.mini");
-		VirtualCurrencyPack p = packs [UnityEngine.Random.Range (0, packs.Length)];
-
-		ofertaRecomenda.Update (p.creditStore);
+		ofertaRecomenda.Update (packs [UnityEngine.Random.Range (0, packs.Length)].creditStore);
 		datas.currentOffert = ofertaRecomenda;
 		// -1 lets the next MoveNext start the new order at index 0.
 		datas.currentPos = -1;
