@@ -141,10 +141,10 @@ public class LocalNotificationsManager : Singleton<LocalNotificationsManager>
 		    notification.message, 
 		    notification.id, 
 		    notification.delayInMinutes, 
-		    string.Empty, 
-		    false,
-		    "ic_notification", 
-		    "ic_notification_large");
+		    DataNotifications.SOUND_NOTIFICATION, 
+		    DataNotifications.VIBRATE,
+		    DataNotifications.ICON_NOTIFICATION_SMALL, 
+		    DataNotifications.ICON_NOTIFICATION_LARGE);
 
 		ReplyNotification(notification.title, notification.message, notification.id, notification.delayInMinutes, notification.daysToReply);
     }
@@ -163,10 +163,10 @@ public class LocalNotificationsManager : Singleton<LocalNotificationsManager>
 		    message, 
 		    id, 
 		    delayInMinutes, 
-		    string.Empty, 
-		    false,
-		    "ic_notification", 
-		    "ic_notification_large");
+		    DataNotifications.SOUND_NOTIFICATION, 
+		    DataNotifications.VIBRATE,
+		    DataNotifications.ICON_NOTIFICATION_SMALL, 
+		    DataNotifications.ICON_NOTIFICATION_LARGE);
 
 		ReplyNotification(title, message, id, delayInMinutes, daysToReply);
     }
@@ -186,10 +186,10 @@ public class LocalNotificationsManager : Singleton<LocalNotificationsManager>
 				message, 
 				id + (i+1), 	
 				time, 
-				string.Empty, 
-				false,
-				"ic_notification", 
-				"ic_notification_large");
+				DataNotifications.SOUND_NOTIFICATION, 
+				DataNotifications.VIBRATE,
+				DataNotifications.ICON_NOTIFICATION_SMALL, 
+				DataNotifications.ICON_NOTIFICATION_LARGE);
 			}	
 	}
 
