@@ -63,7 +63,7 @@ public enum ScrenBannerPosition
 }
 
 /// <summary>
-/// Kind of an in-game bottom notification. No value is used in src/ yet.
+/// Kind of an in-game bottom notification.
 /// </summary>
 public enum GameNotificationType
 {

@@ -1,6 +1,5 @@
 /// <summary>
-/// Analytics events. The analytics service is not part of this build: each event is written to
-/// the log as its name and arguments.
+/// Analytics events: each event is written to the log as its name and arguments.
 /// </summary>
 public class ManagerAnalitycs : Singleton<ManagerAnalitycs>
 {
